@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ResetBoughtCue : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetKeyDown(KeyCode.P))
+		{
+			FrontEndUserData.cueManager.ResetBoughtInformation();
+			FrontEndUserData.cueManager.Upload();
+		}
+		if (Input.GetKeyDown(KeyCode.E))
+		{
+			int data = FrontEndUserData.level;
+
+			Debug.Log(data);
+
+			FrontEndUserData.level = data;
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Looks up UI prefabs by object name, which must equal the PanelType name.
+/// </summary>
+public class UIPrefabReference : MonoBehaviour {
+    public UnityEngine.Object[] uiPrefabs;
+
+    public static UIPrefabReference instance;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public UnityEngine.Object GetPrefab(string name)
+    {
+        foreach(UnityEngine.Object obj in uiPrefabs)
+        {
+            if (name.Equals(obj.name))
+            {
+                return obj;
+            }
+        }
+        // An unknown name throws instead of returning null, so ShowPanelCallback's null check does
+        // not catch it.
+        throw new System.Exception("No such UI prefab: " + name);
+    }
+}
