@@ -1,0 +1,127 @@
+// Stand-in for Unity's components that only keep their state (Animator, AudioSource, AudioListener, CanvasGroup,
+// Renderer, SpriteRenderer), immediate-mode GUI, the device calls (AndroidJavaObject/Class, Handheld) answering
+// defaults, and the attributes and enums the game names.
+using System;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		internal string m_State;
+		public void SetTrigger(string name) { }
+		public void SetBool(string name, bool value) { }
+		public void Play(string stateName) { m_State = stateName; }
+		public void CrossFade(string stateName, float transitionDuration) { m_State = stateName; }
+		public void Rebind() { }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		[SerializeField] AudioClip m_Clip;
+		[SerializeField] bool m_Mute;
+		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class AudioListener : Behaviour { }
+
+	public class CanvasGroup : Behaviour
+	{
+		[SerializeField] float m_Alpha = 1f;
+		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
+	}
+
+	public class Renderer : Component { }
+
+	public class SpriteRenderer : Renderer
+	{
+		[SerializeField] Sprite m_Sprite;
+		[SerializeField] Color m_Color = Color.white;
+		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+		public Color color { get { return m_Color; } set { m_Color = value; } }
+	}
+
+	public static class GUI
+	{
+		public static bool Button(Rect position, string text) { return false; }
+	}
+
+	public static class GUILayout
+	{
+		public static void Space(float pixels) { }
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string methodName, params object[] args) { }
+		public T Call<T>(string methodName, params object[] args) { return default(T); }
+		public void CallStatic(string methodName, params object[] args) { }
+		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+
+	public static class Handheld
+	{
+		public static void Vibrate() { }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class CreateAssetMenuAttribute : Attribute
+	{
+		public string fileName { get; set; }
+		public string menuName { get; set; }
+		public int order { get; set; }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class RangeAttribute : Attribute
+	{
+		public readonly float min, max;
+		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+	}
+
+	[Flags]
+	public enum HideFlags
+	{
+		None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16,
+		DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Escape = 27, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+	}
+
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+		Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish,
+		Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+}
