@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is static: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The game's own engine-driven classes, run by the stand-in's frame loop as Unity runs them.
+public class EngineTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "engine-tests-" + Guid.NewGuid().ToString("N"));
+
+	public EngineTests()
+	{
+		EngineLoop.Reset();
+		Directory.CreateDirectory(Path.Combine(dir, "StreamingAssets"));
+		Application.dataPath = dir;
+		Application.streamingAssetsPath = Path.Combine(dir, "StreamingAssets");
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Reset();
+		Directory.Delete(dir, true);
+	}
+
+	void Bundle(string name, string json)
+	{
+		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, name), json);
+	}
+
+	[Fact]
+	public void BundleLoaderLoadsAnAssetThroughTheManifestAndItsDependency()
+	{
+		Bundle("AssetBundle", @"{ ""AssetBundleManifest"": { ""type"": ""AssetBundleManifest"",
+			""bundles"": { ""configdata"": [""common""], ""common"": [] } } }");
+		Bundle("common", @"{ ""Assets/Common/Blank.asset"": { ""type"": ""Sprite"", ""name"": ""Blank"" } }");
+		Bundle("configdata", @"{ ""Assets/Prefabs/RuntimeConfigData.prefab"": { ""type"": ""GameObject"",
+			""children"": [ { ""name"": ""Label"", ""components"": [ { ""type"": ""Text"", ""fields"": { ""text"": ""ready"" } } ] } ] } }");
+
+		UnityEngine.Object loaded = null;
+		// A request made before the manifest arrives waits for it; the dependency is loaded before the asset.
+		BundleLoader.instance.LoadAsset("configdata", "Assets/Prefabs/RuntimeConfigData.prefab", a => loaded = a);
+		Assert.True(EngineLoop.RunUntil(() => loaded != null, 5f));
+
+		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(loaded);
+		Assert.Equal("ready", copy.transform.FindChild("Label").GetComponent<UnityEngine.UI.Text>().text);
+
+		// A missing bundle ends in an error, and the loader survives a scene change (DontDestroyOnLoad).
+		bool called = false;
+		BundleLoader.instance.LoadAsset("nosuchbundle", "x", a => called = true);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
+		string scene = null;
+		EngineLoop.SceneLoader = s => scene = s;
+		EngineLoop.Frame();
+		EngineLoop.Frame();
+		Assert.Equal("Main", scene);
+		Assert.True(copy == null);
+		Assert.False(BundleLoader.instance == null);
+		Assert.False(called);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+}
