@@ -1,0 +1,25 @@
+// Stands in for Unity Analytics (UnityEngine.Analytics): the events are recorded in memory (Recorded) instead of
+// being sent.
+using System.Collections.Generic;
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok }
+
+    public static class Analytics
+    {
+        public static readonly List<KeyValuePair<string, IDictionary<string, object>>> Recorded = new List<KeyValuePair<string, IDictionary<string, object>>>();
+
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
+            lock (Recorded) Recorded.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName, eventData));
+            return AnalyticsResult.Ok;
+        }
+
+        // Recorded as the custom event "transaction".
+        public static AnalyticsResult Transaction(string productId, decimal amount, string currency)
+        {
+            return CustomEvent("transaction", new Dictionary<string, object> { { "productId", productId }, { "amount", amount }, { "currency", currency } });
+        }
+    }
+}

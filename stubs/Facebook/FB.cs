@@ -1,0 +1,305 @@
+// Stands in for the Facebook SDK for Unity (Facebook.Unity), a plain sign-in and sharing stand-in; every call
+// answers through its callback at once.
+// Settings (environment variables):
+//   FB_USER_ID, FB_ACCESS_TOKEN  the user a login signs in as; with either unset, a login is cancelled
+//   FB_APP_ID                    FB.AppId (default "standin-app")
+//   FB_REQUESTS_FILE             the app-request list shared by the players on this machine (default:
+//                                facebook-apprequests.json beside Application.persistentDataPath)
+// AppRequest stores one request per addressee in that file; FB.API("me/apprequests") returns the logged-in user's
+// requests and FB.API(requestId, DELETE) removes one, so a gift sent by one player reaches another.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Threading;
+
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public enum HttpMethod { GET, POST, DELETE }
+
+    public interface IResult
+    {
+        string Error { get; }
+        IDictionary<string, object> ResultDictionary { get; }
+        bool Cancelled { get; }
+    }
+
+    public interface ILoginResult : IResult
+    {
+        AccessToken AccessToken { get; }
+    }
+
+    public interface IGraphResult : IResult
+    {
+    }
+
+    public interface IAppRequestResult : IResult
+    {
+        IEnumerable<string> To { get; }
+    }
+
+    public interface IShareResult : IResult
+    {
+    }
+
+    public interface IPayResult : IResult
+    {
+    }
+
+    class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult, IPayResult
+    {
+        public string Error { get; set; }
+        public IDictionary<string, object> ResultDictionary { get; set; }
+        public bool Cancelled { get; set; }
+        public AccessToken AccessToken { get; set; }
+        public IEnumerable<string> To { get; set; }
+    }
+
+    public class AccessToken
+    {
+        public static AccessToken CurrentAccessToken { get; internal set; }
+
+        public string TokenString { get; private set; }
+        public string UserId { get; private set; }
+        public IEnumerable<string> Permissions { get; private set; }
+
+        internal AccessToken(string tokenString, string userId, IEnumerable<string> permissions)
+        {
+            TokenString = tokenString;
+            UserId = userId;
+            Permissions = permissions;
+        }
+    }
+
+    public static class FB
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static bool IsLoggedIn
+        {
+            get { return AccessToken.CurrentAccessToken != null; }
+        }
+
+        public static string AppId
+        {
+            get { return Environment.GetEnvironmentVariable("FB_APP_ID") ?? "standin-app"; }
+        }
+
+        public static void Init(InitDelegate onInitComplete)
+        {
+            IsInitialized = true;
+            if (onInitComplete != null) onInitComplete();
+        }
+
+        public static void ActivateApp()
+        {
+        }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            LogIn(permissions, callback);
+        }
+
+        public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            LogIn(permissions, callback);
+        }
+
+        // Signs in as the user the settings name, with the permissions asked now and before; no user set: cancelled.
+        static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+        {
+            string userId = Environment.GetEnvironmentVariable("FB_USER_ID");
+            string token = Environment.GetEnvironmentVariable("FB_ACCESS_TOKEN");
+            var result = new Result();
+            if (string.IsNullOrEmpty(userId) || string.IsNullOrEmpty(token))
+            {
+                result.Cancelled = true;
+            }
+            else
+            {
+                AccessToken current = AccessToken.CurrentAccessToken;
+                IEnumerable<string> granted = current != null && current.UserId == userId ? current.Permissions : new string[0];
+                AccessToken.CurrentAccessToken = new AccessToken(token, userId, granted.Union(permissions ?? new string[0]).ToList());
+                result.AccessToken = AccessToken.CurrentAccessToken;
+            }
+            if (callback != null) callback(result);
+        }
+
+        public static void LogOut()
+        {
+            AccessToken.CurrentAccessToken = null;
+        }
+
+        // Graph API: me/apprequests (GET), a request id (DELETE) and me/feed (POST, needs publish_actions).
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, IDictionary<string, string> formData)
+        {
+            var result = new Result();
+            string path = query.TrimStart('/');
+            if (!IsLoggedIn)
+            {
+                result.Error = "An active access token must be used to query information about the current user.";
+            }
+            else if (path == "me/apprequests" && method == HttpMethod.GET)
+            {
+                string me = AccessToken.CurrentAccessToken.UserId;
+                var data = new List<object>();
+                foreach (StoredRequest r in Requests.Load())
+                {
+                    if (r.to == me) data.Add(r.ToGraph());
+                }
+                result.ResultDictionary = new Dictionary<string, object> { { "data", data } };
+            }
+            else if (method == HttpMethod.DELETE)
+            {
+                string me = AccessToken.CurrentAccessToken.UserId;
+                bool removed = false;
+                Requests.Update(list => removed = list.RemoveAll(r => r.Id == path && r.to == me) > 0);
+                if (removed) result.ResultDictionary = new Dictionary<string, object> { { "success", true } };
+                else result.Error = "Unsupported delete request.";
+            }
+            else if (path == "me/feed" && method == HttpMethod.POST)
+            {
+                if (AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions"))
+                    result.ResultDictionary = new Dictionary<string, object> { { "id", AccessToken.CurrentAccessToken.UserId + "_" + Guid.NewGuid().ToString("N") } };
+                else
+                    result.Error = "(#200) The user hasn't authorized the application to perform this action";
+            }
+            else
+            {
+                result.Error = "Unsupported request: " + method + " " + query;
+            }
+            if (callback != null) callback(result);
+        }
+
+        // Sends a request to each user in `to`. Without recipients the real SDK opens a friend picker; there is
+        // no one to pick here, so that request is cancelled.
+        public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters, IEnumerable<string> excludeIds, int? maxRecipients, string data, string title, FacebookDelegate<IAppRequestResult> callback)
+        {
+            var result = new Result();
+            List<string> recipients = to == null ? new List<string>() : to.Where(x => !string.IsNullOrEmpty(x)).ToList();
+            if (!IsLoggedIn)
+            {
+                result.Error = "An active access token must be used to send requests.";
+            }
+            else if (recipients.Count == 0)
+            {
+                result.Cancelled = true;
+            }
+            else
+            {
+                string requestId = Guid.NewGuid().ToString("N");
+                string from = AccessToken.CurrentAccessToken.UserId;
+                string app = AppId;
+                Requests.Update(list =>
+                {
+                    foreach (string user in recipients)
+                        list.Add(new StoredRequest { request = requestId, app = app, from = from, to = user, message = message, data = data, created = DateTime.UtcNow.ToString("o") });
+                });
+                result.To = recipients;
+                result.ResultDictionary = new Dictionary<string, object> { { "request", requestId }, { "to", string.Join(",", recipients) } };
+            }
+            if (callback != null) callback(result);
+        }
+
+        // Posts the link for the logged-in user; with no user the share dialog is closed unshared (cancelled).
+        public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
+        {
+            var result = new Result();
+            if (IsLoggedIn) result.ResultDictionary = new Dictionary<string, object> { { "postId", AccessToken.CurrentAccessToken.UserId + "_" + Guid.NewGuid().ToString("N") } };
+            else result.Cancelled = true;
+            if (callback != null) callback(result);
+        }
+
+        public static class Canvas
+        {
+            // Facebook payments: there is no payment here, so every payment answers unpaid (cancelled).
+            public static void Pay(string product, string action, int quantity, int? quantityMin, int? quantityMax, string requestId, string pricepointId, string testCurrency, FacebookDelegate<IPayResult> callback)
+            {
+                if (callback != null) callback(new Result { Cancelled = true });
+            }
+        }
+    }
+
+    // One app request to one addressee, as kept in the shared file.
+    class StoredRequest
+    {
+        public string request { get; set; }
+        public string app { get; set; }
+        public string from { get; set; }
+        public string to { get; set; }
+        public string message { get; set; }
+        public string data { get; set; }
+        public string created { get; set; }
+
+        // The Graph API names a received request "<request id>_<addressee id>".
+        public string Id
+        {
+            get { return request + "_" + to; }
+        }
+
+        public Dictionary<string, object> ToGraph()
+        {
+            return new Dictionary<string, object>
+            {
+                { "id", Id },
+                { "application", new Dictionary<string, object> { { "id", app } } },
+                { "from", new Dictionary<string, object> { { "id", from } } },
+                { "to", new Dictionary<string, object> { { "id", to } } },
+                { "message", message },
+                { "data", data },
+                { "created_time", created },
+            };
+        }
+    }
+
+    static class Requests
+    {
+        static string FilePath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("FB_REQUESTS_FILE");
+                if (!string.IsNullOrEmpty(path)) return path;
+                string data = UnityEngine.Application.persistentDataPath;
+                string dir = string.IsNullOrEmpty(data) ? Path.GetTempPath() : Path.GetDirectoryName(Path.GetFullPath(data).TrimEnd('/', '\\'));
+                return Path.Combine(dir, "facebook-apprequests.json");
+            }
+        }
+
+        internal static List<StoredRequest> Load()
+        {
+            List<StoredRequest> list = null;
+            Update(l => list = new List<StoredRequest>(l));
+            return list;
+        }
+
+        // Reads, changes and writes the list under an exclusive lock on the file, so two players can share it.
+        internal static void Update(Action<List<StoredRequest>> change)
+        {
+            string path = FilePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    using (var fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
+                    {
+                        var list = fs.Length == 0 ? new List<StoredRequest>() : JsonSerializer.Deserialize<List<StoredRequest>>(fs);
+                        change(list);
+                        fs.SetLength(0);
+                        JsonSerializer.Serialize(fs, list);
+                        return;
+                    }
+                }
+                catch (IOException) when (attempt < 50)
+                {
+                    Thread.Sleep(20);
+                }
+            }
+        }
+    }
+}
