@@ -16,6 +16,8 @@ public class AdvertisePanel : MonoBehaviour {
         CHIP_DISCOUNT,
         GOLD_DISCOUNT,
         CHIP_DISCOUNT_SPECIAL,
+        CHARGE,
+        CHIP_PROMOTE,
     }
 
     public GameObject faceBookPage;
@@ -63,6 +65,7 @@ public class AdvertisePanel : MonoBehaviour {
                 break;
 
             case Type.CHIP_DISCOUNT:
+            case Type.CHIP_PROMOTE:
                 GameAnalytics.instance.CustomEvent ("Advertise", new Dictionary<string, object>() {
                     {"Type", "ChipDiscount"}
                 });
@@ -77,6 +80,7 @@ public class AdvertisePanel : MonoBehaviour {
                 break;
 
             case Type.GOLD_DISCOUNT:
+            case Type.CHARGE:
                 GameAnalytics.instance.CustomEvent ("Advertise", new Dictionary<string, object>() {
                     {"Type", "GoldDiscount"}
                 });
@@ -171,12 +175,14 @@ public class AdvertisePanel : MonoBehaviour {
                 break;
 
             case Type.CHIP_DISCOUNT:
+            case Type.CHIP_PROMOTE:
             // The special discount shares the chip page. Only its analytics event differs.
             case Type.CHIP_DISCOUNT_SPECIAL:
                 chipDiscountPage.SetActive(true);
                 break;
 
             case Type.GOLD_DISCOUNT:
+            case Type.CHARGE:
                 goldDiscountPage.SetActive(true);
                 break;
 

@@ -97,7 +97,7 @@ public class BattleEntrance : MonoBehaviour
         cupInformationTitle.text = RuntimeGameConfigs.instance.text.GetText(1218);
     }
 
-    public void ShowCupInfoAnim(bool isIn)
+    public void ShowCupInfoAnim(bool isIn = true)
     {
         cupInfoAnim.enabled = true; 
         string animName = isIn ? "Anim_CupGetInfo-In" : "Anim_CupGetInfo-Out";

@@ -76,8 +76,8 @@ public class ConfirmPanel : BasePanel
     }
 	
     public static void ShowConfirmMsg(string title, string content, string confirmStr,
-            Action<object> confirmCallback, object confirmParam,
-            Action<object> cancelCallback, object cancelParam)
+            Action<object> confirmCallback, object confirmParam = null,
+            Action<object> cancelCallback = null, object cancelParam = null)
     {
         var confirmPopUp = SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.ConfirmationPanel) as ConfirmPanel;
         confirmPopUp.panel.gameObject.SetActive(true);

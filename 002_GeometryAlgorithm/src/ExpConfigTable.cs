@@ -1,4 +1,4 @@
-using BallOneMatch;
+using static BallOneMatch;
 using System.Collections.Generic;
 using UnityEngine;
 

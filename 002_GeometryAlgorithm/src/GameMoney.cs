@@ -6,7 +6,7 @@ public struct GameMoney {
     public int chip;
     public int gold;
 
-    public GameMoney(int chip, int gold) {
+    public GameMoney(int chip, int gold = 0) {
         this.chip = chip;
         this.gold = gold;
     }

@@ -61,8 +61,8 @@ public class RankPrizePanel : MonoBehaviour
     {
         //release self
         gameObject.SetActive(false);
-        GameCurrency.GetInstance().AddCurrency(new GameMoney((long)_rankPrize.chips, (long)_rankPrize.gold));
-        NotifyPopper.GetCurrency(new GameMoney((long)_rankPrize.chips, (long)_rankPrize.gold));
+        GameCurrency.GetInstance().AddCurrency(new GameMoney(_rankPrize.chips, _rankPrize.gold));
+        NotifyPopper.GetCurrency(new GameMoney(_rankPrize.chips, _rankPrize.gold));
 
         UserCustomDataSetter setter = new UserCustomDataSetter(PVPGlobal.localAppPlayer);
         FrontEndUserData.portraitManager.UsePortrait((PortraitType)_rankPrize.frameId);

@@ -137,14 +137,14 @@ public class SettlementPanel : BasePanel
         }
         else if (SingleClass<BallOneMatch>.GetInstance().isAIMatch)
         {
-            IPlayerInfo localPlayerInfo = new AppPlayerInfoAdapter(PVPSdk.PVPGlobal.localAppPlayer);
+            IAppPlayerInfo localPlayerInfo = new AppPlayerInfoAdapter(PVPSdk.PVPGlobal.localAppPlayer);
             players[0].Show(localPlayerInfo, selfWin);
 
             players[1].ShowRobot(SingleClass<FightMgr>.GetInstance().ballLogic.rival, !selfWin);
         }
         else
         {
-            IPlayerInfo localPlayerInfo = new AppPlayerInfoAdapter(PVPSdk.PVPGlobal.localAppPlayer);
+            IAppPlayerInfo localPlayerInfo = new AppPlayerInfoAdapter(PVPSdk.PVPGlobal.localAppPlayer);
             players[0].Show(localPlayerInfo, selfWin);
             players[1].Show(SingleClass<FightMgr>.GetInstance().ballLogic.rival, !selfWin);
         }

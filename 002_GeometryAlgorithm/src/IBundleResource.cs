@@ -1,0 +1,4 @@
+public interface IBundleResource
+{
+	void RequestAsset(string assetName, System.Action<UnityEngine.Object> callback);
+}

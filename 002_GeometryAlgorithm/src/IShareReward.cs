@@ -1,0 +1,5 @@
+public interface IShareReward
+{
+	GameMoney GetCurrentReward();
+	void GainReward(int times = 1);
+}

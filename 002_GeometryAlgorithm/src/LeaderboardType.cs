@@ -1,0 +1,5 @@
+public enum LeaderboardType
+{
+	CHIP = 0,
+	WON = 1,
+}
