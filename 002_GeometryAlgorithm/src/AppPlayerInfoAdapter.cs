@@ -16,13 +16,10 @@ public class AppPlayerInfoAdapter : IAppPlayerInfo
     }
 
     public ulong playerId { get { return info.playerId; } }
-    public Dictionary<string, byte[]> customData { get { return info.customData; } }
     public string name { get { return info.name; } }
     public string avatar { get { return info.avatar; } }
     public string countryCode { get { return info.countryCode; } }
     public int level { get { return info.level; } }
-    public int score { get { return info.score; } }
-    public int winTimes { get { return info.winTimes; } }
-    public int loseTimes { get { return info.loseTimes; } }
+    public Dictionary<string, byte[]> customData { get { return info.customData; } }
     public PVP.LoginType loginType { get { return info.loginType; } }
 }
