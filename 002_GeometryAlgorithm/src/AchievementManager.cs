@@ -137,7 +137,7 @@ public class AchievementManager {
 			return;
 		}
 		unlockDate[id] = DateTime.Now;
-		if(!fakeMode) {
+		if(!fakeMode && GetConfig(id) != null) {
 			NotifyPopper.Achievement(GetConfig(id));
 			var tip = UIMgr.GetInstance().GetPanel(UIMgr.PanelType.AchievementRow) as AchievementTip;
 			if(tip != null) {
@@ -154,12 +154,17 @@ public class AchievementManager {
 		customSetter.EndSet();
 	}
 
+	// Null for an id the table does not hold.
 	public static AchievementConfig GetConfig(int id) {
-		return RuntimeGameConfigs.instance.achievement.GetConfigByID(id);
+		foreach(var config in RuntimeGameConfigs.instance.achievement.configs) {
+			if(config.id == id) return config;
+		}
+		return null;
 	}
 
 	// An achievement without a count needs one time.
 	static int GetNeedTimes(int id) {
-		return Mathf.Max(1, GetConfig(id).times);
+		var config = GetConfig(id);
+		return config == null ? 1 : Mathf.Max(1, config.times);
 	}
 }
