@@ -1,33 +1,9 @@
-using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A button that tints every graphic under it, not only its target graphic, as its state changes.
+/// A button drawn with several images. It behaves as a Button; whoever disables it tints all of
+/// its graphics (GameOptionPanel.SetBtnDisable) rather than the target graphic alone.
 /// </summary>
 public class MultiImageButton : Button
 {
-    protected override void DoStateTransition(SelectionState state, bool instant)
-    {
-        Color tint;
-        switch (state)
-        {
-            case SelectionState.Disabled:
-                tint = colors.disabledColor;
-                break;
-            case SelectionState.Pressed:
-                tint = colors.pressedColor;
-                break;
-            case SelectionState.Highlighted:
-                tint = colors.highlightedColor;
-                break;
-            default:
-                tint = colors.normalColor;
-                break;
-        }
-
-        foreach (Graphic graphic in GetComponentsInChildren<Graphic>())
-        {
-            graphic.CrossFadeColor(tint * colors.colorMultiplier, instant ? 0f : colors.fadeDuration, true, true);
-        }
-    }
 }

@@ -1,28 +1,26 @@
 using System;
-using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
 /// A slider that also tells when it is pressed and released (the power slider strikes on release).
+/// The event system calls OnPointerDown and OnPointerUp.
 /// </summary>
 public class SliderExt : Slider
 {
     public Action<object> onPointerUp;
     public Action<object> onPointerDown;
 
-    public override void OnPointerDown(PointerEventData eventData)
+    public void OnPointerDown(BaseEventData eventData)
     {
-        base.OnPointerDown(eventData);
         if (onPointerDown != null)
         {
             onPointerDown(eventData);
         }
     }
 
-    public override void OnPointerUp(PointerEventData eventData)
+    public void OnPointerUp(BaseEventData eventData)
     {
-        base.OnPointerUp(eventData);
         if (onPointerUp != null)
         {
             onPointerUp(eventData);
