@@ -12,6 +12,8 @@ public class AchievementConfig
 	public string imageName;
 	public int chip;
 	public int gold;
+	// How many times (wins, level, streak) unlock it.
+	public int times;
 	public int display;
 
 	public string displayName
