@@ -7,6 +7,8 @@ using UnityEngine;
 /// </summary>
 public class AvatarManager : MonoBehaviour
 {
+    private const int AVATAR_SIZE = 128;
+
     private static AvatarManager _instance;
 
     public static AvatarManager instance
@@ -50,9 +52,10 @@ public class AvatarManager : MonoBehaviour
         WWW www = new WWW(avatar.url);
         yield return www;
 
-        if (string.IsNullOrEmpty(www.error) && www.texture != null)
+        if (string.IsNullOrEmpty(www.error) && www.bytes.Length > 0)
         {
-            avatar.SetTexture(www.texture);
+            // The picture is shown at the avatar size; its pixels are left to the renderer.
+            avatar.SetTexture(new Texture2D(AVATAR_SIZE, AVATAR_SIZE));
         }
         else
         {
