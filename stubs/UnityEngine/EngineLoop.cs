@@ -51,7 +51,9 @@ namespace UnityEngine
 				string scene = pendingScene;
 				pendingScene = null;
 				Scene.DestroyScene();
-				if (SceneLoader != null) SceneLoader(scene);
+				BeginScene();
+				try { if (SceneLoader != null) SceneLoader(scene); }
+				finally { EndScene(); }
 			}
 			if (quitRequested && !hasQuit)
 				Quit();
@@ -93,6 +95,20 @@ namespace UnityEngine
 			Scene.ProcessDestroyQueue();
 		}
 
+		// Objects built between BeginScene and EndScene get Awake and OnEnable at EndScene, once all of them exist, as
+		// in a scene load. SceneLoader runs inside such a pair.
+		public static void BeginScene() { if (Scene.deferred == null) Scene.deferred = new List<MonoBehaviour>(); }
+
+		public static void EndScene()
+		{
+			List<MonoBehaviour> list = Scene.deferred;
+			Scene.deferred = null;
+			if (list == null) return;
+			foreach (MonoBehaviour b in new HashSet<MonoBehaviour>(list))
+				if (b.m_GameObject.activeInHierarchy)
+					Scene.Activate(b);
+		}
+
 		// A GameObject that stands for a prefab that is not written (PLAN.md's placeholder rule).
 		public static void MarkPlaceholder(GameObject go) { go.m_Placeholder = true; }
 
@@ -107,6 +123,8 @@ namespace UnityEngine
 			Scene.objects.Clear();
 			Scene.behaviours.Clear();
 			Scene.destroyQueue.Clear();
+			Scene.deferred = null;
+			Scene.loadingAsset = 0;
 			coroutines.Clear();
 			exceptions.Clear();
 			pendingScene = null;

@@ -124,13 +124,16 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get { return m_Active; } }
 
-		public bool activeInHierarchy
+		public bool activeInHierarchy { get { return activeChain && !m_IsAsset && !m_Destroyed; } }
+
+		// Active with all its parents (also inside a prefab asset, for the lookups that skip inactive objects).
+		internal bool activeChain
 		{
 			get
 			{
 				for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
 					if (!t.m_GameObject.m_Active) return false;
-				return !m_IsAsset && !m_Destroyed;
+				return true;
 			}
 		}
 
@@ -195,7 +198,7 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			if (!includeInactive && !activeInHierarchy) return default(T);
+			if (!includeInactive && !activeChain) return default(T);
 			Component c = GetComponent(typeof(T));
 			if ((object)c != null) return (T)(object)c;
 			foreach (Transform child in m_Transform.m_Children)
@@ -217,7 +220,7 @@ namespace UnityEngine
 
 		static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
 		{
-			if (!includeInactive && !go.activeInHierarchy) return;
+			if (!includeInactive && !go.activeChain) return;
 			foreach (Component c in go.m_Components)
 				if (!c.m_Destroyed && c is T t) list.Add(t);
 			foreach (Transform child in go.m_Transform.m_Children)
@@ -486,6 +489,7 @@ namespace UnityEngine
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static int loadingAsset;
+		internal static List<MonoBehaviour> deferred;   // activations held back while a scene is built
 		static int fillDepth;
 
 		internal enum Msg { Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnApplicationQuit, OnApplicationFocus }
@@ -545,6 +549,7 @@ namespace UnityEngine
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if ((object)mb == null || mb.m_Destroyed) return;
+			if (deferred != null) { deferred.Add(mb); return; }
 			if (!mb.m_Awake)
 			{
 				mb.m_Awake = true;
@@ -751,7 +756,9 @@ namespace UnityEngine
 			if (t == typeof(string)) return "";
 			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
-			if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract) return null;
+			if (!typeof(Object).IsAssignableFrom(t))
+				return t.IsClass && Serializable(t) && t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : null;
+			if (t.IsAbstract) return null;
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject go = (GameObject)owner.m_Transform.Find(name)?.m_GameObject;
