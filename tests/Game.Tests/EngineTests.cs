@@ -62,4 +62,29 @@ public class EngineTests : IDisposable
 		Assert.False(called);
 		Assert.Empty(EngineLoop.exceptions);
 	}
+
+	[Fact]
+	public void LoadingDotsStepOnScaledTimeFromStart()
+	{
+		// RequireComponent brings the Text; Start (before the first Update) starts the coroutine.
+		GameObject go = new GameObject("Loading");
+		go.AddComponent<INGDot>();
+		UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
+		string seen = "";
+		EngineLoop.Frame();
+		for (int i = 0; i < 5; i++)
+		{
+			EngineLoop.Skip(0.75f);
+			EngineLoop.Frame();
+			seen += "[" + text.text + "]";
+		}
+		Assert.Equal("[.][..][...][][.]", seen);
+
+		// Deactivating the object stops its coroutine, as in Unity.
+		go.SetActive(false);
+		go.SetActive(true);
+		EngineLoop.Skip(0.75f);
+		EngineLoop.Frame();
+		Assert.Equal(".", text.text);
+	}
 }
