@@ -759,11 +759,11 @@ namespace UnityEngine
 			if (!typeof(Object).IsAssignableFrom(t))
 				return t.IsClass && Serializable(t) && t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : null;
 			if (t.IsAbstract) return null;
-			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+			if (t == typeof(GameObject) || t == typeof(Object) || typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject go = (GameObject)owner.m_Transform.Find(name)?.m_GameObject;
 				if ((object)go == null) return null;
-				if (t == typeof(GameObject)) return go;
+				if (t == typeof(GameObject) || t == typeof(Object)) return go;
 				if (typeof(Transform).IsAssignableFrom(t)) return go.m_Transform;
 				return go.GetComponent(t) ?? go.AddComponent(t);
 			}
