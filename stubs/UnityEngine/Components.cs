@@ -21,9 +21,8 @@ namespace UnityEngine
 		[SerializeField] bool m_Mute;
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class AudioListener : Behaviour { }

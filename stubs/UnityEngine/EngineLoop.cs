@@ -72,7 +72,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Moves the clock on (Time.time and realtimeSinceStartup), as if the seconds had passed.
+		// Moves game time (Time.time, which WaitForSeconds counts) on by the seconds; realtimeSinceStartup stays real.
 		public static void Skip(float seconds) { Time.Skip(seconds); }
 
 		public static void Focus(bool focus)
@@ -218,12 +218,12 @@ namespace UnityEngine
 	public static class Time
 	{
 		static Stopwatch clock = Stopwatch.StartNew();
-		static double skipped, lastFrame;
+		static double lastFrame;
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)(clock.Elapsed.TotalSeconds + skipped); } }
+		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
 		// deltaTime is the real time since the last frame, at most 1/3 s (Unity's maximumDeltaTime).
 		internal static void BeginFrame()
@@ -235,12 +235,12 @@ namespace UnityEngine
 			frameCount++;
 		}
 
-		internal static void Skip(float seconds) { skipped += seconds; time += seconds; }
+		internal static void Skip(float seconds) { time += seconds; }
 
 		internal static void Reset()
 		{
 			clock = Stopwatch.StartNew();
-			skipped = lastFrame = 0;
+			lastFrame = 0;
 			time = deltaTime = 0f;
 			frameCount = 0;
 		}

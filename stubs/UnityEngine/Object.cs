@@ -375,7 +375,7 @@ namespace UnityEngine
 
 		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-		public Transform root { get { Transform t = this; while ((object)t.m_Parent != null) t = t.m_Parent; return t; } }
+		internal Transform root { get { Transform t = this; while ((object)t.m_Parent != null) t = t.m_Parent; return t; } }
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 
