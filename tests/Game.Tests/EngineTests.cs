@@ -87,4 +87,35 @@ public class EngineTests : IDisposable
 		EngineLoop.Frame();
 		Assert.Equal(".", text.text);
 	}
+
+	class Task : ILaunchTask
+	{
+		public bool done;
+		public bool Done() { return done; }
+	}
+
+	[Fact]
+	public void LaunchFinisherFillsItsBarAndHandsMainToTheSceneLoader()
+	{
+		// The boot scene's finisher stands for an unwritten prefab: its Image and Text are placeholders.
+		string loaded = null;
+		EngineLoop.SceneLoader = s => loaded = s;
+		EngineLoop.BeginScene();
+		GameObject boot = new GameObject("LaunchFinisher");
+		EngineLoop.MarkPlaceholder(boot);
+		LaunchFinisher finisher = boot.AddComponent<LaunchFinisher>();
+		EngineLoop.EndScene();
+		Task task = new Task();
+		finisher.RegisterTask(task);
+
+		for (int i = 0; i < 10; i++) EngineLoop.Frame();
+		Assert.Equal("0%", finisher.percentText.text);
+		Assert.Null(loaded);
+
+		task.done = true;
+		Assert.True(EngineLoop.RunUntil(() => loaded != null, 5f));
+		Assert.Equal("Main", loaded);
+		Assert.Equal("100%", finisher.percentText.text);
+		Assert.True(boot == null);
+	}
 }
