@@ -22,6 +22,8 @@ namespace DG.Tweening.Core
         {
             if (component == null)
             {
+                // A new engine run (or one whose [DOTween] object was destroyed) starts with no tweens.
+                tweens.Clear();
                 var go = new GameObject("[DOTween]");
                 Object.DontDestroyOnLoad(go);
                 component = go.AddComponent<DOTweenComponent>();

@@ -93,7 +93,7 @@ namespace DG.Tweening
             return t;
         }
 
-        // true: the tween ignores the time scale.
+        // true: the tween ignores the time scale (the engine stand-in has none, so both run on Time.deltaTime).
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         {
             t.isIndependentUpdate = isIndependentUpdate;
