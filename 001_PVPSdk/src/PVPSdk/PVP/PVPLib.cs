@@ -36,6 +36,12 @@ namespace PVPSdk.PVP
         Account = 1,
         Guest = 2,
         Facebook = 3,
+        GUEST = Guest,
+        FACEBOOK = Facebook,
+        FACEBOOK_2 = 4,
+        QUICKLY = 5,
+        WeChat = 6,
+        QQ = 7,
     }
     /// <summary>
     /// Values match LoginType for facebook, both 3; _internal is 1 and has no 2.

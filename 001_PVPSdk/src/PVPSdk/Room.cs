@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using PVPSdk.PVP;
+using PVPProtobuf;
+
+namespace PVPSdk
+{
+    /// <summary>
+    /// The room the local player is in (PVPGlobal.room, null when in none). Messages and custom
+    /// data sent here reach the other members through the server.
+    /// </summary>
+    public class Room
+    {
+        public class MemberInfo
+        {
+            public ulong playerId { get; internal set; }
+            public int category { get; internal set; }
+            public bool isLeave { get; internal set; }
+            public Dictionary<string, byte[]> customData { get; internal set; }
+
+            internal MemberInfo(RoomInfo.MemberInfo m)
+            {
+                playerId = m.player_id;
+                category = m.category;
+                isLeave = m.is_leave != 0;
+                customData = AppPlayerInfo.ToDictionary(m.custom_data);
+            }
+        }
+
+        public string roomId { get; private set; }
+        public string name { get; private set; }
+        public int state { get; private set; }
+        // The members' player ids in the order the server drew; the first one begins.
+        public List<ulong> randomSequence { get; private set; }
+        public Dictionary<string, byte[]> customData { get; private set; }
+        public List<MemberInfo> memberInfos { get; private set; }
+        // The members' player infos as the server sent them when the room was made.
+        public List<AppPlayerInfo> appPlayerInfos { get; private set; }
+
+        internal Room(RoomInfo info, List<PVPProtobuf.AppPlayerInfo> players)
+        {
+            roomId = info.room_id;
+            name = info.name;
+            state = info.state;
+            randomSequence = new List<ulong>(info.random_sequence);
+            customData = AppPlayerInfo.ToDictionary(info.custom_data);
+            memberInfos = new List<MemberInfo>();
+            foreach (var m in info.member_infos)
+                memberInfos.Add(new MemberInfo(m));
+            appPlayerInfos = new List<AppPlayerInfo>();
+            if (players != null)
+            {
+                foreach (var p in players)
+                {
+                    AppPlayerInfo a = new AppPlayerInfo();
+                    a.Fill(p);
+                    appPlayerInfos.Add(a);
+                }
+            }
+        }
+
+        public MemberInfo GetMember(ulong playerId)
+        {
+            return memberInfos.Find(m => m.playerId == playerId);
+        }
+
+        /// <summary>
+        /// leaveRoomResponseHandler tells the outcome; PVPGlobal.room is null after a success.
+        /// </summary>
+        public void OpLeaveRoom(float timeout)
+        {
+            Connection.Send(new Room_LeaveRoom_Request(), "Room_LeaveRoom_Response", timeout);
+        }
+
+        /// <summary>
+        /// Sends a message to the other members (Room_NewMessage_Broadcast on their side).
+        /// </summary>
+        public void OpSendMessage(int customCommandId, byte[] message, int targetType = 0, float timeout = 0f)
+        {
+            Room_NewMessage_Request request = new Room_NewMessage_Request();
+            request.custom_command_id = customCommandId;
+            request.message = message;
+            request.target_type = targetType;
+            Connection.Send(request, "Room_NewMessage_Response", timeout);
+        }
+
+        public void OpUpdateRoomCustomData(int commandId, Dictionary<string, byte[]> beingUpdatedData, List<string> beingDeletedData,
+                                           UpdateCustomDataRange updateRange = UpdateCustomDataRange.All, float timeout = 0f)
+        {
+            Room_UpdateRoomCustomData_Request request = new Room_UpdateRoomCustomData_Request();
+            request.update_range = (int)updateRange;
+            request.command_id = commandId;
+            AppPlayerInfo.AddPairs(request.being_updated_data, beingUpdatedData);
+            if (beingDeletedData != null)
+                request.being_deleted_data.AddRange(beingDeletedData);
+            Connection.Send(request, "Room_UpdateRoomCustomData_Response", timeout);
+        }
+
+        /// <summary>
+        /// Updates the local player's own member data in this room.
+        /// </summary>
+        public void OpUpdateMemberCustomData(int commandId, Dictionary<string, byte[]> beingUpdatedData, List<string> beingDeletedData,
+                                             UpdateCustomDataRange updateRange = UpdateCustomDataRange.All, float timeout = 0f)
+        {
+            Room_UpdateMemberCustomData_Request request = new Room_UpdateMemberCustomData_Request();
+            request.update_range = (int)updateRange;
+            request.command_id = commandId;
+            AppPlayerInfo.AddPairs(request.being_updated_data, beingUpdatedData);
+            if (beingDeletedData != null)
+                request.being_deleted_data.AddRange(beingDeletedData);
+            Connection.Send(request, "Room_UpdateMemberCustomData_Response", timeout);
+        }
+
+        internal static void LeaveRoomResponse(ReceivedProtoEventArgs e)
+        {
+            if (e.errorCode == 0)
+                PVPGlobal.room = null;
+            PVPGlobal.handlerRegister.leaveRoomResponseHandler?.Invoke(e.errorCode);
+        }
+
+        internal static void OtherMemberEnterRoomBroadcast(ReceivedProtoEventArgs e)
+        {
+            Room_OtherMemberEnterRoom_Broadcast res = e.Meta<Room_OtherMemberEnterRoom_Broadcast>().protbufMeta;
+            List<MemberInfo> members = new List<MemberInfo>();
+            if (res != null)
+            {
+                foreach (var m in res.new_member_info)
+                    members.Add(new MemberInfo(m));
+                if (e.errorCode == 0 && PVPGlobal.room != null)
+                    PVPGlobal.room.memberInfos.AddRange(members);
+            }
+            PVPGlobal.handlerRegister.otherMemberEnterRoomBroadcastHandler?.Invoke(e.errorCode, members);
+        }
+
+        internal static void OtherMemberLeaveRoomBroadcast(ReceivedProtoEventArgs e)
+        {
+            Room_OtherMemberLeaveRoom_Broadcast res = e.Meta<Room_OtherMemberLeaveRoom_Broadcast>().protbufMeta;
+            ulong playerId = res == null ? 0 : res.member_player_id;
+            MemberInfo member = PVPGlobal.room == null ? null : PVPGlobal.room.GetMember(playerId);
+            if (member != null)
+                member.isLeave = true;
+            PVPGlobal.handlerRegister.otherMemberLeaveRoomBroadcastHandler?.Invoke(e.errorCode, playerId);
+        }
+
+        internal static void NewMessageResponse(ReceivedProtoEventArgs e)
+        {
+            Room_NewMessage_Response res = e.Meta<Room_NewMessage_Response>().protbufMeta;
+            RoomNewMessage m = res == null ? null : new RoomNewMessage(PVPGlobal.player.playerId, res.custom_command_id, null);
+            PVPGlobal.handlerRegister.roomNewMessageResponseHandler?.Invoke(e.errorCode, m);
+        }
+
+        internal static void NewMessageBroadcast(ReceivedProtoEventArgs e)
+        {
+            Room_NewMessage_Broadcast res = e.Meta<Room_NewMessage_Broadcast>().protbufMeta;
+            RoomNewMessage m = res == null ? null : new RoomNewMessage(res.from_player_id, res.custom_command_id, res.message);
+            PVPGlobal.handlerRegister.roomNewMessageBroadcastHandler?.Invoke(e.errorCode, m);
+        }
+
+        internal static void UpdateRoomCustomDataResponse(ReceivedProtoEventArgs e)
+        {
+            Room_UpdateRoomCustomData_Response res = e.Meta<Room_UpdateRoomCustomData_Response>().protbufMeta;
+            NewCustomData data = res == null ? null : new NewCustomData(PVPGlobal.player.playerId, res.command_id, res.updated_data, res.deleted_data);
+            if (res != null && e.errorCode == 0 && PVPGlobal.room != null)
+                AppPlayerInfo.Apply(PVPGlobal.room.customData, res.updated_data, res.deleted_data);
+            PVPGlobal.handlerRegister.roomCustomDataResponseHandler?.Invoke(e.errorCode, data);
+        }
+
+        internal static void UpdateRoomCustomDataBroadcast(ReceivedProtoEventArgs e)
+        {
+            Room_UpdateRoomCustomData_Broadcast res = e.Meta<Room_UpdateRoomCustomData_Broadcast>().protbufMeta;
+            NewCustomData data = res == null ? null : new NewCustomData(res.member_player_id, res.command_id, res.updated_data, res.deleted_data);
+            if (res != null && e.errorCode == 0 && PVPGlobal.room != null)
+                AppPlayerInfo.Apply(PVPGlobal.room.customData, res.updated_data, res.deleted_data);
+            PVPGlobal.handlerRegister.roomCustomDataBroadcastHandler?.Invoke(e.errorCode, data);
+        }
+
+        internal static void UpdateMemberCustomDataResponse(ReceivedProtoEventArgs e)
+        {
+            Room_UpdateMemberCustomData_Response res = e.Meta<Room_UpdateMemberCustomData_Response>().protbufMeta;
+            NewCustomData data = res == null ? null : new NewCustomData(PVPGlobal.player.playerId, res.command_id, res.updated_data, res.deleted_data);
+            applyToMember(e, data, res == null ? null : res.updated_data, res == null ? null : res.deleted_data);
+            PVPGlobal.handlerRegister.roomMemberCustomDataResponseHandler?.Invoke(e.errorCode, data);
+        }
+
+        internal static void UpdateMemberCustomDataBroadcast(ReceivedProtoEventArgs e)
+        {
+            Room_UpdateMemberCustomData_Broadcast res = e.Meta<Room_UpdateMemberCustomData_Broadcast>().protbufMeta;
+            NewCustomData data = res == null ? null : new NewCustomData(res.member_player_id, res.command_id, res.updated_data, res.deleted_data);
+            applyToMember(e, data, res == null ? null : res.updated_data, res == null ? null : res.deleted_data);
+            PVPGlobal.handlerRegister.roomMemberCustomDataBroadcastHandler?.Invoke(e.errorCode, data);
+        }
+
+        private static void applyToMember(ReceivedProtoEventArgs e, NewCustomData data, List<Pair> updated, List<string> deleted)
+        {
+            MemberInfo member = data == null || e.errorCode != 0 || PVPGlobal.room == null ? null : PVPGlobal.room.GetMember(data.memberPlayerId);
+            if (member != null)
+                AppPlayerInfo.Apply(member.customData, updated, deleted);
+        }
+    }
+
+    public class RoomNewMessage
+    {
+        public ulong fromPlayerId { get; private set; }
+        public int customCommandId { get; private set; }
+        public byte[] message { get; private set; }
+
+        internal RoomNewMessage(ulong fromPlayerId, int customCommandId, byte[] message)
+        {
+            this.fromPlayerId = fromPlayerId;
+            this.customCommandId = customCommandId;
+            this.message = message;
+        }
+    }
+
+    /// <summary>
+    /// Matching in a lobby. PVPGlobal.lobby is set while a match request is open.
+    /// </summary>
+    public class Lobby
+    {
+        public int lobbyId { get; private set; }
+
+        /// <summary>
+        /// Asks for an opponent whose standard (score) lies in [rangeDown, rangeUp] (-1: any),
+        /// waiting up to waitForMatch seconds. roomMatchOpponentResponseHandler answers at once;
+        /// roomMatchOpponentFinishedBroadcastHandler follows with 0 and PVPGlobal.room set, or with
+        /// 203 when nobody came.
+        /// </summary>
+        public static void OpMatchOpponentWithLobbyId(int lobbyId, int standard, int rangeDown, int rangeUp, int waitForMatch, int clusterId, int versionId)
+        {
+            Lobby lobby = new Lobby();
+            lobby.lobbyId = lobbyId;
+            PVPGlobal.lobby = lobby;
+            Lobby_MatchOpponent_Request request = new Lobby_MatchOpponent_Request();
+            request.lobby_id = lobbyId;
+            request.standard = standard;
+            request.rangeDown = rangeDown;
+            request.rangeUp = rangeUp;
+            request.wait_for_match = waitForMatch;
+            request.cluster_id = clusterId;
+            request.version_id = versionId;
+            Connection.Send(request, "Lobby_MatchOpponent_Response", 0);
+        }
+
+        /// <summary>
+        /// Lobby_CancelMatchOpponent has no protobuf message: the request and reply are empty.
+        /// </summary>
+        public void OpCancelMatchOpnnent(float timeout)
+        {
+            Connection.Send("Lobby_CancelMatchOpponent_Request", null, "Lobby_CancelMatchOpponent_Response", timeout);
+        }
+
+        internal static void MatchOpponentResponse(ReceivedProtoEventArgs e)
+        {
+            Lobby_MatchOpponent_Response res = e.Meta<Lobby_MatchOpponent_Response>().protbufMeta;
+            List<PlayerMiniInfo> infos = new List<PlayerMiniInfo>();
+            if (res != null)
+            {
+                foreach (var p in res.opponent_mini_info)
+                    infos.Add(new PlayerMiniInfo(p));
+                if (e.errorCode == 0 && res.room_info != null)
+                    PVPGlobal.room = new Room(res.room_info, res.app_player_infos);
+            }
+            PVPGlobal.handlerRegister.roomMatchOpponentResponseHandler?.Invoke(e.errorCode, res != null && res.is_match_finished, infos);
+        }
+
+        internal static void MatchOpponentBroadcast(ReceivedProtoEventArgs e)
+        {
+            Lobby_MatchOpponent_Broadcast res = e.Meta<Lobby_MatchOpponent_Broadcast>().protbufMeta;
+            PlayerMiniInfo info = res == null || res.opponent_mini_info == null ? null : new PlayerMiniInfo(res.opponent_mini_info);
+            PVPGlobal.handlerRegister.roomMatchOpponentBroadcastHandler?.Invoke(e.errorCode, info, res == null ? 0 : res.leave_player_id);
+        }
+
+        internal static void MatchOpponentFinishedBroadcast(ReceivedProtoEventArgs e)
+        {
+            Lobby_MatchOpponentFinished_Broadcast res = e.Meta<Lobby_MatchOpponentFinished_Broadcast>().protbufMeta;
+            if (e.errorCode == 0 && res != null && res.room_info != null)
+                PVPGlobal.room = new Room(res.room_info, res.app_player_infos);
+            PVPGlobal.lobby = null;
+            PVPGlobal.handlerRegister.roomMatchOpponentFinishedBroadcastHandler?.Invoke(e.errorCode);
+        }
+    }
+}
+
+namespace PVPSdk.PVP
+{
+    /// <summary>
+    /// One entry of the server's lobby list (LobbyInfo).
+    /// </summary>
+    internal class Lobby
+    {
+        internal int lobbyId;
+        internal string name;
+    }
+}
