@@ -31,8 +31,16 @@ namespace PVPSdk
             get { return Connection.state == SocketClientState.CheckTokened; }
         }
 
+        /// <summary>
+        /// Starts the SDK afresh: any connection is closed and no one is logged in.
+        /// </summary>
         public static void Init(string appKey)
         {
+            Connection.Close();
+            player = null;
+            localAppPlayer = null;
+            room = null;
+            lobby = null;
             PVPGlobal.appKey = appKey;
             Connection.received = received;
             Connection.networkError = () => handlerRegister.gameServerNetworkErrorEventHandler?.Invoke();

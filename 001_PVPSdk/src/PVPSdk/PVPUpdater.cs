@@ -26,19 +26,10 @@ namespace PVPSdk
         void Update()
         {
             Connection.CheckTimeouts();
+            // A handler that throws ends this frame's run; the rest waits for the next frame.
             Action action;
             while (Connection.TryDequeue(out action))
-            {
-                // One failing handler must not hold back the rest of the queue.
-                try
-                {
-                    action();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError(e.ToString());
-                }
-            }
+                action();
         }
 
         internal static byte[] Load(string key)
