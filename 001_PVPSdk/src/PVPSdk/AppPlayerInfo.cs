@@ -160,59 +160,43 @@ namespace PVPSdk
         internal static void UpdateCustomDataResponse(ReceivedProtoEventArgs e)
         {
             AppPlayer_UpdateCustomData_Response res = e.Meta<AppPlayer_UpdateCustomData_Response>().protbufMeta;
-            NewCustomData data = null;
-            if (res != null)
+            LocalAppPlayer local = PVPGlobal.localAppPlayer;
+            if (res != null && e.errorCode == 0 && local != null)
             {
-                data = new NewCustomData(0, res.command_id, res.updated_data, res.deleted_data);
-                LocalAppPlayer local = PVPGlobal.localAppPlayer;
-                if (e.errorCode == 0 && local != null)
-                {
-                    local.customDataNumber = res.custom_data_number;
-                    Apply(local.customData, res.updated_data, res.deleted_data);
-                }
+                local.customDataNumber = res.custom_data_number;
+                Apply(local.customData, res.updated_data, res.deleted_data);
             }
+            // The game's listeners read newData without looking at the code: it is empty on an error.
+            NewCustomData data = new NewCustomData(local == null ? 0 : local.playerId, res == null ? null : res.updated_data);
             PVPGlobal.handlerRegister.appPlayerUpdateCustomDataResponseHandler?.Invoke(e.errorCode, data);
         }
     }
 
     /// <summary>
-    /// Custom data changed by one update: of the local player, the room, or a room member.
+    /// Custom data changed by one update (of the local player, the room, or a room member), and
+    /// the player who made it.
     /// </summary>
     public class NewCustomData
     {
         public ulong memberPlayerId { get; private set; }
-        public int commandId { get; private set; }
         public Dictionary<string, byte[]> newData { get; private set; }
-        public List<string> deletedData { get; private set; }
 
-        internal NewCustomData(ulong memberPlayerId, int commandId, List<Pair> updated, List<string> deleted)
+        internal NewCustomData(ulong memberPlayerId, List<Pair> updated)
         {
             this.memberPlayerId = memberPlayerId;
-            this.commandId = commandId;
             newData = AppPlayerInfo.ToDictionary(updated);
-            deletedData = new List<string>(deleted);
         }
     }
 
     public class UpdateAppPlayerInfoResult
     {
-        public int commandId { get; private set; }
         public int level { get; private set; }
         public int score { get; private set; }
-        public int winTimes { get; private set; }
-        public int loseTimes { get; private set; }
-        public Dictionary<string, byte[]> newData { get; private set; }
-        public List<string> deletedData { get; private set; }
 
         internal UpdateAppPlayerInfoResult(AppPlayer_UpdateInfo_Response res)
         {
-            commandId = res.command_id;
             level = res.level;
             score = res.score;
-            winTimes = res.win_times;
-            loseTimes = res.lose_times;
-            newData = AppPlayerInfo.ToDictionary(res.updated_data);
-            deletedData = new List<string>(res.deleted_data);
         }
     }
 

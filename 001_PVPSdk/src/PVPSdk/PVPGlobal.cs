@@ -1,7 +1,6 @@
 using System;
 using PVPSdk.PVP;
 using PVPSdk.PVP.Handler;
-using PVPProtobuf;
 
 namespace PVPSdk
 {
@@ -57,14 +56,12 @@ namespace PVPSdk
                 case "AppPlayer_UpdateCustomData_Response": LocalAppPlayer.UpdateCustomDataResponse(e); break;
                 case "AppPlayer_UpdateInfo_Response": LocalAppPlayer.UpdateInfoResponse(e); break;
                 case "Lobby_MatchOpponent_Response": Lobby.MatchOpponentResponse(e); break;
-                case "Lobby_MatchOpponent_Broadcast": Lobby.MatchOpponentBroadcast(e); break;
                 case "Lobby_MatchOpponentFinished_Broadcast": Lobby.MatchOpponentFinishedBroadcast(e); break;
                 case "Lobby_CancelMatchOpponent_Response":
                     lobby = null;
                     h.roomCancelMatchOpponentResonseHandler?.Invoke(e.errorCode);
                     break;
                 case "Room_LeaveRoom_Response": Room.LeaveRoomResponse(e); break;
-                case "Room_OtherMemberEnterRoom_Broadcast": Room.OtherMemberEnterRoomBroadcast(e); break;
                 case "Room_OtherMemberLeaveRoom_Broadcast": Room.OtherMemberLeaveRoomBroadcast(e); break;
                 case "Room_NewMessage_Response": Room.NewMessageResponse(e); break;
                 case "Room_NewMessage_Broadcast": Room.NewMessageBroadcast(e); break;
@@ -84,28 +81,17 @@ namespace PVPSdk
                 case "Social_TakeUpChallengeFinished_Broadcast": Social.TakeUpChallengeFinishedBroadcast(e); break;
                 case "Social_OtherCancelChallenge_Broadcast": Social.OtherCancelChallengeBroadcast(e); break;
                 case "Leaderboard_SubmitScore_Response": h.leaderboardSubmitScoreResponseHandler?.Invoke(e.errorCode); break;
-                case "Connection_OtherConnectionJitter_Broadcast":
-                    h.otherConnectionJitterBroadcastHandler?.Invoke(e.errorCode, playerIdOf(e.Meta<Connection_OtherConnectionJitter_Broadcast>().protbufMeta));
-                    break;
-                case "Connection_OtherConnectionLosed_Broadcast":
-                    h.otherConnectionLosedBroadcastHandler?.Invoke(e.errorCode, playerIdOf(e.Meta<Connection_OtherConnectionLosed_Broadcast>().protbufMeta));
-                    break;
-                case "Connection_OtherConnectingRecovery_Broadcast":
-                    h.otherConnectingRecoveryBroadcastHandler?.Invoke(e.errorCode, playerIdOf(e.Meta<Connection_OtherConnectingRecovery_Broadcast>().protbufMeta));
-                    break;
             }
         }
-
-        private static ulong playerIdOf(Connection_OtherConnectionJitter_Broadcast m) { return m == null ? 0 : m.player_id; }
-        private static ulong playerIdOf(Connection_OtherConnectionLosed_Broadcast m) { return m == null ? 0 : m.player_id; }
-        private static ulong playerIdOf(Connection_OtherConnectingRecovery_Broadcast m) { return m == null ? 0 : m.player_id; }
     }
 }
 
 namespace PVPSdk.PVP.Handler
 {
     /// <summary>
-    /// One field per handler delegate; the game adds and removes its callbacks here.
+    /// One field per handler delegate; the game adds and removes its callbacks here. The server
+    /// stand-in sends no connection-state, lobby-list or stranger-search messages, so those fields
+    /// are never fired.
     /// </summary>
     public class HandlerRegister
     {

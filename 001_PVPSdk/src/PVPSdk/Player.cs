@@ -18,8 +18,6 @@ namespace PVPSdk
 
         public ulong playerId { get; private set; }
         public LoginType loginType { get; private set; }
-        public string name { get; private set; }
-        public string avatar { get; private set; }
         public string countryCode { get; private set; }
 
         private string token;
@@ -44,7 +42,7 @@ namespace PVPSdk
             {
                 if (code == 0)
                 {
-                    loggedIn(res.player_id, res.login_type, res.token, res.ip, res.port, res.name, res.avatar, res.country_code, res.server_time);
+                    loggedIn(res.player_id, res.login_type, res.token, res.ip, res.port, res.country_code, res.server_time);
                     if (res.app_guest_access_token != "")
                         info.guest_access_token = res.app_guest_access_token;
                     if (facebookAccessToken != "")
@@ -76,7 +74,7 @@ namespace PVPSdk
             {
                 if (code == 0)
                 {
-                    loggedIn(res.player_id, res.login_type, res.token, res.ip, res.port, res.name, res.avatar, res.country_code, res.server_time);
+                    loggedIn(res.player_id, res.login_type, res.token, res.ip, res.port, res.country_code, res.server_time);
                     saveAutoLoginInfo(info);
                 }
                 PVPGlobal.handlerRegister.autoLoginOrRegisterResponseHandler?.Invoke(code);
@@ -84,7 +82,7 @@ namespace PVPSdk
             });
         }
 
-        private static void loggedIn(ulong playerId, int loginType, string token, string ip, int port, string name, string avatar, string countryCode, double serverTime)
+        private static void loggedIn(ulong playerId, int loginType, string token, string ip, int port, string countryCode, double serverTime)
         {
             Player p = new Player();
             p.playerId = playerId;
@@ -92,8 +90,6 @@ namespace PVPSdk
             p.token = token;
             p.ip = ip;
             p.port = port;
-            p.name = name;
-            p.avatar = avatar;
             p.countryCode = countryCode;
             PVPGlobal.player = p;
             PVPGlobal.lastLoginSuccessTime = serverTime;

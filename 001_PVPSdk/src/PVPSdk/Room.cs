@@ -14,22 +14,16 @@ namespace PVPSdk
         public class MemberInfo
         {
             public ulong playerId { get; internal set; }
-            public int category { get; internal set; }
-            public bool isLeave { get; internal set; }
             public Dictionary<string, byte[]> customData { get; internal set; }
 
             internal MemberInfo(RoomInfo.MemberInfo m)
             {
                 playerId = m.player_id;
-                category = m.category;
-                isLeave = m.is_leave != 0;
                 customData = AppPlayerInfo.ToDictionary(m.custom_data);
             }
         }
 
         public string roomId { get; private set; }
-        public string name { get; private set; }
-        public int state { get; private set; }
         // The members' player ids in the order the server drew; the first one begins.
         public List<ulong> randomSequence { get; private set; }
         public Dictionary<string, byte[]> customData { get; private set; }
@@ -40,8 +34,6 @@ namespace PVPSdk
         internal Room(RoomInfo info, List<PVPProtobuf.AppPlayerInfo> players)
         {
             roomId = info.room_id;
-            name = info.name;
-            state = info.state;
             randomSequence = new List<ulong>(info.random_sequence);
             customData = AppPlayerInfo.ToDictionary(info.custom_data);
             memberInfos = new List<MemberInfo>();
@@ -118,28 +110,10 @@ namespace PVPSdk
             PVPGlobal.handlerRegister.leaveRoomResponseHandler?.Invoke(e.errorCode);
         }
 
-        internal static void OtherMemberEnterRoomBroadcast(ReceivedProtoEventArgs e)
-        {
-            Room_OtherMemberEnterRoom_Broadcast res = e.Meta<Room_OtherMemberEnterRoom_Broadcast>().protbufMeta;
-            List<MemberInfo> members = new List<MemberInfo>();
-            if (res != null)
-            {
-                foreach (var m in res.new_member_info)
-                    members.Add(new MemberInfo(m));
-                if (e.errorCode == 0 && PVPGlobal.room != null)
-                    PVPGlobal.room.memberInfos.AddRange(members);
-            }
-            PVPGlobal.handlerRegister.otherMemberEnterRoomBroadcastHandler?.Invoke(e.errorCode, members);
-        }
-
         internal static void OtherMemberLeaveRoomBroadcast(ReceivedProtoEventArgs e)
         {
             Room_OtherMemberLeaveRoom_Broadcast res = e.Meta<Room_OtherMemberLeaveRoom_Broadcast>().protbufMeta;
-            ulong playerId = res == null ? 0 : res.member_player_id;
-            MemberInfo member = PVPGlobal.room == null ? null : PVPGlobal.room.GetMember(playerId);
-            if (member != null)
-                member.isLeave = true;
-            PVPGlobal.handlerRegister.otherMemberLeaveRoomBroadcastHandler?.Invoke(e.errorCode, playerId);
+            PVPGlobal.handlerRegister.otherMemberLeaveRoomBroadcastHandler?.Invoke(e.errorCode, res == null ? 0 : res.member_player_id);
         }
 
         internal static void NewMessageResponse(ReceivedProtoEventArgs e)
@@ -159,40 +133,40 @@ namespace PVPSdk
         internal static void UpdateRoomCustomDataResponse(ReceivedProtoEventArgs e)
         {
             Room_UpdateRoomCustomData_Response res = e.Meta<Room_UpdateRoomCustomData_Response>().protbufMeta;
-            NewCustomData data = res == null ? null : new NewCustomData(PVPGlobal.player.playerId, res.command_id, res.updated_data, res.deleted_data);
             if (res != null && e.errorCode == 0 && PVPGlobal.room != null)
                 AppPlayerInfo.Apply(PVPGlobal.room.customData, res.updated_data, res.deleted_data);
-            PVPGlobal.handlerRegister.roomCustomDataResponseHandler?.Invoke(e.errorCode, data);
+            PVPGlobal.handlerRegister.roomCustomDataResponseHandler?.Invoke(e.errorCode, new NewCustomData(PVPGlobal.player.playerId, res == null ? null : res.updated_data));
         }
 
         internal static void UpdateRoomCustomDataBroadcast(ReceivedProtoEventArgs e)
         {
             Room_UpdateRoomCustomData_Broadcast res = e.Meta<Room_UpdateRoomCustomData_Broadcast>().protbufMeta;
-            NewCustomData data = res == null ? null : new NewCustomData(res.member_player_id, res.command_id, res.updated_data, res.deleted_data);
             if (res != null && e.errorCode == 0 && PVPGlobal.room != null)
                 AppPlayerInfo.Apply(PVPGlobal.room.customData, res.updated_data, res.deleted_data);
-            PVPGlobal.handlerRegister.roomCustomDataBroadcastHandler?.Invoke(e.errorCode, data);
+            PVPGlobal.handlerRegister.roomCustomDataBroadcastHandler?.Invoke(e.errorCode, new NewCustomData(res == null ? 0 : res.member_player_id, res == null ? null : res.updated_data));
         }
 
         internal static void UpdateMemberCustomDataResponse(ReceivedProtoEventArgs e)
         {
             Room_UpdateMemberCustomData_Response res = e.Meta<Room_UpdateMemberCustomData_Response>().protbufMeta;
-            NewCustomData data = res == null ? null : new NewCustomData(PVPGlobal.player.playerId, res.command_id, res.updated_data, res.deleted_data);
-            applyToMember(e, data, res == null ? null : res.updated_data, res == null ? null : res.deleted_data);
-            PVPGlobal.handlerRegister.roomMemberCustomDataResponseHandler?.Invoke(e.errorCode, data);
+            ulong playerId = PVPGlobal.player.playerId;
+            if (res != null && e.errorCode == 0)
+                applyToMember(playerId, res.updated_data, res.deleted_data);
+            PVPGlobal.handlerRegister.roomMemberCustomDataResponseHandler?.Invoke(e.errorCode, new NewCustomData(playerId, res == null ? null : res.updated_data));
         }
 
         internal static void UpdateMemberCustomDataBroadcast(ReceivedProtoEventArgs e)
         {
             Room_UpdateMemberCustomData_Broadcast res = e.Meta<Room_UpdateMemberCustomData_Broadcast>().protbufMeta;
-            NewCustomData data = res == null ? null : new NewCustomData(res.member_player_id, res.command_id, res.updated_data, res.deleted_data);
-            applyToMember(e, data, res == null ? null : res.updated_data, res == null ? null : res.deleted_data);
-            PVPGlobal.handlerRegister.roomMemberCustomDataBroadcastHandler?.Invoke(e.errorCode, data);
+            ulong playerId = res == null ? 0 : res.member_player_id;
+            if (res != null && e.errorCode == 0)
+                applyToMember(playerId, res.updated_data, res.deleted_data);
+            PVPGlobal.handlerRegister.roomMemberCustomDataBroadcastHandler?.Invoke(e.errorCode, new NewCustomData(playerId, res == null ? null : res.updated_data));
         }
 
-        private static void applyToMember(ReceivedProtoEventArgs e, NewCustomData data, List<Pair> updated, List<string> deleted)
+        private static void applyToMember(ulong playerId, List<Pair> updated, List<string> deleted)
         {
-            MemberInfo member = data == null || e.errorCode != 0 || PVPGlobal.room == null ? null : PVPGlobal.room.GetMember(data.memberPlayerId);
+            MemberInfo member = PVPGlobal.room == null ? null : PVPGlobal.room.GetMember(playerId);
             if (member != null)
                 AppPlayerInfo.Apply(member.customData, updated, deleted);
         }
@@ -261,13 +235,6 @@ namespace PVPSdk
                     PVPGlobal.room = new Room(res.room_info, res.app_player_infos);
             }
             PVPGlobal.handlerRegister.roomMatchOpponentResponseHandler?.Invoke(e.errorCode, res != null && res.is_match_finished, infos);
-        }
-
-        internal static void MatchOpponentBroadcast(ReceivedProtoEventArgs e)
-        {
-            Lobby_MatchOpponent_Broadcast res = e.Meta<Lobby_MatchOpponent_Broadcast>().protbufMeta;
-            PlayerMiniInfo info = res == null || res.opponent_mini_info == null ? null : new PlayerMiniInfo(res.opponent_mini_info);
-            PVPGlobal.handlerRegister.roomMatchOpponentBroadcastHandler?.Invoke(e.errorCode, info, res == null ? 0 : res.leave_player_id);
         }
 
         internal static void MatchOpponentFinishedBroadcast(ReceivedProtoEventArgs e)

@@ -191,9 +191,6 @@ namespace PVPSdk.PVP
         public string facebookUid { get; private set; }
         public string name { get; private set; }
         public string avatar { get; private set; }
-        public string countryCode { get; private set; }
-        public SocialSourceFromType sourceFrom { get; private set; }
-        public bool isInstalled { get; private set; }
         public string playerInfoAccessToken { get; private set; }
 
         internal SocialFriend(PVPProtobuf.Social_Friend f)
@@ -202,9 +199,6 @@ namespace PVPSdk.PVP
             facebookUid = f.facebook_uid;
             name = f.name;
             avatar = f.avatar;
-            countryCode = f.country_code;
-            sourceFrom = (SocialSourceFromType)f.source_from;
-            isInstalled = f.is_installed;
             playerInfoAccessToken = f.player_info_access_token;
         }
     }
@@ -232,18 +226,10 @@ namespace PVPSdk.PVP
     public class SocialChallengeInfo
     {
         public string key { get; private set; }
-        public int lobbyId { get; private set; }
-        public ulong challengePlayerId { get; private set; }
-        public string challengeName { get; private set; }
-        public string challengeAvatar { get; private set; }
 
         internal SocialChallengeInfo(PVPProtobuf.Social_ReceivedChallenge_Broadcast c)
         {
             key = c.key;
-            lobbyId = c.lobby_id;
-            challengePlayerId = c.challenge_player_id;
-            challengeName = c.challenge_name;
-            challengeAvatar = c.challenge_avatar;
         }
     }
 }

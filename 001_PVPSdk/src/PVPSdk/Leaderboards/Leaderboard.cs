@@ -45,30 +45,13 @@ namespace PVPSdk.Leaderboards
 {
     public class LeaderboardData
     {
-        public string id { get; private set; }
-        public SpatialDimension spatialDimension { get; private set; }
-        public TimeDimension timeDimension { get; private set; }
         public List<LeaderboardMemberinfo> list { get; private set; }
-        public int remainingTime { get; private set; }
-        public int offset { get; private set; }
-        public int nextOffset { get; private set; }
-        public int leagueId { get; private set; }
 
         internal LeaderboardData(Leaderboard_GetList_Response res)
         {
-            if (res.meta != null)
-            {
-                id = res.meta.id;
-                spatialDimension = (SpatialDimension)res.meta.spatial_dimension;
-                timeDimension = (TimeDimension)res.meta.time_dimension;
-            }
             list = new List<LeaderboardMemberinfo>();
             foreach (var m in res.member_infos)
                 list.Add(new LeaderboardMemberinfo(m));
-            remainingTime = res.remaining_time;
-            offset = res.offset;
-            nextOffset = res.next_offset;
-            leagueId = res.league_id;
         }
     }
 
@@ -83,8 +66,6 @@ namespace PVPSdk.Leaderboards
         public int score { get; private set; }
         public string countryCode { get; private set; }
         public int level { get; private set; }
-        public int winTimes { get; private set; }
-        public int loseTimes { get; private set; }
         public uint order { get; private set; }
         public string playerInfoAccessToken { get; private set; }
 
@@ -96,8 +77,6 @@ namespace PVPSdk.Leaderboards
             score = m.score;
             countryCode = m.country_code;
             level = m.level;
-            winTimes = m.win_times;
-            loseTimes = m.lose_times;
             order = m.order;
             playerInfoAccessToken = m.player_info_access_token;
         }
