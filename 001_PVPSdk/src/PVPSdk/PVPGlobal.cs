@@ -1,6 +1,7 @@
 using System;
 using PVPSdk.PVP;
 using PVPSdk.PVP.Handler;
+using PVPProtobuf;
 
 namespace PVPSdk
 {
@@ -81,6 +82,12 @@ namespace PVPSdk
                 case "Social_TakeUpChallengeFinished_Broadcast": Social.TakeUpChallengeFinishedBroadcast(e); break;
                 case "Social_OtherCancelChallenge_Broadcast": Social.OtherCancelChallengeBroadcast(e); break;
                 case "Leaderboard_SubmitScore_Response": h.leaderboardSubmitScoreResponseHandler?.Invoke(e.errorCode); break;
+                case "Connection_OtherConnectionLosed_Broadcast":
+                    h.otherConnectionLosedBroadcastHandler?.Invoke(e.errorCode, e.Meta<Connection_OtherConnectionLosed_Broadcast>().protbufMeta?.player_id ?? 0);
+                    break;
+                case "Connection_OtherConnectingRecovery_Broadcast":
+                    h.otherConnectingRecoveryBroadcastHandler?.Invoke(e.errorCode, e.Meta<Connection_OtherConnectingRecovery_Broadcast>().protbufMeta?.player_id ?? 0);
+                    break;
             }
         }
     }
@@ -89,9 +96,8 @@ namespace PVPSdk
 namespace PVPSdk.PVP.Handler
 {
     /// <summary>
-    /// One field per handler delegate; the game adds and removes its callbacks here. The server
-    /// stand-in sends no connection-state, lobby-list or stranger-search messages, so those fields
-    /// are never fired.
+    /// One field per handler delegate; the game adds and removes its callbacks here. Fields whose
+    /// message the SDK does not handle (lobby list, stranger search, billing, ...) are never fired.
     /// </summary>
     public class HandlerRegister
     {

@@ -162,25 +162,6 @@ namespace PVPSdk
             PVPGlobal.handlerRegister.socialOtherCancelChallengeBroadcastHandler?.Invoke(e.errorCode, res == null ? null : res.key, res == null ? 0 : res.challenge_player_id);
         }
     }
-
-    /// <summary>
-    /// Purchase receipts checked by the server (HTTP Payment/CheckGooglePlayBilling);
-    /// paymentCheckGooglePlayBillingHandler gets whether the purchase is valid.
-    /// </summary>
-    public static class Payment
-    {
-        public static void OpCheckGooglePlayBilling(string inappPurchaseData, string inappDataSignature, float timeout = 5f)
-        {
-            PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Request request = new PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Request();
-            request.app_key = PVPGlobal.appKey;
-            request.inapp_purchase_data = inappPurchaseData;
-            request.inapp_data_signature = inappDataSignature;
-            Connection.Post<PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Request, PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Response>(request, timeout, (code, res) =>
-            {
-                PVPGlobal.handlerRegister.paymentCheckGooglePlayBillingHandler?.Invoke(code, res != null && res.is_verified != 0, res == null ? inappPurchaseData : res.inapp_purchase_data);
-            });
-        }
-    }
 }
 
 namespace PVPSdk.PVP
