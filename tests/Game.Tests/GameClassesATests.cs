@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The game's classes that the part-A gaps (enums, interfaces, config tables) brought into the build.
+public class GameClassesATests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "game-a-tests-" + Guid.NewGuid().ToString("N"));
+
+	public GameClassesATests()
+	{
+		EngineLoop.Reset();
+		Directory.CreateDirectory(Path.Combine(dir, "StreamingAssets"));
+		Application.dataPath = dir;
+		Application.streamingAssetsPath = Path.Combine(dir, "StreamingAssets");
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Reset();
+		Directory.Delete(dir, true);
+	}
+
+	static T Add<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	[Fact]
+	public void LaunchLoadsTheConfigDataBeforeTheMainScene()
+	{
+		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "AssetBundle"),
+			@"{ ""AssetBundleManifest"": { ""type"": ""AssetBundleManifest"", ""bundles"": { ""configdata"": [] } } }");
+		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "configdata"),
+			@"{ ""Assets/Prefabs/RuntimeConfigData.prefab"": { ""type"": ""GameObject"", ""name"": ""RuntimeConfigData"" } }");
+
+		GameObject launch = new GameObject("Launch");
+		launch.SetActive(false);
+		HotfixResourceUpdater hotfix = launch.AddComponent<HotfixResourceUpdater>();
+		hotfix.enabled = false;	// done from Awake; its Start would ask the hotfix server
+		LaunchFinisher finisher = launch.AddComponent<LaunchFinisher>();
+		finisher.updateProgress = Add<Image>("Progress");
+		finisher.percentText = Add<Text>("Percent");
+		RuntimeGameConfigInitializer initializer = launch.AddComponent<RuntimeGameConfigInitializer>();
+		initializer.launchFinisher = finisher;
+		initializer.hotfixUpdater = hotfix;
+		launch.SetActive(true);
+
+		string scene = null;
+		bool configLoaded = false;
+		EngineLoop.SceneLoader = s => { scene = s; configLoaded = initializer.Done(); };
+		Assert.True(EngineLoop.RunUntil(() => scene != null, 10f));
+		Assert.Equal("Main", scene);
+		Assert.True(configLoaded);
+		Assert.Equal("100%", finisher.percentText.text);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void ButtonsPlayTheTapSoundAndSoundsAreFoundByName()
+	{
+		GameObject root = new GameObject("GameSound");
+		AudioSource tap = Add<AudioSource>("Tap");
+		AudioSource bgm = Add<AudioSource>("BGM");
+		tap.transform.SetParent(root.transform);
+		bgm.transform.SetParent(root.transform);
+		root.AddComponent<GameSound>();
+
+		Add<TapSound>("Button").Play();
+		Assert.True(tap.isPlaying);
+		Assert.False(bgm.isPlaying);
+
+		GameSound.Play(GameSoundType.BGM);
+		Assert.True(bgm.isPlaying);
+		GameSound.Stop(GameSoundType.BGM);
+		Assert.False(bgm.isPlaying);
+	}
+
+	[Fact]
+	public void TheChosenLanguagePicksTheTextColumnAndIsKept()
+	{
+		TextConfigTable table = ScriptableObject.CreateInstance<TextConfigTable>();
+		table.configs = new[] { new TextConfig { id = 1, enUS = "Play", esES = "Jugar", zhCN = "开始", zhTW = "開始", ptPT = "Jogar", ptBR = "Jogar!" } };
+
+		LanguageData.currentLanguage = GameLanguage.SPANISH;
+		Assert.Equal("Jugar", table.GetText(1));
+		Assert.Equal("Español", LanguageData.currentLanguageName);
+		Assert.Equal((int)GameLanguage.SPANISH, PlayerPrefs.GetInt("LanguageSetting"));
+
+		LanguageData.currentLanguage = GameLanguage.CHINESE_TRADITIONAL;
+		Assert.Equal("開始", table.GetText(1));
+		LanguageData.currentLanguage = GameLanguage.PORTUGUESE_BRAZIL;
+		Assert.Equal("Jogar!", table.GetText(1));
+		// An unknown id is logged and shows nothing.
+		Assert.Equal(string.Empty, table.GetText(2));
+		LanguageData.currentLanguage = GameLanguage.ENGLISH;
+	}
+
+	[Fact]
+	public void TheShopListsChipAndGoldOffersByWeight()
+	{
+		ShopConfigTable table = ScriptableObject.CreateInstance<ShopConfigTable>();
+		table.configs = new[] {
+			new ShopConfig { id = 1, type = "Chip", weight = 3, finalPrice = 5000, storeIdentifier = "chip.big" },
+			new ShopConfig { id = 2, type = "Gold", weight = 1, finalPrice = 20, storeIdentifier = "gold.small" },
+			new ShopConfig { id = 3, type = "Chip", weight = 1, finalPrice = 1000, storeIdentifier = "chip.small" },
+			new ShopConfig { id = 4, type = "chip", weight = 0, finalPrice = 1, storeIdentifier = "chip.wrong" },
+		};
+
+		var chips = table.GetChipConfigs();
+		chips.Sort(ShopConfig.WeightAscending);
+		Assert.Equal(new[] { "chip.small", "chip.big" }, chips.Select(c => c.storeIdentifier));
+		Assert.Equal(new GameMoney(1000, 0), chips[0].product);
+
+		var gold = table.GetGoldConfigs();
+		Assert.Equal(new GameMoney(0, 20), Assert.Single(gold).product);
+
+		Assert.Equal(3, table.GetConfigByStoreIdentifier("chip.small").id);
+		Assert.Throws<Exception>(() => table.GetConfigByStoreIdentifier("none"));
+	}
+}
