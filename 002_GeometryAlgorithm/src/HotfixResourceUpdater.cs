@@ -29,8 +29,10 @@ public class HotfixResourceUpdater : MonoBehaviour, ILaunchTask
 	IEnumerator hotfixUpdate()
 	{
 		HotfixUpdateResource res = new HotfixUpdateResource();
-		string versionURL = "http://203.0.113.10:8080/asset/version";
-		string getDownloadURL = string.Format("http://203.0.113.10:8080/asset/newurl?v={0}",res.version);
+		// The hotfix server's address, e.g. "http://127.0.0.1:8080/", from the setting HOTFIX_URI.
+		string hotfixURI = System.Environment.GetEnvironmentVariable("HOTFIX_URI");
+		string versionURL = hotfixURI + "asset/version";
+		string getDownloadURL = string.Format(hotfixURI + "asset/newurl?v={0}",res.version);
 
 		// Fetch the latest version number.
 		WebRequest request;
