@@ -1,0 +1,49 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Starts the game server stand-in (stubs/GameServer) as its own process on free loopback ports, for one
+// test class; it stops with the class.
+public class GameServerProcess : IDisposable
+{
+	readonly Process process;
+
+	public string httpUri { get; private set; }
+	public int socketPort { get; private set; }
+	public string hotfixDir { get; private set; }
+
+	public GameServerProcess()
+	{
+		// tests/Game.Tests/bin/<Configuration>/net10.0/ -> stubs/GameServer/bin/<Configuration>/net10.0/GameServer.dll
+		DirectoryInfo tfm = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+		string root = tfm.Parent.Parent.Parent.Parent.Parent.FullName;
+		string dll = Path.Combine(root, "stubs", "GameServer", "bin", tfm.Parent.Name, tfm.Name, "GameServer.dll");
+		hotfixDir = Path.Combine(Path.GetTempPath(), "gameserver-hotfix-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(hotfixDir);
+		ProcessStartInfo start = new ProcessStartInfo("dotnet");
+		foreach (string arg in new[] { "exec", dll, "--http-port", "0", "--socket-port", "0", "--hotfix", hotfixDir })
+			start.ArgumentList.Add(arg);
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		start.UseShellExecute = false;
+		process = Process.Start(start);
+		// "GameServer http://127.0.0.1:H/ socket 127.0.0.1:S"
+		string[] ready = process.StandardOutput.ReadLine().Split(' ');
+		httpUri = ready[1];
+		socketPort = int.Parse(ready[3].Split(':')[1]);
+	}
+
+	// The test's approval of one purchase: only then does the billing check answer valid.
+	public void Approve(string purchaseData)
+	{
+		process.StandardInput.WriteLine("approve " + purchaseData);
+		process.StandardInput.Flush();
+	}
+
+	public void Dispose()
+	{
+		process.Kill();
+		process.WaitForExit();
+		Directory.Delete(hotfixDir, true);
+	}
+}
