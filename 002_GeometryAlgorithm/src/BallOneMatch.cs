@@ -716,7 +716,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 	{
 		if (isLocalPlayerTurn || isOfflineMatch)
 		{
-			SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation.ShowSightLine(Vector3.zero, isFindPower: true);
+			SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation.ShowSightLine(Vector3.zero, localPlayerOperation: true);
 			if (SingleClass<FightMgr>.GetInstance().battleConfig.IsBeginnerTable())
 			{
 				AIBrain.AutoAimInBag();

@@ -103,7 +103,7 @@ public class QuestManager {
 		return false;
 	}
 
-	public void Increment(QuestType type, int value, int key1 = -1, int key2 = -1, int key3 = -1)
+	public void Increment(QuestType type, int value = 1, int key1 = -1, int key2 = -1, int key3 = -1)
 	{
 		if (this._lastRefreshQuests == null)
 			return;
