@@ -51,7 +51,9 @@ namespace UnityEngine
 				string scene = pendingScene;
 				pendingScene = null;
 				Scene.DestroyScene();
-				if (SceneLoader != null) SceneLoader(scene);
+				BeginScene();
+				try { if (SceneLoader != null) SceneLoader(scene); }
+				finally { EndScene(); }
 			}
 			if (quitRequested && !hasQuit)
 				Quit();
@@ -70,7 +72,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Moves the clock on (Time.time and realtimeSinceStartup), as if the seconds had passed.
+		// Moves game time (Time.time, which WaitForSeconds counts) on by the seconds; realtimeSinceStartup stays real.
 		public static void Skip(float seconds) { Time.Skip(seconds); }
 
 		public static void Focus(bool focus)
@@ -93,6 +95,20 @@ namespace UnityEngine
 			Scene.ProcessDestroyQueue();
 		}
 
+		// Objects built between BeginScene and EndScene get Awake and OnEnable at EndScene, once all of them exist, as
+		// in a scene load. SceneLoader runs inside such a pair.
+		public static void BeginScene() { if (Scene.deferred == null) Scene.deferred = new List<MonoBehaviour>(); }
+
+		public static void EndScene()
+		{
+			List<MonoBehaviour> list = Scene.deferred;
+			Scene.deferred = null;
+			if (list == null) return;
+			foreach (MonoBehaviour b in new HashSet<MonoBehaviour>(list))
+				if (b.m_GameObject.activeInHierarchy)
+					Scene.Activate(b);
+		}
+
 		// A GameObject that stands for a prefab that is not written (PLAN.md's placeholder rule).
 		public static void MarkPlaceholder(GameObject go) { go.m_Placeholder = true; }
 
@@ -107,6 +123,8 @@ namespace UnityEngine
 			Scene.objects.Clear();
 			Scene.behaviours.Clear();
 			Scene.destroyQueue.Clear();
+			Scene.deferred = null;
+			Scene.loadingAsset = 0;
 			coroutines.Clear();
 			exceptions.Clear();
 			pendingScene = null;
@@ -200,12 +218,12 @@ namespace UnityEngine
 	public static class Time
 	{
 		static Stopwatch clock = Stopwatch.StartNew();
-		static double skipped, lastFrame;
+		static double lastFrame;
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)(clock.Elapsed.TotalSeconds + skipped); } }
+		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
 		// deltaTime is the real time since the last frame, at most 1/3 s (Unity's maximumDeltaTime).
 		internal static void BeginFrame()
@@ -217,12 +235,12 @@ namespace UnityEngine
 			frameCount++;
 		}
 
-		internal static void Skip(float seconds) { skipped += seconds; time += seconds; }
+		internal static void Skip(float seconds) { time += seconds; }
 
 		internal static void Reset()
 		{
 			clock = Stopwatch.StartNew();
-			skipped = lastFrame = 0;
+			lastFrame = 0;
 			time = deltaTime = 0f;
 			frameCount = 0;
 		}

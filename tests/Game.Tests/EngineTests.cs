@@ -62,4 +62,60 @@ public class EngineTests : IDisposable
 		Assert.False(called);
 		Assert.Empty(EngineLoop.exceptions);
 	}
+
+	[Fact]
+	public void LoadingDotsStepOnScaledTimeFromStart()
+	{
+		// RequireComponent brings the Text; Start (before the first Update) starts the coroutine.
+		GameObject go = new GameObject("Loading");
+		go.AddComponent<INGDot>();
+		UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
+		string seen = "";
+		EngineLoop.Frame();
+		for (int i = 0; i < 5; i++)
+		{
+			EngineLoop.Skip(0.75f);
+			EngineLoop.Frame();
+			seen += "[" + text.text + "]";
+		}
+		Assert.Equal("[.][..][...][][.]", seen);
+
+		// Deactivating the object stops its coroutine, as in Unity.
+		go.SetActive(false);
+		go.SetActive(true);
+		EngineLoop.Skip(0.75f);
+		EngineLoop.Frame();
+		Assert.Equal(".", text.text);
+	}
+
+	class Task : ILaunchTask
+	{
+		public bool done;
+		public bool Done() { return done; }
+	}
+
+	[Fact]
+	public void LaunchFinisherFillsItsBarAndHandsMainToTheSceneLoader()
+	{
+		// The boot scene's finisher stands for an unwritten prefab: its Image and Text are placeholders.
+		string loaded = null;
+		EngineLoop.SceneLoader = s => loaded = s;
+		EngineLoop.BeginScene();
+		GameObject boot = new GameObject("LaunchFinisher");
+		EngineLoop.MarkPlaceholder(boot);
+		LaunchFinisher finisher = boot.AddComponent<LaunchFinisher>();
+		EngineLoop.EndScene();
+		Task task = new Task();
+		finisher.RegisterTask(task);
+
+		for (int i = 0; i < 10; i++) EngineLoop.Frame();
+		Assert.Equal("0%", finisher.percentText.text);
+		Assert.Null(loaded);
+
+		task.done = true;
+		Assert.True(EngineLoop.RunUntil(() => loaded != null, 5f));
+		Assert.Equal("Main", loaded);
+		Assert.Equal("100%", finisher.percentText.text);
+		Assert.True(boot == null);
+	}
 }
