@@ -67,7 +67,7 @@ public class WheelSpinPanel : MonoBehaviour
             time += Time.deltaTime;
             float t = Mathf.Clamp01(time / spinTime);
             float angle = target * (1 - (1 - t) * (1 - t));
-            wheel.localRotation = Quaternion.AngleAxis(-angle, Vector3.forward);
+            wheel.localRotation = Quaternion.AngleAxis(-angle, new Vector3(0f, 0f, 1f));
             yield return null;
         }
 
