@@ -21,8 +21,9 @@ namespace UnityEngine
 		[SerializeField] bool m_Mute;
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
 		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-		public void Play() { }
-		public void Stop() { }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour { }
