@@ -18,7 +18,7 @@ public class PrefabCollection : ScriptableObject
         if (_dic == null)
         {
             _dic = new Dictionary<string, GameObject>();
-            foreach (GameObject prefab in prefabs)
+            foreach (GameObject prefab in prefabs ?? new GameObject[0])
             {
                 if (prefab != null)
                 {

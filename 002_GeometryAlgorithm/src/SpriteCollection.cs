@@ -17,7 +17,7 @@ public class SpriteCollection : ScriptableObject
             if (_dic == null)
             {
                 _dic = new Dictionary<string, Sprite>();
-                foreach (Sprite sprite in sprites)
+                foreach (Sprite sprite in sprites ?? new Sprite[0])
                 {
                     if (sprite != null)
                     {
