@@ -172,20 +172,6 @@ namespace PVPSdk
         }
     }
 
-    public class RoomNewMessage
-    {
-        public ulong fromPlayerId { get; private set; }
-        public int customCommandId { get; private set; }
-        public byte[] message { get; private set; }
-
-        internal RoomNewMessage(ulong fromPlayerId, int customCommandId, byte[] message)
-        {
-            this.fromPlayerId = fromPlayerId;
-            this.customCommandId = customCommandId;
-            this.message = message;
-        }
-    }
-
     /// <summary>
     /// Matching in a lobby. PVPGlobal.lobby is set while a match request is open.
     /// </summary>
@@ -250,6 +236,20 @@ namespace PVPSdk
 
 namespace PVPSdk.PVP
 {
+    public class RoomNewMessage
+    {
+        public ulong fromPlayerId { get; private set; }
+        public int customCommandId { get; private set; }
+        public byte[] message { get; private set; }
+
+        internal RoomNewMessage(ulong fromPlayerId, int customCommandId, byte[] message)
+        {
+            this.fromPlayerId = fromPlayerId;
+            this.customCommandId = customCommandId;
+            this.message = message;
+        }
+    }
+
     /// <summary>
     /// One entry of the server's lobby list (LobbyInfo).
     /// </summary>
