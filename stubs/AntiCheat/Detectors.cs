@@ -1,6 +1,6 @@
 // Stands in for Anti-Cheat Toolkit's detectors (CodeStage.AntiCheat.Detectors). StartDetection puts the detector
 // on a hidden object that the engine's frame loop updates; the callback fires once, and only when a cheat is
-// measured: SpeedHackDetector when the game clock (Time.realtimeSinceStartup) runs ahead of the wall clock,
+// measured: SpeedHackDetector when the game clock (Time.time) runs ahead of the wall clock,
 // InjectionDetector when an assembly is loaded that the game did not ship (neither a platform assembly nor a file
 // beside the game's own).
 using System;
@@ -49,14 +49,14 @@ namespace CodeStage.AntiCheat.Detectors
         public static void StartDetection(Action callback)
         {
             SpeedHackDetector d = Create<SpeedHackDetector>(callback);
-            d.lastGame = Time.realtimeSinceStartup;
+            d.lastGame = Time.time;
         }
 
         void Update()
         {
             double nowWall = wall.Elapsed.TotalSeconds;
             if (nowWall - lastWall < interval) return;
-            float nowGame = Time.realtimeSinceStartup;
+            float nowGame = Time.time;
             double gain = (nowGame - lastGame) - (nowWall - lastWall);
             lastGame = nowGame;
             lastWall = nowWall;
