@@ -27,4 +27,8 @@ public enum GameSoundType
 	CollideRailMedium,
 	CollideRailLow,
 	CollideRailTiny,
+	CollideBallHigh,
+	CollideBallMedium,
+	CollideBallLow,
+	CollideBallTiny,
 }

@@ -123,7 +123,7 @@ public class MatchNetwork
         PVPGlobal.room.OpSendMessage((int)command, stream.ToArray());
     }
 
-    private void roomNewMessageBroadcast(int errorCode, PVPSdk.PVP.RoomNewMessage m)
+    private void roomNewMessageBroadcast(int errorCode, RoomNewMessage m)
     {
         if (errorCode != 0 || m == null)
         {

@@ -31,7 +31,7 @@ public class SightLine
         }
         else
         {
-            sightPosition = Vector3.Lerp(sightPosition, targetPosition, MOVE_RATE);
+            sightPosition += (targetPosition - sightPosition) * MOVE_RATE;
         }
         TriggerUpdate();
     }
