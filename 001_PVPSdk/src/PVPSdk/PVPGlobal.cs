@@ -57,14 +57,12 @@ namespace PVPSdk
                 case "AppPlayer_UpdateCustomData_Response": LocalAppPlayer.UpdateCustomDataResponse(e); break;
                 case "AppPlayer_UpdateInfo_Response": LocalAppPlayer.UpdateInfoResponse(e); break;
                 case "Lobby_MatchOpponent_Response": Lobby.MatchOpponentResponse(e); break;
-                case "Lobby_MatchOpponent_Broadcast": Lobby.MatchOpponentBroadcast(e); break;
                 case "Lobby_MatchOpponentFinished_Broadcast": Lobby.MatchOpponentFinishedBroadcast(e); break;
                 case "Lobby_CancelMatchOpponent_Response":
                     lobby = null;
                     h.roomCancelMatchOpponentResonseHandler?.Invoke(e.errorCode);
                     break;
                 case "Room_LeaveRoom_Response": Room.LeaveRoomResponse(e); break;
-                case "Room_OtherMemberEnterRoom_Broadcast": Room.OtherMemberEnterRoomBroadcast(e); break;
                 case "Room_OtherMemberLeaveRoom_Broadcast": Room.OtherMemberLeaveRoomBroadcast(e); break;
                 case "Room_NewMessage_Response": Room.NewMessageResponse(e); break;
                 case "Room_NewMessage_Broadcast": Room.NewMessageBroadcast(e); break;
@@ -84,28 +82,22 @@ namespace PVPSdk
                 case "Social_TakeUpChallengeFinished_Broadcast": Social.TakeUpChallengeFinishedBroadcast(e); break;
                 case "Social_OtherCancelChallenge_Broadcast": Social.OtherCancelChallengeBroadcast(e); break;
                 case "Leaderboard_SubmitScore_Response": h.leaderboardSubmitScoreResponseHandler?.Invoke(e.errorCode); break;
-                case "Connection_OtherConnectionJitter_Broadcast":
-                    h.otherConnectionJitterBroadcastHandler?.Invoke(e.errorCode, playerIdOf(e.Meta<Connection_OtherConnectionJitter_Broadcast>().protbufMeta));
-                    break;
                 case "Connection_OtherConnectionLosed_Broadcast":
-                    h.otherConnectionLosedBroadcastHandler?.Invoke(e.errorCode, playerIdOf(e.Meta<Connection_OtherConnectionLosed_Broadcast>().protbufMeta));
+                    h.otherConnectionLosedBroadcastHandler?.Invoke(e.errorCode, e.Meta<Connection_OtherConnectionLosed_Broadcast>().protbufMeta?.player_id ?? 0);
                     break;
                 case "Connection_OtherConnectingRecovery_Broadcast":
-                    h.otherConnectingRecoveryBroadcastHandler?.Invoke(e.errorCode, playerIdOf(e.Meta<Connection_OtherConnectingRecovery_Broadcast>().protbufMeta));
+                    h.otherConnectingRecoveryBroadcastHandler?.Invoke(e.errorCode, e.Meta<Connection_OtherConnectingRecovery_Broadcast>().protbufMeta?.player_id ?? 0);
                     break;
             }
         }
-
-        private static ulong playerIdOf(Connection_OtherConnectionJitter_Broadcast m) { return m == null ? 0 : m.player_id; }
-        private static ulong playerIdOf(Connection_OtherConnectionLosed_Broadcast m) { return m == null ? 0 : m.player_id; }
-        private static ulong playerIdOf(Connection_OtherConnectingRecovery_Broadcast m) { return m == null ? 0 : m.player_id; }
     }
 }
 
 namespace PVPSdk.PVP.Handler
 {
     /// <summary>
-    /// One field per handler delegate; the game adds and removes its callbacks here.
+    /// One field per handler delegate; the game adds and removes its callbacks here. Fields whose
+    /// message the SDK does not handle (lobby list, stranger search, billing, ...) are never fired.
     /// </summary>
     public class HandlerRegister
     {

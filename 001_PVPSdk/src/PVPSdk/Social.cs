@@ -162,25 +162,6 @@ namespace PVPSdk
             PVPGlobal.handlerRegister.socialOtherCancelChallengeBroadcastHandler?.Invoke(e.errorCode, res == null ? null : res.key, res == null ? 0 : res.challenge_player_id);
         }
     }
-
-    /// <summary>
-    /// Purchase receipts checked by the server (HTTP Payment/CheckGooglePlayBilling);
-    /// paymentCheckGooglePlayBillingHandler gets whether the purchase is valid.
-    /// </summary>
-    public static class Payment
-    {
-        public static void OpCheckGooglePlayBilling(string inappPurchaseData, string inappDataSignature, float timeout = 5f)
-        {
-            PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Request request = new PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Request();
-            request.app_key = PVPGlobal.appKey;
-            request.inapp_purchase_data = inappPurchaseData;
-            request.inapp_data_signature = inappDataSignature;
-            Connection.Post<PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Request, PVPProtobuf_Token.Payment_CheckGooglePlayBilling_Response>(request, timeout, (code, res) =>
-            {
-                PVPGlobal.handlerRegister.paymentCheckGooglePlayBillingHandler?.Invoke(code, res != null && res.is_verified != 0, res == null ? inappPurchaseData : res.inapp_purchase_data);
-            });
-        }
-    }
 }
 
 namespace PVPSdk.PVP
@@ -191,9 +172,6 @@ namespace PVPSdk.PVP
         public string facebookUid { get; private set; }
         public string name { get; private set; }
         public string avatar { get; private set; }
-        public string countryCode { get; private set; }
-        public SocialSourceFromType sourceFrom { get; private set; }
-        public bool isInstalled { get; private set; }
         public string playerInfoAccessToken { get; private set; }
 
         internal SocialFriend(PVPProtobuf.Social_Friend f)
@@ -202,9 +180,6 @@ namespace PVPSdk.PVP
             facebookUid = f.facebook_uid;
             name = f.name;
             avatar = f.avatar;
-            countryCode = f.country_code;
-            sourceFrom = (SocialSourceFromType)f.source_from;
-            isInstalled = f.is_installed;
             playerInfoAccessToken = f.player_info_access_token;
         }
     }
@@ -232,18 +207,10 @@ namespace PVPSdk.PVP
     public class SocialChallengeInfo
     {
         public string key { get; private set; }
-        public int lobbyId { get; private set; }
-        public ulong challengePlayerId { get; private set; }
-        public string challengeName { get; private set; }
-        public string challengeAvatar { get; private set; }
 
         internal SocialChallengeInfo(PVPProtobuf.Social_ReceivedChallenge_Broadcast c)
         {
             key = c.key;
-            lobbyId = c.lobby_id;
-            challengePlayerId = c.challenge_player_id;
-            challengeName = c.challenge_name;
-            challengeAvatar = c.challenge_avatar;
         }
     }
 }
