@@ -1,0 +1,205 @@
+// The start: does the Unity player's part with the engine stand-in. It takes the settings, builds the boot scene and,
+// on LoadScene("Main"), the Main scene, runs frames in real time (about 60 a second) and reads commands on standard
+// input for what a touch or a look at the screen would do.
+//   Player [NAME=value ...]   settings; a setting not given is read from the environment:
+//     PVP_HTTP_URI   the server stand-in's HTTP address (the SDK's Config.HttpUri), e.g. http://127.0.0.1:8080/
+//     HOTFIX_URI     the hotfix address (default PVP_HTTP_URI)
+//     FB_USER_ID, FB_ACCESS_TOKEN   the Facebook stand-in's user (unset: a Facebook login is cancelled)
+//     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
+//     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
+//     APP_VERSION    Application.version
+//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape | focus on|off | wait SECONDS | quit
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class UnityPlayer
+{
+	// The MonoBehaviour holding the logic of each UIMgr.PanelType's prefab where UIMgr does not create it.
+	static readonly Dictionary<string, string> panelLogic = new Dictionary<string, string> {
+		{ "LoginPanel", "LoginPanel" }, { "PersonalDataPanel", "PersonalDataPanel" }, { "RankPanel", "RankingPanel" },
+		{ "ShopPanel", "ShopPanel" }, { "HonorHallsPanel", "HonorHallsPanel" }, { "WheelOfFortunePanel", "WheelSpinPanel" },
+		{ "WheelSpinRewardPanel", "RewardPanel" }, { "SettingsPanel", "GameOptionPanel" }, { "CelebratePanel", "CelebratePanel" },
+		{ "AdvertisingPanel", "AdvertisePanel" }, { "LevelUpPanel", "LevelupPanel" }, { "GetAchievementPanel", "GetAchievementPanel" },
+		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
+		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
+		{ "LanguagePanel", "LanguagePanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
+	};
+
+	public static void Main(string[] args)
+	{
+		Settings(args);
+		ConcurrentQueue<string> input = new ConcurrentQueue<string>();
+		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) input.Enqueue(l); }) { IsBackground = true }.Start();
+		Start();
+		var clock = Stopwatch.StartNew();
+		double waitUntil = 0;
+		while (!EngineLoop.hasQuit)
+		{
+			double frame = clock.Elapsed.TotalSeconds;
+			EngineLoop.Frame();
+			string line;
+			while (!EngineLoop.hasQuit && clock.Elapsed.TotalSeconds >= waitUntil && input.TryDequeue(out line))
+				waitUntil = clock.Elapsed.TotalSeconds + Command(line);
+			Thread.Sleep(Math.Max(0, (int)((frame + 1 / 60.0 - clock.Elapsed.TotalSeconds) * 1000)));
+		}
+	}
+
+	public static void Settings(string[] args)
+	{
+		foreach (string a in args.Where(a => a.Contains('=')))
+			Environment.SetEnvironmentVariable(a.Substring(0, a.IndexOf('=')), a.Substring(a.IndexOf('=') + 1));
+		Func<string, string, string> get = (name, fallback) => Environment.GetEnvironmentVariable(name) ?? fallback;
+		string game = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(game, "002_GeometryAlgorithm")) && Path.GetDirectoryName(game) != null)
+			game = Path.GetDirectoryName(game);
+		Application.dataPath = get("GAME_DATA", Path.Combine(game, "002_GeometryAlgorithm"));
+		Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
+		Application.persistentDataPath = Path.GetFullPath(get("PLAYER_DATA", "player-data"));
+		Application.version = get("APP_VERSION", Application.version);
+		PVPSdk.Config.HttpUri = get("PVP_HTTP_URI", null);
+		Environment.SetEnvironmentVariable("HOTFIX_URI", get("HOTFIX_URI", PVPSdk.Config.HttpUri));
+	}
+
+	// Loads the boot scene; the scenes after it come from SceneManager.LoadScene.
+	public static void Start()
+	{
+		EngineLoop.SceneLoader = Build;
+		EngineLoop.BeginScene();
+		Build("Boot");
+		EngineLoop.EndScene();
+	}
+
+	static Type Game(string name)
+	{
+		return typeof(LaunchFinisher).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? typeof(Text).Assembly.GetType("UnityEngine.UI." + name);
+	}
+
+	// A GameObject with the named components; a placeholder (PLAN.md) fills what their fields ask for.
+	static GameObject Obj(string name, Transform parent, bool placeholder, params string[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		if (placeholder) EngineLoop.MarkPlaceholder(go);
+		foreach (string c in components)
+			if (Game(c) != null) go.AddComponent(Game(c));
+			else UnityEngine.Debug.LogWarning(c + " is not in the build");
+		return go;
+	}
+
+	public static void Build(string scene)
+	{
+		if (scene == "Boot")
+		{
+			GameObject boot = Obj("Launch", null, false, "HotfixResourceUpdater", "LaunchFinisher", "RuntimeGameConfigInitializer");
+			LaunchFinisher finisher = boot.GetComponent<LaunchFinisher>();
+			finisher.updateProgress = Obj("Bar", boot.transform, false, "Image").GetComponent<Image>();
+			finisher.percentText = Obj("Percent", boot.transform, false, "Text").GetComponent<Text>();
+			RuntimeGameConfigInitializer initializer = boot.GetComponent<RuntimeGameConfigInitializer>();
+			initializer.launchFinisher = finisher;
+			initializer.hotfixUpdater = boot.GetComponent<HotfixResourceUpdater>();
+			return;
+		}
+		// The prefabs: inactive, so only their copies wake.
+		Transform prefabs = new GameObject("Prefabs").transform;
+		prefabs.gameObject.SetActive(false);
+		Type panelType = Game("UIMgr+PanelType");
+		Obj("UIPrefabReference", null, true, "UIPrefabReference").GetComponent<UIPrefabReference>().uiPrefabs =
+			(panelType == null ? new string[0] : Enum.GetNames(panelType)).Where(n => n != "NONE")
+			.Select(n => (UnityEngine.Object)Obj(n, prefabs, true, panelLogic.ContainsKey(n) ? new[] { panelLogic[n] } : new string[0])).ToArray();
+		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
+		match.table = Obj("Table", prefabs, true);
+		match.balls = Enumerable.Range(0, 16).Select(i => (UnityEngine.Object)Obj("Ball" + i, prefabs, true, "SphereCollider")).ToArray();
+		foreach (UnityEngine.Object ball in match.balls) ((GameObject)ball).layer = 8;
+		Obj("FightParent", null, true);
+		Obj("Main Camera", null, true, "Camera");
+		foreach (string name in new[] { "Loading", "NotifyPopper", "DeductMoney", "SDKIntergration", "IAPManager", "GameStatisticUploader", "SpeedHackDectecting", "InjectionDectecting" })
+			Obj(name, null, true, name);
+		GameObject sound = Obj("GameSound", null, true);
+		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource");
+		sound.AddComponent<GameSound>();
+		GameObject canvas = Obj("Canvas", null, true);
+		Obj("Bg", Obj("FunctionPanel", canvas.transform, true).transform, true);
+		Obj("GeneralPanel", canvas.transform, true);
+		Obj("UICamera", canvas.transform, true, "Camera");
+		Obj("GameLaunch", null, true, "GameLaunch");
+	}
+
+	// One command; returns the seconds to wait before the next.
+	public static float Command(string line)
+	{
+		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			switch (w.Length == 0 ? "" : w[0])
+			{
+				case "screen": Screen(); break;
+				case "click":
+					Selectable s = Components<Selectable>(w[1]).First();
+					if (s is Toggle t) t.isOn = !t.isOn; else ((Button)s).onClick.Invoke();
+					break;
+				case "call":
+					Component target = Components<Component>(w[1]).First(c => c.GetType().Name == w[2]);
+					MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(x => x.Name == w[3] && x.GetParameters().Length == w.Length - 4);
+					object r = m.Invoke(target, m.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, w[i + 4]) : Convert.ChangeType(w[i + 4], p.ParameterType)).ToArray());
+					if (r != null) Console.WriteLine(r);
+					break;
+				case "key":
+					Input.SetKey(KeyCode.Escape, true);
+					EngineLoop.Frame();
+					Input.SetKey(KeyCode.Escape, false);
+					break;
+				case "focus": EngineLoop.Focus(w[1] == "on"); break;
+				case "wait": return float.Parse(w[1]);
+				case "quit": EngineLoop.Quit(); break;
+				case "": break;
+				default: Console.WriteLine("commands: screen, click PATH, call PATH COMPONENT METHOD [ARGS], key escape, focus on|off, wait SECONDS, quit"); break;
+			}
+		}
+		catch (Exception e) { Console.WriteLine(line + ": " + (e.GetBaseException().Message)); }
+		return 0f;
+	}
+
+	// The components of the active object at the path (without adding any, as GetComponent on a placeholder would).
+	static IEnumerable<T> Components<T>(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null) throw new ArgumentException("no active object " + path);
+		return go.GetComponentsInChildren<T>(true).Where(c => (c as Component).gameObject == go);
+	}
+
+	// The panel stack (top first), then the active objects under Canvas with their texts, toggles and sliders.
+	static void Screen()
+	{
+		Type ui = Game("UIMgr");
+		if (ui != null)
+		{
+			object mgr = typeof(SingleClass<>).MakeGenericType(ui).GetMethod("GetInstance").Invoke(null, null);
+			IEnumerable stack = (IEnumerable)ui.GetField("panelStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mgr);
+			Console.WriteLine("panels: " + string.Join(" > ", stack.Cast<object>().Select(p => p.GetType().GetField("type").GetValue(p))));
+		}
+		GameObject canvas = GameObject.Find("Canvas");
+		if (canvas != null) Print(canvas.transform, "Canvas");
+	}
+
+	static void Print(Transform t, string path)
+	{
+		string value = "";
+		foreach (Component c in t.GetComponentsInChildren<Component>(true).Where(c => c.transform == t))
+			if (c is Text text) value += " \"" + text.text + "\"";
+			else if (c is Toggle toggle) value += toggle.isOn ? " [on]" : " [off]";
+			else if (c is Slider slider) value += " [" + slider.value + "]";
+		Console.WriteLine(path + value);
+		for (int i = 0; i < t.childCount; i++)
+			if (t.GetChild(i).gameObject.activeSelf)
+				Print(t.GetChild(i), path + "/" + t.GetChild(i).name);
+	}
+}
