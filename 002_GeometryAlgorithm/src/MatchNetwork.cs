@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using PVPSdk;
+using PVPSdk.PVP;
 using UnityEngine;
 
 /// <summary>

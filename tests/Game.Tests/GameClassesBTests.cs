@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using PVPSdk;
+using PVPSdk.PVP;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+// The game's jobs that the part-B gaps (achievements, the wheel, purchases) brought into the build, run by the
+// engine stand-in's frame loop for a guest logged in to the game server stand-in.
+public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
+{
+	readonly GameServerProcess server;
+	readonly string dir = Path.Combine(Path.GetTempPath(), "game-b-tests-" + Guid.NewGuid().ToString("N"));
+	readonly RuntimeGameConfigs configs;
+
+	public GameClassesBTests(GameServerProcess server)
+	{
+		this.server = server;
+		EngineLoop.Reset();
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+		Directory.CreateDirectory(Application.persistentDataPath);
+
+		PVPGlobal.Init("test");
+		Config.HttpUri = server.httpUri;
+		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
+		PVPGlobal.player.OpConnectGameServer();
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f));
+
+		// What LoginService.LoginSuccess does first: the server clock.
+		LoginService login = new LoginService();
+		typeof(LoginService).GetMethod("SetServerTime", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(login, null);
+		login.Dispose();
+
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.text = Table<TextConfigTable>(t => t.configs = new TextConfig[0]);
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new AchievementConfig[0]);
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+
+		GameObject sound = new GameObject("GameSound");
+		foreach (GameSoundType t in Enum.GetValues(typeof(GameSoundType)))
+			new GameObject(t.ToString()).AddComponent<AudioSource>().transform.SetParent(sound.transform);
+		sound.AddComponent<GameSound>();
+		new GameObject("NotifyPopper").AddComponent<NotifyPopper>();
+		new GameObject("SDKIntergration").AddComponent<SDKIntergration>();
+		EngineLoop.Frame();
+		// Replies that the last test's closed connection left to its objects' handlers.
+		EngineLoop.exceptions.Clear();
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Reset();
+		Directory.Delete(dir, true);
+	}
+
+	static T Table<T>(Action<T> fill) where T : ScriptableObject
+	{
+		T table = ScriptableObject.CreateInstance<T>();
+		fill(table);
+		return table;
+	}
+
+	// The Main scene's canvas, with placeholder prefabs for the general panels, the celebration pop-up (its amount
+	// drawn with digit sprites) and the given panels.
+	static void BuildUI(params UIMgr.PanelType[] panels)
+	{
+		GameObject canvas = new GameObject("Canvas");
+		GameObject function = new GameObject("FunctionPanel");
+		function.transform.SetParent(canvas.transform);
+		new GameObject("Bg").transform.SetParent(function.transform);
+		new GameObject("GeneralPanel").transform.SetParent(canvas.transform);
+		UIPrefabReference reference = new GameObject("UIPrefabReference").AddComponent<UIPrefabReference>();
+		reference.uiPrefabs = panels.Concat(new[] { UIMgr.PanelType.CelebratePanel, UIMgr.PanelType.ChallengeFriendPanel, UIMgr.PanelType.HintPanel, UIMgr.PanelType.ConfirmationPanel, UIMgr.PanelType.AchievementRow })
+			.Select(p =>
+			{
+				GameObject prefab = new GameObject(p.ToString());
+				EngineLoop.MarkPlaceholder(prefab);
+				prefab.SetActive(false);
+				return (UnityEngine.Object)prefab;
+			}).ToArray();
+
+		GameObject digit = new GameObject("Digit");
+		digit.SetActive(false);
+		digit.AddComponent<Image>();
+		digit.AddComponent<SpriteChanger>().sprites = Enumerable.Range(0, 10).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		GameObject amount = new GameObject("itemAmount");
+		amount.AddComponent<ChildNumberArrangement>();
+		amount.AddComponent<ImageNumberFlexible>().numberPrefab = digit;
+		amount.transform.SetParent(((GameObject)reference.GetPrefab("CelebratePanel")).transform);
+
+		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		SingleClass<UIMgr>.GetInstance().InitUIRes();
+	}
+
+	static int chip { get { return GameCurrency.GetInstance().chip; } }
+
+	[Fact]
+	public void AFreeSpinIsGrantedOncePerPeriodAndItsPrizePaidOnce()
+	{
+		configs.spin = Table<SpinConfigTable>(t => t.configs = new[] { new SpinConfig { id = 1, chip = 200, probability = 1 } });
+		FrontEndUserData.ReinitializeData();
+		BuildUI(UIMgr.PanelType.WheelOfFortunePanel, UIMgr.PanelType.WheelSpinRewardPanel, UIMgr.PanelType.MainPanel);
+
+		// A new player has the free spin at once.
+		Assert.True(WheelSpin.HaveFreeSpin());
+		WheelSpinPanel wheel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.WheelOfFortunePanel).panel.GetComponent<WheelSpinPanel>();
+		wheel.spinTime = 0.1f;
+		Assert.True(wheel.spinButton.interactable);
+		int before = chip;
+
+		wheel.Spin();
+		wheel.Spin();
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelSpinRewardPanel), 5f));
+		Assert.Equal(before + 200, chip);
+		Assert.False(WheelSpin.HaveFreeSpin());
+		Assert.InRange(FrontEndUserData.lastFreeSpinTime, LoginService.serverTime - 2, LoginService.serverTime);
+		Assert.InRange(WheelSpin.NextFreeSpinInTime().TotalSeconds, WheelSpin.FREE_SPIN_INTERVAL - 5, WheelSpin.FREE_SPIN_INTERVAL);
+
+		// The prize panel closes back to the wheel, which has no second spin in this period.
+		UIMgr.GetInstance().GetPanel(UIMgr.PanelType.WheelSpinRewardPanel).panel.GetComponent<RewardPanel>().ClosePanel();
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelOfFortunePanel), 5f));
+		Assert.False(wheel.spinButton.interactable);
+		wheel.Spin();
+		EngineLoop.Frame();
+		Assert.Equal(before + 200, chip);
+
+		// The spin time is saved: the next login has no free spin either, until the period is over.
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFreeSpinTime"), 5f));
+		FrontEndUserData.ReinitializeData();
+		Assert.False(WheelSpin.HaveFreeSpin());
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void AnAchievementUnlocksAtItsCountAndItsRewardIsReceivedOnce()
+	{
+		configs.achievement.configs = new[] { new AchievementConfig { id = 25, times = 3, chip = 100, display = 1 } };
+		FrontEndUserData.ReinitializeData();
+		BuildUI();
+		AchievementManager mgr = FrontEndUserData.achievementManager;
+
+		// A win streak of three: a loss in between starts it again (SettlementPanel's calls).
+		mgr.AchieveOnce(25);
+		mgr.AchieveOnce(25);
+		mgr.ResetAchieveTimes(25);
+		mgr.AchieveOnce(25);
+		mgr.AchieveOnce(25);
+		Assert.False(mgr.IsAchievementUnlocked(25));
+		Assert.Equal(2, mgr.GetAchievementProgression(25));
+		mgr.AchieveOnce(25);
+		Assert.True(mgr.IsAchievementUnlocked(25));
+		Assert.True(mgr.IsAnyUnreceivedAchievementReward());
+		Assert.Equal(new[] { 25 }, mgr.GetRecentAchievements(4).ToArray());
+		mgr.Upload();
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("achievement"), 5f));
+
+		// The honor hall's row pays the reward once, from the saved achievements.
+		FrontEndUserData.ReinitializeData();
+		int before = chip;
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject row = new GameObject("AchievementPageItem");
+			EngineLoop.MarkPlaceholder(row);
+			AchievementPageItem item = row.AddComponent<AchievementPageItem>();
+			item.Initialize(configs.achievement.configs[0], FrontEndUserData.achievementManager);
+			Assert.Equal(i == 0, item.receiveRewardButton.activeSelf);
+			item.ReceiveReward();
+			item.ReceiveReward();
+		}
+		Assert.Equal(before + 100, chip);
+		Assert.True(FrontEndUserData.achievementManager.IsAchievementRewardReceived(25));
+		Assert.False(FrontEndUserData.achievementManager.IsAnyUnreceivedAchievementReward());
+		Assert.True(UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.CelebratePanel));
+
+		// Unlocked once: more wins change nothing.
+		FrontEndUserData.achievementManager.AchieveOnce(25);
+		Assert.Equal(1, FrontEndUserData.achievementManager.GetUnlockedAchievementNumber());
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void APurchaseIsCreditedOnceAndOnlyAfterTheServerApprovesIt()
+	{
+		configs.shop = Table<ShopConfigTable>(t => t.configs = new[] { new ShopConfig { id = 1, type = "Chip", finalPrice = 5000, cost = 0.99f, display = true, storeIdentifier = "chip_1" } });
+		configs.cue.configs = new[] { new CueConfig { id = CueManager.CHARGE_CUE } };
+		FrontEndUserData.ReinitializeData();
+		BuildUI();
+		IAPManager.instance = null;
+		GameObject store = new GameObject("IAPManager");
+		store.AddComponent<ProductDeliverer>();
+		store.AddComponent<IAPManager>();
+		EngineLoop.Frame();
+		Product product = IAPManager.instance.chipProducts.Single();
+		int before = chip;
+
+		// Not approved: the server refuses the receipt and nothing is credited.
+		product.transactionID = "t1";
+		product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"t1\",\"Payload\":\"\"}";
+		Assert.Equal(PurchaseProcessingResult.Pending, IAPManager.instance.ProcessPurchase(new PurchaseEventArgs(product)));
+		EngineLoop.RunUntil(() => false, 1f);
+		Assert.Equal(before, chip);
+		Assert.False(FrontEndUserData.chargedPlayer);
+
+		// Approved: credited once, even when the store hands the same purchase again.
+		product.transactionID = "t2";
+		product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"t2\",\"Payload\":\"\"}";
+		server.Approve(product.receipt);
+		IAPManager.instance.ProcessPurchase(new PurchaseEventArgs(product));
+		Assert.True(EngineLoop.RunUntil(() => chip != before, 5f));
+		IAPManager.instance.ProcessPurchase(new PurchaseEventArgs(product));
+		EngineLoop.RunUntil(() => false, 1f);
+		Assert.Equal(before + 5000, chip);
+		Assert.True(FrontEndUserData.chargedPlayer);
+		Assert.True(FrontEndUserData.cueManager.IsCueAlreadyBought(CueManager.CHARGE_CUE));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+}
+
