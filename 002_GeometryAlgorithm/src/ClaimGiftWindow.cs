@@ -24,7 +24,14 @@ public class ClaimGiftWindow : MonoBehaviour
         // A copy, so RemoveAll leaves the friend system's own list alone.
         List<SocialFriend> friendList = new List<SocialFriend>(FriendSystem.instance.friendList);
         friendList.RemoveAll(x => !mgr.CanRequestGiftFromPlayer(x.playerId));
-        selector.Initialize(friendList, 0, selectorFinish);
+        // Friends asked today count against the daily number of requests.
+        int asked = FriendSystem.instance.friendList.Count - friendList.Count;
+        int left = RuntimeGameConfigs.instance.constant.GetConstantIntValue("RequestChance") - asked;
+        if (left <= 0)
+        {
+            friendList.Clear();
+        }
+        selector.Initialize(friendList, left, selectorFinish);
         selector.SetClaimGiftText();
         Close();
     }
