@@ -190,6 +190,7 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 	{
 		configs.shop = Table<ShopConfigTable>(t => t.configs = new[] { new ShopConfig { id = 1, type = "Chip", finalPrice = 5000, cost = 0.99f, display = true, storeIdentifier = "chip_1" } });
 		configs.cue.configs = new[] { new CueConfig { id = CueManager.CHARGE_CUE } };
+		configs.activityModel.configs = new[] { new ActivityModelConfig { id = 3, beginTime = "2000-01-01 00:00:00", endTime = "2100-01-01 00:00:00", shopID1 = 1, countLimit1 = 1 } };
 		FrontEndUserData.ReinitializeData();
 		BuildUI();
 		IAPManager.instance = null;
@@ -219,6 +220,8 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Equal(before + 5000, chip);
 		Assert.True(FrontEndUserData.chargedPlayer);
 		Assert.True(FrontEndUserData.cueManager.IsCueAlreadyBought(CueManager.CHARGE_CUE));
+		// It is the running activity's item: the purchase counts towards the activity's limit.
+		Assert.True(EngineLoop.RunUntil(() => new UserCustomDataGetter(PVPGlobal.localAppPlayer).GetActivityCount(ActivityPanel.GetUserDateKey(3, 1)) == 1, 5f));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 }
