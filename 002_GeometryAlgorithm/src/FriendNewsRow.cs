@@ -29,7 +29,7 @@ public class FriendNewsRow : MonoBehaviour
     public void InitializeAsFriendRequest(SocialStranger stranger)
     {
         this.stranger = stranger;
-        initialize(Kind.FriendRequest, stranger.playerId.ToString());
+        initialize(Kind.FriendRequest, stranger.name);
     }
 
     public void InitializeAsGift(FacebookAppRequest.Request gift)
