@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Facebook.Unity;
 using PVPSdk;
 using PVPSdk.PVP;
 using UnityEngine;
@@ -224,5 +225,59 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(EngineLoop.RunUntil(() => new UserCustomDataGetter(PVPGlobal.localAppPlayer).GetActivityCount(ActivityPanel.GetUserDateKey(3, 1)) == 1, 5f));
 		Assert.Empty(EngineLoop.exceptions);
 	}
-}
 
+	[Fact]
+	public void FriendNewsPaysAReceivedGiftAndTheDailyFacebookGiftOnce()
+	{
+		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChips", value = "50" } });
+		// Another player sends this one a gift through Facebook.
+		Environment.SetEnvironmentVariable("FB_REQUESTS_FILE", Path.Combine(dir, "apprequests.json"));
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "token");
+		// Loaded before the Facebook login: the stand-in answers at once, which the first load does not expect.
+		FrontEndUserData.ReinitializeData();
+		try
+		{
+			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-friend");
+			FB.LogInWithReadPermissions(null, null);
+			FB.AppRequest("A gift", new[] { "fb-me" }, null, null, null, "gift 777", "", null);
+			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-me");
+			FB.LogInWithReadPermissions(null, null);
+			FrontEndUserData.ReinitializeData();
+			BuildUI();
+			Assert.True(EngineLoop.RunUntil(() => FriendSystem.instance.IsInitialized, 5f));
+			Assert.Single(FrontEndUserData.socialManager.gifts);
+
+			GameObject panel = new GameObject("FriendPanel");
+			EngineLoop.MarkPlaceholder(panel);
+			panel.AddComponent<FriendPanel>();
+			Transform news = panel.transform.FindChild("newFriendRequestNode");
+			Assert.Equal(2, news.childCount);	// the daily Facebook gift, then the gift
+			int before = chip;
+			for (int i = 0; i < 2; i++)
+			{
+				FriendNewsRow row = news.GetChild(i).GetComponent<FriendNewsRow>();
+				row.Accept();
+				row.Accept();
+				Assert.False(row.gameObject.activeSelf);
+			}
+			Assert.Equal(before + 100, chip);
+			Assert.Equal(DateTime.Today, FrontEndUserData.lastFacebookRewardTime);
+			Assert.False(panel.GetComponent<FriendPanel>().newsNoticeDot.activeSelf);
+
+			// Both are gone from the news the next time.
+			Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFacebookRewardTime"), 5f));
+			FrontEndUserData.ReinitializeData();
+			Assert.Empty(FrontEndUserData.socialManager.gifts);
+			panel.SetActive(false);
+			panel.SetActive(true);
+			Assert.Equal(0, Enumerable.Range(0, news.childCount).Count(i => news.GetChild(i).gameObject.activeSelf));
+			Assert.Empty(EngineLoop.exceptions);
+		}
+		finally
+		{
+			FB.LogOut();
+			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID" })
+				Environment.SetEnvironmentVariable(name, null);
+		}
+	}
+}
