@@ -73,14 +73,14 @@ public class FightMgr : SingleClass<FightMgr>
     {
         SingleClass<BallOneMatch>.GetInstance().SetOfflineInsideMatch();
         SingleClass<BallOneMatch>.GetInstance().ResetRoundTimes();
-        startFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false);
+        startFight(practiceConfig(), false);
     }
 
     public void BeginPracticeOffline()
     {
         SingleClass<BallOneMatch>.GetInstance().SetOfflineOutsideMatch();
         SingleClass<BallOneMatch>.GetInstance().ResetRoundTimes();
-        startFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false);
+        startFight(practiceConfig(), false);
     }
 
     public void BeginToturialFight()
@@ -136,6 +136,14 @@ public class FightMgr : SingleClass<FightMgr>
     }
 
     /**************************  Private  **************************/
+
+    // Practice is played on the second table: the beginner table's encouragement after a loss
+    // reads the player's data, which a practice before login does not have.
+    private BattleValueConfig practiceConfig()
+    {
+        BattleValueConfigTable battleValue = RuntimeGameConfigs.instance.battleValue;
+        return battleValue.HaveConfigWithID(2) ? battleValue.GetConfig(2) : battleValue.GetFirstBattleValue();
+    }
 
     private void beginTutorial()
     {

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+// The scene objects a match needs (as the Main scene holds them): the canvas with its cameras, the
+// UI prefabs as placeholders, the table and balls from 002_GeometryAlgorithm/Resources/Match, the
+// fight parent, the main camera above the table, and config tables built here.
+static class MatchScene
+{
+	static readonly string[] panels = { "ChallengeFriendPanel", "HintPanel", "ConfirmationPanel", "AchievementRow",
+		"MainPanel", "LoginPanel", "PvPPanel", "OfflineSettlementPanel", "SettlementPanel", "BattleMatchingPanel" };
+
+	public static string RepoDir()
+	{
+		string d = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(d, "Game.sln"))) d = Path.GetDirectoryName(d);
+		return d;
+	}
+
+	public static void Build(string dir)
+	{
+		EngineLoop.Reset();
+		Application.dataPath = dir;
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+		string match = Path.Combine(dir, "Resources", "Match");
+		Directory.CreateDirectory(match);
+		foreach (string f in Directory.GetFiles(Path.Combine(RepoDir(), "002_GeometryAlgorithm", "Resources", "Match")))
+			File.Copy(f, Path.Combine(match, Path.GetFileName(f)));
+		Directory.CreateDirectory(Path.Combine(dir, "Resources", "BallTextures"));
+		string sprites = "";
+		for (int i = 1; i < 16; i++) sprites += (i > 1 ? "," : "") + "{\"type\":\"Sprite\",\"name\":\"" + i + "\"}";
+		File.WriteAllText(Path.Combine(dir, "Resources", "BallTextures", "BallIcons.json"),
+			"{\"type\":\"SpriteCollection\",\"fields\":{\"sprites\":[" + sprites + "]}}");
+
+		EngineLoop.BeginScene();
+		GameObject canvas = new GameObject("Canvas");
+		child(canvas, "FunctionPanel");
+		child(child(canvas, "FunctionPanel"), "Bg");
+		child(canvas, "GeneralPanel");
+		child(canvas, "UICamera").AddComponent<Camera>();
+		GameObject camera = new GameObject("Main Camera");
+		camera.AddComponent<Camera>();
+		camera.transform.position = new Vector3(4.5f, 12f, 2.25f);
+		camera.transform.rotation = Quaternion.AngleAxis(90f, Vector3.right);
+		new GameObject("FightParent");
+		new GameObject("GameLaunch").AddComponent<FightTicker>();
+		GameObject sound = new GameObject("GameSound");
+		foreach (GameSoundType t in Enum.GetValues(typeof(GameSoundType)))
+			child(sound, t.ToString()).AddComponent<AudioSource>();
+		sound.AddComponent<GameSound>();
+
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		var ui = new List<UnityEngine.Object>();
+		foreach (string name in panels)
+		{
+			GameObject p = child(prefabs, name);
+			EngineLoop.MarkPlaceholder(p);
+			ui.Add(p);
+		}
+		// The HUD reads its ball slots by index, which a placeholder cannot make up.
+		GameObject hud = child(prefabs, "PvPPanel");
+		// The tutorial panel template is copied in, so it stays inactive itself (as a prefab is).
+		child(child(hud, "Tutorial"), "toturialPanel").SetActive(false);
+		foreach (string player in new[] { "Player1", "Player2" })
+			for (int i = 0; i < 7; i++)
+				child(child(child(child(hud, "Top"), player), "BallSlots"), "Slot" + (i == 0 ? "" : i.ToString()));
+		GameObject refs = new GameObject("References");
+		refs.AddComponent<UIPrefabReference>().uiPrefabs = ui.ToArray();
+		MatchResourceReference res = refs.AddComponent<MatchResourceReference>();
+		res.table = Resources.Load("Match/Table");
+		res.balls = new UnityEngine.Object[16];
+		for (int i = 0; i < 16; i++) res.balls[i] = Resources.Load("Match/Ball" + i);
+		configs(refs.AddComponent<RuntimeGameConfigs>());
+		EngineLoop.EndScene();
+
+		SingleClass<UIMgr>.GetInstance().InitUIRes();
+		SingleClass<CacheMgr>.GetInstance().InitSprite();
+	}
+
+	static GameObject child(GameObject parent, string name)
+	{
+		Transform t = parent.transform.FindChild(name);
+		if (t != null) return t.gameObject;
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform);
+		return go;
+	}
+
+	static void configs(RuntimeGameConfigs c)
+	{
+		c.constant = ScriptableObject.CreateInstance<ConstantConfigTable>();
+		var constants = new Dictionary<string, string> { { "CueMaxPower", "100" }, { "CueMinPower", "20" },
+			{ "CueMaxRotate", "20" }, { "CueMinRotate", "5" }, { "CueMaxAim", "800" }, { "CueMinAim", "200" },
+			{ "Score", "" }, { "TutorialCue", "1" } };
+		var list = new List<ConstantConfig>();
+		foreach (var p in constants) list.Add(new ConstantConfig { key = p.Key, value = p.Value });
+		c.constant.configs = list.ToArray();
+		c.cue = ScriptableObject.CreateInstance<CueConfigTable>();
+		c.cue.configs = new[] { new CueConfig { id = 1, force = 50, spin = 50, aim = 50, display = 1 } };
+		c.battleValue = ScriptableObject.CreateInstance<BattleValueConfigTable>();
+		c.battleValue.configs = new[] {
+			new BattleValueConfig { id = 1, name = "Beginner", fee = 100, prize = 190, baseExp = 10, roundTime = 30, guideLine = 1 },
+			new BattleValueConfig { id = 2, name = "Practice", fee = 200, prize = 380, baseExp = 20, roundTime = 30, guideLine = 1 } };
+		c.text = ScriptableObject.CreateInstance<TextConfigTable>();
+		c.text.configs = new TextConfig[0];
+	}
+}
+
+// GameLaunch's part in a match: FightMgr ticks every frame.
+class FightTicker : MonoBehaviour
+{
+	void Update()
+	{
+		SingleClass<FightMgr>.GetInstance().Update();
+	}
+}

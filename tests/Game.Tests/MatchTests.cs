@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// A match on the table as FightMgr starts it: real physics, the referee's judgement and
+// BallOneMatch's turns.
+public class MatchTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid().ToString("N"));
+
+	public MatchTests()
+	{
+		MatchScene.Build(dir);
+	}
+
+	public void Dispose()
+	{
+		SingleClass<FightMgr>.GetInstance().Clear();
+		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		EngineLoop.Reset();
+		Directory.Delete(dir, true);
+	}
+
+	static BallOneMatch match { get { return SingleClass<BallOneMatch>.GetInstance(); } }
+	static MoveBall[] balls { get { return SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList; } }
+
+	static void beginPractice()
+	{
+		SingleClass<FightMgr>.GetInstance().BeginPracticeOffline();
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+	}
+
+	// Strikes the cue ball towards aim and plays frames until the next turn begins or the game ends.
+	static void shoot(float power, Vector3 aim)
+	{
+		int round = match.round;
+		SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation.HitBall(power, aim);
+		Assert.True(EngineLoop.RunUntil(() => match.round != round || !match.inMatch, 120f));
+	}
+
+	[Fact]
+	public void BreakShotSpreadsTheRackAndEveryBallEndsStillOnTheTableOrPocketed()
+	{
+		beginPractice();
+		Vector2[] before = new Vector2[16];
+		for (int i = 0; i < 16; i++) before[i] = balls[i].ballPlanePosition;
+
+		shoot(100f, balls[1].transform.position);
+
+		int moved = 0;
+		Rect table = Rect.MinMaxRect(0f, 0f, 9f, 4.5f);
+		for (int i = 1; i < 16; i++)
+		{
+			if ((balls[i].ballPlanePosition - before[i]).magnitude > 0.1f) moved++;
+			Assert.True(!balls[i].isOnTable || table.Contains(balls[i].ballPlanePosition), "ball " + i + " off the table");
+		}
+		Assert.True(moved >= 10, moved + " rack balls moved");
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	// Sets the balls out for one shot: the listed balls where given, every other object ball in a
+	// row along the top cushion, out of the way.
+	static void place(Vector2 white, params object[] ballAndPosition)
+	{
+		var res = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource;
+		res.ChangeWhiteBallPosition(ColliderMgr.BallPlaneToWorld(white));
+		int parked = 0;
+		for (int id = 1; id < 16; id++)
+		{
+			if (!balls[id].isOnTable) continue;
+			int at = Array.IndexOf(ballAndPosition, id);
+			balls[id].SetLocalPos(at >= 0 ? (Vector2)ballAndPosition[at + 1] : new Vector2(0.6f + 0.36f * parked++, 4.0f));
+		}
+	}
+
+	// Ball 1 (or id) sits 1.7 in front of the cue ball on the line to the bottom-right pocket.
+	static void setUpPot(int id)
+	{
+		place(new Vector2(6.386f, 2.614f), id, new Vector2(7.8f, 1.2f));
+	}
+
+	[Fact]
+	public void PottingAnOwnBallKeepsTheTurnAndTheBlackBeforeTheGroupLoses()
+	{
+		beginPractice();
+		bool? won = null;
+		Action<bool> gameSet = w => won = w;
+		match.gameSetEvent += gameSet;
+		try
+		{
+			// The break: any ball dropped keeps the turn and the table stays open.
+			setUpPot(1);
+			shoot(40f, balls[1].transform.position);
+			Assert.False(balls[1].isOnTable);
+			Assert.True(match.isLocalPlayerTurn);
+			Assert.Equal(BallOneHit.TargetBall.None, match.rivalTarget);
+
+			// On the open table a stripe dropped makes stripes the shooter's group.
+			setUpPot(9);
+			shoot(40f, balls[9].transform.position);
+			Assert.False(balls[9].isOnTable);
+			Assert.True(match.isLocalPlayerTurn);
+			Assert.Equal(BallOneHit.TargetBall.ColorBall, match.rivalTarget);
+
+			// The black dropped while stripes are left loses the game.
+			setUpPot(8);
+			shoot(40f, balls[8].transform.position);
+			Assert.False(won.Value);
+			Assert.False(match.inMatch);
+		}
+		finally
+		{
+			match.gameSetEvent -= gameSet;
+		}
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void ACueBallDroppedIsAFoulThatGivesTheOtherPlayerBallInHand()
+	{
+		beginPractice();
+		// Straight into the bottom-right pocket, touching nothing.
+		place(new Vector2(7.8f, 1.2f));
+		shoot(30f, ColliderMgr.BallPlaneToWorld(new Vector2(8.8f, 0.2f)));
+
+		Assert.False(match.isLocalPlayerTurn);
+		var operation = SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation;
+		Assert.True(operation.putWhiteBallOperation.processing);
+		Assert.True(balls[0].isOnTable);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+}
