@@ -115,12 +115,20 @@ public static class UnityPlayer
 		Obj("UIPrefabReference", null, true, "UIPrefabReference").GetComponent<UIPrefabReference>().uiPrefabs =
 			(panelType == null ? new string[0] : Enum.GetNames(panelType)).Where(n => n != "NONE")
 			.Select(n => (UnityEngine.Object)Obj(n, prefabs, true, panelLogic.ContainsKey(n) ? new[] { panelLogic[n] } : new string[0])).ToArray();
+		// The HUD reads its ball slots by index and copies its tutorial panel from a template, which a prefab keeps inactive.
+		Transform hud = prefabs.Find("PvPPanel");
+		foreach (string player in new[] { "Player1", "Player2" })
+			for (int i = 0; i < 7; i++)
+				Obj(i == 0 ? "Slot" : "Slot" + i, hud.FindChild("Top/" + player + "/BallSlots"), true);
+		Obj("toturialPanel", hud.FindChild("Tutorial"), true).SetActive(false);
+		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
 		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
-		match.table = Obj("Table", prefabs, true);
-		match.balls = Enumerable.Range(0, 16).Select(i => (UnityEngine.Object)Obj("Ball" + i, prefabs, true, "SphereCollider")).ToArray();
-		foreach (UnityEngine.Object ball in match.balls) ((GameObject)ball).layer = 8;
+		match.table = Resources.Load("Match/Table");
+		match.balls = Enumerable.Range(0, 16).Select(i => Resources.Load("Match/Ball" + i)).ToArray();
 		Obj("FightParent", null, true);
-		Obj("Main Camera", null, true, "Camera");
+		GameObject camera = Obj("Main Camera", null, true, "Camera");
+		camera.transform.position = new Vector3(4.5f, 12f, 2.25f);
+		camera.transform.rotation = Quaternion.AngleAxis(90f, Vector3.right);
 		foreach (string name in new[] { "Loading", "NotifyPopper", "DeductMoney", "SDKIntergration", "IAPManager", "GameStatisticUploader", "SpeedHackDectecting", "InjectionDectecting" })
 			Obj(name, null, true, name);
 		GameObject sound = Obj("GameSound", null, true);
