@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.Loader;
 using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -139,6 +140,38 @@ public class LibrariesTests : IDisposable
 		Assert.Equal("chip_pack", transaction.Value["productId"]);
 	}
 
+	[Fact]
+	public void IAPManagerShelvesTheStoreProductsAndAStorePurchaseIsUnpaidUnlessATestApprovesIt()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.shop = ScriptableObject.CreateInstance<ShopConfigTable>();
+		configs.shop.configs = new[]
+		{
+			new ShopConfig { id = 1, type = "Chip", display = true, storeIdentifier = "chip_1" },
+			new ShopConfig { id = 11, type = "Gold", display = true, storeIdentifier = "gold_1" },
+			new ShopConfig { id = 21, type = "Chip", display = false, storeIdentifier = "offer_21" },
+		};
+		IAPManager.instance = null;
+		new GameObject("IAPManager").AddComponent<IAPManager>();
+		EngineLoop.Frame();
+		IAPManager iap = IAPManager.instance;
+		Assert.True(iap.purchaseReady);
+		Assert.Equal("gold_1", Assert.Single(iap.goldProducts).definition.id);
+		Assert.Equal("offer_21", Assert.Single(iap.specialOfferProducts).definition.id);
+		Product chip = Assert.Single(iap.chipProducts);
+
+		// Unpaid: the store answers OnPurchaseFailed, and nothing reaches ProcessPurchase.
+		iap.IssuePurchase("chip_1");
+		Assert.Null(chip.transactionID);
+
+		// Approved by the test: the purchase reaches ProcessPurchase and stays pending (the validator holds it).
+		TestPurchases.Approve("chip_1");
+		iap.IssuePurchase("chip_1");
+		Assert.NotNull(chip.transactionID);
+		Assert.Contains(chip.transactionID, chip.receipt);
+	}
+
 	static void LogInAs(string userId)
 	{
 		FB.LogOut();
@@ -179,5 +212,63 @@ public class LibrariesTests : IDisposable
 		var again = new FacebookAppRequest();
 		again.PullAllRequests();
 		Assert.Empty(again.requests);
+	}
+}
+
+// The game's jobs on the outside libraries that need a logged-in player (the game server stand-in).
+public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "libraries-server-tests-" + Guid.NewGuid().ToString("N"));
+
+	public LibrariesServerTests(GameServerProcess server)
+	{
+		EngineLoop.Reset();
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+		PVPSdk.PVPGlobal.Init("test");
+		PVPSdk.Config.HttpUri = server.httpUri;
+		PVPSdk.Player.OpLoginOrRegister(PVPSdk.PVP.LoginType.GUEST, "", "", "", 0, 5);
+		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 10f));
+		PVPSdk.PVPGlobal.player.OpConnectGameServer();
+		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 10f));
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Reset();
+		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+	}
+
+	static T Table<T>(Action<T> fill) where T : ScriptableObject
+	{
+		T table = ScriptableObject.CreateInstance<T>();
+		fill(table);
+		return table;
+	}
+
+	[Fact]
+	public void LeavingTheGameSchedulesItsNotificationsAndComingBackCancelsThem()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.text = Table<TextConfigTable>(t => t.configs = Enumerable.Range(1981, 15).Select(id => new TextConfig { id = id, enUS = "Text " + id }).ToArray());
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new AchievementConfig[0]);
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+		FrontEndUserData.ReinitializeData();
+		new GameObject("SDKIntergration").AddComponent<SDKIntergration>();
+		EngineLoop.Frame();
+
+		EngineLoop.Focus(false);
+		var scheduled = Assets.SimpleAndroidNotifications.NotificationManager.Scheduled;
+		Assert.InRange(scheduled.Count, 2, 3);
+		Assert.All(scheduled, n =>
+		{
+			Assert.Equal("Pool Ball Master", n.Title);
+			Assert.StartsWith("Text 19", n.Message);
+			Assert.True(n.FireTime > DateTime.Now);
+		});
+
+		EngineLoop.Focus(true);
+		Assert.Empty(scheduled);
 	}
 }
