@@ -1,5 +1,6 @@
-// Stands in for the Facebook SDK for Unity (Facebook.Unity), a plain sign-in and sharing stand-in; every call
-// answers through its callback at once.
+// Stands in for the Facebook SDK for Unity (Facebook.Unity), a plain sign-in and sharing stand-in. Init and the
+// logins (no dialog here) answer at once; the Graph API, app requests, shares and payments do their work at once
+// and answer on the next frame, as the real SDK's answers arrive (through its hidden UnityFacebookSDKPlugin object).
 // Settings (environment variables):
 //   FB_USER_ID, FB_ACCESS_TOKEN  the user a login signs in as; with either unset, a login is cancelled
 //   FB_APP_ID                    FB.AppId (default "standin-app")
@@ -13,6 +14,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Threading;
+using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -172,7 +174,7 @@ namespace Facebook.Unity
             {
                 result.Error = "Unsupported request: " + method + " " + query;
             }
-            if (callback != null) callback(result);
+            if (callback != null) Answers.Later(() => callback(result));
         }
 
         // Sends a request to each user in `to`. Without recipients the real SDK opens a friend picker; there is
@@ -202,7 +204,7 @@ namespace Facebook.Unity
                 result.To = recipients;
                 result.ResultDictionary = new Dictionary<string, object> { { "request", requestId }, { "to", string.Join(",", recipients) } };
             }
-            if (callback != null) callback(result);
+            if (callback != null) Answers.Later(() => callback(result));
         }
 
         // Posts the link for the logged-in user; with no user the share dialog is closed unshared (cancelled).
@@ -211,7 +213,7 @@ namespace Facebook.Unity
             var result = new Result();
             if (IsLoggedIn) result.ResultDictionary = new Dictionary<string, object> { { "postId", AccessToken.CurrentAccessToken.UserId + "_" + Guid.NewGuid().ToString("N") } };
             else result.Cancelled = true;
-            if (callback != null) callback(result);
+            if (callback != null) Answers.Later(() => callback(result));
         }
 
         public static class Canvas
@@ -219,8 +221,34 @@ namespace Facebook.Unity
             // Facebook payments: there is no payment here, so every payment answers unpaid (cancelled).
             public static void Pay(string product, string action, int quantity, int? quantityMin, int? quantityMax, string requestId, string pricepointId, string testCurrency, FacebookDelegate<IPayResult> callback)
             {
-                if (callback != null) callback(new Result { Cancelled = true });
+                if (callback != null) Answers.Later(() => callback(new Result { Cancelled = true }));
             }
+        }
+    }
+
+    // The SDK's hidden object: the frame loop updates it, and it hands out the answers of the frame before.
+    class Answers : MonoBehaviour
+    {
+        static readonly List<Action> pending = new List<Action>();
+        static Answers component;
+
+        internal static void Later(Action answer)
+        {
+            if (component == null)
+            {
+                pending.Clear();
+                var go = new GameObject("UnityFacebookSDKPlugin");
+                DontDestroyOnLoad(go);
+                component = go.AddComponent<Answers>();
+            }
+            pending.Add(answer);
+        }
+
+        void Update()
+        {
+            Action[] answers = pending.ToArray();
+            pending.Clear();
+            foreach (Action answer in answers) answer();
         }
     }
 

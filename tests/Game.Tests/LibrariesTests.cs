@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Loader;
 using Facebook.Unity;
 using UnityEngine;
@@ -192,6 +193,7 @@ public class LibrariesTests : IDisposable
 		LogInAs("alice");
 		IAppRequestResult sent = null;
 		FB.AppRequest("A gift for you", new List<string> { "bob" }, null, null, null, "gift 1001", "", result => sent = result);
+		EngineLoop.Frame();
 		Assert.Equal(new[] { "bob" }, sent.To);
 		Environment.SetEnvironmentVariable("FB_APP_ID", "another-app");
 		FB.AppRequest("Other game", new List<string> { "bob" }, null, null, null, "gift 1002", "", null);
@@ -201,6 +203,7 @@ public class LibrariesTests : IDisposable
 		var inbox = new FacebookAppRequest();
 		bool pulled = false;
 		inbox.PullAllRequests(() => pulled = true);
+		EngineLoop.Frame();
 		Assert.True(pulled);
 		FacebookAppRequest.Request gift = Assert.Single(inbox.requests);
 		Assert.Equal(FacebookAppRequest.RequestType.GIFT, gift.type);
@@ -211,6 +214,7 @@ public class LibrariesTests : IDisposable
 		inbox.DeleteRequest(gift);
 		var again = new FacebookAppRequest();
 		again.PullAllRequests();
+		EngineLoop.Frame();
 		Assert.Empty(again.requests);
 	}
 }
@@ -270,5 +274,46 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 
 		EngineLoop.Focus(true);
 		Assert.Empty(scheduled);
+	}
+	[Fact]
+	public void FacebookRequestsPulledOnTheFirstLoadKeepOneGiftPerSenderAndDropClaims()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new AchievementConfig[0]);
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+		Environment.SetEnvironmentVariable("FB_REQUESTS_FILE", Path.Combine(dir, "apprequests.json"));
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "token");
+		try
+		{
+			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-friend");
+			FB.LogInWithReadPermissions(null, null);
+			foreach (string data in new[] { "gift 7", "gift 7", "claim 7" })
+				FB.AppRequest("From a friend", new[] { "fb-me" }, null, null, null, data, "", null);
+
+			// Logged in to Facebook before the user data's first load, which pulls the requests.
+			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-me");
+			FB.LogInWithReadPermissions(null, null);
+			typeof(FrontEndUserData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			SocialManager social = FrontEndUserData.socialManager;
+			Assert.True(EngineLoop.RunUntil(() => social.gifts.Count > 0, 5f));
+			EngineLoop.Frame();
+			Assert.Equal("7", Assert.Single(social.gifts).dataArray[0]);
+			Assert.Empty(social.giftRequests);
+
+			// The duplicate and the claim were deleted for good.
+			FrontEndUserData.ReinitializeData();
+			Assert.True(EngineLoop.RunUntil(() => FrontEndUserData.socialManager.gifts.Count > 0, 5f));
+			Assert.Single(FrontEndUserData.socialManager.gifts);
+			Assert.Empty(FrontEndUserData.socialManager.giftRequests);
+			Assert.Empty(EngineLoop.exceptions);
+		}
+		finally
+		{
+			FB.LogOut();
+			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID" })
+				Environment.SetEnvironmentVariable(name, null);
+		}
 	}
 }
