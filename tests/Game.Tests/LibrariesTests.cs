@@ -276,6 +276,39 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 		Assert.Empty(scheduled);
 	}
 	[Fact]
+	public void TheAchievementPageScrollerShowsTheDisplayedAchievementsInTheManagersOrder()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.text = Table<TextConfigTable>(t => t.configs = new[] { 1, 2, 3, 4 }.Select(id => new TextConfig { id = id, enUS = "Achievement " + id }).ToArray());
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new[] { 1, 2, 3, 4 }.Select(id => new AchievementConfig { id = id, displayNameTextID = id, times = 1, display = id == 3 ? 0 : 1 }).ToArray());
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+		FrontEndUserData.ReinitializeData();
+		new GameObject("NotifyPopper").AddComponent<NotifyPopper>();
+		FrontEndUserData.achievementManager.AchieveTimes(4, 1);
+
+		GameObject prefab = new GameObject("AchievementItem");
+		EngineLoop.MarkPlaceholder(prefab);
+		AchievementPageItem item = prefab.AddComponent<AchievementPageItem>();
+		item.achievementIcons = ScriptableObject.CreateInstance<SpriteCollection>();
+		AchievementPage page = new GameObject("AchievementPage").AddComponent<AchievementPage>();
+		page.itemPrefab = item;
+		page.scroller = new GameObject("Scroller").AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+		((RectTransform)page.scroller.transform).sizeDelta = new Vector2(800, 400);
+		EngineLoop.Frame();
+
+		// Unlocked and unclaimed first, then the locked ones by id; the hidden one not at all. The rows are 154 high,
+		// so all three reach into the 400-high view.
+		Transform cells = page.scroller.transform.Find("Container");
+		string[] names = Enumerable.Range(0, cells.childCount).Select(i => cells.GetChild(i).GetComponent<AchievementPageItem>().nameText.text).ToArray();
+		Assert.Equal(new[] { "Achievement 4", "Achievement 1", "Achievement 2" }, names);
+		Assert.True(cells.GetChild(0).GetComponent<AchievementPageItem>().receiveRewardButton.activeSelf);
+		Assert.False(cells.GetChild(1).GetComponent<AchievementPageItem>().receiveRewardButton.activeSelf);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
 	public void FacebookRequestsPulledOnTheFirstLoadKeepOneGiftPerSenderAndDropClaims()
 	{
 		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
