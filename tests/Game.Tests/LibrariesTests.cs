@@ -234,6 +234,9 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 10f));
 		PVPSdk.PVPGlobal.player.OpConnectGameServer();
 		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 10f));
+		EngineLoop.Frame();
+		// Replies that the last test's closed connection left to its objects' handlers.
+		EngineLoop.exceptions.Clear();
 	}
 
 	public void Dispose()
@@ -306,6 +309,7 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 		Assert.True(cells.GetChild(0).GetComponent<AchievementPageItem>().receiveRewardButton.activeSelf);
 		Assert.False(cells.GetChild(1).GetComponent<AchievementPageItem>().receiveRewardButton.activeSelf);
 		Assert.Empty(EngineLoop.exceptions);
+		page.gameObject.SetActive(false);	// OnDisable lets go of the SDK's handler
 	}
 
 	[Fact]
