@@ -332,7 +332,9 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 			// Logged in to Facebook before the user data's first load, which pulls the requests.
 			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-me");
 			FB.LogInWithReadPermissions(null, null);
-			typeof(FrontEndUserData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			FieldInfo loaded = typeof(FrontEndUserData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+			if (loaded.GetValue(null) != null) FrontEndUserData.friendSystem.Dispose();
+			loaded.SetValue(null, null);
 			SocialManager social = FrontEndUserData.socialManager;
 			Assert.True(EngineLoop.RunUntil(() => social.gifts.Count > 0, 5f));
 			EngineLoop.Frame();
