@@ -122,4 +122,56 @@ public class GameClassesATests : IDisposable
 		Assert.Equal(3, table.GetConfigByStoreIdentifier("chip.small").id);
 		Assert.Throws<Exception>(() => table.GetConfigByStoreIdentifier("none"));
 	}
+
+	[Fact]
+	public void WinningACityEnoughTimesUnlocksItsTrophyForItsActiveTime()
+	{
+		RuntimeGameConfigs configs = Add<RuntimeGameConfigs>("RuntimeConfigData");
+		configs.cup = ScriptableObject.CreateInstance<CupConfigTable>();
+		configs.cup.configs = new[] {
+			new CupConfig { id = 1, won = 2, activeHours = 24, effectChip = 10 },
+			new CupConfig { id = 5, won = 1, activeHours = 24 },
+			new CupConfig { id = 6, won = 3, activeHours = 24 },
+		};
+		Add<NotifyPopper>("NotifyPopper");
+		TrophyManager.unlockTrophyType.Clear();
+
+		TrophyManager mgr = new TrophyManager();
+		Assert.Equal(TrophyType.INVALID, mgr.recentTrophy);
+		mgr.AchieveOnce(TrophyType.SINGAPORE);
+		Assert.False(mgr.IsTrophyUnlocked(TrophyType.SINGAPORE));
+		Assert.Equal(1, mgr.GetTrophyAchieveTimes(TrophyType.SINGAPORE));
+		mgr.AchieveOnce(TrophyType.SINGAPORE);
+		Assert.True(mgr.IsTrophyUnlocked(TrophyType.SINGAPORE));
+		Assert.Equal(TrophyType.SINGAPORE, mgr.recentTrophy);
+		Assert.Contains(TrophyType.SINGAPORE, TrophyManager.unlockTrophyType);
+
+		// Cup 5 is Chicago's, cup 6 Shanghai's; a robot (fake mode) unlocks without a pop-up.
+		TrophyManager robot = new TrophyManager(true);
+		robot.AchieveOnce(TrophyType.CHICAGO);
+		Assert.Equal(new[] { 5 }, robot.GetAllUnlockedTrophys().Select(c => c.id));
+		Assert.Equal(new[] { 1 }, mgr.GetAllUnlockedTrophys().Select(c => c.id));
+		Assert.Equal(3, mgr.GetTrophyNeedAchieveTimes(TrophyType.SHANGHAI));
+
+		TrophyManager stored = TrophyManager.Deserialize(mgr.Serialize());
+		Assert.True(stored.IsTrophyUnlocked(TrophyType.SINGAPORE));
+		Assert.Equal(1, stored.unlockTrophyCount);
+		Assert.True(mgr.GetTrophyLeftTime(TrophyType.SINGAPORE) <= TimeSpan.FromHours(24));
+	}
+
+	[Fact]
+	public void ANewPlayerOwnsAndUsesTheDefaultPortrait()
+	{
+		PortraitConfigTable table = ScriptableObject.CreateInstance<PortraitConfigTable>();
+		table.defaultPortraitAName = "FrameA";
+		table.defaultPortraitBName = "FrameB";
+		table.configs = new[] { new PortraitConfig { id = 2, name = "Red", cost = new GameMoney(500), display = true } };
+
+		PortraitManager mgr = PortraitManager.Deserialize(PortraitManager.CreateNewPortraitManager().Serialize());
+		Assert.True(mgr.IsPurchased(PortraitType.Default));
+		Assert.False(mgr.IsPurchased(PortraitType.Red));
+		Assert.Equal("FrameA", table.GetConfig(mgr.usingPortrait).image1Name);
+		Assert.Equal(new GameMoney(500, 0), table.GetConfig(PortraitType.Red).cost);
+		Assert.Throws<ArgumentException>(() => table.GetConfig(PortraitType.Blue));
+	}
 }
