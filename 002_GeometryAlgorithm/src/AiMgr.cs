@@ -83,6 +83,6 @@ public class AiMgr : SingleClass<AiMgr>
         float cut = Mathf.Max(AIBrain.aimCutCos, 0.26f);
         float speed = Mathf.Sqrt(2f * ROLL_DECELERATION * AIBrain.aimDistance) / cut * 1.5f;
         // Velocity per physics frame is power / 100.
-        return Mathf.Clamp(speed * 100f, minPower, cuePower);
+        return Mathf.Clamp(speed * 100f, cuePower * 0.05f, cuePower);
     }
 }

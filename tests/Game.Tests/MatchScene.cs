@@ -5,7 +5,7 @@ using UnityEngine;
 
 // The scene objects a match needs (as the Main scene holds them): the canvas with its cameras, the
 // UI prefabs as placeholders, the table and balls from 002_GeometryAlgorithm/Resources/Match, the
-// fight parent, the main camera above the table, and config tables built here.
+// fight parent, the main camera above the table, and the game's config tables (StreamingAssets).
 static class MatchScene
 {
 	static readonly string[] panels = { "ChallengeFriendPanel", "HintPanel", "ConfirmationPanel", "AchievementRow",
@@ -21,17 +21,10 @@ static class MatchScene
 	public static void Build(string dir)
 	{
 		EngineLoop.Reset();
-		Application.dataPath = dir;
-		Application.persistentDataPath = Path.Combine(dir, "persistent");
-		string match = Path.Combine(dir, "Resources", "Match");
-		Directory.CreateDirectory(match);
-		foreach (string f in Directory.GetFiles(Path.Combine(RepoDir(), "002_GeometryAlgorithm", "Resources", "Match")))
-			File.Copy(f, Path.Combine(match, Path.GetFileName(f)));
-		Directory.CreateDirectory(Path.Combine(dir, "Resources", "BallTextures"));
-		string sprites = "";
-		for (int i = 1; i < 16; i++) sprites += (i > 1 ? "," : "") + "{\"type\":\"Sprite\",\"name\":\"" + i + "\"}";
-		File.WriteAllText(Path.Combine(dir, "Resources", "BallTextures", "BallIcons.json"),
-			"{\"type\":\"SpriteCollection\",\"fields\":{\"sprites\":[" + sprites + "]}}");
+		Application.dataPath = Path.Combine(RepoDir(), "002_GeometryAlgorithm");
+		Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
+		Application.persistentDataPath = dir;
+		Directory.CreateDirectory(dir);
 
 		EngineLoop.BeginScene();
 		GameObject canvas = new GameObject("Canvas");
@@ -72,8 +65,13 @@ static class MatchScene
 		res.table = Resources.Load("Match/Table");
 		res.balls = new UnityEngine.Object[16];
 		for (int i = 0; i < 16; i++) res.balls[i] = Resources.Load("Match/Ball" + i);
-		configs(refs.AddComponent<RuntimeGameConfigs>());
 		EngineLoop.EndScene();
+
+		// The game's config tables, from the configdata bundle as the boot scene loads them.
+		UnityEngine.Object data = null;
+		BundleLoader.instance.LoadAsset("configdata", "Assets/Prefabs/RuntimeConfigData.prefab", a => data = a);
+		if (!EngineLoop.RunUntil(() => data != null, 10f)) throw new Exception("configdata not loaded");
+		UnityEngine.Object.Instantiate(data);
 
 		SingleClass<UIMgr>.GetInstance().InitUIRes();
 		SingleClass<CacheMgr>.GetInstance().InitSprite();
@@ -86,25 +84,6 @@ static class MatchScene
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent.transform);
 		return go;
-	}
-
-	static void configs(RuntimeGameConfigs c)
-	{
-		c.constant = ScriptableObject.CreateInstance<ConstantConfigTable>();
-		var constants = new Dictionary<string, string> { { "CueMaxPower", "100" }, { "CueMinPower", "20" },
-			{ "CueMaxRotate", "20" }, { "CueMinRotate", "5" }, { "CueMaxAim", "800" }, { "CueMinAim", "200" },
-			{ "Score", "" }, { "TutorialCue", "1" } };
-		var list = new List<ConstantConfig>();
-		foreach (var p in constants) list.Add(new ConstantConfig { key = p.Key, value = p.Value });
-		c.constant.configs = list.ToArray();
-		c.cue = ScriptableObject.CreateInstance<CueConfigTable>();
-		c.cue.configs = new[] { new CueConfig { id = 1, force = 50, spin = 50, aim = 50, display = 1 } };
-		c.battleValue = ScriptableObject.CreateInstance<BattleValueConfigTable>();
-		c.battleValue.configs = new[] {
-			new BattleValueConfig { id = 1, name = "Beginner", fee = 100, prize = 190, baseExp = 10, roundTime = 30, guideLine = 1 },
-			new BattleValueConfig { id = 2, name = "Practice", fee = 200, prize = 380, baseExp = 20, roundTime = 30, guideLine = 1 } };
-		c.text = ScriptableObject.CreateInstance<TextConfigTable>();
-		c.text.configs = new TextConfig[0];
 	}
 }
 

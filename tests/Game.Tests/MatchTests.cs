@@ -1,16 +1,20 @@
 using System;
 using System.IO;
+using PVPSdk;
+using PVPSdk.PVP;
 using UnityEngine;
 using Xunit;
 
 // A match on the table as FightMgr starts it: real physics, the referee's judgement and
 // BallOneMatch's turns.
-public class MatchTests : IDisposable
+public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 {
+	readonly GameServerProcess server;
 	readonly string dir = Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid().ToString("N"));
 
-	public MatchTests()
+	public MatchTests(GameServerProcess server)
 	{
+		this.server = server;
 		MatchScene.Build(dir);
 	}
 
@@ -128,6 +132,40 @@ public class MatchTests : IDisposable
 		var operation = SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation;
 		Assert.True(operation.putWhiteBallOperation.processing);
 		Assert.True(balls[0].isOnTable);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void TheRobotTakesItsTurnWithALegalShot()
+	{
+		PVPGlobal.Init("test");
+		Config.HttpUri = server.httpUri;
+		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
+		PVPGlobal.player.OpConnectGameServer();
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f));
+
+		// As the matching panel falls back to the robot.
+		match.SetAIMatch();
+		SingleClass<AiMgr>.GetInstance().CreateAi();
+		SingleClass<FightMgr>.GetInstance().BeginFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false, true);
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+
+		// The player's break misses the rack: a foul, and the robot plays with the ball in hand.
+		shoot(8f, ColliderMgr.BallPlaneToWorld(new Vector2(0.5f, 2.25f)));
+		Assert.False(match.isLocalPlayerTurn);
+		OneHitResult robotShot = null;
+		Action<OneHitResult> hitEnd = r => robotShot = r;
+		SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent += hitEnd;
+		try
+		{
+			Assert.True(EngineLoop.RunUntil(() => robotShot != null, 30f));
+		}
+		finally
+		{
+			SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent -= hitEnd;
+		}
+		Assert.NotEqual(BallOneHit.ResultType.Foul, robotShot.resultType);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 }
