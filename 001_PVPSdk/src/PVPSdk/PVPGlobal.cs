@@ -37,6 +37,9 @@ namespace PVPSdk
         public static void Init(string appKey)
         {
             Connection.Close();
+            // What the closed connection still had to hand on belongs to the session before this one.
+            Action dropped;
+            while (Connection.TryDequeue(out dropped)) { }
             player = null;
             localAppPlayer = null;
             room = null;
