@@ -31,7 +31,7 @@ public static class UnityPlayer
 		{ "AdvertisingPanel", "AdvertisePanel" }, { "LevelUpPanel", "LevelupPanel" }, { "GetAchievementPanel", "GetAchievementPanel" },
 		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
 		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
-		{ "LanguagePanel", "LanguagePanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
+		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
 	};
 
 	public static void Main(string[] args)

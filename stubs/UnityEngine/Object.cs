@@ -771,6 +771,10 @@ namespace UnityEngine
 			{
 				ScriptableObject so = ScriptableObject.CreateInstance(t);
 				so.name = name;
+				// As Unity's serializer, no array, list or string of it is left null.
+				foreach (FieldInfo f in SerializedFields(t))
+					if (f.GetValue(so) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
+						f.SetValue(so, Placeholder(f.FieldType, f.Name, owner));
 				return so;
 			}
 			Object blank = (Object)Activator.CreateInstance(t, true);
