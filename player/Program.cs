@@ -8,7 +8,7 @@
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
 //     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
 //     APP_VERSION    Application.version
-//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape | focus on|off | wait SECONDS | quit
+//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape (KeyCode) | focus on|off | wait SECONDS | quit
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -153,9 +153,10 @@ public static class UnityPlayer
 					if (r != null) Console.WriteLine(r);
 					break;
 				case "key":
-					Input.SetKey(KeyCode.Escape, true);
+					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+					Input.SetKey(key, true);
 					EngineLoop.Frame();
-					Input.SetKey(KeyCode.Escape, false);
+					Input.SetKey(key, false);
 					break;
 				case "focus": EngineLoop.Focus(w[1] == "on"); break;
 				case "wait": return float.Parse(w[1]);
