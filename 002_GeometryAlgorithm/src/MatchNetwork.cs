@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using PVPSdk;
+using PVPSdk.PVP;
 using UnityEngine;
 
 /// <summary>
@@ -123,7 +124,7 @@ public class MatchNetwork
         PVPGlobal.room.OpSendMessage((int)command, stream.ToArray());
     }
 
-    private void roomNewMessageBroadcast(int errorCode, PVPSdk.PVP.RoomNewMessage m)
+    private void roomNewMessageBroadcast(int errorCode, RoomNewMessage m)
     {
         if (errorCode != 0 || m == null)
         {
