@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // The scene objects a match needs (as the Main scene holds them): the canvas with its cameras, the
@@ -52,6 +53,9 @@ static class MatchScene
 			EngineLoop.MarkPlaceholder(p);
 			ui.Add(p);
 		}
+		// The matching panel slides through its head pictures by index.
+		child(prefabs, "BattleMatchingPanel").AddComponent<BattleMatchingResource>().headSprites =
+			new[] { 0, 1, 2, 3 }.Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
 		// The HUD reads its ball slots by index, which a placeholder cannot make up.
 		GameObject hud = child(prefabs, "PvPPanel");
 		// The tutorial panel template is copied in, so it stays inactive itself (as a prefab is).

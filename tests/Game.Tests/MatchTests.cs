@@ -135,8 +135,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
-	[Fact]
-	public void TheRobotTakesItsTurnWithALegalShot()
+	void login()
 	{
 		PVPGlobal.Init("test");
 		Config.HttpUri = server.httpUri;
@@ -144,6 +143,12 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
 		PVPGlobal.player.OpConnectGameServer();
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f));
+	}
+
+	[Fact]
+	public void TheRobotTakesItsTurnWithALegalShot()
+	{
+		login();
 
 		// As the matching panel falls back to the robot.
 		match.SetAIMatch();
@@ -166,6 +171,32 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 			SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent -= hitEnd;
 		}
 		Assert.NotEqual(BallOneHit.ResultType.Foul, robotShot.resultType);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void TwoPlayersMatchedThroughTheServerSeeTheSameShot()
+	{
+		login();
+		using (MatchClientProcess other = new MatchClientProcess(server.httpUri))
+		{
+			Assert.Equal("requested", other.Next(30f));
+			GameCurrency.GetInstance().AddCurrency(new GameMoney(1000));
+			SingleClass<FightMgr>.GetInstance().ballLogic.RequestMatch(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), 10);
+			Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
+			Assert.StartsWith("True", other.Ask("state"));
+
+			// Whoever breaks: the other device's turn runs out on its own clock and the ball in hand comes here.
+			Assert.True(EngineLoop.RunUntil(() => match.isLocalPlayerTurn, 60f));
+			int cueID = match.GetSelfCueID();
+			Vector3 aim = balls[1].transform.position;
+			SingleClass<BallOneHit>.GetInstance().PreHitBall(60f, cueID, aim);
+			shoot(60f, aim);
+
+			string here = string.Join(" ", Array.ConvertAll(balls, b => b.isOnTable ? b.ballPlanePosition.x.ToString("R") + "," + b.ballPlanePosition.y.ToString("R") : "in"));
+			string there = null;
+			Assert.True(EngineLoop.RunUntil(() => (there = other.Ask("balls")) == here, 30f), here + " | " + there);
+		}
 		Assert.Empty(EngineLoop.exceptions);
 	}
 }
