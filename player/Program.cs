@@ -127,7 +127,7 @@ public static class UnityPlayer
 		match.balls = Enumerable.Range(0, 16).Select(i => Resources.Load("Match/Ball" + i)).ToArray();
 		Obj("FightParent", null, true);
 		GameObject camera = Obj("Main Camera", null, true, "Camera");
-		camera.transform.position = new Vector3(4.5f, 12f, 2.25f);
+		camera.transform.position = new Vector3(2.25f, 12f, 2.25f);
 		camera.transform.rotation = Quaternion.AngleAxis(90f, Vector3.right);
 		foreach (string name in new[] { "Loading", "NotifyPopper", "DeductMoney", "SDKIntergration", "IAPManager", "GameStatisticUploader", "SpeedHackDectecting", "InjectionDectecting" })
 			Obj(name, null, true, name);

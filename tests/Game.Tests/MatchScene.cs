@@ -9,9 +9,6 @@ using UnityEngine;
 // fight parent, the main camera above the table, and the game's config tables (StreamingAssets).
 static class MatchScene
 {
-	static readonly string[] panels = { "ChallengeFriendPanel", "HintPanel", "ConfirmationPanel", "AchievementRow",
-		"MainPanel", "LoginPanel", "PvPPanel", "OfflineSettlementPanel", "SettlementPanel", "BattleMatchingPanel" };
-
 	public static string RepoDir()
 	{
 		string d = AppContext.BaseDirectory;
@@ -35,10 +32,13 @@ static class MatchScene
 		child(canvas, "UICamera").AddComponent<Camera>();
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
-		camera.transform.position = new Vector3(4.5f, 12f, 2.25f);
+		camera.transform.position = new Vector3(2.25f, 12f, 2.25f);
 		camera.transform.rotation = Quaternion.AngleAxis(90f, Vector3.right);
 		new GameObject("FightParent");
 		new GameObject("GameLaunch").AddComponent<FightTicker>();
+		GameObject popper = new GameObject("NotifyPopper");
+		EngineLoop.MarkPlaceholder(popper);
+		popper.AddComponent<NotifyPopper>();
 		GameObject sound = new GameObject("GameSound");
 		foreach (GameSoundType t in Enum.GetValues(typeof(GameSoundType)))
 			child(sound, t.ToString()).AddComponent<AudioSource>();
@@ -47,7 +47,7 @@ static class MatchScene
 		GameObject prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
 		var ui = new List<UnityEngine.Object>();
-		foreach (string name in panels)
+		foreach (string name in Enum.GetNames(typeof(UIMgr.PanelType)).Where(n => n != "NONE"))
 		{
 			GameObject p = child(prefabs, name);
 			EngineLoop.MarkPlaceholder(p);

@@ -53,7 +53,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		shoot(100f, balls[1].transform.position);
 
 		int moved = 0;
-		Rect table = Rect.MinMaxRect(0f, 0f, 9f, 4.5f);
+		Rect table = Rect.MinMaxRect(-2.25f, 0f, 6.75f, 4.5f);
 		for (int i = 1; i < 16; i++)
 		{
 			if ((balls[i].ballPlanePosition - before[i]).magnitude > 0.1f) moved++;
@@ -74,14 +74,14 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		{
 			if (!balls[id].isOnTable) continue;
 			int at = Array.IndexOf(ballAndPosition, id);
-			balls[id].SetLocalPos(at >= 0 ? (Vector2)ballAndPosition[at + 1] : new Vector2(0.6f + 0.36f * parked++, 4.0f));
+			balls[id].SetLocalPos(at >= 0 ? (Vector2)ballAndPosition[at + 1] : new Vector2(-1.65f + 0.36f * parked++, 4.0f));
 		}
 	}
 
 	// Ball 1 (or id) sits 1.7 in front of the cue ball on the line to the bottom-right pocket.
 	static void setUpPot(int id)
 	{
-		place(new Vector2(6.386f, 2.614f), id, new Vector2(7.8f, 1.2f));
+		place(new Vector2(4.136f, 2.614f), id, new Vector2(5.55f, 1.2f));
 	}
 
 	[Fact]
@@ -125,8 +125,8 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	{
 		beginPractice();
 		// Straight into the bottom-right pocket, touching nothing.
-		place(new Vector2(7.8f, 1.2f));
-		shoot(30f, ColliderMgr.BallPlaneToWorld(new Vector2(8.8f, 0.2f)));
+		place(new Vector2(5.55f, 1.2f));
+		shoot(30f, ColliderMgr.BallPlaneToWorld(new Vector2(6.55f, 0.2f)));
 
 		Assert.False(match.isLocalPlayerTurn);
 		var operation = SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation;
@@ -157,7 +157,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
 
 		// The player's break misses the rack: a foul, and the robot plays with the ball in hand.
-		shoot(8f, ColliderMgr.BallPlaneToWorld(new Vector2(0.5f, 2.25f)));
+		shoot(8f, ColliderMgr.BallPlaneToWorld(new Vector2(-1.75f, 2.25f)));
 		Assert.False(match.isLocalPlayerTurn);
 		OneHitResult robotShot = null;
 		Action<OneHitResult> hitEnd = r => robotShot = r;
@@ -184,7 +184,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 			GameCurrency.GetInstance().AddCurrency(new GameMoney(1000));
 			SingleClass<FightMgr>.GetInstance().ballLogic.RequestMatch(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), 10);
 			Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
-			Assert.StartsWith("True", other.Ask("state"));
+			Assert.True(EngineLoop.RunUntil(() => other.Ask("state").StartsWith("True"), 20f));
 
 			// Whoever breaks: the other device's turn runs out on its own clock and the ball in hand comes here.
 			Assert.True(EngineLoop.RunUntil(() => match.isLocalPlayerTurn, 60f));
@@ -198,5 +198,21 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 			Assert.True(EngineLoop.RunUntil(() => (there = other.Ask("balls")) == here, 30f), here + " | " + there);
 		}
 		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void TheTutorialShotPotsBallOneAndEndsTheTutorial()
+	{
+		login();
+		SingleClass<FightMgr>.GetInstance().BeginToturialFight();
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+		Assert.Equal(2, balls.Length);
+
+		// The tutorial turns the aim to this point before the power step.
+		shoot(60f, ToturialPanel.clickBallPos);
+
+		Assert.False(balls[1].isOnTable);
+		PvPPanel hud = (PvPPanel)SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel);
+		Assert.True(hud.pvpToturial.toturialPanel.isEnd);
 	}
 }
