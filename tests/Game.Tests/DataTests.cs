@@ -65,13 +65,12 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 			Assert.True((UnityEngine.Object)table.GetValue(configs) != null, table.Name);
 		Assert.Equal("Lv.", configs.text.GetText(1065));
 
-		// Hotfix version 2, served and installed as the updater does it; the next launch finds itself up to date and
-		// takes configdata from the hotfix folder.
+		// Hotfix version 2 on the server: the next launch installs it before the configs load, and takes configdata
+		// from the hotfix folder.
 		string zip = Path.Combine(root, "stubs", "GameServer", "hotfix", "2.zip");
 		File.Copy(zip, Path.Combine(server.hotfixDir, "2.zip"));
 		try
 		{
-			new HotfixUpdateResource().PushNewVersion(2, zip);
 			configs = Boot();
 		}
 		finally { File.Delete(Path.Combine(server.hotfixDir, "2.zip")); }
