@@ -38,6 +38,7 @@ public class GameServerProcess : IDisposable
 	{
 		process.StandardInput.WriteLine("approve " + purchaseData);
 		process.StandardInput.Flush();
+		process.StandardOutput.ReadLine();	// "approved": the server holds it before the game asks
 	}
 
 	public void Dispose()
