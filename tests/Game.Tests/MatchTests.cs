@@ -22,6 +22,8 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	{
 		SingleClass<FightMgr>.GetInstance().Clear();
 		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		// Closes the connection, so no late broadcast of this match reaches the next test's.
+		PVPGlobal.Init("test");
 		EngineLoop.Reset();
 		Directory.Delete(dir, true);
 	}
