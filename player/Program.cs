@@ -121,6 +121,9 @@ public static class UnityPlayer
 			for (int i = 0; i < 7; i++)
 				Obj(i == 0 ? "Slot" : "Slot" + i, hud.FindChild("Top/" + player + "/BallSlots"), true);
 		Obj("toturialPanel", hud.FindChild("Tutorial"), true).SetActive(false);
+		// The matching panel slides through four head pictures by index.
+		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
+			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
 		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
 		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
 		match.table = Resources.Load("Match/Table");
