@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Loader;
 using Facebook.Unity;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -139,6 +141,38 @@ public class LibrariesTests : IDisposable
 		Assert.Equal("chip_pack", transaction.Value["productId"]);
 	}
 
+	[Fact]
+	public void IAPManagerShelvesTheStoreProductsAndAStorePurchaseIsUnpaidUnlessATestApprovesIt()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.shop = ScriptableObject.CreateInstance<ShopConfigTable>();
+		configs.shop.configs = new[]
+		{
+			new ShopConfig { id = 1, type = "Chip", display = true, storeIdentifier = "chip_1" },
+			new ShopConfig { id = 11, type = "Gold", display = true, storeIdentifier = "gold_1" },
+			new ShopConfig { id = 21, type = "Chip", display = false, storeIdentifier = "offer_21" },
+		};
+		IAPManager.instance = null;
+		new GameObject("IAPManager").AddComponent<IAPManager>();
+		EngineLoop.Frame();
+		IAPManager iap = IAPManager.instance;
+		Assert.True(iap.purchaseReady);
+		Assert.Equal("gold_1", Assert.Single(iap.goldProducts).definition.id);
+		Assert.Equal("offer_21", Assert.Single(iap.specialOfferProducts).definition.id);
+		Product chip = Assert.Single(iap.chipProducts);
+
+		// Unpaid: the store answers OnPurchaseFailed, and nothing reaches ProcessPurchase.
+		iap.IssuePurchase("chip_1");
+		Assert.Null(chip.transactionID);
+
+		// Approved by the test: the purchase reaches ProcessPurchase and stays pending (the validator holds it).
+		TestPurchases.Approve("chip_1");
+		iap.IssuePurchase("chip_1");
+		Assert.NotNull(chip.transactionID);
+		Assert.Contains(chip.transactionID, chip.receipt);
+	}
+
 	static void LogInAs(string userId)
 	{
 		FB.LogOut();
@@ -159,6 +193,7 @@ public class LibrariesTests : IDisposable
 		LogInAs("alice");
 		IAppRequestResult sent = null;
 		FB.AppRequest("A gift for you", new List<string> { "bob" }, null, null, null, "gift 1001", "", result => sent = result);
+		EngineLoop.Frame();
 		Assert.Equal(new[] { "bob" }, sent.To);
 		Environment.SetEnvironmentVariable("FB_APP_ID", "another-app");
 		FB.AppRequest("Other game", new List<string> { "bob" }, null, null, null, "gift 1002", "", null);
@@ -168,6 +203,7 @@ public class LibrariesTests : IDisposable
 		var inbox = new FacebookAppRequest();
 		bool pulled = false;
 		inbox.PullAllRequests(() => pulled = true);
+		EngineLoop.Frame();
 		Assert.True(pulled);
 		FacebookAppRequest.Request gift = Assert.Single(inbox.requests);
 		Assert.Equal(FacebookAppRequest.RequestType.GIFT, gift.type);
@@ -178,6 +214,143 @@ public class LibrariesTests : IDisposable
 		inbox.DeleteRequest(gift);
 		var again = new FacebookAppRequest();
 		again.PullAllRequests();
+		EngineLoop.Frame();
 		Assert.Empty(again.requests);
+	}
+}
+
+// The game's jobs on the outside libraries that need a logged-in player (the game server stand-in).
+public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "libraries-server-tests-" + Guid.NewGuid().ToString("N"));
+
+	public LibrariesServerTests(GameServerProcess server)
+	{
+		EngineLoop.Reset();
+		Application.persistentDataPath = Path.Combine(dir, "persistent");
+		PVPSdk.PVPGlobal.Init("test");
+		PVPSdk.Config.HttpUri = server.httpUri;
+		PVPSdk.Player.OpLoginOrRegister(PVPSdk.PVP.LoginType.GUEST, "", "", "", 0, 5);
+		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 10f));
+		PVPSdk.PVPGlobal.player.OpConnectGameServer();
+		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 10f));
+		EngineLoop.Frame();
+		// Replies that the last test's closed connection left to its objects' handlers.
+		EngineLoop.exceptions.Clear();
+	}
+
+	public void Dispose()
+	{
+		EngineLoop.Reset();
+		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+	}
+
+	static T Table<T>(Action<T> fill) where T : ScriptableObject
+	{
+		T table = ScriptableObject.CreateInstance<T>();
+		fill(table);
+		return table;
+	}
+
+	[Fact]
+	public void LeavingTheGameSchedulesItsNotificationsAndComingBackCancelsThem()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.text = Table<TextConfigTable>(t => t.configs = Enumerable.Range(1981, 15).Select(id => new TextConfig { id = id, enUS = "Text " + id }).ToArray());
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new AchievementConfig[0]);
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+		FrontEndUserData.ReinitializeData();
+		new GameObject("SDKIntergration").AddComponent<SDKIntergration>();
+		EngineLoop.Frame();
+
+		EngineLoop.Focus(false);
+		var scheduled = Assets.SimpleAndroidNotifications.NotificationManager.Scheduled;
+		Assert.InRange(scheduled.Count, 2, 3);
+		Assert.All(scheduled, n =>
+		{
+			Assert.Equal("Pool Ball Master", n.Title);
+			Assert.StartsWith("Text 19", n.Message);
+			Assert.True(n.FireTime > DateTime.Now);
+		});
+
+		EngineLoop.Focus(true);
+		Assert.Empty(scheduled);
+	}
+	[Fact]
+	public void TheAchievementPageScrollerShowsTheDisplayedAchievementsInTheManagersOrder()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.text = Table<TextConfigTable>(t => t.configs = new[] { 1, 2, 3, 4 }.Select(id => new TextConfig { id = id, enUS = "Achievement " + id }).ToArray());
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new[] { 1, 2, 3, 4 }.Select(id => new AchievementConfig { id = id, displayNameTextID = id, times = 1, display = id == 3 ? 0 : 1 }).ToArray());
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+		FrontEndUserData.ReinitializeData();
+		new GameObject("NotifyPopper").AddComponent<NotifyPopper>();
+		FrontEndUserData.achievementManager.AchieveTimes(4, 1);
+
+		GameObject prefab = new GameObject("AchievementItem");
+		EngineLoop.MarkPlaceholder(prefab);
+		AchievementPageItem item = prefab.AddComponent<AchievementPageItem>();
+		item.achievementIcons = ScriptableObject.CreateInstance<SpriteCollection>();
+		AchievementPage page = new GameObject("AchievementPage").AddComponent<AchievementPage>();
+		page.itemPrefab = item;
+		page.scroller = new GameObject("Scroller").AddComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+		((RectTransform)page.scroller.transform).sizeDelta = new Vector2(800, 400);
+		EngineLoop.Frame();
+
+		// Unlocked and unclaimed first, then the locked ones by id; the hidden one not at all. The rows are 154 high,
+		// so all three reach into the 400-high view.
+		Transform cells = page.scroller.transform.Find("Container");
+		string[] names = Enumerable.Range(0, cells.childCount).Select(i => cells.GetChild(i).GetComponent<AchievementPageItem>().nameText.text).ToArray();
+		Assert.Equal(new[] { "Achievement 4", "Achievement 1", "Achievement 2" }, names);
+		Assert.True(cells.GetChild(0).GetComponent<AchievementPageItem>().receiveRewardButton.activeSelf);
+		Assert.False(cells.GetChild(1).GetComponent<AchievementPageItem>().receiveRewardButton.activeSelf);
+		Assert.Empty(EngineLoop.exceptions);
+		page.gameObject.SetActive(false);	// OnDisable lets go of the SDK's handler
+	}
+
+	[Fact]
+	public void FacebookRequestsPulledOnTheFirstLoadKeepOneGiftPerSenderAndDropClaims()
+	{
+		typeof(RuntimeGameConfigs).GetProperty("instance").SetValue(null, null);
+		RuntimeGameConfigs configs = new GameObject("RuntimeConfigData").AddComponent<RuntimeGameConfigs>();
+		configs.achievement = Table<AchievementConfigTable>(t => t.configs = new AchievementConfig[0]);
+		configs.cue = Table<CueConfigTable>(t => t.configs = new CueConfig[0]);
+		configs.activityModel = Table<ActivityModelConfigTable>(t => t.configs = new ActivityModelConfig[0]);
+		Environment.SetEnvironmentVariable("FB_REQUESTS_FILE", Path.Combine(dir, "apprequests.json"));
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "token");
+		try
+		{
+			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-friend");
+			FB.LogInWithReadPermissions(null, null);
+			foreach (string data in new[] { "gift 7", "gift 7", "claim 7" })
+				FB.AppRequest("From a friend", new[] { "fb-me" }, null, null, null, data, "", null);
+
+			// Logged in to Facebook before the user data's first load, which pulls the requests.
+			Environment.SetEnvironmentVariable("FB_USER_ID", "fb-me");
+			FB.LogInWithReadPermissions(null, null);
+			typeof(FrontEndUserData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			SocialManager social = FrontEndUserData.socialManager;
+			Assert.True(EngineLoop.RunUntil(() => social.gifts.Count > 0, 5f));
+			EngineLoop.Frame();
+			Assert.Equal("7", Assert.Single(social.gifts).dataArray[0]);
+			Assert.Empty(social.giftRequests);
+
+			// The duplicate and the claim were deleted for good.
+			FrontEndUserData.ReinitializeData();
+			Assert.True(EngineLoop.RunUntil(() => FrontEndUserData.socialManager.gifts.Count > 0, 5f));
+			Assert.Single(FrontEndUserData.socialManager.gifts);
+			Assert.Empty(FrontEndUserData.socialManager.giftRequests);
+			Assert.Empty(EngineLoop.exceptions);
+		}
+		finally
+		{
+			FB.LogOut();
+			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID" })
+				Environment.SetEnvironmentVariable(name, null);
+		}
 	}
 }
