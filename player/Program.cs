@@ -8,7 +8,7 @@
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
 //     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
 //     APP_VERSION    Application.version
-//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape | focus on|off | wait SECONDS | quit
+//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape (KeyCode) | focus on|off | wait SECONDS | quit
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -31,7 +31,7 @@ public static class UnityPlayer
 		{ "AdvertisingPanel", "AdvertisePanel" }, { "LevelUpPanel", "LevelupPanel" }, { "GetAchievementPanel", "GetAchievementPanel" },
 		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
 		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
-		{ "LanguagePanel", "LanguagePanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
+		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
 	};
 
 	public static void Main(string[] args)
@@ -121,13 +121,16 @@ public static class UnityPlayer
 			for (int i = 0; i < 7; i++)
 				Obj(i == 0 ? "Slot" : "Slot" + i, hud.FindChild("Top/" + player + "/BallSlots"), true);
 		Obj("toturialPanel", hud.FindChild("Tutorial"), true).SetActive(false);
+		// The matching panel slides through four head pictures by index.
+		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
+			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
 		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
 		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
 		match.table = Resources.Load("Match/Table");
 		match.balls = Enumerable.Range(0, 16).Select(i => Resources.Load("Match/Ball" + i)).ToArray();
 		Obj("FightParent", null, true);
 		GameObject camera = Obj("Main Camera", null, true, "Camera");
-		camera.transform.position = new Vector3(4.5f, 12f, 2.25f);
+		camera.transform.position = new Vector3(2.25f, 12f, 2.25f);
 		camera.transform.rotation = Quaternion.AngleAxis(90f, Vector3.right);
 		foreach (string name in new[] { "Loading", "NotifyPopper", "DeductMoney", "SDKIntergration", "IAPManager", "GameStatisticUploader", "SpeedHackDectecting", "InjectionDectecting" })
 			Obj(name, null, true, name);
@@ -161,9 +164,10 @@ public static class UnityPlayer
 					if (r != null) Console.WriteLine(r);
 					break;
 				case "key":
-					Input.SetKey(KeyCode.Escape, true);
+					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
+					Input.SetKey(key, true);
 					EngineLoop.Frame();
-					Input.SetKey(KeyCode.Escape, false);
+					Input.SetKey(key, false);
 					break;
 				case "focus": EngineLoop.Focus(w[1] == "on"); break;
 				case "wait": return float.Parse(w[1]);

@@ -1,16 +1,20 @@
 using System;
 using System.IO;
+using PVPSdk;
+using PVPSdk.PVP;
 using UnityEngine;
 using Xunit;
 
 // A match on the table as FightMgr starts it: real physics, the referee's judgement and
 // BallOneMatch's turns.
-public class MatchTests : IDisposable
+public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 {
+	readonly GameServerProcess server;
 	readonly string dir = Path.Combine(Path.GetTempPath(), "match-tests-" + Guid.NewGuid().ToString("N"));
 
-	public MatchTests()
+	public MatchTests(GameServerProcess server)
 	{
+		this.server = server;
 		MatchScene.Build(dir);
 	}
 
@@ -18,6 +22,8 @@ public class MatchTests : IDisposable
 	{
 		SingleClass<FightMgr>.GetInstance().Clear();
 		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		// Closes the connection, so no late broadcast of this match reaches the next test's.
+		PVPGlobal.Init("test");
 		EngineLoop.Reset();
 		Directory.Delete(dir, true);
 	}
@@ -49,7 +55,7 @@ public class MatchTests : IDisposable
 		shoot(100f, balls[1].transform.position);
 
 		int moved = 0;
-		Rect table = Rect.MinMaxRect(0f, 0f, 9f, 4.5f);
+		Rect table = Rect.MinMaxRect(-2.25f, 0f, 6.75f, 4.5f);
 		for (int i = 1; i < 16; i++)
 		{
 			if ((balls[i].ballPlanePosition - before[i]).magnitude > 0.1f) moved++;
@@ -70,14 +76,14 @@ public class MatchTests : IDisposable
 		{
 			if (!balls[id].isOnTable) continue;
 			int at = Array.IndexOf(ballAndPosition, id);
-			balls[id].SetLocalPos(at >= 0 ? (Vector2)ballAndPosition[at + 1] : new Vector2(0.6f + 0.36f * parked++, 4.0f));
+			balls[id].SetLocalPos(at >= 0 ? (Vector2)ballAndPosition[at + 1] : new Vector2(-1.65f + 0.36f * parked++, 4.0f));
 		}
 	}
 
 	// Ball 1 (or id) sits 1.7 in front of the cue ball on the line to the bottom-right pocket.
 	static void setUpPot(int id)
 	{
-		place(new Vector2(6.386f, 2.614f), id, new Vector2(7.8f, 1.2f));
+		place(new Vector2(4.136f, 2.614f), id, new Vector2(5.55f, 1.2f));
 	}
 
 	[Fact]
@@ -121,13 +127,94 @@ public class MatchTests : IDisposable
 	{
 		beginPractice();
 		// Straight into the bottom-right pocket, touching nothing.
-		place(new Vector2(7.8f, 1.2f));
-		shoot(30f, ColliderMgr.BallPlaneToWorld(new Vector2(8.8f, 0.2f)));
+		place(new Vector2(5.55f, 1.2f));
+		shoot(30f, ColliderMgr.BallPlaneToWorld(new Vector2(6.55f, 0.2f)));
 
 		Assert.False(match.isLocalPlayerTurn);
 		var operation = SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation;
 		Assert.True(operation.putWhiteBallOperation.processing);
 		Assert.True(balls[0].isOnTable);
 		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	void login()
+	{
+		PVPGlobal.Init("test");
+		Config.HttpUri = server.httpUri;
+		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
+		PVPGlobal.player.OpConnectGameServer();
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f));
+	}
+
+	[Fact]
+	public void TheRobotTakesItsTurnWithALegalShot()
+	{
+		login();
+
+		// As the matching panel falls back to the robot.
+		match.SetAIMatch();
+		SingleClass<AiMgr>.GetInstance().CreateAi();
+		SingleClass<FightMgr>.GetInstance().BeginFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false, true);
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+
+		// The player's break misses the rack: a foul, and the robot plays with the ball in hand.
+		shoot(8f, ColliderMgr.BallPlaneToWorld(new Vector2(-1.75f, 2.25f)));
+		Assert.False(match.isLocalPlayerTurn);
+		OneHitResult robotShot = null;
+		Action<OneHitResult> hitEnd = r => robotShot = r;
+		SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent += hitEnd;
+		try
+		{
+			Assert.True(EngineLoop.RunUntil(() => robotShot != null, 30f));
+		}
+		finally
+		{
+			SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent -= hitEnd;
+		}
+		Assert.NotEqual(BallOneHit.ResultType.Foul, robotShot.resultType);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void TwoPlayersMatchedThroughTheServerSeeTheSameShot()
+	{
+		login();
+		using (MatchClientProcess other = new MatchClientProcess(server.httpUri))
+		{
+			Assert.Equal("requested", other.Next(30f));
+			GameCurrency.GetInstance().AddCurrency(new GameMoney(1000));
+			SingleClass<FightMgr>.GetInstance().ballLogic.RequestMatch(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), 10);
+			Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
+			Assert.True(EngineLoop.RunUntil(() => other.Ask("state").StartsWith("True"), 20f));
+
+			// Whoever breaks: the other device's turn runs out on its own clock and the ball in hand comes here.
+			Assert.True(EngineLoop.RunUntil(() => match.isLocalPlayerTurn, 60f));
+			int cueID = match.GetSelfCueID();
+			Vector3 aim = balls[1].transform.position;
+			SingleClass<BallOneHit>.GetInstance().PreHitBall(60f, cueID, aim);
+			shoot(60f, aim);
+
+			string here = string.Join(" ", Array.ConvertAll(balls, b => b.isOnTable ? b.ballPlanePosition.x.ToString("R") + "," + b.ballPlanePosition.y.ToString("R") : "in"));
+			string there = null;
+			Assert.True(EngineLoop.RunUntil(() => (there = other.Ask("balls")) == here, 30f), here + " | " + there);
+		}
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void TheTutorialShotPotsBallOneAndEndsTheTutorial()
+	{
+		login();
+		SingleClass<FightMgr>.GetInstance().BeginToturialFight();
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+		Assert.Equal(2, balls.Length);
+
+		// The tutorial turns the aim to this point before the power step.
+		shoot(60f, ToturialPanel.clickBallPos);
+
+		Assert.False(balls[1].isOnTable);
+		PvPPanel hud = (PvPPanel)SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel);
+		Assert.True(hud.pvpToturial.toturialPanel.isEnd);
 	}
 }
