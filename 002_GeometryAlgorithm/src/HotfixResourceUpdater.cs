@@ -18,7 +18,7 @@ public class HotfixResourceUpdater : MonoBehaviour, ILaunchTask
 
     void Awake()
     {
-        done = true;
+        done = false;
     }
     
     void Start()

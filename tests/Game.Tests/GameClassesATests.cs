@@ -31,36 +31,6 @@ public class GameClassesATests : IDisposable
 	}
 
 	[Fact]
-	public void LaunchLoadsTheConfigDataBeforeTheMainScene()
-	{
-		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "AssetBundle"),
-			@"{ ""AssetBundleManifest"": { ""type"": ""AssetBundleManifest"", ""bundles"": { ""configdata"": [] } } }");
-		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "configdata"),
-			@"{ ""Assets/Prefabs/RuntimeConfigData.prefab"": { ""type"": ""GameObject"", ""name"": ""RuntimeConfigData"" } }");
-
-		GameObject launch = new GameObject("Launch");
-		launch.SetActive(false);
-		HotfixResourceUpdater hotfix = launch.AddComponent<HotfixResourceUpdater>();
-		hotfix.enabled = false;	// done from Awake; its Start would ask the hotfix server
-		LaunchFinisher finisher = launch.AddComponent<LaunchFinisher>();
-		finisher.updateProgress = Add<Image>("Progress");
-		finisher.percentText = Add<Text>("Percent");
-		RuntimeGameConfigInitializer initializer = launch.AddComponent<RuntimeGameConfigInitializer>();
-		initializer.launchFinisher = finisher;
-		initializer.hotfixUpdater = hotfix;
-		launch.SetActive(true);
-
-		string scene = null;
-		bool configLoaded = false;
-		EngineLoop.SceneLoader = s => { scene = s; configLoaded = initializer.Done(); };
-		Assert.True(EngineLoop.RunUntil(() => scene != null, 10f));
-		Assert.Equal("Main", scene);
-		Assert.True(configLoaded);
-		Assert.Equal("100%", finisher.percentText.text);
-		Assert.Empty(EngineLoop.exceptions);
-	}
-
-	[Fact]
 	public void ButtonsPlayTheTapSoundAndSoundsAreFoundByName()
 	{
 		GameObject root = new GameObject("GameSound");

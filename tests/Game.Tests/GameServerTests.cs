@@ -192,22 +192,46 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	[Fact]
-	public void HotfixResourceUpdaterInstallsTheServersNewerPackage()
+	public void LaunchInstallsTheServersNewerHotfixThenLoadsItsConfigDataBeforeTheMainScene()
 	{
-		// Version 3 on the server, larger than one download step (HttpDownload asks for 50000-byte ranges).
-		byte[] bundle = new byte[120000];
-		new System.Random(7).NextBytes(bundle);
+		// The manifest ships with the game; configdata comes only in the server's version 3, larger than one
+		// download step (HttpDownload asks for 50000-byte ranges).
+		Application.streamingAssetsPath = Path.Combine(dir, "StreamingAssets");
+		Directory.CreateDirectory(Application.streamingAssetsPath);
+		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "AssetBundle"),
+			@"{ ""AssetBundleManifest"": { ""type"": ""AssetBundleManifest"", ""bundles"": { ""configdata"": [] } } }");
+		string bundle = @"{ ""Assets/Prefabs/RuntimeConfigData.prefab"": { ""type"": ""GameObject"" } }";
+		bundle += new string(' ', 120000);
 		using (ZipArchive zip = ZipFile.Open(Path.Combine(server.hotfixDir, "3.zip"), ZipArchiveMode.Create))
 		{
-			using (Stream entry = zip.CreateEntry("configdata", CompressionLevel.NoCompression).Open())
-				entry.Write(bundle, 0, bundle.Length);
+			using (StreamWriter entry = new StreamWriter(zip.CreateEntry("configdata", CompressionLevel.NoCompression).Open()))
+				entry.Write(bundle);
 		}
 
-		new GameObject("Boot").AddComponent<HotfixResourceUpdater>();
-		string hotfix = Path.Combine(Application.persistentDataPath, "hotfix");
-		Assert.True(EngineLoop.RunUntil(() => File.Exists(Path.Combine(hotfix, "version.dat")), 30f));
-		Assert.Equal("3", File.ReadAllText(Path.Combine(hotfix, "version.dat")).Trim());
-		Assert.Equal(bundle, File.ReadAllBytes(Path.Combine(hotfix, "configdata")));
+		GameObject launch = new GameObject("Launch");
+		launch.SetActive(false);
+		HotfixResourceUpdater hotfix = launch.AddComponent<HotfixResourceUpdater>();
+		LaunchFinisher finisher = launch.AddComponent<LaunchFinisher>();
+		finisher.updateProgress = new GameObject("Progress").AddComponent<UnityEngine.UI.Image>();
+		finisher.percentText = new GameObject("Percent").AddComponent<UnityEngine.UI.Text>();
+		RuntimeGameConfigInitializer initializer = launch.AddComponent<RuntimeGameConfigInitializer>();
+		initializer.launchFinisher = finisher;
+		initializer.hotfixUpdater = hotfix;
+		launch.SetActive(true);
+		string scene = null;
+		bool configLoaded = false;
+		EngineLoop.SceneLoader = s => { scene = s; configLoaded = initializer.Done(); };
+		EngineLoop.Frame();
+		// The config loading waits while the package downloads.
+		Assert.False(hotfix.Done());
+
+		Assert.True(EngineLoop.RunUntil(() => scene != null, 30f));
+		Assert.Equal("Main", scene);
+		// Loaded from the installed package: the game's own folder has no configdata.
+		Assert.True(configLoaded);
+		string installed = Path.Combine(Application.persistentDataPath, "hotfix");
+		Assert.Equal("3", File.ReadAllText(Path.Combine(installed, "version.dat")).Trim());
+		Assert.Equal(bundle, File.ReadAllText(Path.Combine(installed, "configdata")));
 		Assert.Empty(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Download/hotfix")));
 		Assert.Empty(EngineLoop.exceptions);
 		File.Delete(Path.Combine(server.hotfixDir, "3.zip"));
