@@ -21,7 +21,7 @@ public class GameServerProcess : IDisposable
 		hotfixDir = Path.Combine(Path.GetTempPath(), "gameserver-hotfix-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(hotfixDir);
 		ProcessStartInfo start = new ProcessStartInfo("dotnet");
-		foreach (string arg in new[] { "exec", dll, "--http-port", "0", "--socket-port", "0", "--hotfix", hotfixDir })
+		foreach (string arg in new[] { "exec", dll, "--http-port", "0", "--socket-port", "0", "--hotfix", hotfixDir, "--parent-pid", Environment.ProcessId.ToString() })
 			start.ArgumentList.Add(arg);
 		start.RedirectStandardInput = true;
 		start.RedirectStandardOutput = true;
