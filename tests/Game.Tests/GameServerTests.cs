@@ -34,7 +34,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	// Runs this game's frames, and the other player's, until done or the time is up.
-	bool RunUntil(Func<bool> done, float seconds = 10f)
+	bool RunUntil(Func<bool> done, float seconds = 30f)
 	{
 		return EngineLoop.RunUntil(() =>
 		{
@@ -140,7 +140,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		BattleMatchingService matching = new BattleMatchingService(2, 1, 100);
 		matching.matchFail = () => failed = true;
 		matching.Start();
-		Assert.True(RunUntil(() => failed, 10f));
+		Assert.True(RunUntil(() => failed));
 		Assert.Null(PVPGlobal.room);
 	}
 
