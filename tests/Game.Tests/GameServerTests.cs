@@ -46,19 +46,25 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 
 	void LoginAsGuest()
 	{
+		Login(login => login.InitiateLoginAsGuest());
+	}
+
+	// A login the way the login panel starts it; LoginService then connects to the game server.
+	void Login(Action<LoginService> start)
+	{
 		PVPGlobal.Init("test");
 		LoginService login = new LoginService();
 		bool success = false, fail = false;
 		login.loginSuccess = () => success = true;
 		login.loginFail = () => fail = true;
-		login.InitiateLoginAsGuest();
+		start(login);
 		Assert.True(RunUntil(() => success || fail));
 		login.Dispose();
 		Assert.True(success);
 	}
 
-	// The other player: a guest logged in and connected in its own copy of the game.
-	dynamic OtherPlayer()
+	// The other player: logged in (a guest unless start says otherwise) and connected in its own copy of the game.
+	dynamic OtherPlayer(Action<dynamic> start = null)
 	{
 		other = new OtherGame(Path.Combine(dir, "other"));
 		other.Set("PVPSdk.Config", "HttpUri", server.httpUri);
@@ -66,7 +72,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		dynamic login = other.New("LoginService");
 		bool success = false;
 		login.loginSuccess = (Action)(() => success = true);
-		login.InitiateLoginAsGuest();
+		(start ?? (l => l.InitiateLoginAsGuest()))(login);
 		Assert.True(RunUntil(() => success));
 		return other.Get("PVPSdk.PVPGlobal", "localAppPlayer");
 	}
@@ -79,6 +85,34 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Equal(PVPGlobal.player.playerId, PVPGlobal.localAppPlayer.playerId);
 		// The server's clock, in Unix seconds, is the game's server time.
 		Assert.InRange(LoginService.serverTime - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 5);
+	}
+
+	[Fact]
+	public void AFacebookAccountIsOnePlayerOnEveryDeviceAndLogsInAgainAutomatically()
+	{
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-user");
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "fb-token-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			Login(login => login.InitiateLoginAsFacebook());
+			ulong playerId = PVPGlobal.player.playerId;
+			Assert.Equal(PVPSdk.PVP.LoginType.FACEBOOK_2, PVPGlobal.player.loginType);
+			// Another device with the same account.
+			dynamic otherPlayer = OtherPlayer(login => login.InitiateLoginAsFacebook());
+			Assert.Equal(playerId, (ulong)otherPlayer.playerId);
+			// The login panel's automatic login, from what the last login kept.
+			Login(login => Player.OpAutoLogin());
+			Assert.Equal(playerId, PVPGlobal.localAppPlayer.playerId);
+			// This device's guest is someone else.
+			LoginAsGuest();
+			Assert.NotEqual(playerId, PVPGlobal.player.playerId);
+		}
+		finally
+		{
+			Facebook.Unity.FB.LogOut();
+			Environment.SetEnvironmentVariable("FB_USER_ID", null);
+			Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", null);
+		}
 	}
 
 	[Fact]
