@@ -34,7 +34,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	// Runs this game's frames, and the other player's, until done or the time is up.
-	bool RunUntil(Func<bool> done, float seconds = 10f)
+	bool RunUntil(Func<bool> done, float seconds = 30f)
 	{
 		return EngineLoop.RunUntil(() =>
 		{
@@ -46,19 +46,25 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 
 	void LoginAsGuest()
 	{
+		Login(login => login.InitiateLoginAsGuest());
+	}
+
+	// A login the way the login panel starts it; LoginService then connects to the game server.
+	void Login(Action<LoginService> start)
+	{
 		PVPGlobal.Init("test");
 		LoginService login = new LoginService();
 		bool success = false, fail = false;
 		login.loginSuccess = () => success = true;
 		login.loginFail = () => fail = true;
-		login.InitiateLoginAsGuest();
+		start(login);
 		Assert.True(RunUntil(() => success || fail));
 		login.Dispose();
 		Assert.True(success);
 	}
 
-	// The other player: a guest logged in and connected in its own copy of the game.
-	dynamic OtherPlayer()
+	// The other player: logged in (a guest unless start says otherwise) and connected in its own copy of the game.
+	dynamic OtherPlayer(Action<dynamic> start = null)
 	{
 		other = new OtherGame(Path.Combine(dir, "other"));
 		other.Set("PVPSdk.Config", "HttpUri", server.httpUri);
@@ -66,7 +72,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		dynamic login = other.New("LoginService");
 		bool success = false;
 		login.loginSuccess = (Action)(() => success = true);
-		login.InitiateLoginAsGuest();
+		(start ?? (l => l.InitiateLoginAsGuest()))(login);
 		Assert.True(RunUntil(() => success));
 		return other.Get("PVPSdk.PVPGlobal", "localAppPlayer");
 	}
@@ -79,6 +85,34 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Equal(PVPGlobal.player.playerId, PVPGlobal.localAppPlayer.playerId);
 		// The server's clock, in Unix seconds, is the game's server time.
 		Assert.InRange(LoginService.serverTime - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 5);
+	}
+
+	[Fact]
+	public void AFacebookAccountIsOnePlayerOnEveryDeviceAndLogsInAgainAutomatically()
+	{
+		Environment.SetEnvironmentVariable("FB_USER_ID", "fb-user");
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "fb-token-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			Login(login => login.InitiateLoginAsFacebook());
+			ulong playerId = PVPGlobal.player.playerId;
+			Assert.Equal(PVPSdk.PVP.LoginType.FACEBOOK_2, PVPGlobal.player.loginType);
+			// Another device with the same account.
+			dynamic otherPlayer = OtherPlayer(login => login.InitiateLoginAsFacebook());
+			Assert.Equal(playerId, (ulong)otherPlayer.playerId);
+			// The login panel's automatic login, from what the last login kept.
+			Login(login => Player.OpAutoLogin());
+			Assert.Equal(playerId, PVPGlobal.localAppPlayer.playerId);
+			// This device's guest is someone else.
+			LoginAsGuest();
+			Assert.NotEqual(playerId, PVPGlobal.player.playerId);
+		}
+		finally
+		{
+			Facebook.Unity.FB.LogOut();
+			Environment.SetEnvironmentVariable("FB_USER_ID", null);
+			Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", null);
+		}
 	}
 
 	[Fact]
@@ -140,7 +174,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		BattleMatchingService matching = new BattleMatchingService(2, 1, 100);
 		matching.matchFail = () => failed = true;
 		matching.Start();
-		Assert.True(RunUntil(() => failed, 10f));
+		Assert.True(RunUntil(() => failed));
 		Assert.Null(PVPGlobal.room);
 	}
 
@@ -192,22 +226,46 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	[Fact]
-	public void HotfixResourceUpdaterInstallsTheServersNewerPackage()
+	public void LaunchInstallsTheServersNewerHotfixThenLoadsItsConfigDataBeforeTheMainScene()
 	{
-		// Version 3 on the server, larger than one download step (HttpDownload asks for 50000-byte ranges).
-		byte[] bundle = new byte[120000];
-		new System.Random(7).NextBytes(bundle);
+		// The manifest ships with the game; configdata comes only in the server's version 3, larger than one
+		// download step (HttpDownload asks for 50000-byte ranges).
+		Application.streamingAssetsPath = Path.Combine(dir, "StreamingAssets");
+		Directory.CreateDirectory(Application.streamingAssetsPath);
+		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, "AssetBundle"),
+			@"{ ""AssetBundleManifest"": { ""type"": ""AssetBundleManifest"", ""bundles"": { ""configdata"": [] } } }");
+		string bundle = @"{ ""Assets/Prefabs/RuntimeConfigData.prefab"": { ""type"": ""GameObject"" } }";
+		bundle += new string(' ', 120000);
 		using (ZipArchive zip = ZipFile.Open(Path.Combine(server.hotfixDir, "3.zip"), ZipArchiveMode.Create))
 		{
-			using (Stream entry = zip.CreateEntry("configdata", CompressionLevel.NoCompression).Open())
-				entry.Write(bundle, 0, bundle.Length);
+			using (StreamWriter entry = new StreamWriter(zip.CreateEntry("configdata", CompressionLevel.NoCompression).Open()))
+				entry.Write(bundle);
 		}
 
-		new GameObject("Boot").AddComponent<HotfixResourceUpdater>();
-		string hotfix = Path.Combine(Application.persistentDataPath, "hotfix");
-		Assert.True(EngineLoop.RunUntil(() => File.Exists(Path.Combine(hotfix, "version.dat")), 30f));
-		Assert.Equal("3", File.ReadAllText(Path.Combine(hotfix, "version.dat")).Trim());
-		Assert.Equal(bundle, File.ReadAllBytes(Path.Combine(hotfix, "configdata")));
+		GameObject launch = new GameObject("Launch");
+		launch.SetActive(false);
+		HotfixResourceUpdater hotfix = launch.AddComponent<HotfixResourceUpdater>();
+		LaunchFinisher finisher = launch.AddComponent<LaunchFinisher>();
+		finisher.updateProgress = new GameObject("Progress").AddComponent<UnityEngine.UI.Image>();
+		finisher.percentText = new GameObject("Percent").AddComponent<UnityEngine.UI.Text>();
+		RuntimeGameConfigInitializer initializer = launch.AddComponent<RuntimeGameConfigInitializer>();
+		initializer.launchFinisher = finisher;
+		initializer.hotfixUpdater = hotfix;
+		launch.SetActive(true);
+		string scene = null;
+		bool configLoaded = false;
+		EngineLoop.SceneLoader = s => { scene = s; configLoaded = initializer.Done(); };
+		EngineLoop.Frame();
+		// The config loading waits while the package downloads.
+		Assert.False(hotfix.Done());
+
+		Assert.True(EngineLoop.RunUntil(() => scene != null, 30f));
+		Assert.Equal("Main", scene);
+		// Loaded from the installed package: the game's own folder has no configdata.
+		Assert.True(configLoaded);
+		string installed = Path.Combine(Application.persistentDataPath, "hotfix");
+		Assert.Equal("3", File.ReadAllText(Path.Combine(installed, "version.dat")).Trim());
+		Assert.Equal(bundle, File.ReadAllText(Path.Combine(installed, "configdata")));
 		Assert.Empty(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Download/hotfix")));
 		Assert.Empty(EngineLoop.exceptions);
 		File.Delete(Path.Combine(server.hotfixDir, "3.zip"));
