@@ -21,7 +21,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class UnityPlayer
+static class UnityPlayer
 {
 	// The MonoBehaviour holding the logic of each UIMgr.PanelType's prefab where UIMgr does not create it.
 	static readonly Dictionary<string, string> panelLogic = new Dictionary<string, string> {
@@ -34,7 +34,7 @@ public static class UnityPlayer
 		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
 	};
 
-	public static void Main(string[] args)
+	static void Main(string[] args)
 	{
 		Settings(args);
 		ConcurrentQueue<string> input = new ConcurrentQueue<string>();
@@ -53,7 +53,7 @@ public static class UnityPlayer
 		}
 	}
 
-	public static void Settings(string[] args)
+	static void Settings(string[] args)
 	{
 		foreach (string a in args.Where(a => a.Contains('=')))
 			Environment.SetEnvironmentVariable(a.Substring(0, a.IndexOf('=')), a.Substring(a.IndexOf('=') + 1));
@@ -70,7 +70,7 @@ public static class UnityPlayer
 	}
 
 	// Loads the boot scene; the scenes after it come from SceneManager.LoadScene.
-	public static void Start()
+	static void Start()
 	{
 		EngineLoop.SceneLoader = Build;
 		EngineLoop.BeginScene();
@@ -95,7 +95,7 @@ public static class UnityPlayer
 		return go;
 	}
 
-	public static void Build(string scene)
+	static void Build(string scene)
 	{
 		if (scene == "Boot")
 		{
@@ -142,7 +142,7 @@ public static class UnityPlayer
 	}
 
 	// One command; returns the seconds to wait before the next.
-	public static float Command(string line)
+	static float Command(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		try

@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+// The start (player/), run as its own process against the game server stand-in: it loads the configs, shows the login
+// panel, logs a new player in as a guest and shows the lobby; typed commands stand for the touches.
+public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
+{
+	readonly GameServerProcess server;
+	readonly string dir = Path.Combine(Path.GetTempPath(), "player-tests-" + Guid.NewGuid().ToString("N"));
+	readonly StringBuilder output = new StringBuilder();
+	Process player;
+
+	public PlayerTests(GameServerProcess server)
+	{
+		this.server = server;
+	}
+
+	public void Dispose()
+	{
+		if (player != null && !player.HasExited) player.Kill();
+		Directory.Delete(dir, true);
+	}
+
+	void Start()
+	{
+		// tests/Game.Tests/bin/<Configuration>/net10.0/ -> player/bin/<Configuration>/net10.0/Player.dll
+		DirectoryInfo tfm = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+		string dll = Path.Combine(tfm.Parent.Parent.Parent.Parent.Parent.FullName, "player", "bin", tfm.Parent.Name, tfm.Name, "Player.dll");
+		ProcessStartInfo start = new ProcessStartInfo("dotnet");
+		foreach (string arg in new[] { "exec", dll, "PVP_HTTP_URI=" + server.httpUri, "HOTFIX_URI=" + server.httpUri, "PLAYER_DATA=" + dir })
+			start.ArgumentList.Add(arg);
+		start.RedirectStandardInput = start.RedirectStandardOutput = true;
+		player = Process.Start(start);
+		player.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+		player.BeginOutputReadLine();
+		player.StandardInput.AutoFlush = true;
+	}
+
+	string Output() { lock (output) return output.ToString(); }
+
+	// Looks at the screen until the panel is on top.
+	bool Shows(string panel)
+	{
+		for (int i = 0; i < 40; i++)
+		{
+			player.StandardInput.WriteLine("screen");
+			Thread.Sleep(500);
+			if (Output().Contains("panels: " + panel + "\n") || Output().Contains("panels: " + panel + " >")) return true;
+		}
+		return false;
+	}
+
+	[Fact]
+	public void ANewPlayerLogsInAsAGuestAndSeesTheLobby()
+	{
+		Directory.CreateDirectory(dir);
+		Start();
+		Assert.True(Shows("LoginPanel"), Output());
+		Assert.Contains("Being load asset Assets/Prefabs/RuntimeConfigData.prefab", Output());
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/LoginPanel(Clone) LoginPanel ClickLoginBtn");
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel LoginAsGuest");
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel FadeOutAnimationEnd");
+		Assert.True(Shows("WelcomePanel"), Output());
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/WelcomePanel(Clone) WelcomePanel ClickNoGiveUp");
+		Assert.True(Shows("MainPanel"), Output());
+
+		string top = "Canvas/FunctionPanel/MainPanel(Clone)/Strake-Top/";
+		Assert.Contains(top + "PlayerID \"Guest", Output());
+		Assert.Contains(top + "ChipSlot/Text_ChipNumber \"0\"", Output());
+		Assert.Contains(top + "EXP/Level \"Lv. 1\"", Output());
+		player.StandardInput.WriteLine("quit");
+		Assert.True(player.WaitForExit(10000));
+		Assert.DoesNotContain("Error: System.", Output());
+	}
+}
