@@ -111,10 +111,8 @@ static class UnityPlayer
 		// The prefabs: inactive, so only their copies wake.
 		Transform prefabs = new GameObject("Prefabs").transform;
 		prefabs.gameObject.SetActive(false);
-		Type panelType = Game("UIMgr+PanelType");
 		Obj("UIPrefabReference", null, true, "UIPrefabReference").GetComponent<UIPrefabReference>().uiPrefabs =
-			(panelType == null ? new string[0] : Enum.GetNames(panelType)).Where(n => n != "NONE")
-			.Select(n => (UnityEngine.Object)Obj(n, prefabs, true, panelLogic.ContainsKey(n) ? new[] { panelLogic[n] } : new string[0])).ToArray();
+			Enum.GetNames(typeof(UIMgr.PanelType)).Where(n => n != "NONE").Select(n => (UnityEngine.Object)Obj(n, prefabs, true, panelLogic.ContainsKey(n) ? new[] { panelLogic[n] } : new string[0])).ToArray();
 		// The HUD reads its ball slots by index and copies its tutorial panel from a template, which a prefab keeps inactive.
 		Transform hud = prefabs.Find("PvPPanel");
 		foreach (string player in new[] { "Player1", "Player2" })
@@ -188,13 +186,8 @@ static class UnityPlayer
 	// The panel stack (top first), then the active objects under Canvas with their texts, toggles and sliders.
 	static void Screen()
 	{
-		Type ui = Game("UIMgr");
-		if (ui != null)
-		{
-			object mgr = typeof(SingleClass<>).MakeGenericType(ui).GetMethod("GetInstance").Invoke(null, null);
-			IEnumerable stack = (IEnumerable)ui.GetField("panelStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mgr);
-			Console.WriteLine("panels: " + string.Join(" > ", stack.Cast<object>().Select(p => p.GetType().GetField("type").GetValue(p))));
-		}
+		IEnumerable stack = (IEnumerable)typeof(UIMgr).GetField("panelStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMgr.GetInstance());
+		Console.WriteLine("panels: " + string.Join(" > ", stack.Cast<object>().Select(p => p.GetType().GetField("type").GetValue(p))));
 		GameObject canvas = GameObject.Find("Canvas");
 		if (canvas != null) Print(canvas.transform, "Canvas");
 	}
