@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // The scene objects a match needs (as the Main scene holds them): the canvas with its cameras, the
@@ -8,9 +9,6 @@ using UnityEngine;
 // fight parent, the main camera above the table, and the game's config tables (StreamingAssets).
 static class MatchScene
 {
-	static readonly string[] panels = { "ChallengeFriendPanel", "HintPanel", "ConfirmationPanel", "AchievementRow",
-		"MainPanel", "LoginPanel", "PvPPanel", "OfflineSettlementPanel", "SettlementPanel", "BattleMatchingPanel" };
-
 	public static string RepoDir()
 	{
 		string d = AppContext.BaseDirectory;
@@ -34,10 +32,13 @@ static class MatchScene
 		child(canvas, "UICamera").AddComponent<Camera>();
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
-		camera.transform.position = new Vector3(4.5f, 12f, 2.25f);
+		camera.transform.position = new Vector3(2.25f, 12f, 2.25f);
 		camera.transform.rotation = Quaternion.AngleAxis(90f, Vector3.right);
 		new GameObject("FightParent");
 		new GameObject("GameLaunch").AddComponent<FightTicker>();
+		GameObject popper = new GameObject("NotifyPopper");
+		EngineLoop.MarkPlaceholder(popper);
+		popper.AddComponent<NotifyPopper>();
 		GameObject sound = new GameObject("GameSound");
 		foreach (GameSoundType t in Enum.GetValues(typeof(GameSoundType)))
 			child(sound, t.ToString()).AddComponent<AudioSource>();
@@ -46,12 +47,15 @@ static class MatchScene
 		GameObject prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
 		var ui = new List<UnityEngine.Object>();
-		foreach (string name in panels)
+		foreach (string name in Enum.GetNames(typeof(UIMgr.PanelType)).Where(n => n != "NONE"))
 		{
 			GameObject p = child(prefabs, name);
 			EngineLoop.MarkPlaceholder(p);
 			ui.Add(p);
 		}
+		// The matching panel slides through its head pictures by index.
+		child(prefabs, "BattleMatchingPanel").AddComponent<BattleMatchingResource>().headSprites =
+			new[] { 0, 1, 2, 3 }.Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
 		// The HUD reads its ball slots by index, which a placeholder cannot make up.
 		GameObject hud = child(prefabs, "PvPPanel");
 		// The tutorial panel template is copied in, so it stays inactive itself (as a prefab is).
