@@ -21,7 +21,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class UnityPlayer
+static class UnityPlayer
 {
 	// The MonoBehaviour holding the logic of each UIMgr.PanelType's prefab where UIMgr does not create it.
 	static readonly Dictionary<string, string> panelLogic = new Dictionary<string, string> {
@@ -34,7 +34,7 @@ public static class UnityPlayer
 		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
 	};
 
-	public static void Main(string[] args)
+	static void Main(string[] args)
 	{
 		Settings(args);
 		ConcurrentQueue<string> input = new ConcurrentQueue<string>();
@@ -53,7 +53,7 @@ public static class UnityPlayer
 		}
 	}
 
-	public static void Settings(string[] args)
+	static void Settings(string[] args)
 	{
 		foreach (string a in args.Where(a => a.Contains('=')))
 			Environment.SetEnvironmentVariable(a.Substring(0, a.IndexOf('=')), a.Substring(a.IndexOf('=') + 1));
@@ -70,7 +70,7 @@ public static class UnityPlayer
 	}
 
 	// Loads the boot scene; the scenes after it come from SceneManager.LoadScene.
-	public static void Start()
+	static void Start()
 	{
 		EngineLoop.SceneLoader = Build;
 		EngineLoop.BeginScene();
@@ -95,7 +95,7 @@ public static class UnityPlayer
 		return go;
 	}
 
-	public static void Build(string scene)
+	static void Build(string scene)
 	{
 		if (scene == "Boot")
 		{
@@ -111,10 +111,8 @@ public static class UnityPlayer
 		// The prefabs: inactive, so only their copies wake.
 		Transform prefabs = new GameObject("Prefabs").transform;
 		prefabs.gameObject.SetActive(false);
-		Type panelType = Game("UIMgr+PanelType");
 		Obj("UIPrefabReference", null, true, "UIPrefabReference").GetComponent<UIPrefabReference>().uiPrefabs =
-			(panelType == null ? new string[0] : Enum.GetNames(panelType)).Where(n => n != "NONE")
-			.Select(n => (UnityEngine.Object)Obj(n, prefabs, true, panelLogic.ContainsKey(n) ? new[] { panelLogic[n] } : new string[0])).ToArray();
+			Enum.GetNames(typeof(UIMgr.PanelType)).Where(n => n != "NONE").Select(n => (UnityEngine.Object)Obj(n, prefabs, true, panelLogic.ContainsKey(n) ? new[] { panelLogic[n] } : new string[0])).ToArray();
 		// The HUD reads its ball slots by index and copies its tutorial panel from a template, which a prefab keeps inactive.
 		Transform hud = prefabs.Find("PvPPanel");
 		foreach (string player in new[] { "Player1", "Player2" })
@@ -145,7 +143,7 @@ public static class UnityPlayer
 	}
 
 	// One command; returns the seconds to wait before the next.
-	public static float Command(string line)
+	static float Command(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		try
@@ -191,13 +189,8 @@ public static class UnityPlayer
 	// The panel stack (top first), then the active objects under Canvas with their texts, toggles and sliders.
 	static void Screen()
 	{
-		Type ui = Game("UIMgr");
-		if (ui != null)
-		{
-			object mgr = typeof(SingleClass<>).MakeGenericType(ui).GetMethod("GetInstance").Invoke(null, null);
-			IEnumerable stack = (IEnumerable)ui.GetField("panelStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mgr);
-			Console.WriteLine("panels: " + string.Join(" > ", stack.Cast<object>().Select(p => p.GetType().GetField("type").GetValue(p))));
-		}
+		IEnumerable stack = (IEnumerable)typeof(UIMgr).GetField("panelStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMgr.GetInstance());
+		Console.WriteLine("panels: " + string.Join(" > ", stack.Cast<object>().Select(p => p.GetType().GetField("type").GetValue(p))));
 		GameObject canvas = GameObject.Find("Canvas");
 		if (canvas != null) Print(canvas.transform, "Canvas");
 	}
