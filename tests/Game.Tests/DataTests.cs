@@ -140,8 +140,6 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 		PVPGlobal.player.OpConnectGameServer();
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer != null, 10f));
 		FrontEndUserData.ReinitializeData();
-		// Init fails the requests an earlier session left open; their handlers are not this test's.
-		EngineLoop.exceptions.Clear();
 
 		// Level from exp: levels end at 100, 300, 600, 1000 exp; the bar shows the share of the level done.
 		FrontEndUserData.exp = 650;
