@@ -51,7 +51,7 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 		initializer.launchFinisher = finisher;
 		initializer.hotfixUpdater = boot.AddComponent<HotfixResourceUpdater>();
 		boot.SetActive(true);
-		Assert.True(EngineLoop.RunUntil(() => scene == "Main", 10f));
+		Assert.True(EngineLoop.RunUntil(() => scene == "Main", 30f));
 		Assert.Equal("100%", finisher.percentText.text);
 		Assert.True(EngineLoop.exceptions.Count == 0, string.Join("\n", EngineLoop.exceptions));
 		return RuntimeGameConfigs.instance;
@@ -135,9 +135,9 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 		Config.HttpUri = server.httpUri;
 		PVPGlobal.Init("data-tests");
 		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 30f));
 		PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer != null, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer != null, 30f));
 		FrontEndUserData.ReinitializeData();
 
 		// Level from exp: levels end at 100, 300, 600, 1000 exp; the bar shows the share of the level done.

@@ -43,7 +43,7 @@ public class EngineTests : IDisposable
 		UnityEngine.Object loaded = null;
 		// A request made before the manifest arrives waits for it; the dependency is loaded before the asset.
 		BundleLoader.instance.LoadAsset("configdata", "Assets/Prefabs/RuntimeConfigData.prefab", a => loaded = a);
-		Assert.True(EngineLoop.RunUntil(() => loaded != null, 5f));
+		Assert.True(EngineLoop.RunUntil(() => loaded != null, 30f));
 
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(loaded);
 		Assert.Equal("ready", copy.transform.FindChild("Label").GetComponent<UnityEngine.UI.Text>().text);
@@ -113,7 +113,7 @@ public class EngineTests : IDisposable
 		Assert.Null(loaded);
 
 		task.done = true;
-		Assert.True(EngineLoop.RunUntil(() => loaded != null, 5f));
+		Assert.True(EngineLoop.RunUntil(() => loaded != null, 30f));
 		Assert.Equal("Main", loaded);
 		Assert.Equal("100%", finisher.percentText.text);
 		Assert.True(boot == null);

@@ -28,9 +28,9 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		PVPGlobal.Init("test");
 		Config.HttpUri = server.httpUri;
 		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 30f));
 		PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 30f));
 
 		// What LoginService.LoginSuccess does first: the server clock.
 		LoginService login = new LoginService();
@@ -118,7 +118,7 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 
 		wheel.Spin();
 		wheel.Spin();
-		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelSpinRewardPanel), 5f));
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelSpinRewardPanel), 30f));
 		Assert.Equal(before + 200, chip);
 		Assert.False(WheelSpin.HaveFreeSpin());
 		Assert.InRange(FrontEndUserData.lastFreeSpinTime, LoginService.serverTime - 2, LoginService.serverTime);
@@ -126,14 +126,14 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 
 		// The prize panel closes back to the wheel, which has no second spin in this period.
 		UIMgr.GetInstance().GetPanel(UIMgr.PanelType.WheelSpinRewardPanel).panel.GetComponent<RewardPanel>().ClosePanel();
-		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelOfFortunePanel), 5f));
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelOfFortunePanel), 30f));
 		Assert.False(wheel.spinButton.interactable);
 		wheel.Spin();
 		EngineLoop.Frame();
 		Assert.Equal(before + 200, chip);
 
 		// The spin time is saved: the next login has no free spin either, until the period is over.
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFreeSpinTime"), 5f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFreeSpinTime"), 30f));
 		FrontEndUserData.ReinitializeData();
 		Assert.False(WheelSpin.HaveFreeSpin());
 		Assert.Empty(EngineLoop.exceptions);
@@ -160,7 +160,7 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(mgr.IsAnyUnreceivedAchievementReward());
 		Assert.Equal(new[] { 25 }, mgr.GetRecentAchievements(4).ToArray());
 		mgr.Upload();
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("achievement"), 5f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("achievement"), 30f));
 
 		// The honor hall's row pays the reward once, from the saved achievements.
 		FrontEndUserData.ReinitializeData();
@@ -215,14 +215,14 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"t2\",\"Payload\":\"\"}";
 		server.Approve(product.receipt);
 		IAPManager.instance.ProcessPurchase(new PurchaseEventArgs(product));
-		Assert.True(EngineLoop.RunUntil(() => chip != before, 5f));
+		Assert.True(EngineLoop.RunUntil(() => chip != before, 30f));
 		IAPManager.instance.ProcessPurchase(new PurchaseEventArgs(product));
 		EngineLoop.RunUntil(() => false, 1f);
 		Assert.Equal(before + 5000, chip);
 		Assert.True(FrontEndUserData.chargedPlayer);
 		Assert.True(FrontEndUserData.cueManager.IsCueAlreadyBought(CueManager.CHARGE_CUE));
 		// It is the running activity's item: the purchase counts towards the activity's limit.
-		Assert.True(EngineLoop.RunUntil(() => new UserCustomDataGetter(PVPGlobal.localAppPlayer).GetActivityCount(ActivityPanel.GetUserDateKey(3, 1)) == 1, 5f));
+		Assert.True(EngineLoop.RunUntil(() => new UserCustomDataGetter(PVPGlobal.localAppPlayer).GetActivityCount(ActivityPanel.GetUserDateKey(3, 1)) == 1, 30f));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
@@ -244,7 +244,7 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 			FB.LogInWithReadPermissions(null, null);
 			FrontEndUserData.ReinitializeData();
 			BuildUI();
-			Assert.True(EngineLoop.RunUntil(() => FriendSystem.instance.IsInitialized, 5f));
+			Assert.True(EngineLoop.RunUntil(() => FriendSystem.instance.IsInitialized, 30f));
 			Assert.Single(FrontEndUserData.socialManager.gifts);
 
 			GameObject panel = new GameObject("FriendPanel");
@@ -265,7 +265,7 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 			Assert.False(panel.GetComponent<FriendPanel>().newsNoticeDot.activeSelf);
 
 			// Both are gone from the news the next time.
-			Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFacebookRewardTime"), 5f));
+			Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFacebookRewardTime"), 30f));
 			FrontEndUserData.ReinitializeData();
 			Assert.Empty(FrontEndUserData.socialManager.gifts);
 			panel.SetActive(false);

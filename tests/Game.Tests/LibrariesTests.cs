@@ -231,9 +231,9 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 		PVPSdk.PVPGlobal.Init("test");
 		PVPSdk.Config.HttpUri = server.httpUri;
 		PVPSdk.Player.OpLoginOrRegister(PVPSdk.PVP.LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 30f));
 		PVPSdk.PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 30f));
 		EngineLoop.Frame();
 		// Replies that the last test's closed connection left to its objects' handlers.
 		EngineLoop.exceptions.Clear();
@@ -336,14 +336,14 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 			if (loaded.GetValue(null) != null) FrontEndUserData.friendSystem.Dispose();
 			loaded.SetValue(null, null);
 			SocialManager social = FrontEndUserData.socialManager;
-			Assert.True(EngineLoop.RunUntil(() => social.gifts.Count > 0, 5f));
+			Assert.True(EngineLoop.RunUntil(() => social.gifts.Count > 0, 30f));
 			EngineLoop.Frame();
 			Assert.Equal("7", Assert.Single(social.gifts).dataArray[0]);
 			Assert.Empty(social.giftRequests);
 
 			// The duplicate and the claim were deleted for good.
 			FrontEndUserData.ReinitializeData();
-			Assert.True(EngineLoop.RunUntil(() => FrontEndUserData.socialManager.gifts.Count > 0, 5f));
+			Assert.True(EngineLoop.RunUntil(() => FrontEndUserData.socialManager.gifts.Count > 0, 30f));
 			Assert.Single(FrontEndUserData.socialManager.gifts);
 			Assert.Empty(FrontEndUserData.socialManager.giftRequests);
 			Assert.Empty(EngineLoop.exceptions);

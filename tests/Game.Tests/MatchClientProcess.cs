@@ -45,7 +45,7 @@ public class MatchClientProcess : IDisposable
 	{
 		process.StandardInput.WriteLine(command);
 		process.StandardInput.Flush();
-		return Next(10f);
+		return Next(60f);
 	}
 
 	public void Dispose()

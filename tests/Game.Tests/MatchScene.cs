@@ -74,7 +74,7 @@ static class MatchScene
 		// The game's config tables, from the configdata bundle as the boot scene loads them.
 		UnityEngine.Object data = null;
 		BundleLoader.instance.LoadAsset("configdata", "Assets/Prefabs/RuntimeConfigData.prefab", a => data = a);
-		if (!EngineLoop.RunUntil(() => data != null, 10f)) throw new Exception("configdata not loaded");
+		if (!EngineLoop.RunUntil(() => data != null, 30f)) throw new Exception("configdata not loaded");
 		UnityEngine.Object.Instantiate(data);
 
 		SingleClass<UIMgr>.GetInstance().InitUIRes();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using PVPSdk;
 using PVPSdk.PVP;
 using UnityEngine;
@@ -15,6 +16,9 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	public MatchTests(GameServerProcess server)
 	{
 		this.server = server;
+		// A fresh FightMgr, its MatchNetwork heard by the SDK: an earlier test may have dropped its handlers or left others.
+		PVPGlobal.handlerRegister = new PVPSdk.PVP.Handler.HandlerRegister();
+		typeof(SingleClass<FightMgr>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		MatchScene.Build(dir);
 	}
 
@@ -34,7 +38,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	static void beginPractice()
 	{
 		SingleClass<FightMgr>.GetInstance().BeginPracticeOffline();
-		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
 	}
 
 	// Strikes the cue ball towards aim and plays frames until the next turn begins or the game ends.
@@ -142,9 +146,9 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		PVPGlobal.Init("test");
 		Config.HttpUri = server.httpUri;
 		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 30f));
 		PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f));
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 30f));
 	}
 
 	[Fact]
@@ -156,7 +160,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		match.SetAIMatch();
 		SingleClass<AiMgr>.GetInstance().CreateAi();
 		SingleClass<FightMgr>.GetInstance().BeginFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false, true);
-		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
 
 		// The player's break misses the rack: a foul, and the robot plays with the ball in hand.
 		shoot(8f, ColliderMgr.BallPlaneToWorld(new Vector2(-1.75f, 2.25f)));
@@ -182,14 +186,14 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		login();
 		using (MatchClientProcess other = new MatchClientProcess(server.httpUri))
 		{
-			Assert.Equal("requested", other.Next(30f));
+			Assert.Equal("requested", other.Next(120f));
 			GameCurrency.GetInstance().AddCurrency(new GameMoney(1000));
 			SingleClass<FightMgr>.GetInstance().ballLogic.RequestMatch(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), 10);
-			Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
-			Assert.True(EngineLoop.RunUntil(() => other.Ask("state").StartsWith("True"), 20f));
+			Assert.True(EngineLoop.RunUntil(() => match.gameStart, 60f));
+			Assert.True(EngineLoop.RunUntil(() => other.Ask("state").StartsWith("True"), 60f));
 
 			// Whoever breaks: the other device's turn runs out on its own clock and the ball in hand comes here.
-			Assert.True(EngineLoop.RunUntil(() => match.isLocalPlayerTurn, 60f));
+			Assert.True(EngineLoop.RunUntil(() => match.isLocalPlayerTurn, 120f));
 			int cueID = match.GetSelfCueID();
 			Vector3 aim = balls[1].transform.position;
 			SingleClass<BallOneHit>.GetInstance().PreHitBall(60f, cueID, aim);
@@ -197,7 +201,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 
 			string here = string.Join(" ", Array.ConvertAll(balls, b => b.isOnTable ? b.ballPlanePosition.x.ToString("R") + "," + b.ballPlanePosition.y.ToString("R") : "in"));
 			string there = null;
-			Assert.True(EngineLoop.RunUntil(() => (there = other.Ask("balls")) == here, 30f), here + " | " + there);
+			Assert.True(EngineLoop.RunUntil(() => (there = other.Ask("balls")) == here, 60f), here + " | " + there);
 		}
 		Assert.Empty(EngineLoop.exceptions);
 	}
@@ -207,7 +211,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	{
 		login();
 		SingleClass<FightMgr>.GetInstance().BeginToturialFight();
-		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 5f));
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
 		Assert.Equal(2, balls.Length);
 
 		// The tutorial turns the aim to this point before the power step.

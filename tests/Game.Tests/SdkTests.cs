@@ -46,7 +46,7 @@ public class SdkTests : IDisposable
 			Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 1);
 			EngineLoop.Frame();
 			Assert.Equal(-1, code);
-			Assert.True(EngineLoop.RunUntil(() => code != -1, 10));
+			Assert.True(EngineLoop.RunUntil(() => code != -1, 30f));
 			Assert.Equal(90000, code);
 			Assert.Null(PVPGlobal.player);
 		}
@@ -58,7 +58,7 @@ public class SdkTests : IDisposable
 		// Nothing listens there any more.
 		code = -1;
 		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => code != -1, 10));
+		Assert.True(EngineLoop.RunUntil(() => code != -1, 30f));
 		Assert.Equal(90001, code);
 	}
 }

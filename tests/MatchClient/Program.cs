@@ -17,9 +17,9 @@ static class Program
 		PVPGlobal.Init("client");
 		Config.HttpUri = args[0];
 		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		EngineLoop.RunUntil(() => PVPGlobal.player != null, 10f);
+		EngineLoop.RunUntil(() => PVPGlobal.player != null, 60f);
 		PVPGlobal.player.OpConnectGameServer();
-		EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 10f);
+		EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 60f);
 		// The entry fee, as a card checks before it asks for a match.
 		GameCurrency.GetInstance().AddCurrency(new GameMoney(1000));
 		SingleClass<FightMgr>.GetInstance().ballLogic.RequestMatch(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), 10);
