@@ -57,6 +57,8 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 
 	public void Dispose()
 	{
+		// This test's game objects (GameCurrency, FriendSystem, panels) hear nothing more: their handlers would throw in a later test's.
+		PVPGlobal.handlerRegister = new PVPSdk.PVP.Handler.HandlerRegister();
 		EngineLoop.Reset();
 		Directory.Delete(dir, true);
 	}

@@ -241,6 +241,8 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 
 	public void Dispose()
 	{
+		// This test's game objects (GameCurrency, FriendSystem, panels) hear nothing more: their handlers would throw in a later test's.
+		PVPSdk.PVPGlobal.handlerRegister = new PVPSdk.PVP.Handler.HandlerRegister();
 		EngineLoop.Reset();
 		if (Directory.Exists(dir)) Directory.Delete(dir, true);
 	}
