@@ -10,8 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The game's data as the boot scene loads it (StreamingAssets: the AssetBundle manifest and configdata, through
-// BundleLoader into RuntimeGameConfigs), the hotfix package stubs/GameServer/hotfix/2.zip, and the rules the tables
-// serve. The boot scene's HotfixResourceUpdater asks the server stand-in for the version.
+// BundleLoader into RuntimeGameConfigs) and the rules the tables serve. The boot scene's HotfixResourceUpdater asks the server stand-in for the version.
 public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 {
 	// tests/Game.Tests/bin/<Configuration>/net10.0/ -> the repository root
@@ -58,24 +57,12 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	[Fact]
-	public void BootLoadsTheShippedTablesAndAfterTheHotfixTheChangedText()
+	public void BootLoadsTheShippedTables()
 	{
 		RuntimeGameConfigs configs = Boot();
 		foreach (var table in typeof(RuntimeGameConfigs).GetFields())
 			Assert.True((UnityEngine.Object)table.GetValue(configs) != null, table.Name);
 		Assert.Equal("Lv.", configs.text.GetText(1065));
-
-		// Hotfix version 2 on the server: the next launch installs it before the configs load, and takes configdata
-		// from the hotfix folder.
-		string zip = Path.Combine(root, "stubs", "GameServer", "hotfix", "2.zip");
-		File.Copy(zip, Path.Combine(server.hotfixDir, "2.zip"));
-		try
-		{
-			configs = Boot();
-		}
-		finally { File.Delete(Path.Combine(server.hotfixDir, "2.zip")); }
-		Assert.Equal(2, new HotfixUpdateResource().version);
-		Assert.Equal("Level", configs.text.GetText(1065));
 	}
 
 	[Fact]

@@ -6,12 +6,12 @@ using Xunit;
 // The engine stand-in is static: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The game's own engine-driven classes, run by the stand-in's frame loop as Unity runs them.
-public class EngineTests : IDisposable
+// A test with its own game folders (dataPath, StreamingAssets, persistent data) on a reset engine.
+public abstract class EngineFolders : IDisposable
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "engine-tests-" + Guid.NewGuid().ToString("N"));
+	protected readonly string dir = Path.Combine(Path.GetTempPath(), "engine-tests-" + Guid.NewGuid().ToString("N"));
 
-	public EngineTests()
+	protected EngineFolders()
 	{
 		EngineLoop.Reset();
 		Directory.CreateDirectory(Path.Combine(dir, "StreamingAssets"));
@@ -25,7 +25,11 @@ public class EngineTests : IDisposable
 		EngineLoop.Reset();
 		Directory.Delete(dir, true);
 	}
+}
 
+// The game's own engine-driven classes, run by the stand-in's frame loop as Unity runs them.
+public class EngineTests : EngineFolders
+{
 	void Bundle(string name, string json)
 	{
 		File.WriteAllText(Path.Combine(Application.streamingAssetsPath, name), json);

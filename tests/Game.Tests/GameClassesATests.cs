@@ -6,25 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // The game's classes that the part-A gaps (enums, interfaces, config tables) brought into the build.
-public class GameClassesATests : IDisposable
+public class GameClassesATests : EngineFolders
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "game-a-tests-" + Guid.NewGuid().ToString("N"));
-
-	public GameClassesATests()
-	{
-		EngineLoop.Reset();
-		Directory.CreateDirectory(Path.Combine(dir, "StreamingAssets"));
-		Application.dataPath = dir;
-		Application.streamingAssetsPath = Path.Combine(dir, "StreamingAssets");
-		Application.persistentDataPath = Path.Combine(dir, "persistent");
-	}
-
-	public void Dispose()
-	{
-		EngineLoop.Reset();
-		Directory.Delete(dir, true);
-	}
-
 	static T Add<T>(string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();

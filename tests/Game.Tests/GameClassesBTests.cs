@@ -25,12 +25,7 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		Application.persistentDataPath = Path.Combine(dir, "persistent");
 		Directory.CreateDirectory(Application.persistentDataPath);
 
-		PVPGlobal.Init("test");
-		Config.HttpUri = server.httpUri;
-		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 30f));
-		PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 30f));
+		server.LogInGuest();
 
 		// What LoginService.LoginSuccess does first: the server clock.
 		LoginService login = new LoginService();

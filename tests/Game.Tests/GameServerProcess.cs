@@ -33,6 +33,17 @@ public class GameServerProcess : IDisposable
 		socketPort = int.Parse(ready[3].Split(':')[1]);
 	}
 
+	// A new guest logged in to this server and connected to its socket, through the SDK.
+	public void LogInGuest()
+	{
+		PVPSdk.PVPGlobal.Init("test");
+		PVPSdk.Config.HttpUri = httpUri;
+		PVPSdk.Player.OpLoginOrRegister(PVPSdk.PVP.LoginType.GUEST, "", "", "", 0, 5);
+		Xunit.Assert.True(UnityEngine.EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 30f));
+		PVPSdk.PVPGlobal.player.OpConnectGameServer();
+		Xunit.Assert.True(UnityEngine.EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 30f));
+	}
+
 	// The test's approval of one purchase: only then does the billing check answer valid.
 	public void Approve(string purchaseData)
 	{

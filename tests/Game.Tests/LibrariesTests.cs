@@ -228,12 +228,7 @@ public class LibrariesServerTests : IClassFixture<GameServerProcess>, IDisposabl
 	{
 		EngineLoop.Reset();
 		Application.persistentDataPath = Path.Combine(dir, "persistent");
-		PVPSdk.PVPGlobal.Init("test");
-		PVPSdk.Config.HttpUri = server.httpUri;
-		PVPSdk.Player.OpLoginOrRegister(PVPSdk.PVP.LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 30f));
-		PVPSdk.PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 30f));
+		server.LogInGuest();
 		EngineLoop.Frame();
 		// Replies that the last test's closed connection left to its objects' handlers.
 		EngineLoop.exceptions.Clear();

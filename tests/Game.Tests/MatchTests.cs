@@ -141,20 +141,10 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
-	void login()
-	{
-		PVPGlobal.Init("test");
-		Config.HttpUri = server.httpUri;
-		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 30f));
-		PVPGlobal.player.OpConnectGameServer();
-		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 30f));
-	}
-
 	[Fact]
 	public void TheRobotTakesItsTurnWithALegalShot()
 	{
-		login();
+		server.LogInGuest();
 
 		// As the matching panel falls back to the robot.
 		match.SetAIMatch();
@@ -183,7 +173,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	[Fact]
 	public void TwoPlayersMatchedThroughTheServerSeeTheSameShot()
 	{
-		login();
+		server.LogInGuest();
 		using (MatchClientProcess other = new MatchClientProcess(server.httpUri))
 		{
 			Assert.Equal("requested", other.Next(120f));
@@ -209,7 +199,7 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 	[Fact]
 	public void TheTutorialShotPotsBallOneAndEndsTheTutorial()
 	{
-		login();
+		server.LogInGuest();
 		SingleClass<FightMgr>.GetInstance().BeginToturialFight();
 		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
 		Assert.Equal(2, balls.Length);
