@@ -14,11 +14,6 @@ namespace UnityEngine
 		[SerializeField] float m_NearClipPlane = 0.3f;
 
 		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-		// Half the view's height in world units.
-		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-		// The vertical field of view in degrees.
-		public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-		public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
 
 		public static Camera main
 		{
