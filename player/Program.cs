@@ -122,6 +122,7 @@ static class UnityPlayer
 		// The matching panel slides through four head pictures by index.
 		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
 			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		MainPrefabs(prefabs);
 		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
 		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
 		match.table = Resources.Load("Match/Table");
@@ -140,6 +141,52 @@ static class UnityPlayer
 		Obj("GeneralPanel", canvas.transform, true);
 		Obj("UICamera", canvas.transform, true, "Camera");
 		Obj("GameLaunch", null, true, "GameLaunch");
+	}
+
+	static Sprite Blank(string name)
+	{
+		Sprite sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
+		sprite.name = name;
+		return sprite;
+	}
+
+	// What the code of the lobby, the match HUD and the number widgets looks up or binds that the placeholder rule can't guess.
+	static void MainPrefabs(Transform prefabs)
+	{
+		// The lobby: a card (City<id>/Content) for each table of the config data, its trophy the city's; the quick start's heads.
+		Transform lobby = prefabs.Find("MainPanel");
+		foreach (BattleValueConfig table in RuntimeGameConfigs.instance.battleValue.configs)
+			lobby.FindChild("Center-Battle/CityScrollView/Grid/City" + table.id + "/Content").gameObject.AddComponent<BattleEntrance>().trophyType =
+				(TrophyType)Enum.Parse(typeof(TrophyType), table.name, true);
+		lobby.FindChild("QuickStart").gameObject.AddComponent<QuickStart>().headIcons = Resources.Load<SpriteCollection>("SpriteCollections/headIcons");
+		// The HUD: the table's touch target, the menu and its chat window (phrase and emotion lists), the players' emotions,
+		// the six pocket buttons and the spin control's collider, where the UI camera's ray through the pointer lands.
+		Transform hud = prefabs.Find("PvPPanel");
+		Obj("Operation", hud, true, "OperationObj");
+		PvpChat chat = Obj("ChatWindow", hud, true, "PvpChat").GetComponent<PvpChat>();
+		Obj("Items", chat.sentencePage.transform, true, "ChildNumberArrangement");
+		Obj("Items", chat.expressionPage.transform, true, "ChildNumberArrangement");
+		chat.expressionItemPrefab.AddComponent<IngameExpressionItem>().emotionSprites = Resources.Load<SpriteCollection>("SpriteCollections/emotionSprites");
+		PvpMenuPanel menu = Obj("Menu", hud, true, "PvpMenuPanel").GetComponent<PvpMenuPanel>();
+		UnityEngine.Object.Destroy(menu.chatWindow.gameObject);
+		menu.chatWindow = chat;
+		foreach (string player in new[] { "Player1", "Player2" })
+			hud.FindChild("Top/" + player).gameObject.AddComponent<PlayerInfo>().emotionPrefabs = Resources.Load<PrefabCollection>("PrefabCollections/emotionPrefabs");
+		Transform holes = hud.FindChild("AssignHole");
+		holes.gameObject.AddComponent<PvPPanelAssignHole>().holeBtns = Enumerable.Range(0, 6).Select(i => Obj("Hole_" + i, holes, true, "Button").GetComponent<Button>()).ToArray();
+		// (The collider spans the screen where the UI camera's 60 degree view shows a pixel as one unit.)
+		BoxCollider spin = hud.FindChild("Masse/MassePanel/ENGLISH").gameObject.AddComponent<BoxCollider>();
+		spin.center = new Vector3(0f, 0f, UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
+		spin.size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
+		prefabs.Find("TutorialConfirmationPanel").gameObject.AddComponent<CanvasGroup>();
+		// Each number widget copies a digit that is none of its children: blank sprites 0-9 by index, then Text_Comma by name.
+		GameObject digit = Obj("Digit", prefabs, false, "Image", "SpriteChanger");
+		digit.GetComponent<SpriteChanger>().sprites = Enumerable.Range(0, 11).Select(i => Blank(i < 10 ? "Text_" + i : "Text_Comma")).ToArray();
+		foreach (ImageNumberFlexible widget in prefabs.GetComponentsInChildren<ImageNumberFlexible>(true))
+		{
+			UnityEngine.Object.Destroy(widget.numberPrefab);
+			widget.numberPrefab = digit;
+		}
 	}
 
 	// One command; returns the seconds to wait before the next.

@@ -118,6 +118,9 @@ namespace GameServer
                 {
                     p.client = null;
                     stopWaiting(p);
+                    if (p.room != null)
+                        foreach (PlayerData other in World.Others(p.room, p.id))
+                            send(other, "Connection_OtherConnectionLosed_Broadcast", new Connection_OtherConnectionLosed_Broadcast { player_id = p.id });
                 }
             }
         }
@@ -195,6 +198,10 @@ namespace GameServer
             // A new connection of the same player replaces the old one.
             if (p.client != null && p.client != client)
                 p.client.Close();
+            // The other member of its room hears that a dropped player is back.
+            if (p.client == null && p.room != null)
+                foreach (PlayerData other in World.Others(p.room, p.id))
+                    send(other, "Connection_OtherConnectingRecovery_Broadcast", new Connection_OtherConnectingRecovery_Broadcast { player_id = p.id });
             p.client = client;
             client.player = p;
             Socket_CheckToken_Response res = new Socket_CheckToken_Response();
