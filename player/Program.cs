@@ -8,7 +8,9 @@
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
 //     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
 //     APP_VERSION    Application.version
-//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape (KeyCode) | focus on|off | wait SECONDS | quit
+//   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | mouse X Y | key escape (KeyCode) | focus on|off | wait SECONDS | quit
+//   A PATH names active objects from one found by name (NAME#N: the N-th active child of that name); a BaseEventData
+//   parameter gets a new event data, a UnityEngine.Object parameter takes a PATH.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -157,8 +159,10 @@ static class UnityPlayer
 					break;
 				case "call":
 					Component target = Components<Component>(w[1]).First(c => c.GetType().Name == w[2]);
-					MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(x => x.Name == w[3] && x.GetParameters().Length == w.Length - 4);
-					object r = m.Invoke(target, m.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, w[i + 4]) : Convert.ChangeType(w[i + 4], p.ParameterType)).ToArray());
+					Func<ParameterInfo, bool> eventData = p => typeof(UnityEngine.EventSystems.BaseEventData).IsAssignableFrom(p.ParameterType);
+					MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(x => x.Name == w[3] && x.GetParameters().Count(p => !eventData(p)) == w.Length - 4);
+					Queue<string> a = new Queue<string>(w.Skip(4));
+					object r = m.Invoke(target, m.GetParameters().Select(p => eventData(p) ? Activator.CreateInstance(p.ParameterType) : Argument(p.ParameterType, a.Dequeue())).ToArray());
 					if (r != null) Console.WriteLine(r);
 					break;
 				case "key":
@@ -167,32 +171,60 @@ static class UnityPlayer
 					EngineLoop.Frame();
 					Input.SetKey(key, false);
 					break;
+				case "mouse": Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0f); break;
 				case "focus": EngineLoop.Focus(w[1] == "on"); break;
 				case "wait": return float.Parse(w[1]);
 				case "quit": EngineLoop.Quit(); break;
 				case "": break;
-				default: Console.WriteLine("commands: screen, click PATH, call PATH COMPONENT METHOD [ARGS], key escape, focus on|off, wait SECONDS, quit"); break;
+				default: Console.WriteLine("commands: screen, click PATH, call PATH COMPONENT METHOD [ARGS], mouse X Y, key escape, focus on|off, wait SECONDS, quit"); break;
 			}
 		}
 		catch (Exception e) { Console.WriteLine(line + ": " + (e.GetBaseException().Message)); }
 		return 0f;
 	}
 
+	static object Argument(Type type, string word)
+	{
+		if (type.IsEnum) return Enum.Parse(type, word);
+		if (type == typeof(GameObject) || type == typeof(UnityEngine.Object)) return Active(word);
+		if (typeof(Component).IsAssignableFrom(type)) return Components<Component>(word).First(type.IsInstanceOfType);
+		return Convert.ChangeType(word, type);
+	}
+
+	// The active object at the path, looked up without creating it (as Find on a placeholder would).
+	static GameObject Active(string path)
+	{
+		string[] names = path.Split('/');
+		GameObject go = GameObject.Find(names[0]);
+		foreach (string name in names.Skip(1))
+		{
+			if (go == null) break;
+			string[] pick = name.Split('#');
+			int n = pick.Length > 1 ? int.Parse(pick[1]) : 0;
+			Transform t = go.transform;
+			go = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == pick[0] && c.gameObject.activeSelf).Select(c => c.gameObject).Skip(n).FirstOrDefault();
+		}
+		if (go == null) throw new ArgumentException("no active object " + path);
+		return go;
+	}
+
 	// The components of the active object at the path (without adding any, as GetComponent on a placeholder would).
 	static IEnumerable<T> Components<T>(string path)
 	{
-		GameObject go = GameObject.Find(path);
-		if (go == null) throw new ArgumentException("no active object " + path);
+		GameObject go = Active(path);
 		return go.GetComponentsInChildren<T>(true).Where(c => (c as Component).gameObject == go);
 	}
 
-	// The panel stack (top first), then the active objects under Canvas with their texts, toggles and sliders.
+	// The panel stack (top first), the active objects under Canvas with their texts, toggles and sliders, then the
+	// scheduled notifications.
 	static void Screen()
 	{
 		IEnumerable stack = (IEnumerable)typeof(UIMgr).GetField("panelStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMgr.GetInstance());
 		Console.WriteLine("panels: " + string.Join(" > ", stack.Cast<object>().Select(p => p.GetType().GetField("type").GetValue(p))));
 		GameObject canvas = GameObject.Find("Canvas");
 		if (canvas != null) Print(canvas.transform, "Canvas");
+		foreach (var n in Assets.SimpleAndroidNotifications.NotificationManager.Scheduled)
+			Console.WriteLine("notification " + n.FireTime + " \"" + n.Title + "\" \"" + n.Message + "\"");
 	}
 
 	static void Print(Transform t, string path)

@@ -55,6 +55,7 @@ public class HotfixResourceUpdater : MonoBehaviour, ILaunchTask
 			{
 				Debug.Log("Fetch version number failed, retry.");
 			}
+			yield return new WaitForSeconds(1);
 		}
 
 		if(res.version == latestVersion)
@@ -83,6 +84,7 @@ public class HotfixResourceUpdater : MonoBehaviour, ILaunchTask
 			{
 				Debug.Log("Fetch version number failed, retry.");
 			}
+			yield return new WaitForSeconds(1);
 		}
 		
 		// Create directory.

@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using PVPSdk;
 using UnityEngine;
 using Xunit;
@@ -269,5 +272,33 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Empty(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Download/hotfix")));
 		Assert.Empty(EngineLoop.exceptions);
 		File.Delete(Path.Combine(server.hotfixDir, "3.zip"));
+	}
+
+	[Fact]
+	public void AnUnreachableHotfixServerLeavesTheFramesRunningAndIsAskedAgainUntilItAnswers()
+	{
+		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+		closed.Start();
+		string uri = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/";
+		closed.Stop();
+		Environment.SetEnvironmentVariable("HOTFIX_URI", uri);
+		HotfixResourceUpdater hotfix = new GameObject("Launch").AddComponent<HotfixResourceUpdater>();
+		int frames = Time.frameCount;
+		// Frames go on (run on another thread, so that a loop that never yields fails the test instead of hanging it).
+		Assert.True(Task.Run(() => EngineLoop.RunUntil(() => false, 2.5f)).Wait(20000));
+		Assert.True(Time.frameCount > frames + 10);
+		Assert.False(hotfix.Done());
+
+		using (HttpListener up = new HttpListener())
+		{
+			up.Prefixes.Add(uri);
+			up.Start();
+			up.GetContextAsync().ContinueWith(t =>
+			{
+				using (StreamWriter answer = new StreamWriter(t.Result.Response.OutputStream))
+					answer.WriteLine(new HotfixUpdateResource().version);
+			});
+			Assert.True(EngineLoop.RunUntil(hotfix.Done, 10f));
+		}
 	}
 }

@@ -61,6 +61,11 @@ public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 		Start();
 		Assert.True(Shows("LoginPanel"), Output());
 		Assert.Contains("Being load asset Assets/Prefabs/RuntimeConfigData.prefab", Output());
+		// A mistyped path is an error and creates nothing (under the placeholder Canvas, Find alone would).
+		player.StandardInput.WriteLine("click Canvas/FunctionPanel/LoginPanl(Clone)");
+		Assert.True(Shows("LoginPanel"), Output());
+		Assert.Contains("no active object Canvas/FunctionPanel/LoginPanl(Clone)", Output());
+		Assert.DoesNotContain("\nCanvas/FunctionPanel/LoginPanl(Clone)", Output());
 		player.StandardInput.WriteLine("call Canvas/FunctionPanel/LoginPanel(Clone) LoginPanel ClickLoginBtn");
 		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel LoginAsGuest");
 		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel FadeOutAnimationEnd");
