@@ -139,6 +139,8 @@ static class UnityPlayer
 		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource");
 		sound.AddComponent<GameSound>();
 		GameObject canvas = Obj("Canvas", null, true);
+		// The UI and its camera stand apart from the table, so the UI camera's rays meet no table, ball or cushion.
+		canvas.transform.position = new Vector3(0f, -1000f, 0f);
 		Obj("Bg", Obj("FunctionPanel", canvas.transform, true).transform, true);
 		Obj("GeneralPanel", canvas.transform, true);
 		Obj("UICamera", canvas.transform, true, "Camera");
@@ -172,15 +174,24 @@ static class UnityPlayer
 		PvpMenuPanel menu = Obj("Menu", hud, true, "PvpMenuPanel").GetComponent<PvpMenuPanel>();
 		UnityEngine.Object.Destroy(menu.chatWindow.gameObject);
 		menu.chatWindow = chat;
+		UnityEngine.Object.Destroy(chat.pvpMenuPanel);
+		chat.pvpMenuPanel = menu.menuPanel;
+		// A player's line shows in a bubble (the parent of its text), which its card hides again.
 		foreach (string player in new[] { "Player1", "Player2" })
-			hud.FindChild("Top/" + player).gameObject.AddComponent<PlayerInfo>().emotionPrefabs = Resources.Load<PrefabCollection>("PrefabCollections/emotionPrefabs");
+		{
+			PlayerInfo info = hud.FindChild("Top/" + player).gameObject.AddComponent<PlayerInfo>();
+			info.emotionPrefabs = Resources.Load<PrefabCollection>("PrefabCollections/emotionPrefabs");
+			info.sentence.transform.SetParent(Obj("Bubble", info.transform, true).transform, false);
+		}
 		Transform holes = hud.FindChild("AssignHole");
 		holes.gameObject.AddComponent<PvPPanelAssignHole>().holeBtns = Enumerable.Range(0, 6).Select(i => Obj("Hole_" + i, holes, true, "Button").GetComponent<Button>()).ToArray();
 		// (The collider spans the screen where the UI camera's 60 degree view shows a pixel as one unit.)
 		BoxCollider spin = hud.FindChild("Masse/MassePanel/ENGLISH").gameObject.AddComponent<BoxCollider>();
 		spin.center = new Vector3(0f, 0f, UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
 		spin.size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
-		prefabs.Find("TutorialConfirmationPanel").gameObject.AddComponent<CanvasGroup>();
+		// The confirmations reset the fade of their CanvasGroup.
+		foreach (string name in new[] { "TutorialConfirmationPanel", "EncourageConfirmationPanel" })
+			prefabs.Find(name).gameObject.AddComponent<CanvasGroup>();
 		// Each number widget copies a digit that is none of its children: blank sprites 0-9 by index, then Text_Comma by name.
 		GameObject digit = Obj("Digit", prefabs, false, "Image", "SpriteChanger");
 		digit.GetComponent<SpriteChanger>().sprites = Enumerable.Range(0, 11).Select(i => Blank(i < 10 ? "Text_" + i : "Text_Comma")).ToArray();
