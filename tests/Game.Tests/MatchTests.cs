@@ -192,6 +192,14 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 			string here = string.Join(" ", Array.ConvertAll(balls, b => b.isOnTable ? b.ballPlanePosition.x.ToString("R") + "," + b.ballPlanePosition.y.ToString("R") : "in"));
 			string there = null;
 			Assert.True(EngineLoop.RunUntil(() => (there = other.Ask("balls")) == here, 60f), here + " | " + there);
+
+			// The other device's connection drops: the server tells this member of the room who is gone.
+			ulong rival = SingleClass<FightMgr>.GetInstance().ballLogic.rival.playerId, lost = 0;
+			PVPSdk.PVP.Handler.OtherConnectionLosedBroadcastHandler heard = (error, id) => lost = id;
+			PVPGlobal.handlerRegister.otherConnectionLosedBroadcastHandler += heard;
+			other.Dispose();
+			Assert.True(EngineLoop.RunUntil(() => lost != 0, 30f));
+			Assert.Equal(rival, lost);
 		}
 		Assert.Empty(EngineLoop.exceptions);
 	}

@@ -45,13 +45,25 @@ public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 	// Looks at the screen until the panel is on top.
 	bool Shows(string panel)
 	{
+		int from = Output().Length;
 		for (int i = 0; i < 40; i++)
 		{
 			player.StandardInput.WriteLine("screen");
 			Thread.Sleep(500);
-			if (Output().Contains("panels: " + panel + "\n") || Output().Contains("panels: " + panel + " >")) return true;
+			string seen = Output().Substring(from);
+			if (seen.Contains("panels: " + panel + "\n") || seen.Contains("panels: " + panel + " >")) return true;
 		}
 		return false;
+	}
+
+	// From the login panel to the welcome's choice.
+	void LogInAsGuest(string welcome)
+	{
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/LoginPanel(Clone) LoginPanel ClickLoginBtn");
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel LoginAsGuest");
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel FadeOutAnimationEnd");
+		Assert.True(Shows("WelcomePanel"), Output());
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/WelcomePanel(Clone) WelcomePanel " + welcome);
 	}
 
 	[Fact]
@@ -66,17 +78,54 @@ public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(Shows("LoginPanel"), Output());
 		Assert.Contains("no active object Canvas/FunctionPanel/LoginPanl(Clone)", Output());
 		Assert.DoesNotContain("\nCanvas/FunctionPanel/LoginPanl(Clone)", Output());
-		player.StandardInput.WriteLine("call Canvas/FunctionPanel/LoginPanel(Clone) LoginPanel ClickLoginBtn");
-		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel LoginAsGuest");
-		player.StandardInput.WriteLine("call Canvas/FunctionPanel/FacebookWindowPanel(Clone) FacebookLoginSuggestionPanel FadeOutAnimationEnd");
-		Assert.True(Shows("WelcomePanel"), Output());
-		player.StandardInput.WriteLine("call Canvas/FunctionPanel/WelcomePanel(Clone) WelcomePanel ClickNoGiveUp");
+		LogInAsGuest("ClickNoGiveUp");
 		Assert.True(Shows("MainPanel"), Output());
 
 		string top = "Canvas/FunctionPanel/MainPanel(Clone)/Strake-Top/";
 		Assert.Contains(top + "PlayerID \"Guest", Output());
 		Assert.Contains(top + "ChipSlot/Text_ChipNumber \"0\"", Output());
 		Assert.Contains(top + "EXP/Level \"Lv. 1\"", Output());
+		player.StandardInput.WriteLine("quit");
+		Assert.True(player.WaitForExit(10000));
+		Assert.DoesNotContain("Error: System.", Output());
+	}
+
+	// The welcome's give-up pops the cue and 500 chips (the chip popup's number widget draws "500"); then a city card
+	// the chips don't cover routes to the first-charge offer, and one they cover asks the server for a match.
+	[Fact]
+	public void ACityCardStartsMatchingOnlyWhenTheChipsCoverItsFee()
+	{
+		Directory.CreateDirectory(dir);
+		Start();
+		Assert.True(Shows("LoginPanel"), Output());
+		LogInAsGuest("ClickGiveUp");
+		string celebrate = "Canvas/FunctionPanel/CelebratePanel(Clone)";
+		for (int popup = 0; popup < 2; popup++)
+		{
+			Assert.True(Shows("CelebratePanel"), Output());
+			for (int digit = 0; popup == 1 && digit < 3; digit++)
+				player.StandardInput.WriteLine("call " + celebrate + "/itemAmount/Digit(Clone)#" + digit + " Image get_sprite");
+			player.StandardInput.WriteLine("call " + celebrate + " CelebratePanel ClosePanel");
+			player.StandardInput.WriteLine("call " + celebrate + " CelebratePanel FadeOutAnimationEnd");
+		}
+		Assert.True(Shows("WheelOfFortunePanel"), Output());
+		Assert.Contains("Text_5 (UnityEngine.Sprite)\nText_0 (UnityEngine.Sprite)\nText_0 (UnityEngine.Sprite)\n", Output());
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/WheelOfFortunePanel(Clone) WheelSpinPanel ClosePanel");
+		Assert.True(Shows("MainPanel"), Output());
+		Assert.Contains("ChipSlot/Text_ChipNumber \"500\"", Output());
+
+		string grid = "Canvas/FunctionPanel/MainPanel(Clone)/Center-Battle/CityScrollView/Grid/";
+		Assert.Contains(grid + "City3/Content/fee \"2,000\"", Output());
+		player.StandardInput.WriteLine("call " + grid + "City3/Content BattleEntrance ClickEntrance 10");
+		Assert.True(Shows("AdvertisingPanel > MainPanel"), Output());
+		Assert.Contains("AdvertisingPanel(Clone)/firstChargePage", Output());
+		player.StandardInput.WriteLine("call Canvas/FunctionPanel/AdvertisingPanel(Clone) AdvertisePanel ClosePanel");
+		Assert.True(Shows("MainPanel"), Output());
+		Assert.DoesNotContain("MATCHING SERVICE - Start", Output());
+
+		player.StandardInput.WriteLine("call " + grid + "City1/Content BattleEntrance ClickEntrance 10");
+		Assert.True(Shows("BattleMatchingPanel"), Output());
+		Assert.Contains("MATCHING SERVICE - Start", Output());
 		player.StandardInput.WriteLine("quit");
 		Assert.True(player.WaitForExit(10000));
 		Assert.DoesNotContain("Error: System.", Output());
