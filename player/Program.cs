@@ -139,11 +139,11 @@ static class UnityPlayer
 		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource");
 		sound.AddComponent<GameSound>();
 		GameObject canvas = Obj("Canvas", null, true);
-		// The UI and its camera stand apart from the table, so the UI camera's rays meet no table, ball or cushion.
-		canvas.transform.position = new Vector3(0f, -1000f, 0f);
 		Obj("Bg", Obj("FunctionPanel", canvas.transform, true).transform, true);
 		Obj("GeneralPanel", canvas.transform, true);
-		Obj("UICamera", canvas.transform, true, "Camera");
+		// The UI camera stands back from the UI's plane (the panels', at the origin) to where its 60 degree view shows a
+		// pixel as one unit, so its rays reach the UI before the table.
+		Obj("UICamera", canvas.transform, true, "Camera").transform.localPosition = new Vector3(0f, 0f, -UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
 		Obj("GameLaunch", null, true, "GameLaunch");
 	}
 
@@ -185,10 +185,7 @@ static class UnityPlayer
 		}
 		Transform holes = hud.FindChild("AssignHole");
 		holes.gameObject.AddComponent<PvPPanelAssignHole>().holeBtns = Enumerable.Range(0, 6).Select(i => Obj("Hole_" + i, holes, true, "Button").GetComponent<Button>()).ToArray();
-		// (The collider spans the screen where the UI camera's 60 degree view shows a pixel as one unit.)
-		BoxCollider spin = hud.FindChild("Masse/MassePanel/ENGLISH").gameObject.AddComponent<BoxCollider>();
-		spin.center = new Vector3(0f, 0f, UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
-		spin.size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
+		hud.FindChild("Masse/MassePanel/ENGLISH").gameObject.AddComponent<BoxCollider>().size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
 		// The confirmations reset the fade of their CanvasGroup.
 		foreach (string name in new[] { "TutorialConfirmationPanel", "EncourageConfirmationPanel" })
 			prefabs.Find(name).gameObject.AddComponent<CanvasGroup>();

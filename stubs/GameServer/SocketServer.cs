@@ -118,6 +118,7 @@ namespace GameServer
                 {
                     p.client = null;
                     stopWaiting(p);
+                    // The player stays in its room; the other member hears that its connection dropped.
                     if (p.room != null)
                         foreach (PlayerData other in World.Others(p.room, p.id))
                             send(other, "Connection_OtherConnectionLosed_Broadcast", new Connection_OtherConnectionLosed_Broadcast { player_id = p.id });
