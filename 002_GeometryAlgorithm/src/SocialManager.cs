@@ -205,6 +205,7 @@ public class SocialManager {
     void inviteCallback(IAppRequestResult result) {
         if(!string.IsNullOrEmpty(result.Error) || result.Cancelled) {
             UnityEngine.Debug.Log("Invite cancelled or ended with error.");
+            return;
         }
         UnityEngine.Debug.Log("Invite success.");
         data.LogSendedInvitation(result.To);
