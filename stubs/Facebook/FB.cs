@@ -3,11 +3,14 @@
 // and answer on the next frame, as the real SDK's answers arrive (through its hidden UnityFacebookSDKPlugin object).
 // Settings (environment variables):
 //   FB_USER_ID, FB_ACCESS_TOKEN  the user a login signs in as; with either unset, a login is cancelled
+//   FB_USER_NAME                 that user's name (default: the id)
+//   FB_FRIENDS                   that user's friends, Facebook user ids separated by commas
 //   FB_APP_ID                    FB.AppId (default "standin-app")
-//   FB_REQUESTS_FILE             the app-request list shared by the players on this machine (default:
-//                                facebook-apprequests.json beside Application.persistentDataPath)
-// AppRequest stores one request per addressee in that file; FB.API("me/apprequests") returns the logged-in user's
-// requests and FB.API(requestId, DELETE) removes one, so a gift sent by one player reaches another.
+//   FB_REQUESTS_FILE             the file shared by the players on this machine and the game server stand-in
+//                                (default: facebook-apprequests.json beside Application.persistentDataPath)
+// Each login records its user (id, token, name, friends) in that file: the users recorded there are the app's users.
+// AppRequest stores one request per addressee there; FB.API("me/apprequests") returns the logged-in user's requests
+// and FB.API(requestId, DELETE) removes one, so a gift sent by one player reaches another.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,6 +130,12 @@ namespace Facebook.Unity
                 IEnumerable<string> granted = current != null && current.UserId == userId ? current.Permissions : new string[0];
                 AccessToken.CurrentAccessToken = new AccessToken(token, userId, granted.Union(permissions ?? new string[0]).ToList());
                 result.AccessToken = AccessToken.CurrentAccessToken;
+                var user = new StoredUser
+                {
+                    id = userId, token = token, name = Environment.GetEnvironmentVariable("FB_USER_NAME") ?? userId,
+                    friends = (Environment.GetEnvironmentVariable("FB_FRIENDS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList(),
+                };
+                Shared.Update(file => { file.users.RemoveAll(u => u.id == userId); file.users.Add(user); });
             }
             if (callback != null) callback(result);
         }
@@ -149,7 +158,7 @@ namespace Facebook.Unity
             {
                 string me = AccessToken.CurrentAccessToken.UserId;
                 var data = new List<object>();
-                foreach (StoredRequest r in Requests.Load())
+                foreach (StoredRequest r in Shared.Load().requests)
                 {
                     if (r.to == me) data.Add(r.ToGraph());
                 }
@@ -159,7 +168,7 @@ namespace Facebook.Unity
             {
                 string me = AccessToken.CurrentAccessToken.UserId;
                 bool removed = false;
-                Requests.Update(list => removed = list.RemoveAll(r => r.Id == path && r.to == me) > 0);
+                Shared.Update(file => removed = file.requests.RemoveAll(r => r.Id == path && r.to == me) > 0);
                 if (removed) result.ResultDictionary = new Dictionary<string, object> { { "success", true } };
                 else result.Error = "Unsupported delete request.";
             }
@@ -177,12 +186,22 @@ namespace Facebook.Unity
             if (callback != null) Answers.Later(() => callback(result));
         }
 
-        // Sends a request to each user in `to`. Without recipients the real SDK opens a friend picker; there is
-        // no one to pick here, so that request is cancelled.
+        // Sends a request to each user in `to`. Without recipients the real SDK opens a friend picker: here it
+        // picks every friend of the user that the filters admit ("app_non_users": friends who are not the app's
+        // users) and excludeIds leave out, up to maxRecipients; with no one to pick the request is cancelled.
         public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters, IEnumerable<string> excludeIds, int? maxRecipients, string data, string title, FacebookDelegate<IAppRequestResult> callback)
         {
             var result = new Result();
             List<string> recipients = to == null ? new List<string>() : to.Where(x => !string.IsNullOrEmpty(x)).ToList();
+            if (IsLoggedIn && to == null)
+            {
+                SharedFile file = Shared.Load();
+                StoredUser me = file.users.Find(u => u.id == AccessToken.CurrentAccessToken.UserId);
+                bool nonUsers = filters != null && filters.Contains("app_non_users");
+                recipients = (me == null ? new List<string>() : me.friends)
+                    .Where(f => !(nonUsers && file.users.Exists(u => u.id == f)) && (excludeIds == null || !excludeIds.Contains(f)))
+                    .Take(maxRecipients ?? int.MaxValue).ToList();
+            }
             if (!IsLoggedIn)
             {
                 result.Error = "An active access token must be used to send requests.";
@@ -196,10 +215,10 @@ namespace Facebook.Unity
                 string requestId = Guid.NewGuid().ToString("N");
                 string from = AccessToken.CurrentAccessToken.UserId;
                 string app = AppId;
-                Requests.Update(list =>
+                Shared.Update(file =>
                 {
                     foreach (string user in recipients)
-                        list.Add(new StoredRequest { request = requestId, app = app, from = from, to = user, message = message, data = data, created = DateTime.UtcNow.ToString("o") });
+                        file.requests.Add(new StoredRequest { request = requestId, app = app, from = from, to = user, message = message, data = data, created = DateTime.UtcNow.ToString("o") });
                 });
                 result.To = recipients;
                 result.ResultDictionary = new Dictionary<string, object> { { "request", requestId }, { "to", string.Join(",", recipients) } };
@@ -284,7 +303,23 @@ namespace Facebook.Unity
         }
     }
 
-    static class Requests
+    // A user who logged in, as kept in the shared file.
+    class StoredUser
+    {
+        public string id { get; set; }
+        public string token { get; set; }
+        public string name { get; set; }
+        public List<string> friends { get; set; }
+    }
+
+    // The shared file: the users who logged in and the app requests.
+    class SharedFile
+    {
+        public List<StoredUser> users { get; set; } = new List<StoredUser>();
+        public List<StoredRequest> requests { get; set; } = new List<StoredRequest>();
+    }
+
+    static class Shared
     {
         static string FilePath
         {
@@ -298,15 +333,15 @@ namespace Facebook.Unity
             }
         }
 
-        internal static List<StoredRequest> Load()
+        internal static SharedFile Load()
         {
-            List<StoredRequest> list = null;
-            Update(l => list = new List<StoredRequest>(l));
-            return list;
+            SharedFile copy = null;
+            Update(file => copy = file);
+            return copy;
         }
 
-        // Reads, changes and writes the list under an exclusive lock on the file, so two players can share it.
-        internal static void Update(Action<List<StoredRequest>> change)
+        // Reads, changes and writes the file under an exclusive lock, so two players and the server can share it.
+        internal static void Update(Action<SharedFile> change)
         {
             string path = FilePath;
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
@@ -316,10 +351,10 @@ namespace Facebook.Unity
                 {
                     using (var fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None))
                     {
-                        var list = fs.Length == 0 ? new List<StoredRequest>() : JsonSerializer.Deserialize<List<StoredRequest>>(fs);
-                        change(list);
+                        var file = fs.Length == 0 ? new SharedFile() : JsonSerializer.Deserialize<SharedFile>(fs);
+                        change(file);
                         fs.SetLength(0);
-                        JsonSerializer.Serialize(fs, list);
+                        JsonSerializer.Serialize(fs, file);
                         return;
                     }
                 }

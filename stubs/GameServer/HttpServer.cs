@@ -1,6 +1,7 @@
 // Game server stand-in: the HTTP side. The SDK's routes are "<Obj>/<Method>" from the PVPProtobuf_Token
 // request type names (HttpProtocol); a reply is the 4-byte little-endian error code, then the protobuf
-// body. The hotfix endpoints (/asset/...) serve the update zips of a folder.
+// body. A logged-in player's requests carry its login token in the "Token" header. The hotfix endpoints
+// (/asset/...) serve the update zips of a folder.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -53,8 +54,9 @@ namespace GameServer
                 context.Request.InputStream.CopyTo(body);
                 int code = 0;
                 object reply;
+                string token = context.Request.Headers["Token"];
                 lock (World.sync)
-                    reply = route(path, body.ToArray(), ref code);
+                    reply = route(path, body.ToArray(), token == null ? null : World.Find(x => x.token == token), ref code);
                 byte[] bytes = World.Bytes(reply);
                 byte[] all = new byte[4 + bytes.Length];
                 BinaryPrimitives.WriteInt32LittleEndian(all, code);
@@ -78,13 +80,13 @@ namespace GameServer
             response.Close();
         }
 
-        private object route(string path, byte[] body, ref int code)
+        private object route(string path, byte[] body, PlayerData asker, ref int code)
         {
             switch (path)
             {
                 case "User/LoginOrRegister": return login(World.Parse<User_LoginOrRegister_Request>(body), ref code);
                 case "User/AutoLogin": return autoLogin(World.Parse<User_AutoLogin_Request>(body), ref code);
-                case "Leaderboard/GetList": return leaderboard(World.Parse<Leaderboard_GetList_Request>(body));
+                case "Leaderboard/GetList": return leaderboard(World.Parse<Leaderboard_GetList_Request>(body), asker, ref code);
                 case "Social/GetAppInfo":
                     string infoToken = World.Parse<Social_GetAppInfo_Request>(body).player_info_access_token;
                     PlayerData p = World.Find(x => x.infoToken == infoToken);
@@ -123,14 +125,17 @@ namespace GameServer
             PlayerData p;
             if (req.app_facebook_access_token != "")
             {
-                // Facebook: one player per Facebook token.
+                // Facebook: one player per Facebook token, named after its Facebook user when the graph knows it.
+                FacebookGraph.User user = FacebookGraph.ByToken(req.app_facebook_access_token);
                 p = World.Find(x => x.facebookToken == req.app_facebook_access_token);
                 if (p == null)
                 {
                     p = World.NewPlayer(req.login_type);
                     p.facebookToken = req.app_facebook_access_token;
-                    p.name = "Player" + p.id;
+                    p.name = user != null ? user.name : "Player" + p.id;
                 }
+                if (user != null)
+                    p.facebookUid = user.id;
             }
             else
             {
@@ -189,14 +194,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The board ranked by score, highest first, order counted from 1; offset and length page it.
+        /// The board ranked by score, highest first, order counted from 1; offset and length page it. The
+        /// social one (SpatialDimension.SOCIAL, 2) holds only the asking player and its friends.
         /// </summary>
-        private static Leaderboard_GetList_Response leaderboard(Leaderboard_GetList_Request req)
+        private static Leaderboard_GetList_Response leaderboard(Leaderboard_GetList_Request req, PlayerData asker, ref int code)
         {
             List<KeyValuePair<ulong, long>> ranked = new List<KeyValuePair<ulong, long>>();
             Dictionary<ulong, long> board;
             if (World.leaderboards.TryGetValue(req.meta.id, out board))
                 ranked.AddRange(board);
+            if (req.meta.spatial_dimension == 2)
+            {
+                if (asker == null)
+                {
+                    code = SocketServer.FAILED;
+                    return null;
+                }
+                List<PlayerData> friends = World.Friends(asker);
+                ranked.RemoveAll(x => x.Key != asker.id && !friends.Exists(f => f.id == x.Key));
+            }
             ranked.Sort((a, b) => a.Value != b.Value ? b.Value.CompareTo(a.Value) : a.Key.CompareTo(b.Key));
             DateTime now = DateTime.UtcNow;
             // The week ends on the coming Monday, 00:00 UTC.

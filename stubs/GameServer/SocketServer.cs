@@ -364,17 +364,25 @@ namespace GameServer
                 send(other, "Room_UpdateMemberCustomData_Broadcast", b);
         }
 
+        /// <summary>
+        /// The game's friends (source 1, internal), then the Facebook friends who play (3, facebook); the
+        /// Facebook friends who don't are the invitable ones.
+        /// </summary>
         private static void friendList(PlayerData p)
         {
             Social_GetFriendList_Response res = new Social_GetFriendList_Response();
-            foreach (ulong id in p.friends)
+            foreach (PlayerData f in World.Friends(p))
             {
-                PlayerData f = World.Get(id);
                 res.friends.Add(new Social_Friend
                 {
-                    player_id = f.id, facebook_uid = "", name = f.name, avatar = f.avatar, country_code = f.countryCode,
-                    source_from = 1, is_installed = true, player_info_access_token = f.infoToken,
+                    player_id = f.id, facebook_uid = f.facebookUid, name = f.name, avatar = f.avatar, country_code = f.countryCode,
+                    source_from = p.friends.Contains(f.id) ? 1 : 3, is_installed = true, player_info_access_token = f.infoToken,
                 });
+            }
+            foreach (FacebookGraph.User user in p.facebookUid == "" ? new List<FacebookGraph.User>() : FacebookGraph.FriendsOf(p.facebookUid))
+            {
+                if (World.Find(x => x.facebookUid == user.id) == null)
+                    res.facebook_invitable_friends.Add(new Social_Facebook_Invitable_Friend { facebook_uid = user.id, name = user.name });
             }
             send(p, "Social_GetFriendList_Response", res);
         }

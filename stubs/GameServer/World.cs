@@ -18,6 +18,8 @@ namespace GameServer
         internal string deviceId = "";
         internal string guestToken = "";
         internal string facebookToken = "";
+        // The Facebook user that token stands for (FacebookGraph); "" when it is not known.
+        internal string facebookUid = "";
         internal string token;
         internal string infoToken;
         internal int level = 1, score, winTimes, loseTimes;
@@ -129,6 +131,23 @@ namespace GameServer
                 data[pair.key] = pair.value ?? new byte[0];
             foreach (string key in deleted)
                 data.Remove(key);
+        }
+
+        /// <summary>
+        /// The player's friends: those made in the game, then its Facebook friends who play here.
+        /// </summary>
+        internal static List<PlayerData> Friends(PlayerData p)
+        {
+            List<PlayerData> friends = new List<PlayerData>();
+            foreach (ulong id in p.friends)
+                friends.Add(Get(id));
+            foreach (FacebookGraph.User user in p.facebookUid == "" ? new List<FacebookGraph.User>() : FacebookGraph.FriendsOf(p.facebookUid))
+            {
+                PlayerData f = Find(x => x.facebookUid == user.id);
+                if (f != null && !friends.Contains(f))
+                    friends.Add(f);
+            }
+            return friends;
         }
 
         internal static AppPlayerInfo Info(PlayerData p)

@@ -397,6 +397,15 @@ namespace PVPProtobuf
 		{
 			get { return _friends; }
 		}
+		/// <summary>
+		/// Facebook friends who do not play yet, as in the token protocol's reply.
+		/// </summary>
+		private readonly List<Social_Facebook_Invitable_Friend> _facebook_invitable_friends = new List<Social_Facebook_Invitable_Friend>();
+		[ProtoMember(2, Name = "facebook_invitable_friends", DataFormat = global::ProtoBuf.DataFormat.Default)]
+		internal List<Social_Facebook_Invitable_Friend> facebook_invitable_friends
+		{
+			get { return _facebook_invitable_friends; }
+		}
 		private IExtension extensionObject;
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{

@@ -45,8 +45,9 @@ namespace PVPSdk
         }
 
         /// <summary>
-        /// POSTs the request to Config.HttpUri + "Obj/Method"; done gets the error code and the
-        /// reply (null unless the code is 0). A timeout of 0 waits as long as the server takes.
+        /// POSTs the request to Config.HttpUri + "Obj/Method", with the logged-in player's token in
+        /// the "Token" header; done gets the error code and the reply (null unless the code is 0). A
+        /// timeout of 0 waits as long as the server takes.
         /// </summary>
         internal static void Post<T1, T2>(T1 request, float timeout, Action<int, T2> done)
             where T1 : IExtensible
@@ -54,6 +55,9 @@ namespace PVPSdk
         {
             HttpProtocol<T1, T2> protocol = new HttpProtocol<T1, T2>();
             protocol.SetReqMsg(request);
+            ByteArrayContent content = new ByteArrayContent(protocol.protobufBytes);
+            if (PVPGlobal.player != null)
+                content.Headers.Add("Token", PVPGlobal.player.token);
             Task.Run(async () =>
             {
                 int code;
@@ -61,7 +65,7 @@ namespace PVPSdk
                 {
                     using (CancellationTokenSource cts = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource())
                     {
-                        HttpResponseMessage response = await http.PostAsync(protocol.GetRequestUrl(), new ByteArrayContent(protocol.protobufBytes), cts.Token);
+                        HttpResponseMessage response = await http.PostAsync(protocol.GetRequestUrl(), content, cts.Token);
                         byte[] bytes = await response.Content.ReadAsByteArrayAsync(cts.Token);
                         protocol.SetResMsg(bytes, bytes.Length);
                         code = response.IsSuccessStatusCode && bytes.Length >= 4 ? protocol.error_code : NETWORK_ERROR;

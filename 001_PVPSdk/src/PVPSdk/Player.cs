@@ -20,7 +20,8 @@ namespace PVPSdk
         public LoginType loginType { get; private set; }
         public string countryCode { get; private set; }
 
-        private string token;
+        // The login's token: the socket checks it, and the HTTP requests carry it (Connection.Post).
+        internal string token;
         private string ip;
         private int port;
 
