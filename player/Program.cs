@@ -32,6 +32,7 @@ static class UnityPlayer
 		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
 		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
 		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
+		{ "ChallengeFriendPanel", "ChallengeFriendPanel" },
 	};
 
 	static void Main(string[] args)
@@ -119,6 +120,9 @@ static class UnityPlayer
 			for (int i = 0; i < 7; i++)
 				Obj(i == 0 ? "Slot" : "Slot" + i, hud.FindChild("Top/" + player + "/BallSlots"), true);
 		Obj("toturialPanel", hud.FindChild("Tutorial"), true).SetActive(false);
+		// The challenge's window holds the challenger's name.
+		ChallengeFriendPanel challenge = prefabs.Find("ChallengeFriendPanel").GetComponent<ChallengeFriendPanel>();
+		challenge.challengerName.transform.SetParent(challenge.window.transform, false);
 		// The matching panel slides through four head pictures by index.
 		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
 			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();

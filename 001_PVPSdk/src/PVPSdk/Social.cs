@@ -207,10 +207,12 @@ namespace PVPSdk.PVP
     public class SocialChallengeInfo
     {
         public string key { get; private set; }
+        public string challengeName { get; private set; }
 
         internal SocialChallengeInfo(PVPProtobuf.Social_ReceivedChallenge_Broadcast c)
         {
             key = c.key;
+            challengeName = c.challenge_name;
         }
     }
 }
