@@ -277,4 +277,59 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 				Environment.SetEnvironmentVariable(name, null);
 		}
 	}
+
+	// Logs in to the Facebook stand-in as the user with those friends (kept in the file the server reads).
+	void LogInToFacebook(string user, params string[] friends)
+	{
+		Environment.SetEnvironmentVariable("FB_REQUESTS_FILE", server.facebookFile);
+		Environment.SetEnvironmentVariable("FB_USER_ID", user);
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "token-" + user);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", string.Join(",", friends));
+		FB.LogInWithReadPermissions(null, null);
+	}
+
+	[Fact]
+	public void FacebookFriendsWhoPlayAreListedAndAGiftGoesToTheirFacebookUserAnInvitationToThoseWhoDoNot()
+	{
+		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChance", value = "3" } });
+		string id = Guid.NewGuid().ToString("N"), me = "me-" + id, friend = "friend-" + id, stranger = "stranger-" + id;
+		FrontEndUserData.ReinitializeData();
+		try
+		{
+			// The friend has played; the stranger, a friend too, never has.
+			LogInToFacebook(friend, me);
+			server.LogIn("token-" + friend);
+			ulong friendId = PVPGlobal.player.playerId;
+			LogInToFacebook(me, friend, stranger);
+			server.LogIn("token-" + me);
+			FrontEndUserData.ReinitializeData();
+			Assert.True(EngineLoop.RunUntil(() => FriendSystem.instance.IsInitialized, 30f));
+			SocialFriend listed = Assert.Single(FriendSystem.instance.friendList);
+			Assert.Equal(friendId, listed.playerId);
+			Assert.Equal(friend, listed.facebookUid);
+
+			bool sent = false;
+			FrontEndUserData.socialManager.SendGift(FriendSystem.instance.friendList, () => sent = true);
+			FrontEndUserData.socialManager.InvitePlayer();
+			Assert.True(EngineLoop.RunUntil(() => sent, 30f));
+			EngineLoop.Frame();
+			foreach (var addressee in new[] { Tuple.Create(friend, FacebookAppRequest.RequestType.GIFT), Tuple.Create(stranger, FacebookAppRequest.RequestType.INVITE) })
+			{
+				LogInToFacebook(addressee.Item1);
+				var inbox = new FacebookAppRequest();
+				inbox.PullAllRequests();
+				EngineLoop.Frame();
+				FacebookAppRequest.Request request = Assert.Single(inbox.requests);
+				Assert.Equal(addressee.Item2, request.type);
+				Assert.Equal(me, request.fromUserID);
+			}
+			Assert.Empty(EngineLoop.exceptions);
+		}
+		finally
+		{
+			FB.LogOut();
+			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID", "FB_FRIENDS" })
+				Environment.SetEnvironmentVariable(name, null);
+		}
+	}
 }

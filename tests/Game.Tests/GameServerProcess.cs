@@ -11,6 +11,8 @@ public class GameServerProcess : IDisposable
 	public string httpUri { get; private set; }
 	public int socketPort { get; private set; }
 	public string hotfixDir { get; private set; }
+	// The Facebook stand-in's shared file that the server reads (FB_REQUESTS_FILE for the game's Facebook logins).
+	public string facebookFile { get; private set; }
 
 	public GameServerProcess()
 	{
@@ -20,8 +22,9 @@ public class GameServerProcess : IDisposable
 		string dll = Path.Combine(root, "stubs", "GameServer", "bin", tfm.Parent.Name, tfm.Name, "GameServer.dll");
 		hotfixDir = Path.Combine(Path.GetTempPath(), "gameserver-hotfix-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(hotfixDir);
+		facebookFile = Path.Combine(hotfixDir, "facebook.json");
 		ProcessStartInfo start = new ProcessStartInfo("dotnet");
-		foreach (string arg in new[] { "exec", dll, "--http-port", "0", "--socket-port", "0", "--hotfix", hotfixDir, "--parent-pid", Environment.ProcessId.ToString() })
+		foreach (string arg in new[] { "exec", dll, "--http-port", "0", "--socket-port", "0", "--hotfix", hotfixDir, "--facebook", facebookFile, "--parent-pid", Environment.ProcessId.ToString() })
 			start.ArgumentList.Add(arg);
 		start.RedirectStandardInput = true;
 		start.RedirectStandardOutput = true;
@@ -36,9 +39,15 @@ public class GameServerProcess : IDisposable
 	// A new guest logged in to this server and connected to its socket, through the SDK.
 	public void LogInGuest()
 	{
+		LogIn("");
+	}
+
+	// A guest, or the player of a Facebook access token, logged in and connected, through the SDK.
+	public void LogIn(string facebookAccessToken)
+	{
 		PVPSdk.PVPGlobal.Init("test");
 		PVPSdk.Config.HttpUri = httpUri;
-		PVPSdk.Player.OpLoginOrRegister(PVPSdk.PVP.LoginType.GUEST, "", "", "", 0, 5);
+		PVPSdk.Player.OpLoginOrRegister(facebookAccessToken == "" ? PVPSdk.PVP.LoginType.GUEST : PVPSdk.PVP.LoginType.FACEBOOK_2, "", "", facebookAccessToken, 0, 5);
 		Xunit.Assert.True(UnityEngine.EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 30f));
 		PVPSdk.PVPGlobal.player.OpConnectGameServer();
 		Xunit.Assert.True(UnityEngine.EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 30f));

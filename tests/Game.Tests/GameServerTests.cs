@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
 using PVPSdk;
 using UnityEngine;
@@ -226,6 +227,83 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Equal(2, mine.score);
 		Assert.Equal(1, theirs.score);
 		Assert.True(mine.order < theirs.order);
+	}
+
+	[Fact]
+	public void AChallengeShowsOnTheFriendsChallengePanelWhoseRefusalReachesTheChallengerAndAcceptanceMatchesBoth()
+	{
+		LoginAsGuest();
+		// What the login ends with: the player's data (a new FriendSystem) loaded, then logged in.
+		FrontEndUserData.ReinitializeData();
+		LoginService.loggedIn = true;
+		dynamic challenger = OtherPlayer();
+		// The challenger hears how its challenge ended.
+		int outcome = -1;
+		object register = other.Get("PVPSdk.PVPGlobal", "handlerRegister");
+		FieldInfo finished = register.GetType().GetField("socialTakeUpChallengeFinishedBroadcastHandler");
+		Action<int, string, string> heard = (code, key, id) => outcome = code;
+		finished.SetValue(register, Delegate.CreateDelegate(finished.FieldType, heard.Target, heard.Method));
+		// The general panel as the start makes it.
+		GameObject general = new GameObject("ChallengeFriendPanel");
+		EngineLoop.MarkPlaceholder(general);
+		ChallengeFriendPanel panel = general.AddComponent<ChallengeFriendPanel>();
+		EngineLoop.Frame();
+		Assert.False(panel.window.activeSelf);
+
+		other.Call("PVPSdk.Social", "OpSubmitChallenge", 1, PVPGlobal.player.playerId);
+		Assert.True(RunUntil(() => panel.window.activeSelf));
+		Assert.Equal((string)challenger.name, panel.challengerName.text);
+		panel.Refuse();
+		Assert.False(panel.window.activeSelf);
+		Assert.True(RunUntil(() => outcome == 13103));
+
+		// Another try, accepted: one room for both.
+		other.Call("PVPSdk.Social", "OpSubmitChallenge", 1, PVPGlobal.player.playerId);
+		Assert.True(RunUntil(() => panel.window.activeSelf));
+		panel.Accept();
+		Assert.True(RunUntil(() => outcome == 0 && PVPGlobal.room != null));
+		Assert.Equal(PVPGlobal.room.roomId, (string)((dynamic)other.Get("PVPSdk.PVPGlobal", "room")).roomId);
+		Assert.False(panel.window.activeSelf);
+	}
+
+	[Fact]
+	public void TheFriendsLeaderboardListsTheAskingPlayerAndItsFacebookFriendsTheWorldOneEveryone()
+	{
+		string id = Guid.NewGuid().ToString("N"), me = "me-" + id, friend = "friend-" + id;
+		ulong[] players = new ulong[3];
+		int submitted = 0;
+		PVPGlobal.handlerRegister.leaderboardSubmitScoreResponseHandler += code => submitted++;
+		try
+		{
+			// A stranger, a Facebook friend and this player each have a score.
+			for (int i = 0; i < 3; i++)
+			{
+				Environment.SetEnvironmentVariable("FB_REQUESTS_FILE", server.facebookFile);
+				Environment.SetEnvironmentVariable("FB_USER_ID", i == 1 ? friend : me);
+				Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "token-" + (i == 1 ? friend : me));
+				Environment.SetEnvironmentVariable("FB_FRIENDS", i == 1 ? me : friend);
+				Login(login => { if (i == 0) login.InitiateLoginAsGuest(); else login.InitiateLoginAsFacebook(); });
+				players[i] = PVPGlobal.player.playerId;
+				Leaderboard.OpLeaderboardSubmitScore("id2", (uint)(100 + i), PVPSdk.Leaderboards.UpdateType.ForceAdd, 0, 5f);
+				Assert.True(RunUntil(() => submitted == i + 1));
+			}
+			PVPSdk.Leaderboards.LeaderboardData list = null;
+			PVPGlobal.handlerRegister.leaderboardGetListResponseHandler += (code, data) => list = data;
+			Leaderboard.OpLeaderboardGetList("id2", PVPSdk.Leaderboards.SpatialDimension.SOCIAL, PVPSdk.Leaderboards.TimeDimension.WEEK, 0, 20);
+			Assert.True(RunUntil(() => list != null));
+			Assert.Equal(new[] { players[2], players[1] }, list.list.Select(m => m.playerId));
+			Assert.Equal(new uint[] { 1, 2 }, list.list.Select(m => m.order));
+			list = null;
+			Leaderboard.OpLeaderboardGetList("id2", PVPSdk.Leaderboards.SpatialDimension.EARTH, PVPSdk.Leaderboards.TimeDimension.WEEK, 0, 20);
+			Assert.True(RunUntil(() => list != null));
+			Assert.Subset(list.list.Select(m => m.playerId).ToHashSet(), players.ToHashSet());
+		}
+		finally
+		{
+			Facebook.Unity.FB.LogOut();
+			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID", "FB_FRIENDS" })
+				Environment.SetEnvironmentVariable(name, null);
+		}
 	}
 
 	[Fact]
