@@ -54,7 +54,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The friends of a Facebook user: those recorded with their names, the others with their ids as names.
+        /// The friends of a Facebook user (none for an unknown one): those recorded with their names, the others with
+        /// their ids as names.
         /// </summary>
         internal static List<User> FriendsOf(string facebookUid)
         {

@@ -379,7 +379,7 @@ namespace GameServer
                     source_from = p.friends.Contains(f.id) ? 1 : 3, is_installed = true, player_info_access_token = f.infoToken,
                 });
             }
-            foreach (FacebookGraph.User user in p.facebookUid == "" ? new List<FacebookGraph.User>() : FacebookGraph.FriendsOf(p.facebookUid))
+            foreach (FacebookGraph.User user in FacebookGraph.FriendsOf(p.facebookUid))
             {
                 if (World.Find(x => x.facebookUid == user.id) == null)
                     res.facebook_invitable_friends.Add(new Social_Facebook_Invitable_Friend { facebook_uid = user.id, name = user.name });

@@ -141,7 +141,7 @@ namespace GameServer
             List<PlayerData> friends = new List<PlayerData>();
             foreach (ulong id in p.friends)
                 friends.Add(Get(id));
-            foreach (FacebookGraph.User user in p.facebookUid == "" ? new List<FacebookGraph.User>() : FacebookGraph.FriendsOf(p.facebookUid))
+            foreach (FacebookGraph.User user in FacebookGraph.FriendsOf(p.facebookUid))
             {
                 PlayerData f = Find(x => x.facebookUid == user.id);
                 if (f != null && !friends.Contains(f))
