@@ -8,6 +8,7 @@
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
 //     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
 //     APP_VERSION    Application.version
+//     ANDROID_INAPP_OPTIONS   the Android plugin stand-in's option string (umeng.GetInAppOptions), e.g. {app_version=1.2}
 //   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | key escape (KeyCode) | focus on|off | wait SECONDS | quit
 using System;
 using System.Collections;

@@ -1,6 +1,6 @@
 // Stand-in for Unity's components that only keep their state (Animator, AudioSource, AudioListener, CanvasGroup,
-// Renderer, SpriteRenderer), immediate-mode GUI, the device calls (AndroidJavaObject/Class, Handheld) answering
-// defaults, and the attributes and enums the game names.
+// Renderer, SpriteRenderer), immediate-mode GUI, the device calls (AndroidJavaObject/Class, answered by the Android
+// plugin's stand-in, and Handheld), and the attributes and enums the game names.
 using System;
 
 namespace UnityEngine
@@ -54,13 +54,15 @@ namespace UnityEngine
 		public static void Space(float pixels) { }
 	}
 
+	// A Java object or class: the calls go to the Android plugin's stand-in (stubs/Android); others answer defaults.
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		readonly string className;
+		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public void Call(string methodName, params object[] args) { AndroidPlugin.Call(className, methodName, args); }
+		public T Call<T>(string methodName, params object[] args) { return (T)(AndroidPlugin.Call(className, methodName, args) ?? default(T)); }
+		public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Call<T>(methodName, args); }
 		public void Dispose() { }
 	}
 

@@ -11,8 +11,9 @@ using System.Threading;
 
 namespace UnityEngine
 {
-	// Drives the engine. One Frame(): Start for new behaviours, Update, coroutines, end-of-frame coroutines, the
-	// objects destroyed during the frame, then a scene load asked for by SceneManager.LoadScene.
+	// Drives the engine. One Frame(): the plugin messages sent before it, Start for new behaviours, Update, coroutines,
+	// end-of-frame coroutines, the objects destroyed during the frame, then a scene load asked for by
+	// SceneManager.LoadScene.
 	public static class EngineLoop
 	{
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -25,6 +26,9 @@ namespace UnityEngine
 		// Exceptions thrown by game code in messages and coroutines (logged and passed over, as in Unity).
 		public static readonly List<Exception> exceptions = new List<Exception>();
 
+		// What a device plugin sent (UnitySendMessage), delivered at the start of the next frame.
+		static readonly List<Action> pluginMessages = new List<Action>();
+
 		public static bool quitRequested { get; internal set; }
 		public static bool hasQuit { get; private set; }
 
@@ -32,6 +36,9 @@ namespace UnityEngine
 		{
 			Time.BeginFrame();
 			tick++;
+			Action[] messages = pluginMessages.ToArray();
+			pluginMessages.Clear();
+			foreach (Action message in messages) message();
 			foreach (MonoBehaviour b in Scene.behaviours.ToArray())
 				if (!b.m_Destroyed && !b.m_Started && b.isActiveAndEnabled)
 				{
@@ -109,6 +116,8 @@ namespace UnityEngine
 					Scene.Activate(b);
 		}
 
+		internal static void NextFrame(Action message) { pluginMessages.Add(message); }
+
 		// A GameObject that stands for a prefab that is not written (PLAN.md's placeholder rule).
 		public static void MarkPlaceholder(GameObject go) { go.m_Placeholder = true; }
 
@@ -126,6 +135,7 @@ namespace UnityEngine
 			Scene.deferred = null;
 			Scene.loadingAsset = 0;
 			coroutines.Clear();
+			pluginMessages.Clear();
 			exceptions.Clear();
 			pendingScene = null;
 			SceneLoader = null;

@@ -121,6 +121,27 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return m_Transform; } }
+
+		// Calls the method on every MonoBehaviour of this object that has it (a device plugin's UnitySendMessage).
+		internal void SendMessage(string methodName, object value)
+		{
+			if (!Receive(methodName, value))
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+
+		internal bool Receive(string methodName, object value)
+		{
+			bool received = false;
+			foreach (Component c in m_Components.ToArray())
+			{
+				if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
+				MethodInfo m = Scene.FindMethod(c.GetType(), methodName, value == null ? Type.EmptyTypes : new[] { value.GetType() });
+				if (m == null) continue;
+				received = true;
+				Scene.Invoke(c, m, value == null ? null : new[] { value });
+			}
+			return received;
+		}
 		public int layer { get; set; }
 		public bool activeSelf { get { return m_Active; } }
 
@@ -278,14 +299,7 @@ namespace UnityEngine
 		{
 			bool received = false;
 			for (Transform t = transform; (object)t != null; t = t.m_Parent)
-				foreach (Component c in t.m_GameObject.m_Components.ToArray())
-				{
-					if (!(c is MonoBehaviour) || c.m_Destroyed) continue;
-					MethodInfo m = Scene.FindMethod(c.GetType(), methodName, value == null ? Type.EmptyTypes : new[] { value.GetType() });
-					if (m == null) continue;
-					received = true;
-					Scene.Invoke(c, m, value == null ? null : new[] { value });
-				}
+				received |= t.m_GameObject.Receive(methodName, value);
 			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

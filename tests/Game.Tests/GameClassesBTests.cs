@@ -137,6 +137,39 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	[Fact]
+	public void AWheelPrizeIsPaidOnceAndAHalfAfterARewardedVideoPlaysToItsEnd()
+	{
+		configs.spin = Table<SpinConfigTable>(t => t.configs = new[] { new SpinConfig { id = 1, chip = 100, probability = 1 } });
+		// The day's quests (two low, two middle, one high): the first is watching a video.
+		QuestDifficulty[] difficulties = { QuestDifficulty.Low, QuestDifficulty.Low, QuestDifficulty.Middle, QuestDifficulty.Middle, QuestDifficulty.High };
+		configs.questConfig = Table<QuestConfigTable>(t =>
+		{
+			t.questConfigs = difficulties.Select((d, i) => new QuestInfo { id = i + 1, difficulty = d, type = i == 0 ? QuestType.WatchAD : QuestType.Win, number = 1 }).ToArray();
+			t.questCues = new[] { new QuestCueInfo { id = 1 } };
+		});
+		FrontEndUserData.ReinitializeData();
+		FrontEndUserData.questManager.Refresh();
+		BuildUI(UIMgr.PanelType.WheelOfFortunePanel, UIMgr.PanelType.FreePrizeConfirmationPanel, UIMgr.PanelType.WheelSpinRewardPanel);
+		WheelSpinPanel wheel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.WheelOfFortunePanel).panel.GetComponent<WheelSpinPanel>();
+		wheel.spinTime = 0.1f;
+		int before = chip;
+
+		// A video can play, so the prize waits for the player's choice.
+		wheel.Spin();
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.FreePrizeConfirmationPanel), 30f));
+		FreeSpinRewardBoost boost = UIMgr.GetInstance().GetPanel(UIMgr.PanelType.FreePrizeConfirmationPanel).panel.GetComponent<FreeSpinRewardBoost>();
+		boost.PlayVideo();
+		Assert.Equal(before, chip);
+		// The video ends on the next frame; the panel's fade-out then pays (its animation event).
+		EngineLoop.Frame();
+		boost.FadeOutEnd();
+		Assert.Equal(before + 150, chip);
+		Assert.True(UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelSpinRewardPanel));
+		Assert.Equal(1, FrontEndUserData.questManager.GetQuestValue(configs.questConfig.questConfigs[0]));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
 	public void AnAchievementUnlocksAtItsCountAndItsRewardIsReceivedOnce()
 	{
 		configs.achievement.configs = new[] { new AchievementConfig { id = 25, times = 3, chip = 100, display = 1 } };

@@ -1,12 +1,14 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using Xunit;
 
 // The start (player/), run as its own process against the game server stand-in: it loads the configs, shows the login
-// panel, logs a new player in as a guest and shows the lobby; typed commands stand for the touches.
+// panel (under the update panel for an older version), logs a new player in as a guest and shows the lobby; typed
+// commands stand for the touches.
 public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 {
 	readonly GameServerProcess server;
@@ -25,13 +27,13 @@ public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 		Directory.Delete(dir, true);
 	}
 
-	void Start()
+	void Start(params string[] settings)
 	{
 		// tests/Game.Tests/bin/<Configuration>/net10.0/ -> player/bin/<Configuration>/net10.0/Player.dll
 		DirectoryInfo tfm = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
 		string dll = Path.Combine(tfm.Parent.Parent.Parent.Parent.Parent.FullName, "player", "bin", tfm.Parent.Name, tfm.Name, "Player.dll");
 		ProcessStartInfo start = new ProcessStartInfo("dotnet");
-		foreach (string arg in new[] { "exec", dll, "PVP_HTTP_URI=" + server.httpUri, "HOTFIX_URI=" + server.httpUri, "PLAYER_DATA=" + dir })
+		foreach (string arg in new[] { "exec", dll, "PVP_HTTP_URI=" + server.httpUri, "HOTFIX_URI=" + server.httpUri, "PLAYER_DATA=" + dir }.Concat(settings))
 			start.ArgumentList.Add(arg);
 		start.RedirectStandardInput = start.RedirectStandardOutput = true;
 		player = Process.Start(start);
@@ -72,8 +74,21 @@ public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Contains(top + "PlayerID \"Guest", Output());
 		Assert.Contains(top + "ChipSlot/Text_ChipNumber \"0\"", Output());
 		Assert.Contains(top + "EXP/Level \"Lv. 1\"", Output());
-		player.StandardInput.WriteLine("quit");
+		// The back key on the lobby, with nothing to close, ends the game (the Android plugin's QuitGame).
+		player.StandardInput.WriteLine("key escape");
 		Assert.True(player.WaitForExit(10000));
 		Assert.DoesNotContain("Error: System.", Output());
+	}
+
+	[Fact]
+	public void AnOlderVersionShowsTheUpdatePanelOverTheLoginUntilItIsClosed()
+	{
+		Directory.CreateDirectory(dir);
+		Start("APP_VERSION=1.0", "ANDROID_INAPP_OPTIONS={app_version=1.2}");
+		Assert.True(Shows("UpdatePanel > LoginPanel"), Output());
+		player.StandardInput.WriteLine("key escape");
+		Assert.True(Shows("LoginPanel"), Output());
+		player.StandardInput.WriteLine("quit");
+		Assert.True(player.WaitForExit(10000));
 	}
 }
