@@ -1,6 +1,7 @@
 // Stands in for Unity Analytics (UnityEngine.Analytics): the events are recorded in memory (Recorded) instead of
-// being sent.
+// being sent, and each prints one Debug.Log line (the event's name and parameters).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Analytics
 {
@@ -13,6 +14,7 @@ namespace UnityEngine.Analytics
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             lock (Recorded) Recorded.Add(new KeyValuePair<string, IDictionary<string, object>>(customEventName, eventData));
+            Debug.Log("Analytics " + customEventName + (eventData == null ? "" : ": " + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value))));
             return AnalyticsResult.Ok;
         }
 
