@@ -94,6 +94,8 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		amount.transform.SetParent(((GameObject)reference.GetPrefab("CelebratePanel")).transform);
 
 		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		// No pop-up callback that another test's panels left waits for this test's pops.
+		SingleClass<UIMgr>.GetInstance().SetPopupCallback(null, 0);
 		SingleClass<UIMgr>.GetInstance().InitUIRes();
 	}
 
