@@ -34,7 +34,7 @@ public class ProductDeliverer : MonoBehaviour
             {
                 FrontEndUserData.chargedPlayer = true;
             }
-            GameAnalytics.instance.Transaction(product.definition.id, config.cost, "USD");
+            GameAnalytics.instance.Transaction(product.definition.id, config.cost, product.metadata.isoCurrencyCode);
         }
         Confirm(product);
     }

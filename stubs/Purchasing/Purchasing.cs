@@ -27,15 +27,23 @@ namespace UnityEngine.Purchasing
         }
     }
 
+    // The store's data on a product: the stand-in's store sells in US dollars, the currency of the shop's costs.
+    public class ProductMetadata
+    {
+        public string isoCurrencyCode { get; internal set; }
+    }
+
     public class Product
     {
         public ProductDefinition definition { get; private set; }
+        public ProductMetadata metadata { get; private set; }
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
+            metadata = new ProductMetadata { isoCurrencyCode = "USD" };
         }
     }
 
