@@ -33,6 +33,7 @@ static class UnityPlayer
 		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
 		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
 		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
+		{ "FreeChipPanel", "FreeChipPanel" },
 	};
 
 	static void Main(string[] args)

@@ -172,6 +172,37 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	[Fact]
+	public void FreeChipsArePaidOnceAPeriodAndOnceForEachRewardedVideo()
+	{
+		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChips", value = "100" }, new ConstantConfig { key = "FreeChipsLimit", value = "14400" } });
+		FrontEndUserData.ReinitializeData();
+		BuildUI(UIMgr.PanelType.FreeChipPanel);
+		FreeChipPanel panel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.FreeChipPanel).panel.GetComponent<FreeChipPanel>();
+		int before = chip;
+
+		// A new player's timed chips are due: paid once, then the panel counts down to the next ones.
+		Assert.True(panel.collectButton.gameObject.activeSelf);
+		panel.collectButton.onClick.Invoke();
+		panel.Collect();
+		Assert.Equal(before + 100, chip);
+		Assert.False(panel.collectButton.gameObject.activeSelf);
+		Assert.True(panel.leftTimeText.gameObject.activeSelf);
+		Assert.Matches(@"^(4h 0m 0s|3h 59m 5\ds)$", panel.leftTimeText.text);
+
+		// A video pays the same once it has played to its end.
+		panel.videoButton.onClick.Invoke();
+		Assert.Equal(before + 100, chip);
+		EngineLoop.Frame();
+		Assert.Equal(before + 200, chip);
+
+		// The period's start is saved: the next login has no timed chips due either.
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("piggybankTime"), 30f));
+		FrontEndUserData.ReinitializeData();
+		Assert.InRange(FreeChipPanel.leftSeconds, 14400 - 5, 14400);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
 	public void AnAchievementUnlocksAtItsCountAndItsRewardIsReceivedOnce()
 	{
 		configs.achievement.configs = new[] { new AchievementConfig { id = 25, times = 3, chip = 100, display = 1 } };
