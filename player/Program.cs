@@ -8,6 +8,7 @@
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
 //     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
 //     APP_VERSION    Application.version
+//     ANDROID_INAPP_OPTIONS   the Android plugin stand-in's option string (umeng.GetInAppOptions), e.g. {app_version=1.2}
 //   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | mouse X Y | key escape (KeyCode) | focus on|off | wait SECONDS | quit
 //   A PATH names active objects from one found by name (NAME#N: the N-th active child of that name); a BaseEventData
 //   parameter gets a new event data, a UnityEngine.Object parameter takes a PATH.
@@ -34,7 +35,7 @@ static class UnityPlayer
 		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
 		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
 		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
-		{ "ChallengeFriendPanel", "ChallengeFriendPanel" },
+		{ "ChallengeFriendPanel", "ChallengeFriendPanel" }, { "FreeChipPanel", "FreeChipPanel" },
 	};
 
 	static void Main(string[] args)

@@ -94,6 +94,8 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		amount.transform.SetParent(((GameObject)reference.GetPrefab("CelebratePanel")).transform);
 
 		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		// No pop-up callback that another test's panels left waits for this test's pops.
+		SingleClass<UIMgr>.GetInstance().SetPopupCallback(null, 0);
 		SingleClass<UIMgr>.GetInstance().InitUIRes();
 	}
 
@@ -133,6 +135,70 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFreeSpinTime"), 30f));
 		FrontEndUserData.ReinitializeData();
 		Assert.False(WheelSpin.HaveFreeSpin());
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void AWheelPrizeIsPaidOnceAndAHalfAfterARewardedVideoPlaysToItsEnd()
+	{
+		configs.spin = Table<SpinConfigTable>(t => t.configs = new[] { new SpinConfig { id = 1, chip = 100, probability = 1 } });
+		// The day's quests (two low, two middle, one high): the first is watching a video.
+		QuestDifficulty[] difficulties = { QuestDifficulty.Low, QuestDifficulty.Low, QuestDifficulty.Middle, QuestDifficulty.Middle, QuestDifficulty.High };
+		configs.questConfig = Table<QuestConfigTable>(t =>
+		{
+			t.questConfigs = difficulties.Select((d, i) => new QuestInfo { id = i + 1, difficulty = d, type = i == 0 ? QuestType.WatchAD : QuestType.Win, number = 1 }).ToArray();
+			t.questCues = new[] { new QuestCueInfo { id = 1 } };
+		});
+		FrontEndUserData.ReinitializeData();
+		FrontEndUserData.questManager.Refresh();
+		BuildUI(UIMgr.PanelType.WheelOfFortunePanel, UIMgr.PanelType.FreePrizeConfirmationPanel, UIMgr.PanelType.WheelSpinRewardPanel);
+		WheelSpinPanel wheel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.WheelOfFortunePanel).panel.GetComponent<WheelSpinPanel>();
+		wheel.spinTime = 0.1f;
+		int before = chip;
+
+		// A video can play, so the prize waits for the player's choice.
+		wheel.Spin();
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.FreePrizeConfirmationPanel), 30f));
+		FreeSpinRewardBoost boost = UIMgr.GetInstance().GetPanel(UIMgr.PanelType.FreePrizeConfirmationPanel).panel.GetComponent<FreeSpinRewardBoost>();
+		boost.PlayVideo();
+		Assert.Equal(before, chip);
+		// The video ends on the next frame; the panel's fade-out then pays (its animation event).
+		EngineLoop.Frame();
+		boost.FadeOutEnd();
+		Assert.Equal(before + 150, chip);
+		Assert.True(UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelSpinRewardPanel));
+		Assert.Equal(1, FrontEndUserData.questManager.GetQuestValue(configs.questConfig.questConfigs[0]));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void FreeChipsArePaidOnceAPeriodAndOnceForEachRewardedVideo()
+	{
+		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChips", value = "100" }, new ConstantConfig { key = "FreeChipsLimit", value = "14400" } });
+		FrontEndUserData.ReinitializeData();
+		BuildUI(UIMgr.PanelType.FreeChipPanel);
+		FreeChipPanel panel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.FreeChipPanel).panel.GetComponent<FreeChipPanel>();
+		int before = chip;
+
+		// A new player's timed chips are due: paid once, then the panel counts down to the next ones.
+		Assert.True(panel.collectButton.gameObject.activeSelf);
+		panel.collectButton.onClick.Invoke();
+		panel.Collect();
+		Assert.Equal(before + 100, chip);
+		Assert.False(panel.collectButton.gameObject.activeSelf);
+		Assert.True(panel.leftTimeText.gameObject.activeSelf);
+		Assert.Matches(@"^(4h 0m 0s|3h 59m 5\ds)$", panel.leftTimeText.text);
+
+		// A video pays the same once it has played to its end.
+		panel.videoButton.onClick.Invoke();
+		Assert.Equal(before + 100, chip);
+		EngineLoop.Frame();
+		Assert.Equal(before + 200, chip);
+
+		// The period's start is saved: the next login has no timed chips due either.
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("piggybankTime"), 30f));
+		FrontEndUserData.ReinitializeData();
+		Assert.InRange(FreeChipPanel.leftSeconds, 14400 - 5, 14400);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
