@@ -164,8 +164,6 @@ namespace GameServer
                     break;
                 case "Room_LeaveRoom_Request": leaveRoom(p); break;
                 case "Room_NewMessage_Request": newMessage(p, World.Parse<Room_NewMessage_Request>(body)); break;
-                case "Room_UpdateRoomCustomData_Request": updateRoomData(p, World.Parse<Room_UpdateRoomCustomData_Request>(body)); break;
-                case "Room_UpdateMemberCustomData_Request": updateMemberData(p, World.Parse<Room_UpdateMemberCustomData_Request>(body)); break;
                 case "Social_GetFriendList_Request": friendList(p); break;
                 case "Social_GetFriendNeedDetermined_Request": pendingFriends(p, true, p.requests); break;
                 case "Social_AddFriend_Request": addFriend(p, World.Parse<Social_AddFriend_Request>(body)); break;
@@ -313,63 +311,6 @@ namespace GameServer
             Room_NewMessage_Broadcast b = new Room_NewMessage_Broadcast { from_player_id = p.id, custom_command_id = req.custom_command_id, message = req.message };
             foreach (PlayerData other in World.Others(p.room, p.id))
                 send(other, "Room_NewMessage_Broadcast", b);
-        }
-
-        private static void updateRoomData(PlayerData p, Room_UpdateRoomCustomData_Request req)
-        {
-            RoomData room = p.room;
-            if (room == null)
-            {
-                send(p, "Room_UpdateRoomCustomData_Response", null, FAILED);
-                return;
-            }
-            World.Apply(room.customData, req.being_updated_data, req.being_deleted_data);
-            room.customDataNumber++;
-            double now = World.Now();
-            Room_UpdateRoomCustomData_Response res = new Room_UpdateRoomCustomData_Response
-            {
-                command_id = req.command_id, custom_data_number = room.customDataNumber,
-                round_server_time = room.createdTime, server_time = now, update_range = req.update_range,
-            };
-            res.updated_data.AddRange(req.being_updated_data);
-            res.deleted_data.AddRange(req.being_deleted_data);
-            send(p, "Room_UpdateRoomCustomData_Response", res);
-            Room_UpdateRoomCustomData_Broadcast b = new Room_UpdateRoomCustomData_Broadcast
-            {
-                member_player_id = p.id, command_id = req.command_id, custom_data_number = room.customDataNumber,
-                round_server_time = room.createdTime, server_time = now, update_range = req.update_range,
-            };
-            b.updated_data.AddRange(req.being_updated_data);
-            b.deleted_data.AddRange(req.being_deleted_data);
-            foreach (PlayerData other in World.Others(room, p.id))
-                send(other, "Room_UpdateRoomCustomData_Broadcast", b);
-        }
-
-        private static void updateMemberData(PlayerData p, Room_UpdateMemberCustomData_Request req)
-        {
-            RoomData room = p.room;
-            if (room == null)
-            {
-                send(p, "Room_UpdateMemberCustomData_Response", null, FAILED);
-                return;
-            }
-            World.Apply(room.memberData[p.id], req.being_updated_data, req.being_deleted_data);
-            uint number = ++room.memberDataNumber[p.id];
-            Room_UpdateMemberCustomData_Response res = new Room_UpdateMemberCustomData_Response
-            {
-                command_id = req.command_id, custom_data_number = number, update_range = req.update_range,
-            };
-            res.updated_data.AddRange(req.being_updated_data);
-            res.deleted_data.AddRange(req.being_deleted_data);
-            send(p, "Room_UpdateMemberCustomData_Response", res);
-            Room_UpdateMemberCustomData_Broadcast b = new Room_UpdateMemberCustomData_Broadcast
-            {
-                member_player_id = p.id, command_id = req.command_id, custom_data_number = number, update_range = req.update_range,
-            };
-            b.updated_data.AddRange(req.being_updated_data);
-            b.deleted_data.AddRange(req.being_deleted_data);
-            foreach (PlayerData other in World.Others(room, p.id))
-                send(other, "Room_UpdateMemberCustomData_Broadcast", b);
         }
 
         /// <summary>

@@ -40,9 +40,6 @@ namespace GameServer
         internal HashSet<ulong> left = new HashSet<ulong>();
         internal List<ulong> sequence = new List<ulong>();
         internal Dictionary<string, byte[]> customData = new Dictionary<string, byte[]>();
-        internal uint customDataNumber;
-        internal Dictionary<ulong, Dictionary<string, byte[]>> memberData = new Dictionary<ulong, Dictionary<string, byte[]>>();
-        internal Dictionary<ulong, uint> memberDataNumber = new Dictionary<ulong, uint>();
         internal double createdTime;
     }
 
@@ -176,8 +173,6 @@ namespace GameServer
             foreach (PlayerData p in members)
             {
                 room.members.Add(p.id);
-                room.memberData[p.id] = new Dictionary<string, byte[]>();
-                room.memberDataNumber[p.id] = 0;
                 p.room = room;
             }
             room.sequence.AddRange(room.members);
@@ -197,19 +192,9 @@ namespace GameServer
             {
                 room_id = room.id, name = "room " + room.id, max_fighter_number = 2, max_spectator_number = 0,
                 fighter_number = room.members.Count - room.left.Count, spectator_number = 0, is_open = false, is_visible = false,
-                custom_data_number = room.customDataNumber, state = 1, round_server_time = room.createdTime, server_time = Now(),
+                state = 1, round_server_time = room.createdTime, server_time = Now(),
             };
             info.custom_data.AddRange(Pairs(room.customData));
-            foreach (ulong id in room.members)
-            {
-                RoomInfo.MemberInfo m = new RoomInfo.MemberInfo
-                {
-                    player_id = id, category = 1, custom_data_number = room.memberDataNumber[id],
-                    is_leave = room.left.Contains(id) ? 1 : 0, cluster_id = 0,
-                };
-                m.custom_data.AddRange(Pairs(room.memberData[id]));
-                info.member_infos.Add(m);
-            }
             info.random_sequence.AddRange(room.sequence);
             return info;
         }

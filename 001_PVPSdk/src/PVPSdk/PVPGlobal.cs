@@ -69,10 +69,6 @@ namespace PVPSdk
                 case "Room_OtherMemberLeaveRoom_Broadcast": Room.OtherMemberLeaveRoomBroadcast(e); break;
                 case "Room_NewMessage_Response": Room.NewMessageResponse(e); break;
                 case "Room_NewMessage_Broadcast": Room.NewMessageBroadcast(e); break;
-                case "Room_UpdateRoomCustomData_Response": Room.UpdateRoomCustomDataResponse(e); break;
-                case "Room_UpdateRoomCustomData_Broadcast": Room.UpdateRoomCustomDataBroadcast(e); break;
-                case "Room_UpdateMemberCustomData_Response": Room.UpdateMemberCustomDataResponse(e); break;
-                case "Room_UpdateMemberCustomData_Broadcast": Room.UpdateMemberCustomDataBroadcast(e); break;
                 case "Social_GetFriendList_Response": Social.GetFriendListResponse(e); break;
                 case "Social_AddFriend_Response": Social.AddFriendResponse(e); break;
                 case "Social_NewFriendNeedDeleterminied_Broadcast": Social.NewFriendNeedDeterminedBroadcast(e); break;
@@ -128,10 +124,6 @@ namespace PVPSdk.PVP.Handler
         public LeaveRoomResponseHandler leaveRoomResponseHandler;
         public RoomNewMessageResponseHandler roomNewMessageResponseHandler;
         public RoomNewMessageBroadcastHandler roomNewMessageBroadcastHandler;
-        public RoomCustomDataResponseHandler roomCustomDataResponseHandler;
-        public RoomCustomDataBroadcastHandler roomCustomDataBroadcastHandler;
-        public RoomMemberCustomDataResponseHandler roomMemberCustomDataResponseHandler;
-        public RoomMemberCustomDataBroadcastHandler roomMemberCustomDataBroadcastHandler;
 
         public SocialGetAppInfoHandler socialGetAppPlayerInfoHandler;
         public SocialGetFriendListHandler socialGetFriendListHandler;

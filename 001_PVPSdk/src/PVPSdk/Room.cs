@@ -6,28 +6,19 @@ using PVPProtobuf;
 namespace PVPSdk
 {
     /// <summary>
-    /// The room the local player is in (PVPGlobal.room, null when in none). Messages and custom
-    /// data sent here reach the other members through the server.
+    /// The room the local player is in (PVPGlobal.room, null when in none). Messages sent here
+    /// reach the other members through the server.
     /// </summary>
     public class Room
     {
         public class MemberInfo
         {
-            public ulong playerId { get; internal set; }
-            public Dictionary<string, byte[]> customData { get; internal set; }
-
-            internal MemberInfo(RoomInfo.MemberInfo m)
-            {
-                playerId = m.player_id;
-                customData = AppPlayerInfo.ToDictionary(m.custom_data);
-            }
         }
 
         public string roomId { get; private set; }
         // The members' player ids in the order the server drew; the first one begins.
         public List<ulong> randomSequence { get; private set; }
         public Dictionary<string, byte[]> customData { get; private set; }
-        public List<MemberInfo> memberInfos { get; private set; }
         // The members' player infos as the server sent them when the room was made.
         public List<AppPlayerInfo> appPlayerInfos { get; private set; }
 
@@ -36,9 +27,6 @@ namespace PVPSdk
             roomId = info.room_id;
             randomSequence = new List<ulong>(info.random_sequence);
             customData = AppPlayerInfo.ToDictionary(info.custom_data);
-            memberInfos = new List<MemberInfo>();
-            foreach (var m in info.member_infos)
-                memberInfos.Add(new MemberInfo(m));
             appPlayerInfos = new List<AppPlayerInfo>();
             if (players != null)
             {
@@ -49,11 +37,6 @@ namespace PVPSdk
                     appPlayerInfos.Add(a);
                 }
             }
-        }
-
-        public MemberInfo GetMember(ulong playerId)
-        {
-            return memberInfos.Find(m => m.playerId == playerId);
         }
 
         /// <summary>
@@ -74,33 +57,6 @@ namespace PVPSdk
             request.message = message;
             request.target_type = targetType;
             Connection.Send(request, "Room_NewMessage_Response", timeout);
-        }
-
-        public void OpUpdateRoomCustomData(int commandId, Dictionary<string, byte[]> beingUpdatedData, List<string> beingDeletedData,
-                                           UpdateCustomDataRange updateRange = UpdateCustomDataRange.All, float timeout = 0f)
-        {
-            Room_UpdateRoomCustomData_Request request = new Room_UpdateRoomCustomData_Request();
-            request.update_range = (int)updateRange;
-            request.command_id = commandId;
-            AppPlayerInfo.AddPairs(request.being_updated_data, beingUpdatedData);
-            if (beingDeletedData != null)
-                request.being_deleted_data.AddRange(beingDeletedData);
-            Connection.Send(request, "Room_UpdateRoomCustomData_Response", timeout);
-        }
-
-        /// <summary>
-        /// Updates the local player's own member data in this room.
-        /// </summary>
-        public void OpUpdateMemberCustomData(int commandId, Dictionary<string, byte[]> beingUpdatedData, List<string> beingDeletedData,
-                                             UpdateCustomDataRange updateRange = UpdateCustomDataRange.All, float timeout = 0f)
-        {
-            Room_UpdateMemberCustomData_Request request = new Room_UpdateMemberCustomData_Request();
-            request.update_range = (int)updateRange;
-            request.command_id = commandId;
-            AppPlayerInfo.AddPairs(request.being_updated_data, beingUpdatedData);
-            if (beingDeletedData != null)
-                request.being_deleted_data.AddRange(beingDeletedData);
-            Connection.Send(request, "Room_UpdateMemberCustomData_Response", timeout);
         }
 
         internal static void LeaveRoomResponse(ReceivedProtoEventArgs e)
@@ -128,47 +84,6 @@ namespace PVPSdk
             Room_NewMessage_Broadcast res = e.Meta<Room_NewMessage_Broadcast>().protbufMeta;
             RoomNewMessage m = res == null ? null : new RoomNewMessage(res.from_player_id, res.custom_command_id, res.message);
             PVPGlobal.handlerRegister.roomNewMessageBroadcastHandler?.Invoke(e.errorCode, m);
-        }
-
-        internal static void UpdateRoomCustomDataResponse(ReceivedProtoEventArgs e)
-        {
-            Room_UpdateRoomCustomData_Response res = e.Meta<Room_UpdateRoomCustomData_Response>().protbufMeta;
-            if (res != null && e.errorCode == 0 && PVPGlobal.room != null)
-                AppPlayerInfo.Apply(PVPGlobal.room.customData, res.updated_data, res.deleted_data);
-            PVPGlobal.handlerRegister.roomCustomDataResponseHandler?.Invoke(e.errorCode, new NewCustomData(PVPGlobal.player.playerId, res == null ? null : res.updated_data));
-        }
-
-        internal static void UpdateRoomCustomDataBroadcast(ReceivedProtoEventArgs e)
-        {
-            Room_UpdateRoomCustomData_Broadcast res = e.Meta<Room_UpdateRoomCustomData_Broadcast>().protbufMeta;
-            if (res != null && e.errorCode == 0 && PVPGlobal.room != null)
-                AppPlayerInfo.Apply(PVPGlobal.room.customData, res.updated_data, res.deleted_data);
-            PVPGlobal.handlerRegister.roomCustomDataBroadcastHandler?.Invoke(e.errorCode, new NewCustomData(res == null ? 0 : res.member_player_id, res == null ? null : res.updated_data));
-        }
-
-        internal static void UpdateMemberCustomDataResponse(ReceivedProtoEventArgs e)
-        {
-            Room_UpdateMemberCustomData_Response res = e.Meta<Room_UpdateMemberCustomData_Response>().protbufMeta;
-            ulong playerId = PVPGlobal.player.playerId;
-            if (res != null && e.errorCode == 0)
-                applyToMember(playerId, res.updated_data, res.deleted_data);
-            PVPGlobal.handlerRegister.roomMemberCustomDataResponseHandler?.Invoke(e.errorCode, new NewCustomData(playerId, res == null ? null : res.updated_data));
-        }
-
-        internal static void UpdateMemberCustomDataBroadcast(ReceivedProtoEventArgs e)
-        {
-            Room_UpdateMemberCustomData_Broadcast res = e.Meta<Room_UpdateMemberCustomData_Broadcast>().protbufMeta;
-            ulong playerId = res == null ? 0 : res.member_player_id;
-            if (res != null && e.errorCode == 0)
-                applyToMember(playerId, res.updated_data, res.deleted_data);
-            PVPGlobal.handlerRegister.roomMemberCustomDataBroadcastHandler?.Invoke(e.errorCode, new NewCustomData(playerId, res == null ? null : res.updated_data));
-        }
-
-        private static void applyToMember(ulong playerId, List<Pair> updated, List<string> deleted)
-        {
-            MemberInfo member = PVPGlobal.room == null ? null : PVPGlobal.room.GetMember(playerId);
-            if (member != null)
-                AppPlayerInfo.Apply(member.customData, updated, deleted);
         }
     }
 
