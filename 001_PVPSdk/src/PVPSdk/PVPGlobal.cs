@@ -67,7 +67,6 @@ namespace PVPSdk
                     break;
                 case "Room_LeaveRoom_Response": Room.LeaveRoomResponse(e); break;
                 case "Room_OtherMemberLeaveRoom_Broadcast": Room.OtherMemberLeaveRoomBroadcast(e); break;
-                case "Room_NewMessage_Response": Room.NewMessageResponse(e); break;
                 case "Room_NewMessage_Broadcast": Room.NewMessageBroadcast(e); break;
                 case "Social_GetFriendList_Response": Social.GetFriendListResponse(e); break;
                 case "Social_AddFriend_Response": Social.AddFriendResponse(e); break;
@@ -75,9 +74,7 @@ namespace PVPSdk
                 case "Social_AcceptFriend_Response": Social.AcceptFriendResponse(e); break;
                 case "Social_AcceptFriend_Broadcast": Social.AcceptFriendBroadcast(e); break;
                 case "Social_SubmitChallenge_Response": h.socialSubmitChallengeResponseHandler?.Invoke(e.errorCode); break;
-                case "Social_CancelChallenge_Response": h.socialCancelChallengeResponse?.Invoke(e.errorCode); break;
                 case "Social_ReceivedChallenge_Broadcast": Social.ReceivedChallengeBroadcast(e); break;
-                case "Social_TakeUpChallenge_Response": Social.TakeUpChallengeResponse(e); break;
                 case "Social_TakeUpChallengeFinished_Broadcast": Social.TakeUpChallengeFinishedBroadcast(e); break;
                 case "Social_OtherCancelChallenge_Broadcast": Social.OtherCancelChallengeBroadcast(e); break;
                 case "Leaderboard_SubmitScore_Response": h.leaderboardSubmitScoreResponseHandler?.Invoke(e.errorCode); break;
@@ -95,53 +92,38 @@ namespace PVPSdk
 namespace PVPSdk.PVP.Handler
 {
     /// <summary>
-    /// One field per handler delegate; the game adds and removes its callbacks here. Fields whose
-    /// message the SDK does not handle (lobby list, stranger search, billing, ...) are never fired.
+    /// The game adds and removes its callbacks here.
     /// </summary>
     public class HandlerRegister
     {
-        public PVPSdkExceptionEventHandler pvpSdkExceptionEventHandler;
         public LoginOrRegisterResponHandler loginOrRegisterResponseHandler;
-        public AutoLoginOrRegisterResponseHandler autoLoginOrRegisterResponseHandler;
-        public StartConnectToGameServerEventHandler startConnectToGameServerEventHandler;
-        public SocketCheckTokenResponseHandler socketCheckTokenResponseHandler;
         public ConnectedToGameServerEventHandler connectedToGameServerEventHandler;
         public GameServerNetworkErrorEventHandler gameServerNetworkErrorEventHandler;
-        public OtherConnectionJitterBroadcastHandler otherConnectionJitterBroadcastHandler;
         public OtherConnectionLosedBroadcastHandler otherConnectionLosedBroadcastHandler;
         public OtherConnectingRecoveryBroadcastHandler otherConnectingRecoveryBroadcastHandler;
 
-        public AppPlayerGetPlayerInfoResponseHandler appPlayerGetPlayerInfoResponseHandler;
         public AppPlayerUpdateCustomDataResponseHandler appPlayerUpdateCustomDataResponseHandler;
         public AppPlayerUpdateInfoResponseHandler appPlayerUpdateInfoResponseHandler;
 
         public RoomMatchOpponentResponseHandler roomMatchOpponentResponseHandler;
-        public RoomMatchOpponentBroadcastHandler roomMatchOpponentBroadcastHandler;
         public RoomMatchOpponentFinishedBroadcastHandler roomMatchOpponentFinishedBroadcastHandler;
         public RoomCancelMatchOpponentResonseHandler roomCancelMatchOpponentResonseHandler;
-        public OtherMemberEnterRoomBroadcastHandler otherMemberEnterRoomBroadcastHandler;
         public OtherMemberLeaveRoomBroadcastHandler otherMemberLeaveRoomBroadcastHandler;
         public LeaveRoomResponseHandler leaveRoomResponseHandler;
-        public RoomNewMessageResponseHandler roomNewMessageResponseHandler;
         public RoomNewMessageBroadcastHandler roomNewMessageBroadcastHandler;
 
         public SocialGetAppInfoHandler socialGetAppPlayerInfoHandler;
         public SocialGetFriendListHandler socialGetFriendListHandler;
-        public SocialSearchStrangerListHandler socialSearchStrangerListHandler;
         public SocialAddFriendResponseHanlder socialAddFriendResponseHanlder;
-        public SocialNewFriendNeedDeleterminiedBroadcastHandler socialNewFriendNeedDeleterminiedBroadcastHandler;
         public SocialNewFriendNeedDeterminedBroadcastHandler socialNewFriendNeedDeterminedBroadcastHandler;
         public SocialAcceptFriendResponseHandler socialAcceptFriendResponseHandler;
         public SocialAcceptFriendBroadcastHandler socialAcceptFriendBroadcastHandler;
         public SocialSubmitChallengeResponseHandler socialSubmitChallengeResponseHandler;
-        public SocialCancelChallengeResponse socialCancelChallengeResponse;
         public SocialReceivedChallengeBroadcastHandler socialReceivedChallengeBroadcastHandler;
-        public SocialTakeUpChallengeResponseHandler socialTakeUpChallengeResponseHandler;
         public SocialTakeUpChallengeFinishedBroadcastHandler socialTakeUpChallengeFinishedBroadcastHandler;
         public SocialOtherCancelChallengeBroadcastHandler socialOtherCancelChallengeBroadcastHandler;
 
         public LeaderboardGetListResponseHandler leaderboardGetListResponseHandler;
         public LeaderboardSubmitScoreResponseHandler leaderboardSubmitScoreResponseHandler;
-        public PaymentCheckGooglePlayBillingHandler paymentCheckGooglePlayBillingHandler;
     }
 }

@@ -78,7 +78,6 @@ namespace PVPSdk
                     loggedIn(res.player_id, res.login_type, res.token, res.ip, res.port, res.country_code, res.server_time);
                     saveAutoLoginInfo(info);
                 }
-                PVPGlobal.handlerRegister.autoLoginOrRegisterResponseHandler?.Invoke(code);
                 PVPGlobal.handlerRegister.loginOrRegisterResponseHandler?.Invoke(code);
             });
         }
@@ -106,7 +105,6 @@ namespace PVPSdk
                 return ConnectServerOptionalResult.NeedLogin;
             if (Connection.state == SocketClientState.waitForConnectThread || Connection.state == SocketClientState.Connected)
                 return ConnectServerOptionalResult.ConnectingOrChecking;
-            PVPGlobal.handlerRegister.startConnectToGameServerEventHandler?.Invoke();
             Connection.Connect(ip, port, () =>
             {
                 PVPProtobuf.Socket_CheckToken_Request request = new PVPProtobuf.Socket_CheckToken_Request();
@@ -132,7 +130,6 @@ namespace PVPSdk
             {
                 Connection.Close();
             }
-            PVPGlobal.handlerRegister.socketCheckTokenResponseHandler?.Invoke(e.errorCode);
             PVPGlobal.handlerRegister.connectedToGameServerEventHandler?.Invoke(e.errorCode);
         }
 

@@ -72,13 +72,6 @@ namespace PVPSdk
             PVPGlobal.handlerRegister.otherMemberLeaveRoomBroadcastHandler?.Invoke(e.errorCode, res == null ? 0 : res.member_player_id);
         }
 
-        internal static void NewMessageResponse(ReceivedProtoEventArgs e)
-        {
-            Room_NewMessage_Response res = e.Meta<Room_NewMessage_Response>().protbufMeta;
-            RoomNewMessage m = res == null ? null : new RoomNewMessage(PVPGlobal.player.playerId, res.custom_command_id, null);
-            PVPGlobal.handlerRegister.roomNewMessageResponseHandler?.Invoke(e.errorCode, m);
-        }
-
         internal static void NewMessageBroadcast(ReceivedProtoEventArgs e)
         {
             Room_NewMessage_Broadcast res = e.Meta<Room_NewMessage_Broadcast>().protbufMeta;

@@ -114,7 +114,6 @@ namespace PVPSdk
                 foreach (var s in res.list)
                     strangers.Add(new SocialStranger(s));
             }
-            PVPGlobal.handlerRegister.socialNewFriendNeedDeleterminiedBroadcastHandler?.Invoke(e.errorCode, isAll, strangers);
             PVPGlobal.handlerRegister.socialNewFriendNeedDeterminedBroadcastHandler?.Invoke(e.errorCode, isAll, strangers);
         }
 
@@ -135,12 +134,6 @@ namespace PVPSdk
         {
             Social_ReceivedChallenge_Broadcast res = e.Meta<Social_ReceivedChallenge_Broadcast>().protbufMeta;
             PVPGlobal.handlerRegister.socialReceivedChallengeBroadcastHandler?.Invoke(e.errorCode, res == null ? null : new SocialChallengeInfo(res));
-        }
-
-        internal static void TakeUpChallengeResponse(ReceivedProtoEventArgs e)
-        {
-            Social_TakeUpChallenge_Response res = e.Meta<Social_TakeUpChallenge_Response>().protbufMeta;
-            PVPGlobal.handlerRegister.socialTakeUpChallengeResponseHandler?.Invoke(e.errorCode, res == null ? null : res.key, res != null && res.is_takeUped);
         }
 
         /// <summary>
