@@ -15,14 +15,9 @@ namespace PVPSdk
         public string avatar { get; internal set; }
         public int level { get; internal set; }
         public int score { get; internal set; }
-        public int winTimes { get; internal set; }
-        public int loseTimes { get; internal set; }
         public string countryCode { get; internal set; }
         public LoginType loginType { get; internal set; }
         public Dictionary<string, byte[]> customData { get; internal set; }
-
-        internal uint number;
-        internal uint customDataNumber;
 
         public AppPlayerInfo()
         {
@@ -36,12 +31,8 @@ namespace PVPSdk
             avatar = p.avatar;
             level = p.level;
             score = p.score;
-            winTimes = p.win_times;
-            loseTimes = p.lose_times;
             countryCode = p.country_code;
             loginType = (LoginType)p.app_login_type;
-            number = p.number;
-            customDataNumber = p.custom_data_number;
             customData = ToDictionary(p.custom_data);
         }
 
@@ -52,12 +43,8 @@ namespace PVPSdk
             avatar = p.avatar;
             level = p.level;
             score = p.score;
-            winTimes = p.win_times;
-            loseTimes = p.lose_times;
             countryCode = p.country_code;
             loginType = (LoginType)p.app_login_type;
-            number = p.number;
-            customDataNumber = p.custom_data_number;
             foreach (var pair in p.custom_data)
                 customData[pair.key] = pair.value;
         }
@@ -147,10 +134,6 @@ namespace PVPSdk
                 {
                     local.level = res.level;
                     local.score = res.score;
-                    local.winTimes = res.win_times;
-                    local.loseTimes = res.lose_times;
-                    local.number = res.number;
-                    local.customDataNumber = res.custom_data_number;
                     Apply(local.customData, res.updated_data, res.deleted_data);
                 }
             }
@@ -162,28 +145,22 @@ namespace PVPSdk
             AppPlayer_UpdateCustomData_Response res = e.Meta<AppPlayer_UpdateCustomData_Response>().protbufMeta;
             LocalAppPlayer local = PVPGlobal.localAppPlayer;
             if (res != null && e.errorCode == 0 && local != null)
-            {
-                local.customDataNumber = res.custom_data_number;
                 Apply(local.customData, res.updated_data, res.deleted_data);
-            }
             // The game's listeners read newData without looking at the code: it is empty on an error.
-            NewCustomData data = new NewCustomData(local == null ? 0 : local.playerId, res == null ? null : res.updated_data);
+            NewCustomData data = new NewCustomData(res == null ? null : res.updated_data);
             PVPGlobal.handlerRegister.appPlayerUpdateCustomDataResponseHandler?.Invoke(e.errorCode, data);
         }
     }
 
     /// <summary>
-    /// Custom data changed by one update (of the local player, the room, or a room member), and
-    /// the player who made it.
+    /// Custom data changed by one update of the local player.
     /// </summary>
     public class NewCustomData
     {
-        public ulong memberPlayerId { get; private set; }
         public Dictionary<string, byte[]> newData { get; private set; }
 
-        internal NewCustomData(ulong memberPlayerId, List<Pair> updated)
+        internal NewCustomData(List<Pair> updated)
         {
-            this.memberPlayerId = memberPlayerId;
             newData = AppPlayerInfo.ToDictionary(updated);
         }
     }
@@ -202,17 +179,5 @@ namespace PVPSdk
 
     public class PlayerMiniInfo
     {
-        public ulong playerId { get; private set; }
-        public string name { get; private set; }
-        public string avatar { get; private set; }
-        public int level { get; private set; }
-
-        internal PlayerMiniInfo(PVPProtobuf.PlayerMiniInfo p)
-        {
-            playerId = p.player_id;
-            name = p.name;
-            avatar = p.avatar;
-            level = p.level;
-        }
     }
 }

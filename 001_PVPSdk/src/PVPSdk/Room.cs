@@ -120,15 +120,9 @@ namespace PVPSdk
         internal static void MatchOpponentResponse(ReceivedProtoEventArgs e)
         {
             Lobby_MatchOpponent_Response res = e.Meta<Lobby_MatchOpponent_Response>().protbufMeta;
-            List<PlayerMiniInfo> infos = new List<PlayerMiniInfo>();
-            if (res != null)
-            {
-                foreach (var p in res.opponent_mini_info)
-                    infos.Add(new PlayerMiniInfo(p));
-                if (e.errorCode == 0 && res.room_info != null)
-                    PVPGlobal.room = new Room(res.room_info, res.app_player_infos);
-            }
-            PVPGlobal.handlerRegister.roomMatchOpponentResponseHandler?.Invoke(e.errorCode, res != null && res.is_match_finished, infos);
+            if (res != null && e.errorCode == 0 && res.room_info != null)
+                PVPGlobal.room = new Room(res.room_info, res.app_player_infos);
+            PVPGlobal.handlerRegister.roomMatchOpponentResponseHandler?.Invoke(e.errorCode, res != null && res.is_match_finished, new List<PlayerMiniInfo>());
         }
 
         internal static void MatchOpponentFinishedBroadcast(ReceivedProtoEventArgs e)
