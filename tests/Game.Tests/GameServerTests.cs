@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -163,7 +164,6 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(RunUntil(() => matched && otherMatched));
 
 		dynamic otherRoom = other.Get("PVPSdk.PVPGlobal", "room");
-		Assert.Equal(PVPGlobal.room.roomId, (string)otherRoom.roomId);
 		Assert.Equal(new[] { PVPGlobal.player.playerId, (ulong)otherPlayer.playerId }, PVPGlobal.room.randomSequence.ToArray().OrderBy(x => x));
 		// Both sides agree on who breaks.
 		Assert.Equal(PVPGlobal.room.randomSequence[0], (ulong)otherRoom.randomSequence[0]);
@@ -262,7 +262,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(RunUntil(() => panel.window.activeSelf));
 		panel.Accept();
 		Assert.True(RunUntil(() => outcome == 0 && PVPGlobal.room != null));
-		Assert.Equal(PVPGlobal.room.roomId, (string)((dynamic)other.Get("PVPSdk.PVPGlobal", "room")).roomId);
+		Assert.Equal(PVPGlobal.room.randomSequence, (List<ulong>)((dynamic)other.Get("PVPSdk.PVPGlobal", "room")).randomSequence);
 		Assert.False(panel.window.activeSelf);
 	}
 

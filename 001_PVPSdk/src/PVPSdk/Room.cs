@@ -15,7 +15,6 @@ namespace PVPSdk
         {
         }
 
-        public string roomId { get; private set; }
         // The members' player ids in the order the server drew; the first one begins.
         public List<ulong> randomSequence { get; private set; }
         public Dictionary<string, byte[]> customData { get; private set; }
@@ -24,7 +23,6 @@ namespace PVPSdk
 
         internal Room(RoomInfo info, List<PVPProtobuf.AppPlayerInfo> players)
         {
-            roomId = info.room_id;
             randomSequence = new List<ulong>(info.random_sequence);
             customData = AppPlayerInfo.ToDictionary(info.custom_data);
             appPlayerInfos = new List<AppPlayerInfo>();
@@ -75,7 +73,7 @@ namespace PVPSdk
         internal static void NewMessageBroadcast(ReceivedProtoEventArgs e)
         {
             Room_NewMessage_Broadcast res = e.Meta<Room_NewMessage_Broadcast>().protbufMeta;
-            RoomNewMessage m = res == null ? null : new RoomNewMessage(res.from_player_id, res.custom_command_id, res.message);
+            RoomNewMessage m = res == null ? null : new RoomNewMessage(res.custom_command_id, res.message);
             PVPGlobal.handlerRegister.roomNewMessageBroadcastHandler?.Invoke(e.errorCode, m);
         }
     }
@@ -85,8 +83,6 @@ namespace PVPSdk
     /// </summary>
     public class Lobby
     {
-        public int lobbyId { get; private set; }
-
         /// <summary>
         /// Asks for an opponent whose standard (score) lies in [rangeDown, rangeUp] (-1: any),
         /// waiting up to waitForMatch seconds. roomMatchOpponentResponseHandler answers at once;
@@ -95,9 +91,7 @@ namespace PVPSdk
         /// </summary>
         public static void OpMatchOpponentWithLobbyId(int lobbyId, int standard, int rangeDown, int rangeUp, int waitForMatch, int clusterId, int versionId)
         {
-            Lobby lobby = new Lobby();
-            lobby.lobbyId = lobbyId;
-            PVPGlobal.lobby = lobby;
+            PVPGlobal.lobby = new Lobby();
             Lobby_MatchOpponent_Request request = new Lobby_MatchOpponent_Request();
             request.lobby_id = lobbyId;
             request.standard = standard;
@@ -140,13 +134,11 @@ namespace PVPSdk.PVP
 {
     public class RoomNewMessage
     {
-        public ulong fromPlayerId { get; private set; }
         public int customCommandId { get; private set; }
         public byte[] message { get; private set; }
 
-        internal RoomNewMessage(ulong fromPlayerId, int customCommandId, byte[] message)
+        internal RoomNewMessage(int customCommandId, byte[] message)
         {
-            this.fromPlayerId = fromPlayerId;
             this.customCommandId = customCommandId;
             this.message = message;
         }
@@ -157,7 +149,5 @@ namespace PVPSdk.PVP
     /// </summary>
     internal class Lobby
     {
-        internal int lobbyId;
-        internal string name;
     }
 }

@@ -184,13 +184,11 @@ namespace PVPSdk.PVP
     {
         public ulong playerId { get; private set; }
         public string name { get; private set; }
-        public string avatar { get; private set; }
 
         internal SocialStranger(PVPProtobuf.Social_Stranger s)
         {
             playerId = s.player_id;
             name = s.name;
-            avatar = s.avatar;
         }
     }
 
