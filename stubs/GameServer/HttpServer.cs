@@ -96,15 +96,6 @@ namespace GameServer
                         return null;
                     }
                     return new Social_GetAppInfo_Response { app_player_infos = tokenInfo(p) };
-                case "Social/SearchStranger":
-                    string search = World.Parse<Social_SearchStranger_Request>(body).search_str ?? "";
-                    Social_SearchStranger_Response found = new Social_SearchStranger_Response();
-                    foreach (PlayerData s in World.players.Values)
-                    {
-                        if (s.id.ToString() == search || (search != "" && s.name.IndexOf(search, StringComparison.OrdinalIgnoreCase) >= 0))
-                            found.strangers.Add(new Social_Stranger { player_id = s.id, name = s.name, avatar = s.avatar });
-                    }
-                    return found;
                 case "Payment/CheckGooglePlayBilling":
                     // Unpaid unless the process that started this server approved the purchase (Program).
                     Payment_CheckGooglePlayBilling_Request pay = World.Parse<Payment_CheckGooglePlayBilling_Request>(body);

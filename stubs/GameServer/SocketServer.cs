@@ -143,20 +143,8 @@ namespace GameServer
             }
             switch (name)
             {
-                case "Socket_GetServerTime_Request":
-                    client.Send(reply, new Socket_GetServerTime_Response { server_time = World.Now() });
-                    break;
                 case "AppPlayer_UpdateInfo_Request": updateInfo(p, World.Parse<AppPlayer_UpdateInfo_Request>(body)); break;
                 case "AppPlayer_UpdateCustomData_Request": updateCustomData(p, World.Parse<AppPlayer_UpdateCustomData_Request>(body)); break;
-                case "AppPlayer_GetPlayerInfo_Request":
-                    AppPlayer_GetPlayerInfo_Response infos = new AppPlayer_GetPlayerInfo_Response();
-                    foreach (ulong id in World.Parse<AppPlayer_GetPlayerInfo_Request>(body).member_player_ids)
-                    {
-                        if (World.Get(id) != null)
-                            infos.player_infos.Add(World.Info(World.Get(id)));
-                    }
-                    client.Send(reply, infos);
-                    break;
                 case "Lobby_MatchOpponent_Request": matchOpponent(p, World.Parse<Lobby_MatchOpponent_Request>(body)); break;
                 case "Lobby_CancelMatchOpponent_Request":
                     stopWaiting(p);

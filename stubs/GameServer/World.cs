@@ -159,11 +159,6 @@ namespace GameServer
             return info;
         }
 
-        internal static PlayerMiniInfo MiniInfo(PlayerData p)
-        {
-            return new PlayerMiniInfo { player_id = p.id, name = p.name, avatar = p.avatar, level = p.level };
-        }
-
         internal static RoomData NewRoom(int lobbyId, params PlayerData[] members)
         {
             RoomData room = new RoomData();
