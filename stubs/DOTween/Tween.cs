@@ -9,9 +9,9 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     // Values as in DOTween, so a stored ease keeps its meaning.
-    public enum Ease { Unset = 0, Linear = 1, OutQuad = 6, InQuart = 11, OutQuart = 12, OutExpo = 18 }
+    public enum Ease { Linear = 1, OutQuad = 6, InQuart = 11, OutQuart = 12, OutExpo = 18 }
 
-    public enum LoopType { Restart = 0, Yoyo = 1 }
+    public enum LoopType { Yoyo = 1 }
 
     public abstract class Tween
     {
@@ -19,7 +19,6 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease easeType = Ease.OutQuad; // DOTween's default ease
-        internal bool isIndependentUpdate;
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
         internal bool active = true;
@@ -96,7 +95,6 @@ namespace DG.Tweening
         // true: the tween ignores the time scale (the engine stand-in has none, so both run on Time.deltaTime).
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         {
-            t.isIndependentUpdate = isIndependentUpdate;
             return t;
         }
 

@@ -10,10 +10,10 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum ProductType { Consumable }
+    public enum InitializationFailureReason { NoProductsAvailable }
+    public enum PurchaseFailureReason { ExistingPurchasePending, ProductUnavailable, PaymentDeclined }
+    public enum PurchaseProcessingResult { Pending }
 
     public class ProductDefinition
     {
@@ -101,8 +101,6 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule : IPurchasingModule, IGooglePlayConfiguration
     {
-        internal string publicKey;
-
         public static StandardPurchasingModule Instance()
         {
             return new StandardPurchasingModule();
@@ -110,7 +108,6 @@ namespace UnityEngine.Purchasing
 
         public void SetPublicKey(string key)
         {
-            publicKey = key;
         }
     }
 

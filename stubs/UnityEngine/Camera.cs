@@ -13,8 +13,6 @@ namespace UnityEngine
 		[SerializeField] float m_FieldOfView = 60f;
 		[SerializeField] float m_NearClipPlane = 0.3f;
 
-		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-
 		public static Camera main
 		{
 			get

@@ -7,11 +7,10 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		internal string m_State;
 		public void SetTrigger(string name) { }
 		public void SetBool(string name, bool value) { }
-		public void Play(string stateName) { m_State = stateName; }
-		public void CrossFade(string stateName, float transitionDuration) { m_State = stateName; }
+		public void Play(string stateName) { }
+		public void CrossFade(string stateName, float transitionDuration) { }
 		public void Rebind() { }
 	}
 
@@ -60,9 +59,8 @@ namespace UnityEngine
 		readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		public void Call(string methodName, params object[] args) { AndroidPlugin.Call(className, methodName, args); }
-		public T Call<T>(string methodName, params object[] args) { return (T)(AndroidPlugin.Call(className, methodName, args) ?? default(T)); }
 		public void CallStatic(string methodName, params object[] args) { Call(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Call<T>(methodName, args); }
+		public T CallStatic<T>(string methodName, params object[] args) { return (T)(AndroidPlugin.Call(className, methodName, args) ?? default(T)); }
 		public void Dispose() { }
 	}
 
@@ -91,21 +89,18 @@ namespace UnityEngine
 	{
 		public string fileName { get; set; }
 		public string menuName { get; set; }
-		public int order { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 
 	[Flags]
 	public enum HideFlags
 	{
-		None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
+		HideInHierarchy = 1
 	}
 
 	public enum KeyCode
@@ -115,10 +110,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-		Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish,
-		Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+		Chinese, English, Portuguese, Spanish, ChineseSimplified, ChineseTraditional
 	}
 
 	public static class SleepTimeout

@@ -11,11 +11,6 @@ namespace UnityEngine
 		public float m02, m12, m22, m32;
 		public float m03, m13, m23, m33;
 
-		internal static Matrix4x4 identity
-		{
-			get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; }
-		}
-
 		internal float this[int row, int column]
 		{
 			get
@@ -95,16 +90,6 @@ namespace UnityEngine
 					m[i / 4, i % 4] = (float)inv[i];
 				return m;
 			}
-		}
-
-		// A point with the projective divide.
-		internal Vector3 MultiplyPoint(Vector3 p)
-		{
-			float x = m00 * p.x + m01 * p.y + m02 * p.z + m03;
-			float y = m10 * p.x + m11 * p.y + m12 * p.z + m13;
-			float z = m20 * p.x + m21 * p.y + m22 * p.z + m23;
-			float w = 1f / (m30 * p.x + m31 * p.y + m32 * p.z + m33);
-			return new Vector3(x * w, y * w, z * w);
 		}
 
 		internal Vector3 MultiplyPoint3x4(Vector3 p)

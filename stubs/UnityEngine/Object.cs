@@ -63,12 +63,6 @@ namespace UnityEngine
 				go.transform.root.m_GameObject.m_DontDestroy = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		// Components of active GameObjects in the scene.
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -215,8 +209,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			if (!includeInactive && !activeChain) return default(T);
@@ -229,8 +221,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{

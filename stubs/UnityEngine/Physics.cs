@@ -50,9 +50,6 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_Center;
 		[SerializeField] float m_Radius = 0.5f;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-
 		internal override bool Cast(Vector3 o, Vector3 dir, float r, out float t, out Vector3 point, out Vector3 normal)
 		{
 			Matrix4x4 l = transform.localToWorldMatrix;
@@ -75,7 +72,6 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_Center;
 		[SerializeField] Vector3 m_Size = Vector3.one;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
 
 		internal override bool Cast(Vector3 o, Vector3 dir, float r, out float t, out Vector3 point, out Vector3 normal)

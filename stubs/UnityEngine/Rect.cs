@@ -10,10 +10,6 @@ namespace UnityEngine
 
 		public Rect(float x, float y, float width, float height) { m_XMin = x; m_YMin = y; m_Width = width; m_Height = height; }
 
-		public float x { get { return m_XMin; } }
-		public float y { get { return m_YMin; } }
-		public float width { get { return m_Width; } }
-		public float height { get { return m_Height; } }
 		public float xMin { get { return m_XMin; } }
 		public float yMin { get { return m_YMin; } }
 		public float xMax { get { return m_Width + m_XMin; } }
