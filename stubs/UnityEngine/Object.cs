@@ -1,8 +1,8 @@
 // Stand-in for Unity's scene graph: UnityEngine.Object (Unity's "== null" after Destroy), GameObject, Component,
 // Behaviour, MonoBehaviour, ScriptableObject, Transform and RectTransform, with Instantiate (deep copy of a hierarchy
 // and its serialized fields) and the placeholder-prefab rule (see PLAN.md): on a GameObject marked as a placeholder
-// (EngineLoop.MarkPlaceholder or "placeholder": true in an asset), on its copies and on their children, Find/FindChild
-// of a missing path creates it, GetComponent<T>() of a missing concrete T adds it, and a component added there gets
+// (EngineLoop.MarkPlaceholder or "placeholder": true in an asset), on its copies, on their children and on copies of
+// those children, Find/FindChild of a missing path creates it, GetComponent<T>() of a missing concrete T adds it, and a component added there gets
 // its null serialized references filled with placeholders named after the field.
 using System;
 using System.Collections;
@@ -665,7 +665,8 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.m_Name);
 			go.m_Active = src.m_Active;
-			go.m_Placeholder = src.m_Placeholder;
+			// A copy of a placeholder's child (a list's row prefab, a template) is itself a placeholder.
+			go.m_Placeholder = src.m_Placeholder || (object)parent == null && src.inPlaceholder;
 			go.layer = src.layer;
 			map[src] = go;
 			map[src.m_Transform] = go.m_Transform;

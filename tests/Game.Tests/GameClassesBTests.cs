@@ -224,6 +224,38 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 	}
 
 	[Fact]
+	public void TheRankingListsThePlayersChipTotalsInRowsCopiedFromThePanelsRowPrefab()
+	{
+		configs.rank = Table<RankConfigTable>(t => t.prizes = new[] { new RankPrize { id = 1, type = LeaderboardType.WON, min = 1, max = 100, chips = 10 } });
+		FrontEndUserData.ReinitializeData();
+		BuildUI(UIMgr.PanelType.RankPanel);
+		// An earlier test's submit, never answered on its closed connection, would hold this one in the submitter's queue.
+		typeof(LeaderboardSubmitter).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		bool submitted = false;
+		PVPGlobal.handlerRegister.leaderboardSubmitScoreResponseHandler += code => submitted = true;
+		GameCurrency.GetInstance().AddCurrency(new GameMoney(987654));
+		Assert.True(EngineLoop.RunUntil(() => submitted, 30f));
+
+		// The row prefab is the panel prefab's child, as the placeholder rule makes it; the list is a screen tall.
+		RankingPanel prefab = ((GameObject)UIPrefabReference.instance.GetPrefab("RankPanel")).AddComponent<RankingPanel>();
+		((RectTransform)prefab.scroller.transform).sizeDelta = new Vector2(1500, 900);
+		prefab.rankPage.gameObject.SetActive(false);
+		RankingPanel panel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.RankPanel).panel.GetComponent<RankingPanel>();
+		Assert.True(EngineLoop.RunUntil(() => !panel.loading.activeSelf, 30f));
+		panel.ChipToggleChanged(true);
+		Assert.True(EngineLoop.RunUntil(() => !panel.loading.activeSelf, 30f));
+
+		// The richest first: this player, with its flag.
+		Transform rows = panel.scroller.transform.Find("Container");
+		LeaderboardRow first = rows.GetChild(0).GetComponent<LeaderboardRow>();
+		Assert.Equal(PVPGlobal.localAppPlayer.name, first.nameText.text);
+		Assert.Equal("987,654", first.chipNumber.text);
+		Assert.NotNull(first.countryCodeIcon.GetComponent<Image>());
+		Assert.All(Enumerable.Range(0, rows.childCount), i => Assert.NotEmpty(rows.GetChild(i).GetComponent<LeaderboardRow>().chipNumber.text));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
 	public void FriendNewsPaysAReceivedGiftAndTheDailyFacebookGiftOnce()
 	{
 		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChips", value = "50" } });
