@@ -142,6 +142,87 @@ static class UnityPlayer
 		Obj("GeneralPanel", canvas.transform, true);
 		Obj("UICamera", canvas.transform, true, "Camera");
 		Obj("GameLaunch", null, true, "GameLaunch");
+		OtherPanels(prefabs);
+	}
+
+	// The shop, task, profile, honor hall, ranking, language and wheel panels, the sounds and the share buttons: what
+	// their code looks up or binds that the placeholder rule can't guess. A list's row prefab is an inactive child of
+	// its page, its scroller as tall as a screen's list.
+	static void OtherPanels(Transform prefabs)
+	{
+		Func<int, Sprite[]> blanks = n => Enumerable.Range(0, n).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		Action<EnhancedUI.EnhancedScroller.EnhancedScroller, Component> list = (scroller, row) =>
+		{
+			((RectTransform)scroller.transform).sizeDelta = new Vector2(1500f, 900f);
+			row.gameObject.SetActive(false);
+		};
+		// Shop: the six pages, their rows, a cue's force, spin and aim bars, the emotions and phrases of a chat pack.
+		ShopPanel shop = prefabs.Find("ShopPanel").GetComponent<ShopPanel>();
+		foreach (ShopCuePage page in new[] { shop.cuePage.AddComponent<ShopCuePage>(), shop.goldCuePage.AddComponent<ShopGoldCuePage>() })
+		{
+			list(page.scroller, page.itemPrefab);
+			foreach (string name in new[] { "force", "spin", "aim" })
+				typeof(ShopCueItem).GetField(name).SetValue(page.itemPrefab, Obj(name, page.itemPrefab.transform, false, "TileParameter").GetComponent<TileParameter>());
+		}
+		ShopPortraitPage portraits = shop.portraitPage.AddComponent<ShopPortraitPage>();
+		list(portraits.scroller, portraits.itemPrefab);
+		foreach (ShopCurrencyPage page in new ShopCurrencyPage[] { shop.chipPage.AddComponent<ShopChipPage>(), shop.goldPage.AddComponent<ShopGoldPage>() })
+		{
+			page.itemPrefab.AddComponent<ShopCurrencyItem>();
+			page.itemPrefab.SetActive(false);
+		}
+		ShopChatPage chat = shop.chatPage.AddComponent<ShopChatPage>();
+		ShopEmotionItem emotion = chat.emotionModel.AddComponent<ShopEmotionItem>();
+		emotion.emotions = Enumerable.Range(0, 4).Select(i => Obj("Emotion" + i, emotion.transform, false, "Image").GetComponent<Image>()).ToArray();
+		ShopPhraseItem phrase = chat.phraseModel.AddComponent<ShopPhraseItem>();
+		phrase.texts = Enumerable.Range(0, 2).Select(i => Obj("Phrase" + i, phrase.transform, false, "Text").GetComponent<Text>()).ToArray();
+		// Tasks: the quest rows (told their page when placed) and the cue on offer.
+		Transform task = prefabs.Find("TaskPanel");
+		task.FindChild("Window/CueInfo").gameObject.AddComponent<QuestCueItem>();
+		QuestPage quests = task.FindChild("Window/TaskPage").gameObject.AddComponent<QuestPage>();
+		UnityEngine.Object.Destroy(quests.questItemPrefab.questPage.gameObject);
+		quests.questItemPrefab.moneySprites = blanks(2);
+		list(quests.scroller, quests.questItemPrefab);
+		// Profile: its parts, four recent achievement slots; the honor hall's achievement list and six trophies.
+		PersonalDataPanel profile = prefabs.Find("PersonalDataPanel").GetComponent<PersonalDataPanel>();
+		profile.subPanels = new[] { "PlayerBasicInformation", "PlayerDetailInformation", "PlayerCue", "RecentAchievementPanel", "RecentTrophy" }
+			.Select(name => Obj(name, profile.transform, false, name).GetComponent<BasePersonalDataPanel>()).ToArray();
+		RecentAchievementPanel recent = profile.GetComponentInChildren<RecentAchievementPanel>(true);
+		recent.achievementGameObjects = Enumerable.Range(0, 4).Select(i => Obj("Achievement" + i, recent.transform, false, "Image")).ToArray();
+		recent.achievementImages = recent.achievementGameObjects.Select(slot => slot.GetComponent<Image>()).ToArray();
+		HonorHallsPanel honor = prefabs.Find("HonorHallsPanel").GetComponent<HonorHallsPanel>();
+		AchievementPage achievements = honor.achievementPage.AddComponent<AchievementPage>();
+		list(achievements.scroller, achievements.itemPrefab);
+		honor.trophyPage.AddComponent<TrophyPage>().items = Enum.GetValues(typeof(TrophyType)).Cast<TrophyType>().Where(t => t != TrophyType.INVALID)
+			.Select(t => { TrophyPageItem item = Obj(t.ToString(), honor.trophyPage.transform, false, "TrophyPageItem").GetComponent<TrophyPageItem>(); item.trophyType = t; return item; }).ToArray();
+		// Ranking: its rows, the weekly prize window (closed until a prize is due) and the prize list.
+		RankingPanel rank = prefabs.Find("RankPanel").GetComponent<RankingPanel>();
+		list(rank.scroller, rank.rowPrefab);
+		rank.bonusWndGO.AddComponent<RankPrizePanel>().moneySprites = blanks(2);
+		rank.bonusWndGO.SetActive(false);
+		rank.rankPage.rankPrizeItemPrefab.rankSprites = blanks(3);
+		rank.rankPage.rankPrizeItemPrefab.moneySprites = blanks(2);
+		// The prize rows are placed as copied, so their prefab is kept with the prefabs.
+		rank.rankPage.rankPrizeItemPrefab.transform.SetParent(prefabs, false);
+		EngineLoop.MarkPlaceholder(rank.rankPage.rankPrizeItemPrefab.gameObject);
+		// Language: one option a language.
+		foreach (GameLanguage language in Enum.GetValues(typeof(GameLanguage)))
+			Obj(language.ToString(), prefabs.Find("LanguagePanel"), false, "LanguageOption").GetComponent<LanguageOption>().language = language;
+		// Wheel: the next free spin's countdown; the lobby's badge for a free spin.
+		Obj("FreeSpinCountDown", prefabs.Find("WheelOfFortunePanel"), false, "FreeSpinCountDown");
+		prefabs.Find("MainPanel").FindChild("Center-Main/MiniGame").gameObject.AddComponent<FreeWheelNotify>();
+		// Share buttons show the share reward.
+		foreach (Transform share in new[] { prefabs.Find("SettlementPanel").FindChild("BattleSettlement/Buttom/Buttom_Share"), prefabs.Find("GetAchievementPanel").GetComponent<GetAchievementPanel>().shareButton.transform, prefabs.Find("CelebratePanel").GetComponent<CelebratePanel>().sharePrefab.transform })
+			share.gameObject.AddComponent<ShareButtonDisplay>();
+		// The sounds follow the settings.
+		foreach (Transform source in GameObject.Find("GameSound").transform)
+			source.gameObject.AddComponent<GameSoundOptionListener>().type = source.name == "BGM" ? GameSoundOptionListener.AudioType.BGM : GameSoundOptionListener.AudioType.Sound;
+
+		// The sprite collections the prefabs' fields are named after (Resources/SpriteCollections).
+		foreach (MonoBehaviour c in prefabs.GetComponentsInChildren<MonoBehaviour>(true))
+			foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(SpriteCollection)))
+				if (Resources.Load("SpriteCollections/" + f.Name) is SpriteCollection collection)
+					f.SetValue(c, collection);
 	}
 
 	// One command; returns the seconds to wait before the next.

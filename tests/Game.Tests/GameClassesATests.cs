@@ -34,6 +34,41 @@ public class GameClassesATests : EngineFolders
 	}
 
 	[Fact]
+	public void ASoundSwitchedOffInTheSettingsIsMutedAtOnceAndAfterARestart()
+	{
+		// Each child AudioSource of GameSound carries a listener, of type BGM on the BGM child.
+		Func<AudioSource[]> build = () =>
+		{
+			GameObject root = new GameObject("GameSound");
+			root.SetActive(false);
+			AudioSource[] sources = { Add<AudioSource>("Tap"), Add<AudioSource>("BGM") };
+			foreach (AudioSource source in sources)
+			{
+				source.transform.SetParent(root.transform);
+				source.gameObject.AddComponent<GameSoundOptionListener>().type = source.name == "BGM" ? GameSoundOptionListener.AudioType.BGM : GameSoundOptionListener.AudioType.Sound;
+			}
+			root.SetActive(true);
+			EngineLoop.Frame();
+			return sources;
+		};
+		AudioSource[] sounds = build();
+		Assert.False(sounds[0].mute);
+
+		GameOptions.sound = false;
+		Assert.True(sounds[0].mute);
+		Assert.False(sounds[1].mute);
+
+		string persistent = Application.persistentDataPath;
+		EngineLoop.Reset();
+		Application.persistentDataPath = persistent;
+		sounds = build();
+		Assert.True(sounds[0].mute);
+		Assert.False(sounds[1].mute);
+		GameOptions.bgm = false;
+		Assert.True(sounds[1].mute);
+	}
+
+	[Fact]
 	public void TheChosenLanguagePicksTheTextColumnAndIsKept()
 	{
 		TextConfigTable table = ScriptableObject.CreateInstance<TextConfigTable>();
