@@ -75,6 +75,9 @@ static class UnityPlayer
 	static void Start()
 	{
 		EngineLoop.SceneLoader = Build;
+		// The shipped sprite and prefab collections (Resources/SpriteCollections, PrefabCollections) are named after
+		// the prefab fields that hold them.
+		EngineLoop.PlaceholderAsset = (type, field) => Resources.Load(type.Name + "s/" + field);
 		EngineLoop.BeginScene();
 		Build("Boot");
 		EngineLoop.EndScene();
@@ -124,6 +127,7 @@ static class UnityPlayer
 		// The matching panel slides through four head pictures by index.
 		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
 			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		OtherPanels(prefabs);
 		MainPrefabs(prefabs);
 		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
 		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
@@ -136,7 +140,9 @@ static class UnityPlayer
 		foreach (string name in new[] { "Loading", "NotifyPopper", "DeductMoney", "SDKIntergration", "IAPManager", "GameStatisticUploader", "SpeedHackDectecting", "InjectionDectecting" })
 			Obj(name, null, true, name);
 		GameObject sound = Obj("GameSound", null, true);
-		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource");
+		// Each sound follows the settings: the BGM as music, the others as sound.
+		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource", "GameSoundOptionListener");
+		sound.transform.Find("BGM").GetComponent<GameSoundOptionListener>().type = GameSoundOptionListener.AudioType.BGM;
 		sound.AddComponent<GameSound>();
 		GameObject canvas = Obj("Canvas", null, true);
 		// The UI and its camera stand apart from the table, so the UI camera's rays meet no table, ball or cushion.
@@ -145,15 +151,14 @@ static class UnityPlayer
 		Obj("GeneralPanel", canvas.transform, true);
 		Obj("UICamera", canvas.transform, true, "Camera");
 		Obj("GameLaunch", null, true, "GameLaunch");
-		OtherPanels(prefabs);
 	}
 
-	// The shop, task, profile, honor hall, ranking, language and wheel panels, the sounds and the share buttons: what
+	// The shop, task, profile, honor hall, ranking, language and wheel panels and the share buttons: what
 	// their code looks up or binds that the placeholder rule can't guess. A list's row prefab is an inactive child of
 	// its page, its scroller as tall as a screen's list.
 	static void OtherPanels(Transform prefabs)
 	{
-		Func<int, Sprite[]> blanks = n => Enumerable.Range(0, n).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		Func<int, Sprite[]> blanks = n => Enumerable.Range(0, n).Select(i => Blank("")).ToArray();
 		Action<EnhancedUI.EnhancedScroller.EnhancedScroller, Component> list = (scroller, row) =>
 		{
 			((RectTransform)scroller.transform).sizeDelta = new Vector2(1500f, 900f);
@@ -217,15 +222,6 @@ static class UnityPlayer
 		// Share buttons show the share reward.
 		foreach (Transform share in new[] { prefabs.Find("SettlementPanel").FindChild("BattleSettlement/Buttom/Buttom_Share"), prefabs.Find("GetAchievementPanel").GetComponent<GetAchievementPanel>().shareButton.transform, prefabs.Find("CelebratePanel").GetComponent<CelebratePanel>().sharePrefab.transform })
 			share.gameObject.AddComponent<ShareButtonDisplay>();
-		// The sounds follow the settings.
-		foreach (Transform source in GameObject.Find("GameSound").transform)
-			source.gameObject.AddComponent<GameSoundOptionListener>().type = source.name == "BGM" ? GameSoundOptionListener.AudioType.BGM : GameSoundOptionListener.AudioType.Sound;
-
-		// The sprite collections the prefabs' fields are named after (Resources/SpriteCollections).
-		foreach (MonoBehaviour c in prefabs.GetComponentsInChildren<MonoBehaviour>(true))
-			foreach (FieldInfo f in c.GetType().GetFields().Where(f => f.FieldType == typeof(SpriteCollection)))
-				if (Resources.Load("SpriteCollections/" + f.Name) is SpriteCollection collection)
-					f.SetValue(c, collection);
 	}
 
 	static Sprite Blank(string name)

@@ -112,6 +112,10 @@ namespace UnityEngine
 		// A GameObject that stands for a prefab that is not written (PLAN.md's placeholder rule).
 		public static void MarkPlaceholder(GameObject go) { go.m_Placeholder = true; }
 
+		// Set by the start: the asset that a placeholder's reference of this type, named after its field, stands for
+		// (null: a blank one).
+		public static Func<Type, string, Object> PlaceholderAsset;
+
 		// Forgets the scene, coroutines, PlayerPrefs cache, loaded assets, input, clock and settings (between tests).
 		public static void Reset()
 		{
@@ -129,6 +133,7 @@ namespace UnityEngine
 			exceptions.Clear();
 			pendingScene = null;
 			SceneLoader = null;
+			PlaceholderAsset = null;
 			quitRequested = hasQuit = false;
 			PlayerPrefs.Reset();
 			Resources.Reset();

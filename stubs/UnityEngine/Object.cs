@@ -733,8 +733,8 @@ namespace UnityEngine
 		// ---- Placeholders ----
 
 		// Null serialized references of a component added under a placeholder become placeholders named after
-		// the field: child objects for GameObject and Component fields, blank objects for art and other assets,
-		// empty arrays and lists, "" for strings.
+		// the field: child objects for GameObject and Component fields, the asset EngineLoop.PlaceholderAsset names
+		// or else blank objects for art and other assets, empty arrays and lists, "" for strings.
 		internal static void FillPlaceholders(Component c)
 		{
 			if (fillDepth > 3) return;
@@ -768,6 +768,8 @@ namespace UnityEngine
 				if (typeof(Transform).IsAssignableFrom(t)) return go.m_Transform;
 				return go.GetComponent(t) ?? go.AddComponent(t);
 			}
+			Object asset = EngineLoop.PlaceholderAsset?.Invoke(t, name);
+			if (t.IsInstanceOfType(asset)) return asset;
 			if (typeof(ScriptableObject).IsAssignableFrom(t))
 			{
 				ScriptableObject so = ScriptableObject.CreateInstance(t);
