@@ -8,6 +8,7 @@
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
 //     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
 //     APP_VERSION    Application.version
+//     ANDROID_INAPP_OPTIONS   the Android plugin stand-in's option string (umeng.GetInAppOptions), e.g. {app_version=1.2}
 //   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | mouse X Y | key escape (KeyCode) | focus on|off | wait SECONDS | quit
 //   A PATH names active objects from one found by name (NAME#N: the N-th active child of that name); a BaseEventData
 //   parameter gets a new event data, a UnityEngine.Object parameter takes a PATH.
@@ -34,6 +35,7 @@ static class UnityPlayer
 		{ "FriendsListPanel", "FriendPanel" }, { "FacebookWindowPanel", "FacebookLoginSuggestionPanel" }, { "UpdatePanel", "UpdatePanel" },
 		{ "FreePrizeConfirmationPanel", "FreeSpinRewardBoost" }, { "EvaluationConfirmationPanel", "RateUsPanel" },
 		{ "LanguagePanel", "LanguageSettingPanel" }, { "ActivityPanel", "ActivityPanel" }, { "WelcomePanel", "WelcomePanel" },
+		{ "ChallengeFriendPanel", "ChallengeFriendPanel" }, { "FreeChipPanel", "FreeChipPanel" },
 	};
 
 	static void Main(string[] args)
@@ -124,6 +126,9 @@ static class UnityPlayer
 			for (int i = 0; i < 7; i++)
 				Obj(i == 0 ? "Slot" : "Slot" + i, hud.FindChild("Top/" + player + "/BallSlots"), true);
 		Obj("toturialPanel", hud.FindChild("Tutorial"), true).SetActive(false);
+		// The challenge's window holds the challenger's name.
+		ChallengeFriendPanel challenge = prefabs.Find("ChallengeFriendPanel").GetComponent<ChallengeFriendPanel>();
+		challenge.challengerName.transform.SetParent(challenge.window.transform, false);
 		// The matching panel slides through four head pictures by index.
 		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
 			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
@@ -145,11 +150,11 @@ static class UnityPlayer
 		sound.transform.Find("BGM").GetComponent<GameSoundOptionListener>().type = GameSoundOptionListener.AudioType.BGM;
 		sound.AddComponent<GameSound>();
 		GameObject canvas = Obj("Canvas", null, true);
-		// The UI and its camera stand apart from the table, so the UI camera's rays meet no table, ball or cushion.
-		canvas.transform.position = new Vector3(0f, -1000f, 0f);
 		Obj("Bg", Obj("FunctionPanel", canvas.transform, true).transform, true);
 		Obj("GeneralPanel", canvas.transform, true);
-		Obj("UICamera", canvas.transform, true, "Camera");
+		// The UI camera stands back from the UI's plane (the panels', at the origin) to where its 60 degree view shows a
+		// pixel as one unit, so its rays reach the UI before the table.
+		Obj("UICamera", canvas.transform, true, "Camera").transform.localPosition = new Vector3(0f, 0f, -UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
 		Obj("GameLaunch", null, true, "GameLaunch");
 	}
 
@@ -262,10 +267,7 @@ static class UnityPlayer
 		}
 		Transform holes = hud.FindChild("AssignHole");
 		holes.gameObject.AddComponent<PvPPanelAssignHole>().holeBtns = Enumerable.Range(0, 6).Select(i => Obj("Hole_" + i, holes, true, "Button").GetComponent<Button>()).ToArray();
-		// (The collider spans the screen where the UI camera's 60 degree view shows a pixel as one unit.)
-		BoxCollider spin = hud.FindChild("Masse/MassePanel/ENGLISH").gameObject.AddComponent<BoxCollider>();
-		spin.center = new Vector3(0f, 0f, UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
-		spin.size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
+		hud.FindChild("Masse/MassePanel/ENGLISH").gameObject.AddComponent<BoxCollider>().size = new Vector3(UnityEngine.Screen.width, UnityEngine.Screen.height, 1f);
 		// The confirmations reset the fade of their CanvasGroup.
 		foreach (string name in new[] { "TutorialConfirmationPanel", "EncourageConfirmationPanel" })
 			prefabs.Find(name).gameObject.AddComponent<CanvasGroup>();

@@ -118,6 +118,7 @@ namespace GameServer
                 {
                     p.client = null;
                     stopWaiting(p);
+                    // The player stays in its room; the other member hears that its connection dropped.
                     if (p.room != null)
                         foreach (PlayerData other in World.Others(p.room, p.id))
                             send(other, "Connection_OtherConnectionLosed_Broadcast", new Connection_OtherConnectionLosed_Broadcast { player_id = p.id });
@@ -371,17 +372,25 @@ namespace GameServer
                 send(other, "Room_UpdateMemberCustomData_Broadcast", b);
         }
 
+        /// <summary>
+        /// The game's friends (source 1, internal), then the Facebook friends who play (3, facebook); the
+        /// Facebook friends who don't are the invitable ones.
+        /// </summary>
         private static void friendList(PlayerData p)
         {
             Social_GetFriendList_Response res = new Social_GetFriendList_Response();
-            foreach (ulong id in p.friends)
+            foreach (PlayerData f in World.Friends(p))
             {
-                PlayerData f = World.Get(id);
                 res.friends.Add(new Social_Friend
                 {
-                    player_id = f.id, facebook_uid = "", name = f.name, avatar = f.avatar, country_code = f.countryCode,
-                    source_from = 1, is_installed = true, player_info_access_token = f.infoToken,
+                    player_id = f.id, facebook_uid = f.facebookUid, name = f.name, avatar = f.avatar, country_code = f.countryCode,
+                    source_from = p.friends.Contains(f.id) ? 1 : 3, is_installed = true, player_info_access_token = f.infoToken,
                 });
+            }
+            foreach (FacebookGraph.User user in FacebookGraph.FriendsOf(p.facebookUid))
+            {
+                if (World.Find(x => x.facebookUid == user.id) == null)
+                    res.facebook_invitable_friends.Add(new Social_Facebook_Invitable_Friend { facebook_uid = user.id, name = user.name });
             }
             send(p, "Social_GetFriendList_Response", res);
         }

@@ -94,6 +94,8 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		amount.transform.SetParent(((GameObject)reference.GetPrefab("CelebratePanel")).transform);
 
 		SingleClass<UIMgr>.GetInstance().ClearPanels();
+		// No pop-up callback that another test's panels left waits for this test's pops.
+		SingleClass<UIMgr>.GetInstance().SetPopupCallback(null, 0);
 		SingleClass<UIMgr>.GetInstance().InitUIRes();
 	}
 
@@ -133,6 +135,70 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("lastFreeSpinTime"), 30f));
 		FrontEndUserData.ReinitializeData();
 		Assert.False(WheelSpin.HaveFreeSpin());
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void AWheelPrizeIsPaidOnceAndAHalfAfterARewardedVideoPlaysToItsEnd()
+	{
+		configs.spin = Table<SpinConfigTable>(t => t.configs = new[] { new SpinConfig { id = 1, chip = 100, probability = 1 } });
+		// The day's quests (two low, two middle, one high): the first is watching a video.
+		QuestDifficulty[] difficulties = { QuestDifficulty.Low, QuestDifficulty.Low, QuestDifficulty.Middle, QuestDifficulty.Middle, QuestDifficulty.High };
+		configs.questConfig = Table<QuestConfigTable>(t =>
+		{
+			t.questConfigs = difficulties.Select((d, i) => new QuestInfo { id = i + 1, difficulty = d, type = i == 0 ? QuestType.WatchAD : QuestType.Win, number = 1 }).ToArray();
+			t.questCues = new[] { new QuestCueInfo { id = 1 } };
+		});
+		FrontEndUserData.ReinitializeData();
+		FrontEndUserData.questManager.Refresh();
+		BuildUI(UIMgr.PanelType.WheelOfFortunePanel, UIMgr.PanelType.FreePrizeConfirmationPanel, UIMgr.PanelType.WheelSpinRewardPanel);
+		WheelSpinPanel wheel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.WheelOfFortunePanel).panel.GetComponent<WheelSpinPanel>();
+		wheel.spinTime = 0.1f;
+		int before = chip;
+
+		// A video can play, so the prize waits for the player's choice.
+		wheel.Spin();
+		Assert.True(EngineLoop.RunUntil(() => UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.FreePrizeConfirmationPanel), 30f));
+		FreeSpinRewardBoost boost = UIMgr.GetInstance().GetPanel(UIMgr.PanelType.FreePrizeConfirmationPanel).panel.GetComponent<FreeSpinRewardBoost>();
+		boost.PlayVideo();
+		Assert.Equal(before, chip);
+		// The video ends on the next frame; the panel's fade-out then pays (its animation event).
+		EngineLoop.Frame();
+		boost.FadeOutEnd();
+		Assert.Equal(before + 150, chip);
+		Assert.True(UIMgr.GetInstance().CurrentPanelIsType(UIMgr.PanelType.WheelSpinRewardPanel));
+		Assert.Equal(1, FrontEndUserData.questManager.GetQuestValue(configs.questConfig.questConfigs[0]));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void FreeChipsArePaidOnceAPeriodAndOnceForEachRewardedVideo()
+	{
+		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChips", value = "100" }, new ConstantConfig { key = "FreeChipsLimit", value = "14400" } });
+		FrontEndUserData.ReinitializeData();
+		BuildUI(UIMgr.PanelType.FreeChipPanel);
+		FreeChipPanel panel = UIMgr.GetInstance().PushPanel(UIMgr.PanelType.FreeChipPanel).panel.GetComponent<FreeChipPanel>();
+		int before = chip;
+
+		// A new player's timed chips are due: paid once, then the panel counts down to the next ones.
+		Assert.True(panel.collectButton.gameObject.activeSelf);
+		panel.collectButton.onClick.Invoke();
+		panel.Collect();
+		Assert.Equal(before + 100, chip);
+		Assert.False(panel.collectButton.gameObject.activeSelf);
+		Assert.True(panel.leftTimeText.gameObject.activeSelf);
+		Assert.Matches(@"^(4h 0m 0s|3h 59m 5\ds)$", panel.leftTimeText.text);
+
+		// A video pays the same once it has played to its end.
+		panel.videoButton.onClick.Invoke();
+		Assert.Equal(before + 100, chip);
+		EngineLoop.Frame();
+		Assert.Equal(before + 200, chip);
+
+		// The period's start is saved: the next login has no timed chips due either.
+		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer.customData.ContainsKey("piggybankTime"), 30f));
+		FrontEndUserData.ReinitializeData();
+		Assert.InRange(FreeChipPanel.leftSeconds, 14400 - 5, 14400);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
@@ -306,6 +372,61 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		{
 			FB.LogOut();
 			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID" })
+				Environment.SetEnvironmentVariable(name, null);
+		}
+	}
+
+	// Logs in to the Facebook stand-in as the user with those friends (kept in the file the server reads).
+	void LogInToFacebook(string user, params string[] friends)
+	{
+		Environment.SetEnvironmentVariable("FB_REQUESTS_FILE", server.facebookFile);
+		Environment.SetEnvironmentVariable("FB_USER_ID", user);
+		Environment.SetEnvironmentVariable("FB_ACCESS_TOKEN", "token-" + user);
+		Environment.SetEnvironmentVariable("FB_FRIENDS", string.Join(",", friends));
+		FB.LogInWithReadPermissions(null, null);
+	}
+
+	[Fact]
+	public void FacebookFriendsWhoPlayAreListedAndAGiftGoesToTheirFacebookUserAnInvitationToThoseWhoDoNot()
+	{
+		configs.constant = Table<ConstantConfigTable>(t => t.configs = new[] { new ConstantConfig { key = "SendChance", value = "3" } });
+		string id = Guid.NewGuid().ToString("N"), me = "me-" + id, friend = "friend-" + id, stranger = "stranger-" + id;
+		FrontEndUserData.ReinitializeData();
+		try
+		{
+			// The friend has played; the stranger, a friend too, never has.
+			LogInToFacebook(friend, me);
+			server.LogIn("token-" + friend);
+			ulong friendId = PVPGlobal.player.playerId;
+			LogInToFacebook(me, friend, stranger);
+			server.LogIn("token-" + me);
+			FrontEndUserData.ReinitializeData();
+			Assert.True(EngineLoop.RunUntil(() => FriendSystem.instance.IsInitialized, 30f));
+			SocialFriend listed = Assert.Single(FriendSystem.instance.friendList);
+			Assert.Equal(friendId, listed.playerId);
+			Assert.Equal(friend, listed.facebookUid);
+
+			bool sent = false;
+			FrontEndUserData.socialManager.SendGift(FriendSystem.instance.friendList, () => sent = true);
+			FrontEndUserData.socialManager.InvitePlayer();
+			Assert.True(EngineLoop.RunUntil(() => sent, 30f));
+			EngineLoop.Frame();
+			foreach (var addressee in new[] { Tuple.Create(friend, FacebookAppRequest.RequestType.GIFT), Tuple.Create(stranger, FacebookAppRequest.RequestType.INVITE) })
+			{
+				LogInToFacebook(addressee.Item1);
+				var inbox = new FacebookAppRequest();
+				inbox.PullAllRequests();
+				EngineLoop.Frame();
+				FacebookAppRequest.Request request = Assert.Single(inbox.requests);
+				Assert.Equal(addressee.Item2, request.type);
+				Assert.Equal(me, request.fromUserID);
+			}
+			Assert.Empty(EngineLoop.exceptions);
+		}
+		finally
+		{
+			FB.LogOut();
+			foreach (string name in new[] { "FB_REQUESTS_FILE", "FB_ACCESS_TOKEN", "FB_USER_ID", "FB_FRIENDS" })
 				Environment.SetEnvironmentVariable(name, null);
 		}
 	}
