@@ -239,12 +239,11 @@ static class UnityPlayer
 	// What the code of the lobby, the match HUD and the number widgets looks up or binds that the placeholder rule can't guess.
 	static void MainPrefabs(Transform prefabs)
 	{
-		// The lobby: a card (City<id>/Content) for each table of the config data, its trophy the city's; the quick start's heads.
+		// The lobby: a card (City<id>/Content) for each table of the config data, its trophy the city's.
 		Transform lobby = prefabs.Find("MainPanel");
 		foreach (BattleValueConfig table in RuntimeGameConfigs.instance.battleValue.configs)
 			lobby.FindChild("Center-Battle/CityScrollView/Grid/City" + table.id + "/Content").gameObject.AddComponent<BattleEntrance>().trophyType =
 				(TrophyType)Enum.Parse(typeof(TrophyType), table.name, true);
-		lobby.FindChild("QuickStart").gameObject.AddComponent<QuickStart>().headIcons = Resources.Load<SpriteCollection>("SpriteCollections/headIcons");
 		// The HUD: the table's touch target, the menu and its chat window (phrase and emotion lists), the players' emotions,
 		// the six pocket buttons and the spin control's collider, where the UI camera's ray through the pointer lands.
 		Transform hud = prefabs.Find("PvPPanel");
@@ -252,7 +251,6 @@ static class UnityPlayer
 		PvpChat chat = Obj("ChatWindow", hud, true, "PvpChat").GetComponent<PvpChat>();
 		Obj("Items", chat.sentencePage.transform, true, "ChildNumberArrangement");
 		Obj("Items", chat.expressionPage.transform, true, "ChildNumberArrangement");
-		chat.expressionItemPrefab.AddComponent<IngameExpressionItem>().emotionSprites = Resources.Load<SpriteCollection>("SpriteCollections/emotionSprites");
 		PvpMenuPanel menu = Obj("Menu", hud, true, "PvpMenuPanel").GetComponent<PvpMenuPanel>();
 		UnityEngine.Object.Destroy(menu.chatWindow.gameObject);
 		menu.chatWindow = chat;
@@ -262,7 +260,6 @@ static class UnityPlayer
 		foreach (string player in new[] { "Player1", "Player2" })
 		{
 			PlayerInfo info = hud.FindChild("Top/" + player).gameObject.AddComponent<PlayerInfo>();
-			info.emotionPrefabs = Resources.Load<PrefabCollection>("PrefabCollections/emotionPrefabs");
 			info.sentence.transform.SetParent(Obj("Bubble", info.transform, true).transform, false);
 		}
 		Transform holes = hud.FindChild("AssignHole");
