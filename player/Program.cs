@@ -77,6 +77,9 @@ static class UnityPlayer
 	static void Start()
 	{
 		EngineLoop.SceneLoader = Build;
+		// The shipped sprite and prefab collections (Resources/SpriteCollections, PrefabCollections) are named after
+		// the prefab fields that hold them.
+		EngineLoop.PlaceholderAsset = (type, field) => Resources.Load(type.Name + "s/" + field);
 		EngineLoop.BeginScene();
 		Build("Boot");
 		EngineLoop.EndScene();
@@ -129,6 +132,7 @@ static class UnityPlayer
 		// The matching panel slides through four head pictures by index.
 		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
 			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		OtherPanels(prefabs);
 		MainPrefabs(prefabs);
 		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
 		MatchResourceReference match = Obj("MatchResourceReference", null, true, "MatchResourceReference").GetComponent<MatchResourceReference>();
@@ -141,7 +145,9 @@ static class UnityPlayer
 		foreach (string name in new[] { "Loading", "NotifyPopper", "DeductMoney", "SDKIntergration", "IAPManager", "GameStatisticUploader", "SpeedHackDectecting", "InjectionDectecting" })
 			Obj(name, null, true, name);
 		GameObject sound = Obj("GameSound", null, true);
-		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource");
+		// Each sound follows the settings: the BGM as music, the others as sound.
+		foreach (string name in Enum.GetNames(typeof(GameSoundType))) Obj(name, sound.transform, true, "AudioSource", "GameSoundOptionListener");
+		sound.transform.Find("BGM").GetComponent<GameSoundOptionListener>().type = GameSoundOptionListener.AudioType.BGM;
 		sound.AddComponent<GameSound>();
 		GameObject canvas = Obj("Canvas", null, true);
 		Obj("Bg", Obj("FunctionPanel", canvas.transform, true).transform, true);
@@ -150,6 +156,77 @@ static class UnityPlayer
 		// pixel as one unit, so its rays reach the UI before the table.
 		Obj("UICamera", canvas.transform, true, "Camera").transform.localPosition = new Vector3(0f, 0f, -UnityEngine.Screen.height / 2f / (float)Math.Tan(Math.PI / 6));
 		Obj("GameLaunch", null, true, "GameLaunch");
+	}
+
+	// The shop, task, profile, honor hall, ranking, language and wheel panels and the share buttons: what
+	// their code looks up or binds that the placeholder rule can't guess. A list's row prefab is an inactive child of
+	// its page, its scroller as tall as a screen's list.
+	static void OtherPanels(Transform prefabs)
+	{
+		Func<int, Sprite[]> blanks = n => Enumerable.Range(0, n).Select(i => Blank("")).ToArray();
+		Action<EnhancedUI.EnhancedScroller.EnhancedScroller, Component> list = (scroller, row) =>
+		{
+			((RectTransform)scroller.transform).sizeDelta = new Vector2(1500f, 900f);
+			row.gameObject.SetActive(false);
+		};
+		// Shop: the six pages, their rows, a cue's force, spin and aim bars, the emotions and phrases of a chat pack.
+		ShopPanel shop = prefabs.Find("ShopPanel").GetComponent<ShopPanel>();
+		foreach (ShopCuePage page in new[] { shop.cuePage.AddComponent<ShopCuePage>(), shop.goldCuePage.AddComponent<ShopGoldCuePage>() })
+		{
+			list(page.scroller, page.itemPrefab);
+			foreach (string name in new[] { "force", "spin", "aim" })
+				typeof(ShopCueItem).GetField(name).SetValue(page.itemPrefab, Obj(name, page.itemPrefab.transform, false, "TileParameter").GetComponent<TileParameter>());
+		}
+		ShopPortraitPage portraits = shop.portraitPage.AddComponent<ShopPortraitPage>();
+		list(portraits.scroller, portraits.itemPrefab);
+		foreach (ShopCurrencyPage page in new ShopCurrencyPage[] { shop.chipPage.AddComponent<ShopChipPage>(), shop.goldPage.AddComponent<ShopGoldPage>() })
+		{
+			page.itemPrefab.AddComponent<ShopCurrencyItem>();
+			page.itemPrefab.SetActive(false);
+		}
+		ShopChatPage chat = shop.chatPage.AddComponent<ShopChatPage>();
+		ShopEmotionItem emotion = chat.emotionModel.AddComponent<ShopEmotionItem>();
+		emotion.emotions = Enumerable.Range(0, 4).Select(i => Obj("Emotion" + i, emotion.transform, false, "Image").GetComponent<Image>()).ToArray();
+		ShopPhraseItem phrase = chat.phraseModel.AddComponent<ShopPhraseItem>();
+		phrase.texts = Enumerable.Range(0, 2).Select(i => Obj("Phrase" + i, phrase.transform, false, "Text").GetComponent<Text>()).ToArray();
+		// Tasks: the quest rows (told their page when placed) and the cue on offer.
+		Transform task = prefabs.Find("TaskPanel");
+		task.FindChild("Window/CueInfo").gameObject.AddComponent<QuestCueItem>();
+		QuestPage quests = task.FindChild("Window/TaskPage").gameObject.AddComponent<QuestPage>();
+		UnityEngine.Object.Destroy(quests.questItemPrefab.questPage.gameObject);
+		quests.questItemPrefab.moneySprites = blanks(2);
+		list(quests.scroller, quests.questItemPrefab);
+		// Profile: its parts, four recent achievement slots; the honor hall's achievement list and six trophies.
+		PersonalDataPanel profile = prefabs.Find("PersonalDataPanel").GetComponent<PersonalDataPanel>();
+		profile.subPanels = new[] { "PlayerBasicInformation", "PlayerDetailInformation", "PlayerCue", "RecentAchievementPanel", "RecentTrophy" }
+			.Select(name => Obj(name, profile.transform, false, name).GetComponent<BasePersonalDataPanel>()).ToArray();
+		RecentAchievementPanel recent = profile.GetComponentInChildren<RecentAchievementPanel>(true);
+		recent.achievementGameObjects = Enumerable.Range(0, 4).Select(i => Obj("Achievement" + i, recent.transform, false, "Image")).ToArray();
+		recent.achievementImages = recent.achievementGameObjects.Select(slot => slot.GetComponent<Image>()).ToArray();
+		HonorHallsPanel honor = prefabs.Find("HonorHallsPanel").GetComponent<HonorHallsPanel>();
+		AchievementPage achievements = honor.achievementPage.AddComponent<AchievementPage>();
+		list(achievements.scroller, achievements.itemPrefab);
+		honor.trophyPage.AddComponent<TrophyPage>().items = Enum.GetValues(typeof(TrophyType)).Cast<TrophyType>().Where(t => t != TrophyType.INVALID)
+			.Select(t => { TrophyPageItem item = Obj(t.ToString(), honor.trophyPage.transform, false, "TrophyPageItem").GetComponent<TrophyPageItem>(); item.trophyType = t; return item; }).ToArray();
+		// Ranking: its rows, the weekly prize window (closed until a prize is due) and the prize list.
+		RankingPanel rank = prefabs.Find("RankPanel").GetComponent<RankingPanel>();
+		list(rank.scroller, rank.rowPrefab);
+		rank.bonusWndGO.AddComponent<RankPrizePanel>().moneySprites = blanks(2);
+		rank.bonusWndGO.SetActive(false);
+		rank.rankPage.rankPrizeItemPrefab.rankSprites = blanks(3);
+		rank.rankPage.rankPrizeItemPrefab.moneySprites = blanks(2);
+		// The prize rows are placed as copied, so their prefab is kept with the prefabs.
+		rank.rankPage.rankPrizeItemPrefab.transform.SetParent(prefabs, false);
+		EngineLoop.MarkPlaceholder(rank.rankPage.rankPrizeItemPrefab.gameObject);
+		// Language: one option a language.
+		foreach (GameLanguage language in Enum.GetValues(typeof(GameLanguage)))
+			Obj(language.ToString(), prefabs.Find("LanguagePanel"), false, "LanguageOption").GetComponent<LanguageOption>().language = language;
+		// Wheel: the next free spin's countdown; the lobby's badge for a free spin.
+		Obj("FreeSpinCountDown", prefabs.Find("WheelOfFortunePanel"), false, "FreeSpinCountDown");
+		prefabs.Find("MainPanel").FindChild("Center-Main/MiniGame").gameObject.AddComponent<FreeWheelNotify>();
+		// Share buttons show the share reward.
+		foreach (Transform share in new[] { prefabs.Find("SettlementPanel").FindChild("BattleSettlement/Buttom/Buttom_Share"), prefabs.Find("GetAchievementPanel").GetComponent<GetAchievementPanel>().shareButton.transform, prefabs.Find("CelebratePanel").GetComponent<CelebratePanel>().sharePrefab.transform })
+			share.gameObject.AddComponent<ShareButtonDisplay>();
 	}
 
 	static Sprite Blank(string name)
@@ -162,12 +239,11 @@ static class UnityPlayer
 	// What the code of the lobby, the match HUD and the number widgets looks up or binds that the placeholder rule can't guess.
 	static void MainPrefabs(Transform prefabs)
 	{
-		// The lobby: a card (City<id>/Content) for each table of the config data, its trophy the city's; the quick start's heads.
+		// The lobby: a card (City<id>/Content) for each table of the config data, its trophy the city's.
 		Transform lobby = prefabs.Find("MainPanel");
 		foreach (BattleValueConfig table in RuntimeGameConfigs.instance.battleValue.configs)
 			lobby.FindChild("Center-Battle/CityScrollView/Grid/City" + table.id + "/Content").gameObject.AddComponent<BattleEntrance>().trophyType =
 				(TrophyType)Enum.Parse(typeof(TrophyType), table.name, true);
-		lobby.FindChild("QuickStart").gameObject.AddComponent<QuickStart>().headIcons = Resources.Load<SpriteCollection>("SpriteCollections/headIcons");
 		// The HUD: the table's touch target, the menu and its chat window (phrase and emotion lists), the players' emotions,
 		// the six pocket buttons and the spin control's collider, where the UI camera's ray through the pointer lands.
 		Transform hud = prefabs.Find("PvPPanel");
@@ -175,7 +251,6 @@ static class UnityPlayer
 		PvpChat chat = Obj("ChatWindow", hud, true, "PvpChat").GetComponent<PvpChat>();
 		Obj("Items", chat.sentencePage.transform, true, "ChildNumberArrangement");
 		Obj("Items", chat.expressionPage.transform, true, "ChildNumberArrangement");
-		chat.expressionItemPrefab.AddComponent<IngameExpressionItem>().emotionSprites = Resources.Load<SpriteCollection>("SpriteCollections/emotionSprites");
 		PvpMenuPanel menu = Obj("Menu", hud, true, "PvpMenuPanel").GetComponent<PvpMenuPanel>();
 		UnityEngine.Object.Destroy(menu.chatWindow.gameObject);
 		menu.chatWindow = chat;
@@ -185,7 +260,6 @@ static class UnityPlayer
 		foreach (string player in new[] { "Player1", "Player2" })
 		{
 			PlayerInfo info = hud.FindChild("Top/" + player).gameObject.AddComponent<PlayerInfo>();
-			info.emotionPrefabs = Resources.Load<PrefabCollection>("PrefabCollections/emotionPrefabs");
 			info.sentence.transform.SetParent(Obj("Bubble", info.transform, true).transform, false);
 		}
 		Transform holes = hud.FindChild("AssignHole");
