@@ -185,10 +185,9 @@ namespace UnityEngine.Purchasing
             }
             product.transactionID = Guid.NewGuid().ToString("N");
             product.receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
-            if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Pending)
-            {
-                pending.Add(product.definition.id);
-            }
+            // The game answers Pending: the purchase waits for ConfirmPendingPurchase.
+            listener.ProcessPurchase(new PurchaseEventArgs(product));
+            pending.Add(product.definition.id);
         }
 
         public void ConfirmPendingPurchase(Product product)

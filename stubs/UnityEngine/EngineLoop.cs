@@ -335,7 +335,6 @@ namespace UnityEngine
 			return all.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : defaultValue;
 		}
 
-
 		public static string GetString(string key, string defaultValue)
 		{
 			JsonElement e;
