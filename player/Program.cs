@@ -211,6 +211,9 @@ static class UnityPlayer
 		// Ranking: its rows, the weekly prize window (closed until a prize is due) and the prize list.
 		RankingPanel rank = prefabs.Find("RankPanel").GetComponent<RankingPanel>();
 		list(rank.scroller, rank.rowPrefab);
+		// Ranks 1-3 show an image.
+		foreach (LeaderboardRow row in new[] { rank.rowPrefab, rank.upperSelfRow, rank.lowerSelfRow })
+			row.highRankSprites = blanks(3);
 		rank.bonusWndGO.AddComponent<RankPrizePanel>().moneySprites = blanks(2);
 		rank.bonusWndGO.SetActive(false);
 		rank.rankPage.rankPrizeItemPrefab.rankSprites = blanks(3);
@@ -218,6 +221,17 @@ static class UnityPlayer
 		// The prize rows are placed as copied, so their prefab is kept with the prefabs.
 		rank.rankPage.rankPrizeItemPrefab.transform.SetParent(prefabs, false);
 		EngineLoop.MarkPlaceholder(rank.rankPage.rankPrizeItemPrefab.gameObject);
+		// The advert shows the one page of its type.
+		AdvertisePanel advert = prefabs.Find("AdvertisingPanel").GetComponent<AdvertisePanel>();
+		foreach (GameObject page in new[] { advert.faceBookPage, advert.firstChargePage, advert.chipDiscountPage, advert.goldDiscountPage })
+			page.SetActive(false);
+		// A gift window's selector shows the list and select-all with friends to choose, else the no-friend tip.
+		FriendPanel friends = prefabs.Find("FriendsListPanel").GetComponent<FriendPanel>();
+		foreach (FriendSelector selector in new[] { friends.sendGiftWindow.selector, friends.claimGiftWindow.selector })
+		{
+			selector.activeObjects = new[] { selector.selectorItemRoot.gameObject, selector.selectAll.gameObject };
+			selector.inactiveObjects = new[] { selector.noFriendTip.gameObject };
+		}
 		// Language: one option a language.
 		foreach (GameLanguage language in Enum.GetValues(typeof(GameLanguage)))
 			Obj(language.ToString(), prefabs.Find("LanguagePanel"), false, "LanguageOption").GetComponent<LanguageOption>().language = language;
@@ -244,6 +258,14 @@ static class UnityPlayer
 		foreach (BattleValueConfig table in RuntimeGameConfigs.instance.battleValue.configs)
 			lobby.FindChild("Center-Battle/CityScrollView/Grid/City" + table.id + "/Content").gameObject.AddComponent<BattleEntrance>().trophyType =
 				(TrophyType)Enum.Parse(typeof(TrophyType), table.name, true);
+		// The city cards and the tournament start hidden; the lobby's Animator shows them on its Battle and Tournament bools.
+		foreach (string part in new[] { "Battle", "Tournament" })
+		{
+			lobby.FindChild("Center-" + part).gameObject.SetActive(false);
+			lobby.GetComponent<Animator>().AddActiveCurve(part, "Center-" + part);
+		}
+		// The friend news dot starts off (a Facebook player's lobby polls it).
+		lobby.FindChild("Strake-Down/Buttom_Friend/Image_Point").gameObject.SetActive(false);
 		// The HUD: the table's touch target, the menu and its chat window (phrase and emotion lists), the players' emotions,
 		// the six pocket buttons and the spin control's collider, where the UI camera's ray through the pointer lands.
 		Transform hud = prefabs.Find("PvPPanel");
@@ -289,6 +311,7 @@ static class UnityPlayer
 				case "screen": Screen(); break;
 				case "click":
 					Selectable s = Components<Selectable>(w[1]).First();
+					if (!s.interactable) throw new InvalidOperationException("not interactable");
 					if (s is Toggle t) t.isOn = !t.isOn; else ((Button)s).onClick.Invoke();
 					break;
 				case "call":

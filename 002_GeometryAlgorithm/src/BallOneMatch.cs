@@ -830,7 +830,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			addExp = calculateExp(isWin, expAddDic);
 			addExp = (int)((1f + 0.01f * (float)cupAddExp) * (float)addExp);
 			FrontEndUserData.exp = oldExp + addExp;
-			int newLevel = RuntimeGameConfigs.instance.levelExp.GetLevelByExp(FrontEndUserData.exp + addExp);
+			int newLevel = RuntimeGameConfigs.instance.levelExp.GetLevelByExp(FrontEndUserData.exp);
 			if (oldLevel != newLevel)
 			{
 				NotifyPopper.Levelup(oldLevel, newLevel);

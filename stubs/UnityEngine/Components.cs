@@ -1,14 +1,25 @@
-// Stand-in for Unity's components that only keep their state (Animator, AudioSource, AudioListener, CanvasGroup,
-// Renderer, SpriteRenderer), immediate-mode GUI, the device calls (AndroidJavaObject/Class, answered by the Android
-// plugin's stand-in, and Handheld), and the attributes and enums the game names.
+// Stand-in for Unity's components that only keep their state (Animator, which plays only its clips' active curves,
+// AudioSource, AudioListener, CanvasGroup, Renderer, SpriteRenderer), immediate-mode GUI, the device calls
+// (AndroidJavaObject/Class, answered by the Android plugin's stand-in, and Handheld), and the attributes and enums the
+// game names.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
+		// The active curves of the controller's clips: a bool parameter set shows the object at its path (below the
+		// Animator's), cleared hides it.
+		[SerializeField] List<string> m_ActiveCurves = new List<string>();
+		public void AddActiveCurve(string parameter, string path) { m_ActiveCurves.Add(parameter + "/" + path); }
 		public void SetTrigger(string name) { }
-		public void SetBool(string name, bool value) { }
+		public void SetBool(string name, bool value)
+		{
+			foreach (string curve in m_ActiveCurves)
+				if (curve.StartsWith(name + "/"))
+					transform.Find(curve.Substring(name.Length + 1)).gameObject.SetActive(value);
+		}
 		public void Play(string stateName) { }
 		public void CrossFade(string stateName, float transitionDuration) { }
 		public void Rebind() { }

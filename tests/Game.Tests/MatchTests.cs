@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using PVPSdk;
 using PVPSdk.PVP;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // A match on the table as FightMgr starts it: real physics, the referee's judgement and
@@ -167,6 +169,66 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 			SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent -= hitEnd;
 		}
 		Assert.NotEqual(BallOneHit.ResultType.Foul, robotShot.resultType);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void AMatchsExpCountsOnceTowardsTheLevelAndItsGold()
+	{
+		server.LogInGuest();
+		match.SetAIMatch();
+		SingleClass<AiMgr>.GetInstance().CreateAi();
+		// The second table: a loss on the beginners' one offers the encouragement first.
+		BattleValueConfig table = RuntimeGameConfigs.instance.battleValue.configs[1];
+		SingleClass<FightMgr>.GetInstance().BeginFight(table, false, true);
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
+
+		// One base exp short of the level's end: the lost match's exp reaches 99, still level 1, and no gold is paid.
+		FrontEndUserData.exp = 99 - table.baseExp;
+		int gold = GameCurrency.GetInstance().gold;
+		setUpPot(1);
+		shoot(40f, balls[1].transform.position);
+		setUpPot(8);
+		shoot(40f, balls[8].transform.position);
+		Assert.True(EngineLoop.RunUntil(() => FrontEndUserData.exp == 99, 30f));
+		Assert.Equal(1, FrontEndUserData.level);
+		Assert.Equal(gold, GameCurrency.GetInstance().gold);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	// The lobby as the start's prefab holds it: the city cards hidden until the Animator's Battle bool shows them, so
+	// an unlocked trophy's card counts down once the panel is registered.
+	[Fact]
+	public void TheLobbysCityCardsWakeOnTheBattleButtonAfterThePanelIsRegistered()
+	{
+		server.LogInGuest();
+		Transform lobby = ((GameObject)UIPrefabReference.instance.GetPrefab("MainPanel")).transform;
+		// Each card draws its prize with blank digit sprites.
+		GameObject digit = new GameObject("Digit");
+		digit.AddComponent<Image>();
+		digit.AddComponent<SpriteChanger>().sprites = Enumerable.Range(0, 10).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+		foreach (BattleValueConfig table in RuntimeGameConfigs.instance.battleValue.configs)
+		{
+			BattleEntrance card = lobby.FindChild("Center-Battle/CityScrollView/Grid/City" + table.id + "/Content").gameObject.AddComponent<BattleEntrance>();
+			card.trophyType = (TrophyType)Enum.Parse(typeof(TrophyType), table.name, true);
+			UnityEngine.Object.Destroy(card.prize.numberPrefab);
+			card.prize.numberPrefab = digit;
+		}
+		lobby.FindChild("Center-Battle").gameObject.SetActive(false);
+		lobby.GetComponent<Animator>().AddActiveCurve("Battle", "Center-Battle");
+		new GameObject("SDKIntergration").AddComponent<SDKIntergration>();
+		FrontEndUserData.guide = true;
+		FrontEndUserData.trophyManager.unlock(TrophyType.LONDON, false);
+		EngineLoop.Frame();
+
+		MainPanel panel = (MainPanel)SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.MainPanel);
+		EngineLoop.Frame();
+		GameObject cards = panel.panel.FindChild("Center-Battle").gameObject;
+		Assert.False(cards.activeSelf);
+		panel.ClickBattleBtn();
+		Assert.True(cards.activeSelf);
+		Text left = cards.GetComponentsInChildren<BattleEntrance>(false).Single(c => c.trophyType == TrophyType.LONDON).trophyLeftTimeText;
+		Assert.True(EngineLoop.RunUntil(() => left.text.StartsWith("2d 23h"), 5f), left.text);
 		Assert.Empty(EngineLoop.exceptions);
 	}
 

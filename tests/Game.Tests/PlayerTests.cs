@@ -117,6 +117,10 @@ public class PlayerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(Shows("MainPanel"), Output());
 		Assert.Contains("ChipSlot/Text_ChipNumber \"500\"", Output());
 
+		// The lobby's Battle button shows the city cards.
+		Assert.DoesNotContain("MainPanel(Clone)/Center-Battle", Output());
+		player.StandardInput.WriteLine("click Canvas/FunctionPanel/MainPanel(Clone)/Center-Main/Battle");
+		Assert.True(Shows("MainPanel"), Output());
 		string grid = "Canvas/FunctionPanel/MainPanel(Clone)/Center-Battle/CityScrollView/Grid/";
 		Assert.Contains(grid + "City3/Content/fee \"2,000\"", Output());
 		player.StandardInput.WriteLine("call " + grid + "City3/Content BattleEntrance ClickEntrance 10");
