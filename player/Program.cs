@@ -184,6 +184,10 @@ static class UnityPlayer
 			page.itemPrefab.AddComponent<ShopCurrencyItem>();
 			page.itemPrefab.SetActive(false);
 		}
+		// Its tabs, the chip page first.
+		Tabs(shop, new[] { shop.chipToggle, shop.goldToggle, shop.cueToggle, shop.goldCueToggle, Tab("portraitToggle", shop), Tab("chatToggle", shop) },
+			"ChipPageToggle", "GoldPageToggle", "CuePageToggle", "GoldCuePageToggle", "PortraitPageToggle", "ChatPageToggle");
+		shop.ChipPageToggle(true);
 		ShopChatPage chat = shop.chatPage.AddComponent<ShopChatPage>();
 		ShopEmotionItem emotion = chat.emotionModel.AddComponent<ShopEmotionItem>();
 		emotion.emotions = Enumerable.Range(0, 4).Select(i => Obj("Emotion" + i, emotion.transform, false, "Image").GetComponent<Image>()).ToArray();
@@ -206,11 +210,16 @@ static class UnityPlayer
 		HonorHallsPanel honor = prefabs.Find("HonorHallsPanel").GetComponent<HonorHallsPanel>();
 		AchievementPage achievements = honor.achievementPage.AddComponent<AchievementPage>();
 		list(achievements.scroller, achievements.itemPrefab);
+		Tabs(honor, new[] { Tab("achievementToggle", honor), honor.trophyToggle }, "AchievementToggle", "TrophyToggle");
+		honor.AchievementToggle(true);
 		honor.trophyPage.AddComponent<TrophyPage>().items = Enum.GetValues(typeof(TrophyType)).Cast<TrophyType>().Where(t => t != TrophyType.INVALID)
 			.Select(t => { TrophyPageItem item = Obj(t.ToString(), honor.trophyPage.transform, false, "TrophyPageItem").GetComponent<TrophyPageItem>(); item.trophyType = t; return item; }).ToArray();
 		// Ranking: its rows, the weekly prize window (closed until a prize is due) and the prize list.
 		RankingPanel rank = prefabs.Find("RankPanel").GetComponent<RankingPanel>();
 		list(rank.scroller, rank.rowPrefab);
+		// The World and Friends tabs; the Wins and Chips tabs, Wins first as the panel opens on the wins list.
+		Tabs(rank, new[] { rank.worldToggle, Tab("friendToggle", rank) }, "WorldToggleChanged", "FriendToggleChanged");
+		Tabs(rank, new[] { Tab("toggleWins", rank), rank.toggleChips }, "WonToggleChanged", "ChipToggleChanged");
 		// Ranks 1-3 show an image.
 		foreach (LeaderboardRow row in new[] { rank.rowPrefab, rank.upperSelfRow, rank.lowerSelfRow })
 			row.highRankSprites = blanks(3);
@@ -241,6 +250,23 @@ static class UnityPlayer
 		// Share buttons show the share reward.
 		foreach (Transform share in new[] { prefabs.Find("SettlementPanel").FindChild("BattleSettlement/Buttom/Buttom_Share"), prefabs.Find("GetAchievementPanel").GetComponent<GetAchievementPanel>().shareButton.transform, prefabs.Find("CelebratePanel").GetComponent<CelebratePanel>().sharePrefab.transform })
 			share.gameObject.AddComponent<ShareButtonDisplay>();
+	}
+
+	// A panel's tabs as its prefab wires them: one toggle group, each tab calling the panel's handler; the first tab is on.
+	static void Tabs(MonoBehaviour panel, Toggle[] tabs, params string[] handlers)
+	{
+		ToggleGroup group = panel.gameObject.AddComponent<ToggleGroup>();
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			tabs[i].group = group;
+			tabs[i].isOn = i == 0;
+			tabs[i].onValueChanged.AddPersistentListener(panel, handlers[i]);
+		}
+	}
+
+	static Toggle Tab(string name, MonoBehaviour panel)
+	{
+		return Obj(name, panel.transform, false, "Toggle").GetComponent<Toggle>();
 	}
 
 	static Sprite Blank(string name)

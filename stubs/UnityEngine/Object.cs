@@ -749,6 +749,8 @@ namespace UnityEngine
 				{
 					object v = f.GetValue(c);
 					if (v is Object ov ? ov.m_Destroyed == false : v != null) continue;
+					// The stand-in's own references to other components (a Toggle's group) start empty, as in Unity.
+					if (c.GetType().Assembly == typeof(Object).Assembly && typeof(Component).IsAssignableFrom(f.FieldType)) continue;
 					object p = Placeholder(f.FieldType, f.Name, c.m_GameObject);
 					if (p != null) f.SetValue(c, p);
 				}

@@ -1,6 +1,8 @@
 // Stand-in for Unity's UI (UnityEngine.UI), UnityEngine.Events and UnityEngine.EventSystems: the components keep their
-// values, and Button, Toggle and Slider fire their events as in Unity (Toggle.isOn and Slider.value only on a change).
-// There is no rendering or input routing: the start and the tests call onClick.Invoke() for a press.
+// values, and Button, Toggle and Slider fire their events as in Unity (Toggle.isOn and Slider.value only on a change;
+// a Toggle turned on turns the others of its ToggleGroup off). There is no rendering or input routing: the start and
+// the tests call onClick.Invoke() for a press.
+using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -10,20 +12,39 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
-	public abstract class UnityEventBase { }
+	// A listener set on a prefab (Unity's persistent call): its target's method by name, which a copy of the prefab points
+	// at the copy's target. Listeners added by code are not copied.
+	[Serializable]
+	internal class PersistentCall
+	{
+		public Object target;
+		public string methodName;
+	}
+
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+		public void AddPersistentListener(Object target, string methodName) { m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName }); }
+		protected void InvokePersistent(params object[] args)
+		{
+			foreach (PersistentCall call in m_PersistentCalls)
+				call.target.GetType().GetMethod(call.methodName, Array.ConvertAll(args, a => a.GetType())).Invoke(call.target, args);
+		}
+	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
+		public void Invoke() { InvokePersistent(); foreach (UnityAction a in calls.ToArray()) a(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
+		public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
 	}
 }
 
@@ -83,10 +104,13 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
+		[Serializable]
 		public class ToggleEvent : UnityEvent<bool> { }
 
 		[SerializeField] bool m_IsOn;
+		[SerializeField] ToggleGroup m_Group;
 		public ToggleEvent onValueChanged = new ToggleEvent();
+		public ToggleGroup group { get { return m_Group; } set { m_Group = value; value.RegisterToggle(this); } }
 
 		public bool isOn
 		{
@@ -95,8 +119,20 @@ namespace UnityEngine.UI
 			{
 				if (m_IsOn == value) return;
 				m_IsOn = value;
+				if (value && m_Group != null) m_Group.NotifyToggleOn(this);
 				onValueChanged.Invoke(value);
 			}
+		}
+	}
+
+	public class ToggleGroup : UIBehaviour
+	{
+		[SerializeField] List<Toggle> m_Toggles = new List<Toggle>();
+		public void RegisterToggle(Toggle toggle) { m_Toggles.Add(toggle); }
+		public void NotifyToggleOn(Toggle toggle)
+		{
+			foreach (Toggle t in m_Toggles)
+				if (t != toggle) t.isOn = false;
 		}
 	}
 
