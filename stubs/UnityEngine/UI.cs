@@ -21,30 +21,27 @@ namespace UnityEngine.Events
 		public string methodName;
 	}
 
-	[Serializable]
-	public abstract class UnityEventBase
-	{
-		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-		public void AddPersistentListener(Object target, string methodName) { m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName }); }
-		protected void InvokePersistent(params object[] args)
-		{
-			foreach (PersistentCall call in m_PersistentCalls)
-				call.target.GetType().GetMethod(call.methodName, Array.ConvertAll(args, a => a.GetType())).Invoke(call.target, args);
-		}
-	}
+	public abstract class UnityEventBase { }
 
 	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void Invoke() { InvokePersistent(); foreach (UnityAction a in calls.ToArray()) a(); }
+		public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		[SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (UnityAction<T0> a in calls.ToArray()) a(arg0); }
+		public void AddPersistentListener(Object target, string methodName) { m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName }); }
+		public void Invoke(T0 arg0)
+		{
+			foreach (PersistentCall p in m_PersistentCalls)
+				p.target.GetType().GetMethod(p.methodName, new[] { typeof(T0) }).Invoke(p.target, new object[] { arg0 });
+			foreach (UnityAction<T0> a in calls.ToArray()) a(arg0);
+		}
 	}
 }
 
