@@ -131,7 +131,7 @@ static class UnityPlayer
 		challenge.challengerName.transform.SetParent(challenge.window.transform, false);
 		// The matching panel slides through four head pictures by index.
 		prefabs.Find("BattleMatchingPanel").gameObject.AddComponent<BattleMatchingResource>().headSprites =
-			Enumerable.Range(0, 4).Select(i => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero)).ToArray();
+			Enumerable.Range(0, 4).Select(i => Blank("")).ToArray();
 		OtherPanels(prefabs);
 		MainPrefabs(prefabs);
 		// The table and balls are assets (Resources/Match); the main camera looks down on the table.
