@@ -220,6 +220,15 @@ static class UnityPlayer
 		// The World and Friends tabs; the Wins and Chips tabs, Wins first as the panel opens on the wins list.
 		Tabs(rank, new[] { rank.worldToggle, Tab("friendToggle", rank) }, "WorldToggleChanged", "FriendToggleChanged");
 		Tabs(rank, new[] { Tab("toggleWins", rank), rank.toggleChips }, "WonToggleChanged", "ChipToggleChanged");
+		// The Chips tab also picks the rule text, the prize toggle the prize list; the rule and the prize list sit in their
+		// windows, closed until opened.
+		rank.toggleChips.onValueChanged.AddPersistentListener(rank, "OnSwitchInfoToggle");
+		rank.togglePrizeInfo.onValueChanged.AddPersistentListener(rank, "OnSwitchPrizeInfoToggle");
+		rank.txtRuleContent.transform.SetParent(rank.infoWndGO.transform, false);
+		rank.rankPage.transform.SetParent(rank.prizeInfoWnd.transform, false);
+		rank.togglePrizeInfo.transform.SetParent(rank.prizeInfoWnd.transform, false);
+		rank.infoWndGO.SetActive(false);
+		rank.prizeInfoWnd.SetActive(false);
 		// Ranks 1-3 show an image.
 		foreach (LeaderboardRow row in new[] { rank.rowPrefab, rank.upperSelfRow, rank.lowerSelfRow })
 			row.highRankSprites = blanks(3);
@@ -234,12 +243,42 @@ static class UnityPlayer
 		AdvertisePanel advert = prefabs.Find("AdvertisingPanel").GetComponent<AdvertisePanel>();
 		foreach (GameObject page in new[] { advert.faceBookPage, advert.firstChargePage, advert.chipDiscountPage, advert.goldDiscountPage })
 			page.SetActive(false);
-		// A gift window's selector shows the list and select-all with friends to choose, else the no-friend tip.
+		// Friends: the list and news pages hold their rows and tips, the list's tab first; row templates are not shown.
 		FriendPanel friends = prefabs.Find("FriendsListPanel").GetComponent<FriendPanel>();
-		foreach (FriendSelector selector in new[] { friends.sendGiftWindow.selector, friends.claimGiftWindow.selector })
+		friends.friendListNode.SetParent(friends.listPage.transform, false);
+		friends.noFriendTip.transform.SetParent(friends.listPage.transform, false);
+		friends.newFriendRequestNode.SetParent(friends.newsPage.transform, false);
+		friends.noNewsTip.transform.SetParent(friends.newsPage.transform, false);
+		Tabs(friends, new[] { Tab("listToggle", friends), Tab("newsToggle", friends) }, "ListToggled", "NewsToggled");
+		friends.ListToggled(true);
+		// Both gift windows open one selector and one notice, as these outlast the window. The selector shows the list and
+		// select-all with friends to choose, else the no-friend tip.
+		FriendSelector selector = friends.sendGiftWindow.selector;
+		FriendNotice notice = friends.sendGiftWindow.notice;
+		selector.transform.SetParent(friends.transform, false);
+		notice.transform.SetParent(friends.transform, false);
+		UnityEngine.Object.Destroy(friends.claimGiftWindow.selector.gameObject);
+		UnityEngine.Object.Destroy(friends.claimGiftWindow.notice.gameObject);
+		friends.claimGiftWindow.selector = selector;
+		friends.claimGiftWindow.notice = notice;
+		// The list page's gift window is the send-gift window.
+		UnityEngine.Object.Destroy(friends.giftWindowForList);
+		friends.giftWindowForList = friends.sendGiftWindow.gameObject;
+		selector.activeObjects = new[] { selector.selectorItemRoot.gameObject, selector.selectAll.gameObject };
+		selector.inactiveObjects = new[] { selector.noFriendTip.gameObject };
+		foreach (GameObject template in new[] { friends.friendListRowPrefab, friends.newFriendRequestRowPrefab, friends.inviteRewardWindow.inviteRewardItemPrefab })
+			template.SetActive(false);
+		// The selector's items read their toggle once awake, so their prefab is kept with the prefabs and a copy wakes as made.
+		selector.selectorItemPrefab.transform.SetParent(prefabs, false);
+		EngineLoop.MarkPlaceholder(selector.selectorItemPrefab);
+		selector.selectorItemPrefab.AddComponent<FriendSelectorItem>();
+		// The windows show on their Animator's FadeIn and hide on FadeOut, closed once awake (the selector's Awake readies its list).
+		foreach (Component window in new Component[] { friends.sendGiftWindow, friends.claimGiftWindow, friends.inviteRewardWindow, selector, notice })
 		{
-			selector.activeObjects = new[] { selector.selectorItemRoot.gameObject, selector.selectAll.gameObject };
-			selector.inactiveObjects = new[] { selector.noFriendTip.gameObject };
+			Animator animator = window.GetComponent<Animator>();
+			animator.AddActiveCurve("FadeIn", "");
+			animator.AddActiveCurve("FadeOut", "", false);
+			animator.entryState = "FadeOut";
 		}
 		// Language: one option a language.
 		foreach (GameLanguage language in Enum.GetValues(typeof(GameLanguage)))
@@ -264,9 +303,9 @@ static class UnityPlayer
 		}
 	}
 
-	static Toggle Tab(string name, MonoBehaviour panel)
+	static Toggle Tab(string name, Component parent)
 	{
-		return Obj(name, panel.transform, false, "Toggle").GetComponent<Toggle>();
+		return Obj(name, parent.transform, false, "Toggle").GetComponent<Toggle>();
 	}
 
 	static Sprite Blank(string name)
@@ -299,6 +338,14 @@ static class UnityPlayer
 		PvpChat chat = Obj("ChatWindow", hud, true, "PvpChat").GetComponent<PvpChat>();
 		Obj("Items", chat.sentencePage.transform, true, "ChildNumberArrangement");
 		Obj("Items", chat.expressionPage.transform, true, "ChildNumberArrangement");
+		// Its pages and their tabs, the phrases' first, sit in the input window; the dim background starts closed and
+		// the item templates are not shown.
+		chat.sentencePage.transform.SetParent(chat.chatInputWindow.transform, false);
+		chat.expressionPage.transform.SetParent(chat.chatInputWindow.transform, false);
+		Tabs(chat, new[] { Tab("sentenceToggle", chat.chatInputWindow.transform), Tab("expressionToggle", chat.chatInputWindow.transform) }, "SentenceSubPage", "ExpressionSubPage");
+		chat.SentenceSubPage(true);
+		foreach (GameObject hidden in new[] { chat.closeBg, chat.sentenceItemPrefab, chat.expressionItemPrefab })
+			hidden.SetActive(false);
 		PvpMenuPanel menu = Obj("Menu", hud, true, "PvpMenuPanel").GetComponent<PvpMenuPanel>();
 		UnityEngine.Object.Destroy(menu.chatWindow.gameObject);
 		menu.chatWindow = chat;

@@ -10,15 +10,27 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		// The active curves of the controller's clips: a bool parameter set shows the object at its path (below the
-		// Animator's), cleared hides it.
+		// Animator's, "" its own), cleared hides it; a trigger's clip shows it or, for a hiding curve, hides it.
 		[SerializeField] List<string> m_ActiveCurves = new List<string>();
-		public void AddActiveCurve(string parameter, string path) { m_ActiveCurves.Add(parameter + "/" + path); }
-		public void SetTrigger(string name) { }
+		// The entry state's trigger, whose clip plays once the Animator's object and its children first wake.
+		[SerializeField] string m_EntryState;
+		public string entryState { set { m_EntryState = value; } }
+		public void AddActiveCurve(string parameter, string path, bool shows = true) { m_ActiveCurves.Add((shows ? "+" : "-") + parameter + "/" + path); }
+		public void SetTrigger(string name) { SetBool(name, true); }
 		public void SetBool(string name, bool value)
 		{
-			foreach (string curve in m_ActiveCurves)
-				if (curve.StartsWith(name + "/"))
-					transform.Find(curve.Substring(name.Length + 1)).gameObject.SetActive(value);
+			foreach (string curve in m_ActiveCurves.ToArray())
+				if (curve.Substring(1).StartsWith(name + "/"))
+				{
+					string path = curve.Substring(name.Length + 2);
+					(path == "" ? transform : transform.Find(path)).gameObject.SetActive(value == (curve[0] == '+'));
+				}
+		}
+		internal void Enter()
+		{
+			string state = m_EntryState;
+			m_EntryState = null;
+			if (state != null) SetTrigger(state);
 		}
 		public void Play(string stateName) { }
 		public void CrossFade(string stateName, float transitionDuration) { }

@@ -564,7 +564,8 @@ namespace UnityEngine
 				Send(mb, Msg.OnEnable);
 		}
 
-		// The GameObject became active or inactive in the hierarchy: its components and its active children follow.
+		// The GameObject became active or inactive in the hierarchy: its components and its active children follow; once
+		// they are awake, its Animators enter their entry state.
 		internal static void Propagate(GameObject go, bool active)
 		{
 			foreach (Component c in go.m_Components.ToArray())
@@ -580,6 +581,9 @@ namespace UnityEngine
 			foreach (Transform child in go.m_Transform.m_Children.ToArray())
 				if (child.m_GameObject.m_Active)
 					Propagate(child.m_GameObject, active);
+			if (active)
+				foreach (Component c in go.m_Components.ToArray())
+					if (c is Animator animator) animator.Enter();
 		}
 
 		internal static void ProcessDestroyQueue()

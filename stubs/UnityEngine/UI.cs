@@ -114,7 +114,8 @@ namespace UnityEngine.UI
 			get { return m_IsOn; }
 			set
 			{
-				if (m_IsOn == value) return;
+				// The group's only toggle on stays on (Unity's allowSwitchOff is off).
+				if (m_IsOn == value || !value && m_Group != null && !m_Group.AnyOtherOn(this)) return;
 				m_IsOn = value;
 				if (value && m_Group != null) m_Group.NotifyToggleOn(this);
 				onValueChanged.Invoke(value);
@@ -126,6 +127,7 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] List<Toggle> m_Toggles = new List<Toggle>();
 		public void RegisterToggle(Toggle toggle) { m_Toggles.Add(toggle); }
+		public bool AnyOtherOn(Toggle toggle) { return m_Toggles.Exists(t => t != toggle && t.isOn); }
 		public void NotifyToggleOn(Toggle toggle)
 		{
 			foreach (Toggle t in m_Toggles)
