@@ -19,7 +19,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { SetBool(name, true); }
 		public void SetBool(string name, bool value)
 		{
-			foreach (string curve in m_ActiveCurves.ToArray())
+			foreach (string curve in m_ActiveCurves)
 				if (curve.Substring(1).StartsWith(name + "/"))
 				{
 					string path = curve.Substring(name.Length + 2);

@@ -127,7 +127,7 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] List<Toggle> m_Toggles = new List<Toggle>();
 		public void RegisterToggle(Toggle toggle) { m_Toggles.Add(toggle); }
-		public bool AnyOtherOn(Toggle toggle) { return m_Toggles.Exists(t => t != toggle && t.isOn); }
+		internal bool AnyOtherOn(Toggle toggle) { return m_Toggles.Exists(t => t != toggle && t.isOn); }
 		public void NotifyToggleOn(Toggle toggle)
 		{
 			foreach (Toggle t in m_Toggles)
