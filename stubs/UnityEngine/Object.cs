@@ -427,11 +427,11 @@ namespace UnityEngine
 
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-		// A child by name or by '/' path of names.
+		// A child by name or by '/' path of names; a trailing '/' names the same child.
 		public Transform Find(string name)
 		{
 			Transform t = this;
-			foreach (string part in name.Split('/'))
+			foreach (string part in name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				Transform next = null;
 				foreach (Transform c in t.m_Children)
