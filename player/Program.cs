@@ -351,11 +351,13 @@ static class UnityPlayer
 		menu.chatWindow = chat;
 		UnityEngine.Object.Destroy(chat.pvpMenuPanel);
 		chat.pvpMenuPanel = menu.menuPanel;
-		// A player's line shows in a bubble (the parent of its text), which its card hides again.
+		// A player's line shows in a bubble (the parent of its text), closed until then, which its card hides again.
 		foreach (string player in new[] { "Player1", "Player2" })
 		{
 			PlayerInfo info = hud.FindChild("Top/" + player).gameObject.AddComponent<PlayerInfo>();
-			info.sentence.transform.SetParent(Obj("Bubble", info.transform, true).transform, false);
+			GameObject bubble = Obj("Bubble", info.transform, true);
+			info.sentence.transform.SetParent(bubble.transform, false);
+			bubble.SetActive(false);
 		}
 		Transform holes = hud.FindChild("AssignHole");
 		holes.gameObject.AddComponent<PvPPanelAssignHole>().holeBtns = Enumerable.Range(0, 6).Select(i => Obj("Hole_" + i, holes, true, "Button").GetComponent<Button>()).ToArray();
