@@ -23,7 +23,7 @@ namespace UnityEngine
 				if (curve.Substring(1).StartsWith(name + "/"))
 				{
 					string path = curve.Substring(name.Length + 2);
-					(path == "" ? transform : transform.Find(path)).gameObject.SetActive(value == (curve[0] == '+'));
+					transform.Find(path).gameObject.SetActive(value == (curve[0] == '+'));
 				}
 		}
 		internal void Enter()
