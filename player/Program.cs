@@ -11,7 +11,7 @@
 //     ANDROID_INAPP_OPTIONS   the Android plugin stand-in's option string (umeng.GetInAppOptions), e.g. {app_version=1.2}
 //   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | mouse X Y | key escape (KeyCode) | focus on|off | wait SECONDS | quit
 //   A PATH names active objects from one found by name (NAME#N: the N-th active child of that name); a BaseEventData
-//   parameter gets a new event data, a UnityEngine.Object parameter takes a PATH.
+//   parameter gets a new event data, a UnityEngine.Object parameter takes a PATH, whose last object may be closed.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -188,6 +188,10 @@ static class UnityPlayer
 		Tabs(shop, new[] { shop.chipToggle, shop.goldToggle, shop.cueToggle, shop.goldCueToggle, Tab("portraitToggle", shop), Tab("chatToggle", shop) },
 			"ChipPageToggle", "GoldPageToggle", "CuePageToggle", "GoldCuePageToggle", "PortraitPageToggle", "ChatPageToggle");
 		shop.ChipPageToggle(true);
+		// The cue info window, which both cue pages hand in: a label for each cue property.
+		CueInfo cueInfo = shop.transform.FindChild("CueInfo").GetComponent<CueInfo>();
+		cueInfo.infoArr = Enum.GetNames(typeof(CueInfo.CueProperty)).Select(name => Obj(name, cueInfo.transform, false, "Text").GetComponent<Text>()).ToArray();
+		Window(cueInfo, "Anim_Window-In", "Anim_Window-Out");
 		ShopChatPage chat = shop.chatPage.AddComponent<ShopChatPage>();
 		ShopEmotionItem emotion = chat.emotionModel.AddComponent<ShopEmotionItem>();
 		emotion.emotions = Enumerable.Range(0, 4).Select(i => Obj("Emotion" + i, emotion.transform, false, "Image").GetComponent<Image>()).ToArray();
@@ -303,6 +307,15 @@ static class UnityPlayer
 		}
 	}
 
+	// A window that its Animator shows on one state or bool and hides on another, closed until then.
+	static void Window(Component window, string shows, string hides)
+	{
+		Animator animator = window.GetComponent<Animator>();
+		animator.AddActiveCurve(shows, "");
+		animator.AddActiveCurve(hides, "", false);
+		window.gameObject.SetActive(false);
+	}
+
 	static Toggle Tab(string name, Component parent)
 	{
 		return Obj(name, parent.transform, false, "Toggle").GetComponent<Toggle>();
@@ -329,6 +342,9 @@ static class UnityPlayer
 			lobby.FindChild("Center-" + part).gameObject.SetActive(false);
 			lobby.GetComponent<Animator>().AddActiveCurve(part, "Center-" + part);
 		}
+		// The quick-start offer; the city rules window, which every card hands in.
+		Window(lobby.FindChild("QuickStart").GetComponent<QuickStart>(), "Anim_QuickStart-In", "Anim_QuickStart-Out");
+		Window(lobby.FindChild("Center-Battle/CityInfo").GetComponent<CityInfo>(), "Anim_Window-In", "Anim_Window-Out");
 		// The friend news dot starts off (a Facebook player's lobby polls it).
 		lobby.FindChild("Strake-Down/Buttom_Friend/Image_Point").gameObject.SetActive(false);
 		// The HUD: the table's touch target, the menu and its chat window (phrase and emotion lists), the players' emotions,
@@ -338,19 +354,26 @@ static class UnityPlayer
 		PvpChat chat = Obj("ChatWindow", hud, true, "PvpChat").GetComponent<PvpChat>();
 		Obj("Items", chat.sentencePage.transform, true, "ChildNumberArrangement");
 		Obj("Items", chat.expressionPage.transform, true, "ChildNumberArrangement");
-		// Its pages and their tabs, the phrases' first, sit in the input window; the dim background starts closed and
-		// the item templates are not shown.
+		// Its pages and their tabs, the phrases' first, sit in the input window; the item templates are not shown.
 		chat.sentencePage.transform.SetParent(chat.chatInputWindow.transform, false);
 		chat.expressionPage.transform.SetParent(chat.chatInputWindow.transform, false);
 		Tabs(chat, new[] { Tab("sentenceToggle", chat.chatInputWindow.transform), Tab("expressionToggle", chat.chatInputWindow.transform) }, "SentenceSubPage", "ExpressionSubPage");
 		chat.SentenceSubPage(true);
-		foreach (GameObject hidden in new[] { chat.closeBg, chat.sentenceItemPrefab, chat.expressionItemPrefab })
+		foreach (GameObject hidden in new[] { chat.sentenceItemPrefab, chat.expressionItemPrefab })
 			hidden.SetActive(false);
 		PvpMenuPanel menu = Obj("Menu", hud, true, "PvpMenuPanel").GetComponent<PvpMenuPanel>();
 		UnityEngine.Object.Destroy(menu.chatWindow.gameObject);
 		menu.chatWindow = chat;
 		UnityEngine.Object.Destroy(chat.pvpMenuPanel);
 		chat.pvpMenuPanel = menu.menuPanel;
+		// The menu and the chat share the HUD's one dim background, which the menu's OnEnable closes.
+		UnityEngine.Object.Destroy(menu.closeBg);
+		UnityEngine.Object.Destroy(chat.closeBg);
+		menu.closeBg = chat.closeBg = hud.FindChild("CloseBg").gameObject;
+		// The spin and chat guides.
+		PvPGuide guide = hud.FindChild("GuideChat").GetComponent<PvPGuide>();
+		Window(guide.englishAnim, "start", "end");
+		Window(guide.chatAnim, "start", "end");
 		// A player's line shows in a bubble (the parent of its text), closed until then, which its card hides again.
 		foreach (string player in new[] { "Player1", "Player2" })
 		{
@@ -418,32 +441,33 @@ static class UnityPlayer
 	static object Argument(Type type, string word)
 	{
 		if (type.IsEnum) return Enum.Parse(type, word);
-		if (type == typeof(GameObject) || type == typeof(UnityEngine.Object)) return Active(word);
-		if (typeof(Component).IsAssignableFrom(type)) return Components<Component>(word).First(type.IsInstanceOfType);
+		if (type == typeof(GameObject) || type == typeof(UnityEngine.Object)) return Active(word, true);
+		if (typeof(Component).IsAssignableFrom(type)) return Components<Component>(word, true).First(type.IsInstanceOfType);
 		return Convert.ChangeType(word, type);
 	}
 
-	// The active object at the path, looked up without creating it (as Find on a placeholder would).
-	static GameObject Active(string path)
+	// The active object at the path, looked up without creating it (as Find on a placeholder would); an argument's may be
+	// closed, as a prefab's wired listener holds a window while it is closed.
+	static GameObject Active(string path, bool closed = false)
 	{
 		string[] names = path.Split('/');
 		GameObject go = GameObject.Find(names[0]);
-		foreach (string name in names.Skip(1))
+		for (int i = 1; i < names.Length && go != null; i++)
 		{
-			if (go == null) break;
-			string[] pick = name.Split('#');
+			string[] pick = names[i].Split('#');
 			int n = pick.Length > 1 ? int.Parse(pick[1]) : 0;
 			Transform t = go.transform;
-			go = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == pick[0] && c.gameObject.activeSelf).Select(c => c.gameObject).Skip(n).FirstOrDefault();
+			bool last = i == names.Length - 1;
+			go = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.name == pick[0] && (c.gameObject.activeSelf || closed && last)).Select(c => c.gameObject).Skip(n).FirstOrDefault();
 		}
 		if (go == null) throw new ArgumentException("no active object " + path);
 		return go;
 	}
 
 	// The components of the active object at the path (without adding any, as GetComponent on a placeholder would).
-	static IEnumerable<T> Components<T>(string path)
+	static IEnumerable<T> Components<T>(string path, bool closed = false)
 	{
-		GameObject go = Active(path);
+		GameObject go = Active(path, closed);
 		return go.GetComponentsInChildren<T>(true).Where(c => (c as Component).gameObject == go);
 	}
 

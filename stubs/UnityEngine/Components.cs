@@ -10,7 +10,8 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		// The active curves of the controller's clips: a bool parameter set shows the object at its path (below the
-		// Animator's, "" its own), cleared hides it; a trigger's clip shows it or, for a hiding curve, hides it.
+		// Animator's, "" its own), cleared hides it; a trigger's clip or a state played shows it or, for a hiding curve,
+		// hides it.
 		[SerializeField] List<string> m_ActiveCurves = new List<string>();
 		// The entry state's trigger, whose clip plays once the Animator's object and its children first wake.
 		[SerializeField] string m_EntryState;
@@ -32,7 +33,7 @@ namespace UnityEngine
 			m_EntryState = null;
 			if (state != null) SetTrigger(state);
 		}
-		public void Play(string stateName) { }
+		public void Play(string stateName) { SetTrigger(stateName); }
 		public void CrossFade(string stateName, float transitionDuration) { }
 		public void Rebind() { }
 	}
