@@ -276,14 +276,9 @@ static class UnityPlayer
 		selector.selectorItemPrefab.transform.SetParent(prefabs, false);
 		EngineLoop.MarkPlaceholder(selector.selectorItemPrefab);
 		selector.selectorItemPrefab.AddComponent<FriendSelectorItem>();
-		// The windows show on their Animator's FadeIn and hide on FadeOut, closed once awake (the selector's Awake readies its list).
+		// The windows show on their Animator's FadeIn and hide on FadeOut.
 		foreach (Component window in new Component[] { friends.sendGiftWindow, friends.claimGiftWindow, friends.inviteRewardWindow, selector, notice })
-		{
-			Animator animator = window.GetComponent<Animator>();
-			animator.AddActiveCurve("FadeIn", "");
-			animator.AddActiveCurve("FadeOut", "", false);
-			animator.entryState = "FadeOut";
-		}
+			Window(window, "FadeIn", "FadeOut");
 		// Language: one option a language.
 		foreach (GameLanguage language in Enum.GetValues(typeof(GameLanguage)))
 			Obj(language.ToString(), prefabs.Find("LanguagePanel"), false, "LanguageOption").GetComponent<LanguageOption>().language = language;
@@ -307,13 +302,14 @@ static class UnityPlayer
 		}
 	}
 
-	// A window that its Animator shows on one state or bool and hides on another, closed until then.
+	// A window that its Animator shows on one state or bool and hides on another, closed once awake (a gift selector's
+	// Awake readies its list).
 	static void Window(Component window, string shows, string hides)
 	{
 		Animator animator = window.GetComponent<Animator>();
 		animator.AddActiveCurve(shows, "");
 		animator.AddActiveCurve(hides, "", false);
-		window.gameObject.SetActive(false);
+		animator.entryState = hides;
 	}
 
 	static Toggle Tab(string name, Component parent)
