@@ -164,11 +164,12 @@ public class FightMgr : SingleClass<FightMgr>
         SingleClass<UIMgr>.GetInstance().ClearPanels();
         ballLogic.matchResource.Clear();
         ballLogic.matchResource.InitFightRes(isTutorial ? TUTORIAL_BALL_NUMBER : BALL_NUMBER);
-        SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.PvPPanel);
+        // The breaker is decided before the panel shows, which announces the break to them.
         if (!isTutorial)
         {
             SingleClass<BallOneMatch>.GetInstance().Begin(battleConfig);
         }
+        SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.PvPPanel);
     }
 
     private IEnumerator waitForRoomThenFight(bool isRematch)

@@ -172,6 +172,20 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Empty(EngineLoop.exceptions);
 	}
 
+	// The first match after launch, no turn played yet: the breaker is known as the HUD shows, which announces the break to them.
+	[Fact]
+	public void TheBreakersHudAnnouncesTheBreak()
+	{
+		server.LogInGuest();
+		typeof(BallOneMatch).GetField("actingPlayer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(match, null);
+		match.SetAIMatch();
+		SingleClass<AiMgr>.GetInstance().CreateAi();
+		SingleClass<FightMgr>.GetInstance().BeginFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false, true);
+		Transform hud = SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel).panel;
+		Assert.Equal("Break!", hud.FindChild("Prompt-Middle(Clone)").GetComponent<PvpPanelMiddlePrompt>().promptText.text);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
 	[Fact]
 	public void AMatchsExpCountsOnceTowardsTheLevelAndItsGold()
 	{
