@@ -40,7 +40,7 @@ public class ActivityCommodityItem : MonoBehaviour {
     {
         GameAnalytics.instance.CustomEvent("ActivityClick", new Dictionary<string, object>
         {
-            {"Type", price }
+            {"Type", price.text }
         });
         // A tap does nothing unless the store is ready and the server clock is inside the
         // activity's time window.

@@ -18,6 +18,7 @@ public class ActivityPanel : MonoBehaviour {
     private ActivityModelConfig currActivity;
 
     private System.Action closeCallback;
+    private bool closing;
 
     void Awake()
     {
@@ -114,6 +115,9 @@ public class ActivityPanel : MonoBehaviour {
 
     public void ClickClose()
     {
+        // A second tap or back press during the fade would pop a second panel.
+        if (closing) return;
+        closing = true;
         this.gameObject.GetComponent<Animator>().SetTrigger("FadeOut");
         // The 0.5 second wait lets the fade finish before the panel is popped and the callback
         // runs.

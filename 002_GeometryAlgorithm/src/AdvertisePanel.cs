@@ -28,6 +28,7 @@ public class AdvertisePanel : MonoBehaviour {
     private Type type;
     private LoginService loginService;
     private bool isLoginPopup;
+    private bool closing;
 
 
     /// <summary>
@@ -96,6 +97,9 @@ public class AdvertisePanel : MonoBehaviour {
 
     // This function is binding to exit button.
     public void ClosePanel() {
+        // A second tap or back press during the fade would pop a second panel.
+        if (closing) return;
+        closing = true;
         StartCoroutine(closePanel());
     }
 

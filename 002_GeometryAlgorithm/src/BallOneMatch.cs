@@ -909,7 +909,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			Debug.Log($"Other member leave room broadcast called with errorCode {errorCode}");
 		}
-		else if (gameStart)
+		else if (gameStart && inMatch)
 		{
 			this.promptMessageService?.Invoke("Rival leave room", true);
 			GameSet(isWin: true);

@@ -30,6 +30,8 @@ public class BattleEntrance : MonoBehaviour
     private Action<int> enterCB;
     private TimeSpan trophyLeftTime;
     private DateTime updateTimeTag;
+    private MonoBehaviour countdownHost;
+    private System.Collections.IEnumerator countdown;
 
     public int needChip
     {
@@ -137,16 +139,21 @@ public class BattleEntrance : MonoBehaviour
         var mgr = FrontEndUserData.trophyManager;
         if (mgr.IsTrophyUnlocked(trophyType))
         {
-            // The countdown runs on the main panel's coroutine host, so StopAllCoroutines in
-            // OnDisable does not stop it.
+            // The countdown runs on the main panel's coroutine host, so OnDisable stops it there.
             trophyLeftTime = mgr.GetTrophyLeftTime(trophyType);
-            (SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.MainPanel) as MainPanel).GetUICoroutine().StartCoroutine(updateTrophyLeftTime());
+            countdownHost = (SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.MainPanel) as MainPanel).GetUICoroutine();
+            countdown = updateTrophyLeftTime();
+            countdownHost.StartCoroutine(countdown);
         }
     }
 
     void OnDisable()
     {
         StopAllCoroutines();
+        if (countdownHost != null)
+        {
+            countdownHost.StopCoroutine(countdown);
+        }
     }
 
     System.Collections.IEnumerator updateTrophyLeftTime()

@@ -11,6 +11,7 @@ public class BattleMatchingService
     private int matchTime;
     private int score;
     private bool endMatchProcess;
+    private bool canceled;
 
     public BattleMatchingService(int lobbyID, int matchTime, int score)
     {
@@ -49,8 +50,8 @@ public class BattleMatchingService
             minScore = 0;
             // After two or more straight losses the band starts at 0 and its top is kept between 1
             // and score - 1, so the opponent scores below this player; with a configured max of
-            // 800 and score 500, the max becomes 499.
-            maxScore = UnityEngine.Mathf.Clamp(maxScore, minScore + 1, score - 1);
+            // 800 and score 500, the max becomes 499, and with no max configured it is 499 too.
+            maxScore = UnityEngine.Mathf.Clamp(maxScore < 0 ? score - 1 : maxScore, minScore + 1, score - 1);
         }
 
         // Reset before the request so a finish flag from an earlier run cannot end this one.
@@ -61,6 +62,8 @@ public class BattleMatchingService
 
     public void Cancel()
     {
+        // Polling stops: neither matchFail nor matchSuccess fires after a cancel.
+        canceled = true;
         if (PVPGlobal.lobby != null)
             PVPGlobal.lobby.OpCancelMatchOpnnent(5f);
         else
@@ -87,6 +90,7 @@ public class BattleMatchingService
             // broadcast lands still counts as success.
             if (PVPGlobal.room != null)
             {
+                dispose();
                 if (matchSuccess != null)
                     matchSuccess();
                 yield break;
@@ -94,6 +98,7 @@ public class BattleMatchingService
 
             if (endMatchProcess)
             {
+                dispose();
                 if (matchFail != null)
                     matchFail();
                 yield break;
@@ -101,8 +106,11 @@ public class BattleMatchingService
 
             checkTimes--;
             yield return wait;
+            if (canceled)
+                yield break;
         }
 
+        dispose();
         if (matchFail != null)
             matchFail();
     }
@@ -152,7 +160,7 @@ public class BattleMatchingService
             UnityEngine.Debug.LogWarning(string.Format("Cancel matching callback error with code {0}", errorCode));
         }
         UnityEngine.Debug.Log("MATCHING SERVICE - Matching canceled.");
-        // Handlers are detached only here and in Cancel when there is no lobby.
+        // Handlers are detached here, in Cancel when there is no lobby, and when matching ends.
         dispose();
     }
 }

@@ -66,7 +66,18 @@ public class BundleLoader : MonoBehaviour
         // LoadAsset.
         unit.Use();
         while (!unit.ready)
-        { yield return 0; }
+        {
+            if (!string.IsNullOrEmpty(unit.error))
+            {
+                unit.Unuse();
+                if (cb != null)
+                {
+                    cb(null);
+                }
+                yield break;
+            }
+            yield return 0;
+        }
 
         Debug.Log("Being load asset " + assetName);
         foreach (var str in unit.bundle.GetAllAssetNames())
@@ -92,8 +103,8 @@ public class BundleLoader : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(manifestBundle.error))
             {
-                ;
-                // one time failed operation is acceptable.
+                createManifestFailed();
+                yield break;
             }
             yield return 0;
         }
@@ -101,7 +112,9 @@ public class BundleLoader : MonoBehaviour
         manifest = (AssetBundleManifest)manifestBundle.bundle.LoadAsset("assetbundlemanifest");
         manifestBundle.Unuse();
         // Only the root unit can be stored here, because loadAsset waits for the manifest before
-        // creating units.
+        // creating units. It leaves the unload timer's list, so it is unloaded now; the manifest
+        // asset stays.
+        manifestBundle.TryUnload();
         allBundles.Clear();
 
         Debug.Log("Start log bundle names in manifest.");

@@ -93,6 +93,7 @@ public class BundleUnit
     private IEnumerator loadWWW()
     {
         loadingFlag = true;
+        error = null;
 
         var www = new WWW(getBundlePath(bundleName));
         yield return www;
@@ -101,12 +102,14 @@ public class BundleUnit
         if (!string.IsNullOrEmpty(www.error))
         {
             error = www.error;
+            www.Dispose();
             loadingFlag = false;
             Debug.Log("loadWWW error: " + error);
             yield break;
         }
 
         bundle = www.assetBundle;
+        www.Dispose();
         // Dependencies are requested only after this bundle loads, and ready waits until every one
         // of them is ready.
         foreach (var d in dependencies)
@@ -117,6 +120,18 @@ public class BundleUnit
         {
             while (!d.ready)
             {
+                if (!string.IsNullOrEmpty(d.error))
+                {
+                    // A failed dependency fails this bundle too; the next Use retries both.
+                    foreach (var u in dependencies)
+                    {
+                        u.Unuse();
+                    }
+                    _bundle.Unload(false);
+                    error = d.error;
+                    loadingFlag = false;
+                    yield break;
+                }
                 yield return 0;
             }
         }
@@ -137,6 +152,8 @@ public class BundleUnit
             return "file://" + hotfixPath;
         }
 
-        return string.Format("{0}/{1}", Application.streamingAssetsPath, bundleName);
+        var streamingPath = string.Format("{0}/{1}", Application.streamingAssetsPath, bundleName);
+        // A plain path (desktop, editor, iOS) needs the file scheme; Android's is a jar:file:// URL.
+        return streamingPath.Contains("://") ? streamingPath : "file://" + streamingPath;
     }
 }

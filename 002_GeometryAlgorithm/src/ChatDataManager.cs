@@ -36,6 +36,7 @@ public class ChatDataManager
             try
             {
                 BinaryFormatter f = new BinaryFormatter ();
+                f.Binder = new StoredDataBinder (typeof (ChatDataManager), typeof (ByteStorage), typeof (List<byte>));
                 object obj = f.Deserialize (memoryStream);
                 return (ChatDataManager)obj;
             }

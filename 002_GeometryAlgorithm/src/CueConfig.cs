@@ -117,8 +117,9 @@ public class CueConfig
 
 
     /// <summary>
-    /// Reads the label as a whole number after trimming spaces; any other label gives 0. A null
-    /// label throws from Trim.
+    /// Reads the label as a whole number after trimming spaces, else as a grade from levelNames,
+    /// whose index is its level ("F" 0, "B" 8); any other label gives 0. A null label throws from
+    /// Trim.
     /// </summary>
     private int getLevelByLevelName(string levelDisplayName)
     {
@@ -127,7 +128,8 @@ public class CueConfig
         {
             return value;
         }
-        return 0;
+        value = Array.IndexOf(levelNames, levelDisplayName.Trim());
+        return value < 0 ? 0 : value;
     }
 
     

@@ -114,6 +114,7 @@ public class CueManager
             try
             {
                 BinaryFormatter f = new BinaryFormatter ();
+                f.Binder = new StoredDataBinder (typeof (CueManager), typeof (ObscuredInt), typeof (ByteStorage), typeof (List<byte>), typeof (Dictionary<int, int>), typeof (KeyValuePair<int, int>), EqualityComparer<int>.Default.GetType ());
                 object obj = f.Deserialize (memoryStream);
                 CueManager cueManager1 = (CueManager)obj;
                 cueManager1._currentCue = (int)cueManager1.currentCue;
@@ -146,6 +147,8 @@ public class CueManager
         using (MemoryStream memoryStream = new MemoryStream ())
         {
             BinaryFormatter f = new BinaryFormatter ();
+            // The old layout keeps the chosen cue in currentCue; _currentCue is not serialized there.
+            currentCue = _currentCue;
             f.Serialize (memoryStream, this);
             return memoryStream.ToArray ();
         }

@@ -13,6 +13,7 @@ public class EncourageConfirmationPanel : BasePanel
     private Action confirmCallback;
     private Action<object> cancleCallback;
     private object cancleParam;
+    private bool closing;
 
     /**
 	 * @param -confirmCallback : action for confirm button
@@ -58,10 +59,12 @@ public class EncourageConfirmationPanel : BasePanel
 
     private IEnumerator DelayClose(bool isConfirm)
     {
+        // A second click during the fade would pop a second panel and run the callback again.
+        if (closing) yield break;
+        closing = true;
         this.panel.gameObject.GetComponent<Animator>().SetTrigger("FadeOut");
 
-        // The one-second wait lets the fade finish; a second click in this time starts another
-        // close and pops a second panel.
+        // The one-second wait lets the fade finish before the panel is popped.
         yield return new WaitForSeconds(1);
         SingleClass<UIMgr>.GetInstance().PopPanel();
         // Callbacks run after PopPanel, so they may open a new panel on top.

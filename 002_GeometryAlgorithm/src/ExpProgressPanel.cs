@@ -99,7 +99,8 @@ public class ExpProgressPanel : MonoBehaviour {
 
         // A segment takes levelUpTime times its fraction, so the bar always moves at a full level
         // per levelUpTime; half a level takes 1 second.
-        float currentExp = ((Time.realtimeSinceStartup - updateBeginTime) / (levelUpTime * waitModel[2])) * (waitModel[1] - waitModel[0]) + waitModel[0];
+        // A segment with no exp to add (rate 0) is at its end at once.
+        float currentExp = waitModel[2] == 0 ? waitModel[1] : ((Time.realtimeSinceStartup - updateBeginTime) / (levelUpTime * waitModel[2])) * (waitModel[1] - waitModel[0]) + waitModel[0];
         currentExp = Mathf.Clamp(currentExp, waitModel[0], waitModel[1]);
         
         SetExp(currentExp);

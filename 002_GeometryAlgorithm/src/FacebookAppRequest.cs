@@ -159,7 +159,7 @@ public class FacebookAppRequest {
         }
         // Method
         public string ToString() {
-            return string.Format("ID: {0}\nApplicationID: {1}\nData: {2} Message: {3} From userID: {4}", id, applicationID, "", message, fromUserID);
+            return string.Format("ID: {0}\nApplicationID: {1}\nData: {2} Message: {3} From userID: {4}", id, applicationID, data, message, fromUserID);
         }
 
     }// end Request

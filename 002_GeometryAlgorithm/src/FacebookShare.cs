@@ -39,6 +39,10 @@ public class FacebookShare : IShare
                 {
                     shareMessage(message);
                 }
+                else if (shareFail != null)
+                {
+                    shareFail(loginResult.Cancelled ? "Cancelled" : loginResult.Error);
+                }
             });
         }
         else
@@ -86,6 +90,10 @@ public class FacebookShare : IShare
                 if (!loginResult.Cancelled && string.IsNullOrEmpty(loginResult.Error))
                 {
                     shareLinkDirect(message, url, imageURL, title, description, caption);
+                }
+                else if (shareFail != null)
+                {
+                    shareFail(loginResult.Cancelled ? "Cancelled" : loginResult.Error);
                 }
             });
         }

@@ -85,6 +85,11 @@ public class FriendBattleRequest
     private void friendBattleConfirmed (int errorCode, string key, string challengePlayerId)
     {
         if (errorCode == 0 && key.Equals (info.key))
+        {
+            var needNotify = this.state == State.IN_PROGRESS && matchSuccessNotify != null;
             this.state = State.MATCH_SUCCESS;
+            if (needNotify)
+                matchSuccessNotify ();
+        }
     }
 }

@@ -74,6 +74,9 @@ public class FriendSystem : IDisposable
 
         PVPGlobal.handlerRegister.socialReceivedChallengeBroadcastHandler -= receiveFriendBattleRequest;
         PVPGlobal.handlerRegister.socialTakeUpChallengeFinishedBroadcastHandler -= friendBattleConfirmed;
+
+        foreach (var request in friendBattleRequests)
+            request.Dispose ();
     }
 
     public void AddFriend (SocialStranger targetPlayer)
@@ -234,7 +237,7 @@ public class FriendSystem : IDisposable
         this.friendBattleRequests.Enqueue (friendBattleRequest);
 
         UnityEngine.Debug.Log (this.friendBattleRequests.Count);
-        if (this.friendBattleRequests.Count == 1 && this.incomeFriendBattleRequestNotify != null)
+        if (this.currentFriendBattleRequest == friendBattleRequest && this.incomeFriendBattleRequestNotify != null)
             incomeFriendBattleRequestNotify (friendBattleRequest);
     }
 

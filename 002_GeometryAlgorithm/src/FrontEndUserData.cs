@@ -145,29 +145,19 @@ public class FrontEndUserData
         }
     }
 
+    /// <summary>
+    /// The balance is GameCurrency's: reads and writes go through it, so there is one copy.
+    /// </summary>
     public static int chip
     {
-        get { return instance._chip; }
-        set
-        {
-            // The local value changes even if the write that follows does not succeed.
-            instance._chip = value;
-            instance.dataSetter.BeginSet();
-            instance.dataSetter.chip = value;
-            instance.dataSetter.EndSet();
-        }
+        get { return instance._gameCurrency.chip; }
+        set { instance._gameCurrency.AddCurrency(value - instance._gameCurrency.chip, 0); }
     }
 
     public static int gold
     {
-        get { return instance._gold; }
-        set
-        {
-            instance._gold = value;
-            instance.dataSetter.BeginSet();
-            instance.dataSetter.gold = value;
-            instance.dataSetter.EndSet();
-        }
+        get { return instance._gameCurrency.gold; }
+        set { instance._gameCurrency.AddCurrency(0, value - instance._gameCurrency.gold); }
     }
 
     public static int exp
@@ -322,7 +312,11 @@ public class FrontEndUserData
         _cueManager = userDataGetter.cueManager;
         _portraitManager = userDataGetter.portrait;
         // Created fresh rather than read from the saved data, so it keeps no state across
-        // ReinitializeData.
+        // ReinitializeData. The one it replaces stops listening to the backend.
+        if (_gameCurrency != null)
+        {
+            _gameCurrency.Dispose();
+        }
         _gameCurrency = new GameCurrency();
         // Only a reinitialization finds an existing FriendSystem. It is disposed before being
         // replaced, and on first construction the field is still null and nothing is disposed.

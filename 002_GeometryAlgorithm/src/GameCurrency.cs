@@ -136,6 +136,13 @@ public class GameCurrency {
         }
     }
     
+    /// <summary>
+    /// Stops listening to the backend; ReinitializeData calls it before replacing this instance.
+    /// </summary>
+    public void Dispose() {
+        PVPGlobal.handlerRegister.appPlayerUpdateCustomDataResponseHandler -= currencyUpdateFinishedCallback;
+    }
+
     private void currencyUpdateFinishedCallback(int errorCode, NewCustomData data) {
         if (errorCode != 0) {
             throw new InvalidOperationException("User custom data synchronize errpr, code: " + errorCode);

@@ -109,6 +109,8 @@ public class HotfixResourceUpdater : MonoBehaviour, ILaunchTask
             if (!downloader.isError) break;
 
             Debug.Log("Update package download failed. Retry.");
+            // A new downloader resumes the file; the failed one would read as finished at once.
+            downloader = new HttpDownload(downloadURL, zipFilePath);
         }
 
         res.PushNewVersion(latestVersion, zipFilePath);

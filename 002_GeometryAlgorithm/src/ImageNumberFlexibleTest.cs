@@ -22,8 +22,8 @@ public class ImageNumberFlexibleTest : MonoBehaviour
 			number = 0;
 			target.ChangeNumber(number);
 		}
-		// J and L change the number by about 1000 per second while held; L can go below zero,
-		// which makes ChangeNumber throw.
+		// J and L change the number by about 1000 per second while held; L stops at zero, below
+		// which ChangeNumber throws.
 		if (Input.GetKey(KeyCode.J))
 		{
 			number += (int)(Time.deltaTime * 1000);
@@ -37,7 +37,7 @@ public class ImageNumberFlexibleTest : MonoBehaviour
 		}
 		if (Input.GetKey(KeyCode.L))
 		{
-			number -= (int)(Time.deltaTime * 1000);
+			number = Mathf.Max(0, number - (int)(Time.deltaTime * 1000));
 			target.ChangeNumber(number);
 		}
 	}

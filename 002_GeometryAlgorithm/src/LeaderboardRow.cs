@@ -102,6 +102,11 @@ public class LeaderboardRow : EnhancedScrollerCellView
     {
         
     }
+
+    private void OnDestroy()
+    {
+        PVPGlobal.handlerRegister.socialGetAppPlayerInfoHandler -= gotPlayerInfo;
+    }
     
 
     public void GetPlayerInfo()

@@ -62,7 +62,7 @@ public class LevelExpConfigTable : ScriptableObject
     /// <summary>
     /// Assumes configs sorted by ascending exp; returns the first level whose exp reaches the given
     /// value, e.g. thresholds 100, 250 with exp 180 give the second level. Beyond all thresholds it
-    /// returns maxLevel, which is only set once the dictionary has been built.
+    /// returns the highest level, the one GetConfig caps at.
     /// </summary>
     public int GetLevelByExp(int exp)
     {
@@ -73,6 +73,6 @@ public class LevelExpConfigTable : ScriptableObject
                 return config.id;
             }
         }
-		return maxLevel;
+		return GetConfig(int.MaxValue).id;
     }	
 }

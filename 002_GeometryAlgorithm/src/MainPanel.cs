@@ -172,10 +172,11 @@ public class MainPanel : BasePanel {
                 _rankPoint.SetActive(true);
             }
             else{
-                // The stored times are seconds, and one second is 10,000,000 DateTime ticks. For
-                // example, 86400 becomes 864,000,000,000 ticks, which is one day after 0001-01-01.
-                System.DateTime lastDate = new System.DateTime(lastRefreshRankTime * 10000000L);
-                System.DateTime nowDate = new System.DateTime(LoginService.serverTime * 10000000L);
+                // The stored times are server seconds, and one second is 10,000,000 DateTime ticks,
+                // counted from the base LoginService.serverTicks uses; the last refresh is that many
+                // seconds before now.
+                System.DateTime lastDate = new System.DateTime(LoginService.serverTicks - (LoginService.serverTime - lastRefreshRankTime) * 10000000L);
+                System.DateTime nowDate = new System.DateTime(LoginService.serverTicks);
 
                 // The dot shows whenever the last refresh falls in a different week from the
                 // server time.

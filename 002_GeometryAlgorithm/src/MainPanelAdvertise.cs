@@ -72,12 +72,14 @@ public class MainPanelAdvertise : MonoBehaviour {
         if (FB.IsLoggedIn) {
             facebookAd.SetActive(false);
         } else {
+            facebookAd.SetActive(true);
             rollAds.Add(facebookAd.GetComponent<RectTransform>());
         }
 
         rollAds.Add(chipAd.GetComponent<RectTransform>());
         rollAds.Add(goldAd.GetComponent<RectTransform>());
         if (ActivityPanel.GetCurrActivityConfig() != null) {
+            activityAd.SetActive(true);
             rollAds.Add(activityAd.GetComponent<RectTransform>());
         } else {
             activityAd.SetActive(false);

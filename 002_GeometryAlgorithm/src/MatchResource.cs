@@ -139,6 +139,8 @@ public class MatchResource
         if (hitPosObj != null)
         {
             GameObject.Destroy(hitPosObj.gameObject);
+            // Destroy waits for the frame's end; a same-frame InitFightRes makes a new one.
+            hitPosObj = null;
         }
 
         loadResEnd = false;

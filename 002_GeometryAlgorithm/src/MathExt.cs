@@ -60,11 +60,10 @@ public static class MathExt
 			list.Add(i);
 		}
 
-		// Each slot swaps with any index, not just the rest of the list, so the orderings are not
-		// all equally likely.
+		// Each slot swaps with one from the rest of the list, so every ordering is equally likely.
 		for (int i = 0; i < list.Count; i++)
 		{
-			int rand = Random.Range(0, list.Count);
+			int rand = Random.Range(i, list.Count);
 			int temp = list[i];
 			list[i] = list[rand];
 			list[rand] = temp;
@@ -326,9 +325,8 @@ public static class MathExt
 				{
 					double cutPointX = ((((point.z - pointA.z) * (double)(pointB.x - pointA.x)) / (pointB.z - pointA.z)) + pointA.x);
 
-					// The cast to int truncates, so anything within 2 units in x counts as on the
-					// edge.
-					if (Mathf.Abs((int)(cutPointX - point.x)) < 2)
+					// A crossing at the point itself means the point is on the edge.
+					if (cutPointX == point.x)
 					{
 						polygonPointTotal = 0;
 

@@ -409,6 +409,7 @@ public class PhysicsRenderer
     private List<PhysicsFrame> physicsFrames;
     private float timer;
     private bool processing;
+    private int soundFrameIndex;
 
     public PhysicsRenderer(ColliderMgr mgr)
     {
@@ -433,6 +434,7 @@ public class PhysicsRenderer
 
         this.physicsFrames = allFrames;
         timer = 0f;
+        soundFrameIndex = -1;
         processing = true;
     }
 
@@ -507,9 +509,12 @@ public class PhysicsRenderer
 
             updateBalls(renderFrame, frameIndex);
 
-            // Sounds play from frame1 on every render tick that lands in that frame interval, so
-            // several ticks per frame can repeat them.
-            frame1.PlaySounds();
+            // frame1's sounds play on the first render tick that lands in its interval only.
+            if (frameIndex != soundFrameIndex)
+            {
+                frame1.PlaySounds();
+                soundFrameIndex = frameIndex;
+            }
         }
     }
 
@@ -673,11 +678,11 @@ public class PhysicsSimulator
             {
                 var sqrDistance = (physicsBalls[i].thisFramePos - physicsBalls[j].thisFramePos).sqrMagnitude;
 
-                if (Mathf.Approximately(sqrDistance, ColliderMgr.SQR_BALL_RADIUS))
+                if (Mathf.Approximately(sqrDistance, 4 * ColliderMgr.SQR_BALL_RADIUS))
                 {
                     Debug.LogWarning(string.Format("Ball {0}/{1} contact.", i, j));
                 }
-                else if (sqrDistance < ColliderMgr.SQR_BALL_RADIUS)
+                else if (sqrDistance < 4 * ColliderMgr.SQR_BALL_RADIUS)
                 {
                     Debug.LogWarning(string.Format("Ball {0}/{1} interact.", i, j));
                 }

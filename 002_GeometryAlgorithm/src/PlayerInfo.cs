@@ -56,6 +56,7 @@ public class PlayerInfo : MonoBehaviour {
         // A null user clears the card back to its placeholder state.
         if(userInfo == null)
         {
+            this.userInfo = null;
             ShowDefaultPlayerInfo();
             return;
         }
@@ -98,6 +99,8 @@ public class PlayerInfo : MonoBehaviour {
             Init();
         }
         data = robotInfo;
+        // A real player shown before is not the one the portrait opens now.
+        userInfo = null;
         playerName.text = data.name;
         playerLevel.text = data.level.ToString();
         playerLevel.gameObject.SetActive(true);

@@ -30,7 +30,7 @@ public class PlayerStatusData
 	/// <summary>
 	/// 新手鼓勵次數
 	/// </summary>
-	[ProtoMember(1)]
+	[ProtoMember(1, IsRequired = true)]
 	public int beginnerEncourageTimes{get; private set;}
 
 	public static PlayerStatusData Deserialize(byte[] data)
@@ -40,6 +40,7 @@ public class PlayerStatusData
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new StoredDataBinder(typeof(PlayerStatusData));
 				return (PlayerStatusData)bf.Deserialize(ms);
 			}
 			catch (Exception e)

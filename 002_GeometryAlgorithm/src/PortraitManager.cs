@@ -54,6 +54,7 @@ public class PortraitManager
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new StoredDataBinder(typeof(PortraitManager), typeof(ByteStorage), typeof(List<byte>), typeof(Dictionary<int, int>), typeof(KeyValuePair<int, int>), EqualityComparer<int>.Default.GetType());
 				return (PortraitManager)bf.Deserialize(ms);
 			}
 			catch (Exception e)

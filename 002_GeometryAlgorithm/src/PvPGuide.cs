@@ -62,6 +62,7 @@ public class PvPGuide : MonoBehaviour {
         if (showCount >= 2)
         {
             FrontEndUserData.pvpGuide = true;
+            shouldShowChatGuide = false;
         }
 
         StartCoroutine(ShowEnd(anim));

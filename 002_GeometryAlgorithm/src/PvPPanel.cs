@@ -264,11 +264,10 @@ public class PvPPanel : BasePanel
         temp.x = 1 - percent;
         time.localScale = temp;
 
-       // isSelf == 1 picks selfTime, so this branch runs when rivalTime was picked and copies its
-       // scale onto selfTime as well. The colour change below applies only to selfTime.
+       // isSelf == 1 picks selfTime; the colour change below applies only to selfTime.
        if(isSelf == 0)
         {
-            selfTime.localScale = temp;
+            rivalTime.localScale = temp;
         }
         else
         {
@@ -343,7 +342,7 @@ public class PvPPanel : BasePanel
 
         Vector3 worldToScreenPoint = Camera.main.WorldToScreenPoint(pos);
         Vector3 screenWorldPoint = SingleClass<UIMgr>.GetInstance().GetUICamera ().ScreenToWorldPoint(worldToScreenPoint);
-        prohibitIcon.transform.localPosition = panel.worldToLocalMatrix * screenWorldPoint;
+        prohibitIcon.transform.localPosition = panel.worldToLocalMatrix.MultiplyPoint3x4(screenWorldPoint);
     }
 
     public void ShowPutBallHand(bool show, Vector3 pos = new Vector3())
@@ -357,7 +356,7 @@ public class PvPPanel : BasePanel
 
         Vector3 worldToScreenPoint = Camera.main.WorldToScreenPoint(pos);
         Vector3 screenWorldPoint = SingleClass<UIMgr>.GetInstance().GetUICamera().ScreenToWorldPoint(worldToScreenPoint);
-        putBallHand.localPosition = panel.worldToLocalMatrix * screenWorldPoint;
+        putBallHand.localPosition = panel.worldToLocalMatrix.MultiplyPoint3x4(screenWorldPoint);
     }
 
     public void ShowCombo(int count)
@@ -394,7 +393,7 @@ public class PvPPanel : BasePanel
             ball.transform.localScale = Vector3.one;
             temp = Camera.main.WorldToScreenPoint(ballsPos[i]);
             pos = SingleClass<UIMgr>.GetInstance().GetUICamera().ScreenToWorldPoint(temp);
-            ball.transform.localPosition = panel.worldToLocalMatrix * pos;
+            ball.transform.localPosition = panel.worldToLocalMatrix.MultiplyPoint3x4(pos);
             targetBalls.Add(ball);
         }
     }

@@ -52,7 +52,7 @@ public class PvPPanelAssignHole : MonoBehaviour
         {
             temp = Camera.main.WorldToScreenPoint(holeCenters[i]);
             pos = uiCamera.ScreenToWorldPoint(temp);
-            holeBtns[i].transform.localPosition = transform.parent.worldToLocalMatrix * pos;
+            holeBtns[i].transform.localPosition = transform.parent.worldToLocalMatrix.MultiplyPoint3x4(pos);
         }
 
         hasInit = true;

@@ -188,7 +188,7 @@ public class QuestManager {
 
 	public void TakePrize(QuestInfo quest)
 	{
-		if (this.IsQuestComplete(quest) == true)
+		if (this.IsQuestComplete(quest) == true && this._questPrize.ContainsKey(quest.id) == false)
 		{
 			// Activity is added only while below the cue target, so one prize can overshoot it.
 			if (this._actiateVale < this.questCueInfo.activeValue) {
@@ -200,7 +200,8 @@ public class QuestManager {
 			if (this.questCueInfo != null && this._actiateVale >= this.questCueInfo.activeValue) {
 				this.TakeCue(this.questCueInfo.cue);
 			}
-			// The new quest takes the same slot. If none is left, the claimed quest stays listed.
+			// The new quest takes the same slot. If none is left, the claimed quest stays listed,
+			// and its prize is not paid again.
 			int index = this._lastRefreshQuests.IndexOf(quest.id);
 			QuestInfo newQuest = this.GetNewQuest(quest.difficulty);
 			if (newQuest != null)

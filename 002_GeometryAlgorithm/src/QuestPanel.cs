@@ -12,6 +12,7 @@ public class QuestPanel : BasePanel
     Text					_countDown;
 	public AnimatinExt		animationExt;
 	bool					_stopCountDown = false;
+	IEnumerator				_countDownTick;
     public override void InitPanel(Transform panel)
     {
         base.InitPanel(panel);
@@ -39,7 +40,8 @@ public class QuestPanel : BasePanel
         _questPage.Init(questMgr.Refresh());
 
 		_stopCountDown = false;
-		CoroutineRunner.RunCoroutine(CountDownTick());
+		_countDownTick = CountDownTick();
+		CoroutineRunner.RunCoroutine(_countDownTick);
 
         // A cueId of zero or less leaves the featured item uninitialised.
         if (questMgr.cueId > 0)
@@ -59,7 +61,7 @@ public class QuestPanel : BasePanel
     public void CloseWnd()
     {
 		_stopCountDown = true;
-		CoroutineRunner.StopRun(CountDownTick());
+		CoroutineRunner.StopRun(_countDownTick);
         _animator.SetTrigger("Hide");
     }
 	void CountDown()

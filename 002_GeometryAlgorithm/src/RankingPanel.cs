@@ -410,8 +410,8 @@ public class RankingPanel : MonoBehaviour, IEnhancedScrollerDelegate
         int rank = _localPlayerOrder;
         if (lastRefreshRankTicks > 0)
         {
-            DateTime lastRefreshTime = new DateTime(lastRefreshRankTicks * 10000000L);
-            DateTime serverTime = new DateTime(LoginService.serverTime * 10000000L);
+            DateTime lastRefreshTime = new DateTime(LoginService.serverTicks - (LoginService.serverTime - lastRefreshRankTicks) * 10000000L);
+            DateTime serverTime = new DateTime(LoginService.serverTicks);
             if (Util.IsInSameWeek(lastRefreshTime, serverTime))
             {
                 return;

@@ -44,6 +44,7 @@ public class RateMeData
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new StoredDataBinder(typeof(RateMeData));
 				return (RateMeData)bf.Deserialize(ms);
 			}
 			catch (Exception e)

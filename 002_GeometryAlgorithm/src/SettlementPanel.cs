@@ -448,7 +448,8 @@ public class SettlementPanel : BasePanel
     private void share()
     {
 
-        string title = SingleClass<FightMgr>.GetInstance().battleConfig.name;
+        // Null becomes empty, as in Show, so the Contains checks below cannot throw.
+        string title = SingleClass<FightMgr>.GetInstance().battleConfig.name ?? string.Empty;
         string name;
         // Only the six city configs can be shared; any other title returns and leaves the button
         // visible.

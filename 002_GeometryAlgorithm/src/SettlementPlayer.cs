@@ -28,10 +28,12 @@ public class SettlementPlayer : MonoBehaviour {
         }
 
         winerIcon.SetActive(isWin);
+        // A null player has no cue or avatar to show.
+        if (userInfo == null) {
+            return;
+        }
         initializeCueInformation(new UserCustomDataGetter(userInfo).cueManager.usingCue);
 
-        // userInfo is dereferenced here without the null check used for the name, so a null player
-        // throws here or earlier.
         if (!string.IsNullOrEmpty(userInfo.avatar)) {
             avatarDisplay.Initialize(userInfo.avatar);
         }

@@ -29,7 +29,7 @@ public class ShareSystem
 
 	void loginEvent(int errorCode)
 	{
-		if(errorCode!=0)
+		if(errorCode==0)
 		{
 			shareRewardObject=UserCustomDataGetter.LocalUser().shareReward;
 		}

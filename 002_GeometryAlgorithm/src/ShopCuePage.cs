@@ -119,6 +119,8 @@ public class ShopCuePage : MonoBehaviour, IEnhancedScrollerDelegate {
 		// Cues taken from quests count as owned whether or not they were bought.
 		foreach (QuestCueInfo cueInfo in cues)
 		{
+			if (recommendCueID != -1 && cueInfo.cue == recommendCueID)
+				continue;
 			if (FrontEndUserData.questManager.HaveTakenCue(cueInfo.cue))
 			{
 				CueConfig cueConfig = RuntimeGameConfigs.instance.cue.GetConfig(cueInfo.cue);
@@ -128,7 +130,7 @@ public class ShopCuePage : MonoBehaviour, IEnhancedScrollerDelegate {
 		}
 		
 		//小贴士显示给我的杆子
-		if (tipId > 0 && ! FrontEndUserData.cueManager.IsCueAlreadyBought(tipId))
+		if (tipId > 0 && tipId != recommendCueID && ! FrontEndUserData.cueManager.IsCueAlreadyBought(tipId))
 		{
 			// This cue was kept out of notPurchased above, so it is listed with the owned cues
 			// instead.

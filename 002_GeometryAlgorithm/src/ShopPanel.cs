@@ -56,11 +56,12 @@ public class ShopPanel : MonoBehaviour {
 			CueConfig cueConfig = RuntimeGameConfigs.instance.cue.GetConfig(recommendCueID);
 			if(cueConfig != null && cueConfig.gold > 0)
 			{
+				goldCuePage.GetComponent<ShopCuePage>().ShowRecommendCue(recommendCueID);
 				goldCueToggle.isOn = true;
 				// Setting isOn on a toggle that is already on raises no change event, so the page
 				// is switched directly as well.
 				GoldCuePageToggle(true);
-				// Gold-priced cues skip ShowRecommendCue on the regular cue page.
+				// Gold-priced cues are recommended on the gold cue page, not the regular one.
 				return;
 			}
 			

@@ -152,6 +152,7 @@ public class SocialData
 			try
 			{
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new StoredDataBinder(typeof(SocialData), typeof(List<ulong>), typeof(ByteStorage), typeof(List<byte>), typeof(List<string>));
 				returnData = (SocialData)bf.Deserialize(ms);
 			}
 			catch (Exception e)

@@ -64,7 +64,7 @@ public class TableLogicPoints : MonoBehaviour
             for (int j = 0; j < 4; j++)
             {
                 Transform p = transform.FindChild(string.Format("Position/Walks/Walk{0}/P{1}", i, j + 1));
-                points[j] = ColliderMgr.WorldToBallPlane(p.localPosition);
+                points[j] = ColliderMgr.WorldToBallPlane(p.position);
             }
             walkList.Add(points);
         }

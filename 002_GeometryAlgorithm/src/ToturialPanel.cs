@@ -36,6 +36,7 @@ public class ToturialPanel : MonoBehaviour {
     public static Vector3 ball1Pos = new Vector3(4.69f, .15f, 2.46f);
     public bool hasSkip = false;
     public bool isEnd = false;
+    private bool welcomeClosing = false;
 
     void Start()
     {
@@ -229,6 +230,9 @@ public class ToturialPanel : MonoBehaviour {
     /// </summary>
     IEnumerator CloseWelcome()
     {
+        // A tap while Start's wait runs would begin the match a second time.
+        if (welcomeClosing) yield break;
+        welcomeClosing = true;
         while(!SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.loadResEnd)
         {
             yield return new WaitForSeconds(0.1f);
@@ -299,8 +303,9 @@ public class ToturialPanel : MonoBehaviour {
             cueMgr.ChangeCurrentCue(RuntimeGameConfigs.instance.constant.GetConstantIntValue("TutorialCue"));
             cueMgr.Upload();
 
-            // 给 1000 chip
-            FrontEndUserData.gameCurrency.AddCurrency(new GameMoney(1000));
+            // 给 1000 chip, unless Skip has paid its 500
+            if (!hasSkip)
+                FrontEndUserData.gameCurrency.AddCurrency(new GameMoney(1000));
 
             SingleClass<FightMgr>.GetInstance().ballLogic.TutorialRequestMatch(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue());
         }

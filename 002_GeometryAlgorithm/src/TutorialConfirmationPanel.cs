@@ -14,6 +14,7 @@ public class TutorialConfirmationPanel : BasePanel
     private object confirmParam;
     private Action<object> cancelCallback;
     private object cancelParam;
+    private bool closing;
 
     /**
 	 * @param -confirmCallback : action for confirm button
@@ -54,6 +55,9 @@ public class TutorialConfirmationPanel : BasePanel
 
     private IEnumerator DelayClose(bool isConfirm)
     {
+        // A second tap during the fade would pop a second panel and run the callback again.
+        if (closing) yield break;
+        closing = true;
         this.panel.gameObject.GetComponent<Animator>().SetTrigger("FadeOut");
         // The one-second wait lets the fade finish before the panel is popped and the callback
         // runs.

@@ -187,6 +187,7 @@ public class UIMgr : SingleClass<UIMgr>
         {
             cachedShopPanel.panel.SetAsLastSibling();
             cachedShopPanel.panel.gameObject.SetActive(true);
+            panelDic[panelType] = cachedShopPanel;
             panelStack.Push(new PanelTarget(panelType, cachedShopPanel));
             return cachedShopPanel;
         }

@@ -50,7 +50,7 @@ public class Util
 			}
 
 			string mStr = value.ToString();
-			for (int i = mStr.Length - 1, j = 0; i > 0; i--)
+			for (int i = mStr.Length - 1, j = 0; i > (value < 0 ? 1 : 0); i--)
 			{
 				// j counts the commas already inserted, so grouping stays in threes from the
 				// right, e.g. 1234567 becomes 1,234,567.
@@ -87,8 +87,8 @@ public class Util
 	}
 
 	/// <summary>
-	/// Weeks run Monday to Sunday. Same week when the gap is less than dtmE's days since Monday,
-	/// with Sunday counted as 7.
+	/// Weeks run Monday to Sunday. Same week when the gap is less than the time since dtmE's
+	/// Monday 00:00, with Sunday counted as day 7.
 	/// </summary>
 	public static bool IsInSameWeek(DateTime dtmS, DateTime dtmE)
 	{
@@ -99,7 +99,7 @@ public class Util
 		{
 			weekVal = 7;
 		}
-		if (days < 7 && days < weekVal)
+		if (days < 7 && days < weekVal - 1 + dtmE.TimeOfDay.TotalDays)
 		{
 			return true;
 		}

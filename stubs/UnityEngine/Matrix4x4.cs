@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Matrix4x4 (the game multiplies Transform.worldToLocalMatrix by a vector; the
+// Stand-in for Unity's UnityEngine.Matrix4x4 (the game maps a point through Transform.worldToLocalMatrix; the
 // stand-in's Transform builds its matrices with TRS, inverse and the products below). Fields are mRowColumn.
 using System;
 
@@ -92,7 +92,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal Vector3 MultiplyPoint3x4(Vector3 p)
+		public Vector3 MultiplyPoint3x4(Vector3 p)
 		{
 			return new Vector3(
 				m00 * p.x + m01 * p.y + m02 * p.z + m03,

@@ -130,6 +130,10 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 		// Level from exp: levels end at 100, 300, 600, 1000 exp; the bar shows the share of the level done.
 		FrontEndUserData.exp = 650;
 		Assert.Equal(4, FrontEndUserData.level);
+		// Past the last level's exp: the last level, as soon as the table is loaded.
+		LevelExpConfigTable loaded = ScriptableObject.CreateInstance<LevelExpConfigTable>();
+		loaded.configs = configs.levelExp.configs;
+		Assert.Equal(loaded.configs.Max(c => c.id), loaded.GetLevelByExp(int.MaxValue));
 		Assert.Equal(0.125f, new PlayerLevel(FrontEndUserData.level, FrontEndUserData.exp, configs.levelExp).expPercentage, 3);
 
 		// The lobby's tables 1..6 (cities), the first a beginner table in Singapore, the cheapest; each city has its cup.

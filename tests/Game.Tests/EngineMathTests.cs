@@ -35,4 +35,23 @@ public class EngineMathTests
 		// On a tie the first wins, whichever side of the line it lies on.
 		Assert.Equal(0, line.ClosestPoint(new[] { new Vector2(5, -2), new Vector2(-3, 2) }));
 	}
+
+	[Fact]
+	public void APointInsideASmallPolygonIsInsideAndOneOnItsEdgeIsNot()
+	{
+		var triangle = new System.Collections.Generic.List<Vector3> { new Vector3(0, 0, 0), new Vector3(3, 0, 3), new Vector3(0, 0, 3) };
+		Assert.True(MathExt.CheckInsidePolygon1(new Vector3(0.5f, 0, 1.5f), triangle));
+		Assert.False(MathExt.CheckInsidePolygon1(new Vector3(1.5f, 0, 1.5f), triangle));
+		Assert.False(MathExt.CheckInsidePolygon1(new Vector3(4, 0, 2), triangle));
+	}
+
+	[Fact]
+	public void TwoTimesShareAWeekOnlyFromItsMondayMidnight()
+	{
+		System.DateTime sunday = new System.DateTime(2026, 12, 13, 20, 0, 0);
+		Assert.False(Util.IsInSameWeek(sunday, sunday.AddHours(12)));
+		Assert.True(Util.IsInSameWeek(sunday.AddHours(5), sunday.AddHours(12)));
+		Assert.True(Util.IsInSameWeek(sunday.AddDays(-6).AddHours(-19), sunday));
+		Assert.False(Util.IsInSameWeek(sunday.AddDays(-6).AddHours(-21), sunday));
+	}
 }

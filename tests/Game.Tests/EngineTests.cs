@@ -52,9 +52,9 @@ public class EngineTests : EngineFolders
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(loaded);
 		Assert.Equal("ready", copy.transform.FindChild("Label").GetComponent<UnityEngine.UI.Text>().text);
 
-		// A missing bundle ends in an error, and the loader survives a scene change (DontDestroyOnLoad).
+		// A missing bundle ends in an error, answered with no asset, and the loader survives a scene change (DontDestroyOnLoad).
 		bool called = false;
-		BundleLoader.instance.LoadAsset("nosuchbundle", "x", a => called = true);
+		BundleLoader.instance.LoadAsset("nosuchbundle", "x", a => called = a == null);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
 		string scene = null;
 		EngineLoop.SceneLoader = s => scene = s;
@@ -63,7 +63,29 @@ public class EngineTests : EngineFolders
 		Assert.Equal("Main", scene);
 		Assert.True(copy == null);
 		Assert.False(BundleLoader.instance == null);
-		Assert.False(called);
+		Assert.True(called);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void BundleLoaderWithoutItsManifestDisablesItselfAndABundleMissingADependencyAnswersNoAssetUntilItIsThere()
+	{
+		BundleLoader loader = BundleLoader.instance;
+		Assert.True(EngineLoop.RunUntil(() => !loader.enabled, 5f));
+		UnityEngine.Object.Destroy(loader.gameObject);
+		EngineLoop.Frame();
+
+		Bundle("AssetBundle", @"{ ""AssetBundleManifest"": { ""type"": ""AssetBundleManifest"", ""bundles"": { ""configdata"": [""common""], ""common"": [] } } }");
+		Bundle("configdata", @"{ ""Assets/Prefabs/RuntimeConfigData.prefab"": { ""type"": ""GameObject"" } }");
+		bool answered = false;
+		BundleLoader.instance.LoadAsset("configdata", "Assets/Prefabs/RuntimeConfigData.prefab", a => answered = a == null);
+		Assert.True(EngineLoop.RunUntil(() => answered, 30f));
+
+		// The next request loads both once the dependency is there.
+		Bundle("common", @"{ ""Assets/Common/Blank.asset"": { ""type"": ""Sprite"", ""name"": ""Blank"" } }");
+		UnityEngine.Object loaded = null;
+		BundleLoader.instance.LoadAsset("configdata", "Assets/Prefabs/RuntimeConfigData.prefab", a => loaded = a);
+		Assert.True(EngineLoop.RunUntil(() => loaded != null, 30f));
 		Assert.Empty(EngineLoop.exceptions);
 	}
 

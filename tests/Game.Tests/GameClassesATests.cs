@@ -162,4 +162,51 @@ public class GameClassesATests : EngineFolders
 		Assert.Equal(new GameMoney(500, 0), table.GetConfig(PortraitType.Red).cost);
 		Assert.Throws<ArgumentException>(() => table.GetConfig(PortraitType.Blue));
 	}
+
+	[Fact]
+	public void ACuesBarsReadANumberOrAGradeAndItsChoiceSurvivesBothSaveLayouts()
+	{
+		// The shop's bars: a number, or a grade's place in F, F+, E ... SSS.
+		CueConfig shown = new CueConfig { forceDisplay = "8", spinDisplay = "B", aimDisplay = " A+ ", timeDisplay = "?" };
+		Assert.Equal(new[] { 8, 8, 11, 0 }, new[] { shown.forceLevel, shown.spinLevel, shown.aimLevel, shown.timeLevel });
+
+		RuntimeGameConfigs configs = Add<RuntimeGameConfigs>("RuntimeConfigData");
+		configs.cue = ScriptableObject.CreateInstance<CueConfigTable>();
+		configs.cue.configs = new[] { new CueConfig { id = 1 }, new CueConfig { id = 5 } };
+		CueManager cues = CueManager.CreateNewCueManager();
+		cues.ChangeCurrentCue(5);
+		Assert.Equal(5, CueManager.Deserialize(cues.Serialize()).currentCueConfig.id);
+		Assert.Equal(5, CueManager.Deserialize(cues.OldSerialize()).currentCueConfig.id);
+	}
+
+	[Fact]
+	public void TheSettlementsExpBarEndsAMatchThatAddsNoExp()
+	{
+		RuntimeGameConfigs configs = Add<RuntimeGameConfigs>("RuntimeConfigData");
+		configs.levelExp = ScriptableObject.CreateInstance<LevelExpConfigTable>();
+		configs.levelExp.configs = new[] { new LevelExpConfig { id = 1, exp = 100 }, new LevelExpConfig { id = 2, exp = 300 } };
+		configs.text = ScriptableObject.CreateInstance<TextConfigTable>();
+		configs.text.configs = new[] { new TextConfig { id = 1020, enUS = "Lv. {0}" } };
+		GameObject bar = new GameObject("ExpProgress");
+		EngineLoop.MarkPlaceholder(bar);
+		ExpProgressPanel panel = bar.AddComponent<ExpProgressPanel>();
+
+		panel.ExpRise(50, 50);
+		EngineLoop.RunUntil(() => false, 0.2f);
+		Assert.Equal("50%", panel.progress.text);
+		Assert.Equal("Lv. 1", panel.levelText.text);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void TheTablesWalkCornersAreOnTheBallPlaneWhereverTheirParentSits()
+	{
+		Application.dataPath = Path.Combine(MatchScene.RepoDir(), "002_GeometryAlgorithm");
+		GameObject prefab = (GameObject)Resources.Load("Match/Table");
+		Transform walk = prefab.transform.FindChild("Position/Walks/Walk1");
+		walk.localPosition = new Vector3(0.5f, 0, 0);
+
+		TableLogicPoints table = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<TableLogicPoints>();
+		Assert.Equal(new Vector2(6.75f, 0.15f), table.walkList[0][0]);
+	}
 }

@@ -376,6 +376,108 @@ public class GameClassesBTests : IClassFixture<GameServerProcess>, IDisposable
 		}
 	}
 
+	// A second tap (or the back key) during a dialog's fade-out closes it once: one panel popped, one answer.
+	[Fact]
+	public void ADialogTappedTwiceDuringItsFadeClosesOnceAndAnswersOnce()
+	{
+		FrontEndUserData.ReinitializeData();
+		BuildUI(UIMgr.PanelType.SettingsPanel, UIMgr.PanelType.ActivityPanel, UIMgr.PanelType.EncourageConfirmationPanel, UIMgr.PanelType.TutorialConfirmationPanel);
+		foreach (string dialog in new[] { "EncourageConfirmationPanel", "TutorialConfirmationPanel" })
+			((GameObject)UIPrefabReference.instance.GetPrefab(dialog)).AddComponent<CanvasGroup>();
+		UIMgr ui = UIMgr.GetInstance();
+		ui.PushPanel(UIMgr.PanelType.SettingsPanel);
+		int answers = 0;
+		Action[] tapTwice =
+		{
+			() =>
+			{
+				ActivityPanel activity = ui.PushPanel(UIMgr.PanelType.ActivityPanel).panel.GetComponent<ActivityPanel>();
+				activity.ClickClose();
+				activity.GetComponent<BackButtonHandler>().HandleBackButton();
+			},
+			() =>
+			{
+				EncourageConfirmationPanel.ShowConfirmMsg(() => answers++, null, null);
+				Button confirm = ui.GetPanel(UIMgr.PanelType.EncourageConfirmationPanel).panel.FindChild("Window/Buttom").GetComponent<Button>();
+				confirm.onClick.Invoke();
+				confirm.onClick.Invoke();
+			},
+			() =>
+			{
+				TutorialConfirmationPanel.ShowConfirmMsg(p => answers++, null, null, null);
+				TutorialConfirmationPanel tutorial = (TutorialConfirmationPanel)ui.GetPanel(UIMgr.PanelType.TutorialConfirmationPanel);
+				tutorial.ClickConfirmBtn();
+				tutorial.ClickConfirmBtn();
+			},
+		};
+		foreach (Action tap in tapTwice)
+		{
+			tap();
+			EngineLoop.RunUntil(() => false, 1.5f);
+			Assert.True(ui.CurrentPanelIsType(UIMgr.PanelType.SettingsPanel));
+		}
+		Assert.Equal(2, answers);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	// The lobby's banners are counted again each time they show: one back in the rotation shows again.
+	[Fact]
+	public void ALobbyBannerBackInTheRotationShowsAgain()
+	{
+		FrontEndUserData.ReinitializeData();
+		GameObject lobby = new GameObject("Advertise");
+		EngineLoop.MarkPlaceholder(lobby);
+		MainPanelAdvertise banners = lobby.AddComponent<MainPanelAdvertise>();
+		Assert.False(banners.activityAd.activeSelf);
+
+		configs.activityModel.configs = new[] { new ActivityModelConfig { id = 3, beginTime = "2000-01-01 00:00:00", endTime = "2100-01-01 00:00:00" } };
+		lobby.SetActive(false);
+		lobby.SetActive(true);
+		Assert.True(banners.activityAd.activeSelf);
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	[Fact]
+	public void AQuestsPrizeIsPaidOnceEvenWhenNoOtherQuestTakesItsPlace()
+	{
+		QuestDifficulty[] difficulties = { QuestDifficulty.Low, QuestDifficulty.Low, QuestDifficulty.Middle, QuestDifficulty.Middle, QuestDifficulty.High };
+		configs.questConfig = Table<QuestConfigTable>(t =>
+		{
+			t.questConfigs = difficulties.Select((d, i) => new QuestInfo { id = i + 1, difficulty = d, type = QuestType.Win, number = 1, chips = 100 }).ToArray();
+			t.questCues = new[] { new QuestCueInfo { id = 1, activeValue = 1000 } };
+		});
+		FrontEndUserData.ReinitializeData();
+		BuildUI();
+		QuestManager quests = FrontEndUserData.questManager;
+		quests.Refresh();
+		quests.Increment(QuestType.Win);
+		QuestInfo high = quests.lastRefreshQuests[4];
+		int before = chip;
+
+		quests.TakePrize(high);
+		quests.TakePrize(high);
+		Assert.Equal(before + 100, chip);
+		Assert.Contains(high.id, quests.lastRefreshQuests.Select(q => q.id));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
+	// The share button's reward is the one saved for the player when it connects.
+	[Fact]
+	public void TheShareRewardIsReloadedWhenThePlayerConnects()
+	{
+		typeof(ShareSystem).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Assert.Equal(new GameMoney(500), ShareSystem.instance.shareRewardObject.GetCurrentReward());
+		// The player shares on another device: its saved reward is 400 now.
+		bool saved = false;
+		PVPGlobal.handlerRegister.appPlayerUpdateCustomDataResponseHandler += (code, data) => saved = true;
+		new ShareReward().GainReward(1);
+		Assert.True(EngineLoop.RunUntil(() => saved, 30f));
+
+		PVPGlobal.player.OpConnectGameServer();
+		Assert.True(EngineLoop.RunUntil(() => ShareSystem.instance.shareRewardObject.GetCurrentReward().Equals(new GameMoney(400)), 30f));
+		Assert.Empty(EngineLoop.exceptions);
+	}
+
 	// Logs in to the Facebook stand-in as the user with those friends (kept in the file the server reads).
 	void LogInToFacebook(string user, params string[] friends)
 	{

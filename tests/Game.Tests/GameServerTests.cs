@@ -134,7 +134,11 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		setter.guide = true;
 		Assert.True(setter.EndSet());
 		setter.level = 9;
-		Assert.True(RunUntil(() => answers == 2));
+		// The day's three beginner encouragements, all used.
+		FrontEndUserData.ReinitializeData();
+		for (int i = 0; i < 3; i++)
+			FrontEndUserData.statusData.UseBeginnerEncourage();
+		Assert.True(RunUntil(() => answers == 5));
 
 		LocalAppPlayer before = PVPGlobal.localAppPlayer;
 		LoginAsGuest();
@@ -144,6 +148,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.Equal(4321, getter.chip);
 		Assert.True(getter.guide);
 		Assert.Equal(9, getter.level);
+		Assert.False(getter.statusData.haveBeginnerEncourage);
 	}
 
 	[Fact]
@@ -180,6 +185,16 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		matching.Start();
 		Assert.True(RunUntil(() => failed));
 		Assert.Null(PVPGlobal.room);
+
+		// Cancelled at once: no answer comes after, not even when a room is there.
+		bool answered = false;
+		BattleMatchingService cancelled = new BattleMatchingService(2, 1, 100);
+		cancelled.matchFail = cancelled.matchSuccess = () => answered = true;
+		cancelled.Start();
+		cancelled.Cancel();
+		typeof(PVPGlobal).GetProperty("room").SetValue(null, System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Room)));
+		Assert.False(RunUntil(() => answered, 3f));
+		typeof(PVPGlobal).GetProperty("room").SetValue(null, null);
 	}
 
 	[Fact]
@@ -264,6 +279,26 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.True(RunUntil(() => outcome == 0 && PVPGlobal.room != null));
 		Assert.Equal(PVPGlobal.room.randomSequence, (List<ulong>)((dynamic)other.Get("PVPSdk.PVPGlobal", "room")).randomSequence);
 		Assert.False(panel.window.activeSelf);
+	}
+
+	// A refused challenge waits in the queue until it is looked at; the next one is still announced.
+	[Fact]
+	public void AChallengeAfterARefusedOneIsAnnounced()
+	{
+		LoginAsGuest();
+		OtherPlayer();
+		FriendSystem friends = new FriendSystem();
+		FriendBattleRequest announced = null;
+		friends.incomeFriendBattleRequestNotify += r => announced = r;
+		other.Call("PVPSdk.Social", "OpSubmitChallenge", 1, PVPGlobal.player.playerId);
+		Assert.True(RunUntil(() => announced != null));
+		announced.Refuse();
+
+		FriendBattleRequest refused = announced;
+		other.Call("PVPSdk.Social", "OpSubmitChallenge", 1, PVPGlobal.player.playerId);
+		Assert.True(RunUntil(() => announced != refused));
+		Assert.Same(announced, friends.currentFriendBattleRequest);
+		friends.Dispose();
 	}
 
 	[Fact]

@@ -154,9 +154,12 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		SingleClass<FightMgr>.GetInstance().BeginFight(RuntimeGameConfigs.instance.battleValue.GetFirstBattleValue(), false, true);
 		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
 
-		// The player's break misses the rack: a foul, and the robot plays with the ball in hand.
+		// The player's break misses the rack: a foul, and the robot plays with the ball in hand, on its own clock.
 		shoot(8f, ColliderMgr.BallPlaneToWorld(new Vector2(-1.75f, 2.25f)));
 		Assert.False(match.isLocalPlayerTurn);
+		Transform top = SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel).panel.FindChild("Top");
+		Assert.True(EngineLoop.RunUntil(() => top.FindChild("Player2/Portrait/Image_Time").localScale.x < 1f, 30f));
+		Assert.Equal(1f, top.FindChild("Player1/Portrait/Image_Time").localScale.x);
 		OneHitResult robotShot = null;
 		Action<OneHitResult> hitEnd = r => robotShot = r;
 		SingleClass<BallOneHit>.GetInstance().oneHitEndWithResultEvent += hitEnd;
@@ -203,8 +206,15 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		setUpPot(1);
 		shoot(40f, balls[1].transform.position);
 		setUpPot(8);
+		int chip = GameCurrency.GetInstance().chip;
 		shoot(40f, balls[8].transform.position);
+		// The rival leaves the room while the settled game waits for its settlement: no second settlement, no win.
+		Assert.False(match.inMatch);
+		typeof(BallOneMatch).GetMethod("otherMemberLeaveRoomBroadcast", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(match, new object[] { 0, 1UL });
 		Assert.True(EngineLoop.RunUntil(() => FrontEndUserData.exp == 99, 30f));
+		Assert.True(EngineLoop.RunUntil(() => SingleClass<UIMgr>.GetInstance().CurrentPanelIsType(UIMgr.PanelType.SettlementPanel), 30f));
+		Assert.Equal(99, FrontEndUserData.exp);
+		Assert.Equal(chip, GameCurrency.GetInstance().chip);
 		Assert.Equal(1, FrontEndUserData.level);
 		Assert.Equal(gold, GameCurrency.GetInstance().gold);
 		Assert.Empty(EngineLoop.exceptions);
@@ -242,6 +252,12 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		panel.ClickBattleBtn();
 		Assert.True(cards.activeSelf);
 		Text left = cards.GetComponentsInChildren<BattleEntrance>(false).Single(c => c.trophyType == TrophyType.LONDON).trophyLeftTimeText;
+		Assert.True(EngineLoop.RunUntil(() => left.text.StartsWith("2d 23h"), 5f), left.text);
+		cards.SetActive(false);
+		left.text = "";
+		EngineLoop.RunUntil(() => false, 1.5f);
+		Assert.Equal("", left.text);
+		cards.SetActive(true);
 		Assert.True(EngineLoop.RunUntil(() => left.text.StartsWith("2d 23h"), 5f), left.text);
 		Assert.Empty(EngineLoop.exceptions);
 	}
@@ -294,5 +310,23 @@ public class MatchTests : IClassFixture<GameServerProcess>, IDisposable
 		Assert.False(balls[1].isOnTable);
 		PvPPanel hud = (PvPPanel)SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel);
 		Assert.True(hud.pvpToturial.toturialPanel.isEnd);
+	}
+
+	[Fact]
+	public void ASkippedTutorialPaysItsFiveHundredChipsOnce()
+	{
+		server.LogInGuest();
+		FrontEndUserData.ReinitializeData();
+		SingleClass<FightMgr>.GetInstance().BeginToturialFight();
+		Assert.True(EngineLoop.RunUntil(() => match.gameStart, 30f));
+		ToturialPanel tutorial = ((PvPPanel)SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel)).pvpToturial.toturialPanel;
+		int chip = GameCurrency.GetInstance().chip;
+
+		// Skip, confirmed; then the confirmation that follows the reward pop-ups starts the first match.
+		tutorial.ClickSkip();
+		SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.ConfirmationPanel).panel.FindChild("Window/BottomL").GetComponent<Button>().onClick.Invoke();
+		tutorial.ToturialMatch(null);
+		Assert.Equal(chip + 500, GameCurrency.GetInstance().chip);
+		Assert.True(FrontEndUserData.guide);
 	}
 }
