@@ -22,8 +22,6 @@ public class FrontEndUserData
     private PlayerStatusData _statusData;
     private QuestManager _questManager;
 
-    private int _chip;
-    private int _gold;
     private int _exp;
     private int _level;
     private bool _guide;
@@ -332,8 +330,6 @@ public class FrontEndUserData
         _achievementManager = userDataGetter.achievement;
         _statusData = userDataGetter.statusData;
         _questManager = userDataGetter.questData;
-        _chip = userDataGetter.chip;
-        _gold = userDataGetter.gold;
         _exp = userDataGetter.exp;
         _level = userDataGetter.level;
         _guide = userDataGetter.guide;
