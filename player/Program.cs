@@ -6,7 +6,7 @@
 //     HOTFIX_URI     the hotfix address (default PVP_HTTP_URI)
 //     FB_USER_ID, FB_ACCESS_TOKEN   the Facebook stand-in's user (unset: a Facebook login is cancelled)
 //     PLAYER_DATA    persistentDataPath, a folder of the run (default ./player-data)
-//     GAME_DATA      the folder holding StreamingAssets and Resources (default 002_GeometryAlgorithm)
+//     GAME_DATA      the folder holding StreamingAssets and Resources (default Game)
 //     APP_VERSION    Application.version
 //     ANDROID_INAPP_OPTIONS   the Android plugin stand-in's option string (umeng.GetInAppOptions), e.g. {app_version=1.2}
 //   Commands: screen | click PATH | call PATH COMPONENT METHOD [ARGS] | mouse X Y | key escape (KeyCode) | focus on|off | wait SECONDS | quit
@@ -63,9 +63,9 @@ static class UnityPlayer
 			Environment.SetEnvironmentVariable(a.Substring(0, a.IndexOf('=')), a.Substring(a.IndexOf('=') + 1));
 		Func<string, string, string> get = (name, fallback) => Environment.GetEnvironmentVariable(name) ?? fallback;
 		string game = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(game, "002_GeometryAlgorithm")) && Path.GetDirectoryName(game) != null)
+		while (!Directory.Exists(Path.Combine(game, "Game")) && Path.GetDirectoryName(game) != null)
 			game = Path.GetDirectoryName(game);
-		Application.dataPath = get("GAME_DATA", Path.Combine(game, "002_GeometryAlgorithm"));
+		Application.dataPath = get("GAME_DATA", Path.Combine(game, "Game"));
 		Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
 		Application.persistentDataPath = Path.GetFullPath(get("PLAYER_DATA", "player-data"));
 		Application.version = get("APP_VERSION", Application.version);

@@ -36,7 +36,7 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 	RuntimeGameConfigs Boot()
 	{
 		EngineLoop.Reset();
-		Application.dataPath = Path.Combine(root, "002_GeometryAlgorithm");
+		Application.dataPath = Path.Combine(root, "Game");
 		Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
 		Application.persistentDataPath = Path.Combine(dir, "persistent");
 		string scene = null;
@@ -73,7 +73,7 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 		// SettlementPlayer 1063/1064, BallOneMatch 1225/1226, the default portrait 1271, SettlementPanel's share texts,
 		// SDKIntergration's notifications.
 		var ids = new HashSet<int>();
-		foreach (string file in Directory.GetFiles(Path.Combine(root, "002_GeometryAlgorithm", "src"), "*.cs", SearchOption.AllDirectories))
+		foreach (string file in Directory.GetFiles(Path.Combine(root, "Game", "src"), "*.cs", SearchOption.AllDirectories))
 			foreach (Match m in Regex.Matches(File.ReadAllText(file), @"(?:GetText\s*\(|showTurnMsg\(|textConfigID = )\s*(\d+)"))
 				ids.Add(int.Parse(m.Groups[1].Value));
 		Assert.True(ids.Count > 50);

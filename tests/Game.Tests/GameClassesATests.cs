@@ -201,7 +201,7 @@ public class GameClassesATests : EngineFolders
 	[Fact]
 	public void TheTablesWalkCornersAreOnTheBallPlaneWhereverTheirParentSits()
 	{
-		Application.dataPath = Path.Combine(MatchScene.RepoDir(), "002_GeometryAlgorithm");
+		Application.dataPath = Path.Combine(MatchScene.RepoDir(), "Game");
 		GameObject prefab = (GameObject)Resources.Load("Match/Table");
 		Transform walk = prefab.transform.FindChild("Position/Walks/Walk1");
 		walk.localPosition = new Vector3(0.5f, 0, 0);

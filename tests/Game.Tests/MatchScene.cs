@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 
 // The scene objects a match needs (as the Main scene holds them): the canvas with its cameras, the
-// UI prefabs as placeholders, the table and balls from 002_GeometryAlgorithm/Resources/Match, the
+// UI prefabs as placeholders, the table and balls from Game/Resources/Match, the
 // fight parent, the main camera above the table, and the game's config tables (StreamingAssets).
 static class MatchScene
 {
@@ -19,7 +19,7 @@ static class MatchScene
 	public static void Build(string dir)
 	{
 		EngineLoop.Reset();
-		Application.dataPath = Path.Combine(RepoDir(), "002_GeometryAlgorithm");
+		Application.dataPath = Path.Combine(RepoDir(), "Game");
 		Application.streamingAssetsPath = Path.Combine(Application.dataPath, "StreamingAssets");
 		Application.persistentDataPath = dir;
 		Directory.CreateDirectory(dir);
