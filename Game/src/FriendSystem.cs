@@ -110,8 +110,8 @@ public class FriendSystem : IDisposable
         {
             while (friendBattleRequests.Count > 0 && !friendBattleRequests.Peek().active)
             {
-                FriendBattleRequest dequeue = friendBattleRequests.Dequeue();
-                dequeue.Dispose ();
+                FriendBattleRequest request = friendBattleRequests.Dequeue();
+                request.Dispose ();
             }
             return friendBattleRequests.Count > 0;
         }
@@ -129,7 +129,7 @@ public class FriendSystem : IDisposable
 
     public void RequestFriendBattle (SocialFriend friend)
     {
-        Social.OpSubmitChallenge (1, (ulong)friend.playerId);
+        Social.OpSubmitChallenge (1, friend.playerId);
     }
 
     public void LogFriendBattleRequest (SocialFriend friend)
@@ -182,7 +182,7 @@ public class FriendSystem : IDisposable
         if (errorCode != 0)
             throw new Exception ("Receive failure in new friend request broadcast listener with error code " + errorCode);
 
-        UnityEngine.Debug.Log (string.Concat ("newFriendRequestListener. Local Player ID: ", ((AppPlayerInfo)PVPGlobal.localAppPlayer).playerId));
+        UnityEngine.Debug.Log (string.Concat ("newFriendRequestListener. Local Player ID: ", PVPGlobal.localAppPlayer.playerId));
         if (requests != null)
         {
             foreach (var r in requests)
@@ -223,9 +223,9 @@ public class FriendSystem : IDisposable
     }
 
     // 收到挑战广播。
-    private void receiveFriendBattleRequest (int errorCode, PVPSdk.PVP.SocialChallengeInfo c)
+    private void receiveFriendBattleRequest (int errorCode, PVPSdk.PVP.SocialChallengeInfo challengeInfo)
     {
-        UnityEngine.Debug.Log ("Friend battle request broadcast. " + c.key);
+        UnityEngine.Debug.Log ("Friend battle request broadcast. " + challengeInfo.key);
 
         if (errorCode != 0)
         {
@@ -233,7 +233,7 @@ public class FriendSystem : IDisposable
             return;
         }
 
-        FriendBattleRequest friendBattleRequest = new FriendBattleRequest (c);
+        FriendBattleRequest friendBattleRequest = new FriendBattleRequest (challengeInfo);
         this.friendBattleRequests.Enqueue (friendBattleRequest);
 
         UnityEngine.Debug.Log (this.friendBattleRequests.Count);
