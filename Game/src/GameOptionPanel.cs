@@ -153,9 +153,9 @@ public class GameOptionPanel : MonoBehaviour
     /// <summary>
     /// Each graphic is tinted gray but keeps its own alpha, so faded elements stay faded.
     /// </summary>
-    void SetBtnDisable(MultiImageButton obj) 
+    void SetBtnDisable(MultiImageButton button) 
     {
-        var graphics = obj.GetComponentsInChildren<Graphic>();
+        var graphics = button.GetComponentsInChildren<Graphic>();
         var grayColor = Color.gray;
 
         foreach(var graphic in graphics)
@@ -164,6 +164,6 @@ public class GameOptionPanel : MonoBehaviour
             graphic.color = grayColor;
         }
             
-        obj.interactable = false;
+        button.interactable = false;
     }
 }
