@@ -46,12 +46,12 @@ public class GameStatistic {
         }
     }
 
-    public float winRate { get { return gameCount == 0 ? 0 : ((float)winCount / (float)gameCount); } }
+    public float winRate { get { return gameCount == 0 ? 0 : ((float)winCount / gameCount); } }
 
     /// <summary>
     /// Share of started games that never reached an end, e.g. 10 started and 8 ended gives 0.2.
     /// </summary>
-    public float escapeRate { get { return gameCount == 0 ? 0 : ((float)(gameCount - gameEndCount) / (float)gameCount); } }
+    public float escapeRate { get { return gameCount == 0 ? 0 : ((float)(gameCount - gameEndCount) / gameCount); } }
 
     public int currentWinStreak {
         get {
