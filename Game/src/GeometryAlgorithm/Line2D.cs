@@ -33,31 +33,31 @@ namespace GeometryAlgorithm
         /// Uses the implicit line equation ax+by+c without normalizing, which is enough to rank
         /// distances. Returns the index of the nearest point, and the first one on a tie.
         /// </summary>
-        public int ClosestPoint(Vector2[] P)
+        public int ClosestPoint(Vector2[] points)
         {
-            float num = this.P0.y - this.P1.y;
-            float num2 = this.P1.x - this.P0.x;
-            float num3 = (this.P0.x * this.P1.y) - (this.P1.x * this.P0.y);
-            int num4 = 0;
-            float num5 = ((num * P[0].x) + (num2 * P[0].y)) + num3;
-            if (num5 < 0f)
+            float a = this.P0.y - this.P1.y;
+            float b = this.P1.x - this.P0.x;
+            float c = (this.P0.x * this.P1.y) - (this.P1.x * this.P0.y);
+            int closestIndex = 0;
+            float closestDistance = ((a * points[0].x) + (b * points[0].y)) + c;
+            if (closestDistance < 0f)
             {
-                num5 = -num5;
+                closestDistance = -closestDistance;
             }
-            for (int i = 1; i < P.Length; i++)
+            for (int i = 1; i < points.Length; i++)
             {
-                float num7 = ((num * P[i].x) + (num2 * P[i].y)) + num3;
-                if (num7 < 0f)
+                float distance = ((a * points[i].x) + (b * points[i].y)) + c;
+                if (distance < 0f)
                 {
-                    num7 = -num7;
+                    distance = -distance;
                 }
-                if (num7 < num5)
+                if (distance < closestDistance)
                 {
-                    num4 = i;
-                    num5 = num7;
+                    closestIndex = i;
+                    closestDistance = distance;
                 }
             }
-            return num4;
+            return closestIndex;
         }
     }
 }
