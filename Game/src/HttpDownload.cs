@@ -99,7 +99,7 @@ public class HttpDownload
 		try
 		{
 			Uri requestUri = new Uri(URL);
-			int num = 0;
+			int downloadedLength = 0;
 			if (File.Exists(savingPath))
 			{
 				FileInfo fileInfo = new FileInfo(savingPath);
@@ -107,30 +107,30 @@ public class HttpDownload
 				{
 					throw new FileLagerThanINT32MaxValueException("Exist file is too large to resume download. File: " + savingPath);
 				}
-				num = (int)fileInfo.Length;
+				downloadedLength = (int)fileInfo.Length;
 				fileStream = new FileStream(savingPath, FileMode.Append);
 			}
 			else
 			{
 				fileStream = new FileStream(savingPath, FileMode.Create);
 			}
-			int num2 = 0;
+			int chunkLength = 0;
 			do
 			{
-				if (num + ResumeDownloadStepSize >= int.MaxValue)
+				if (downloadedLength + ResumeDownloadStepSize >= int.MaxValue)
 				{
 					throw new FileLagerThanINT32MaxValueException("Downloading file is too large. downloading from " + URL);
 				}
-				HttpWebRequest obj = (HttpWebRequest)WebRequest.Create(requestUri);
-				obj.AddRange(num, num + ResumeDownloadStepSize - 1);
-				httpWebResponse = (HttpWebResponse)obj.GetResponse();
-				num2 = (int)httpWebResponse.ContentLength;
+				HttpWebRequest rangeRequest = (HttpWebRequest)WebRequest.Create(requestUri);
+				rangeRequest.AddRange(downloadedLength, downloadedLength + ResumeDownloadStepSize - 1);
+				httpWebResponse = (HttpWebResponse)rangeRequest.GetResponse();
+				chunkLength = (int)httpWebResponse.ContentLength;
 				readBinaryContent(httpWebResponse.GetResponseStream(), fileStream);
-				num += num2;
+				downloadedLength += chunkLength;
 				httpWebResponse.Close();
 				httpWebResponse = null;
 			}
-			while (num2 == ResumeDownloadStepSize);
+			while (chunkLength == ResumeDownloadStepSize);
 			state = State.FINISHED;
 		}
 		catch (Exception ex)
@@ -153,8 +153,8 @@ public class HttpDownload
 
 	private bool isResponseContentText(WebResponse response)
 	{
-		string text = response.Headers["Content-Type"].ToLower().Trim();
-		return text.StartsWith("text");
+		string contentType = response.Headers["Content-Type"].ToLower().Trim();
+		return contentType.StartsWith("text");
 	}
 
 	private bool checkURLContentIsText(string URL)
@@ -178,15 +178,15 @@ public class HttpDownload
 
 	private void readBinaryContent(Stream input, Stream output)
 	{
-		byte[] array = new byte[COPY_BUFFER_SIZE];
+		byte[] buffer = new byte[COPY_BUFFER_SIZE];
 		while (true)
 		{
-			int num = input.Read(array, 0, COPY_BUFFER_SIZE);
-			if (num <= 0)
+			int readLength = input.Read(buffer, 0, COPY_BUFFER_SIZE);
+			if (readLength <= 0)
 			{
 				break;
 			}
-			output.Write(array, 0, num);
+			output.Write(buffer, 0, readLength);
 		}
 	}
 
@@ -198,10 +198,10 @@ public class HttpDownload
 		{
 			streamReader = new StreamReader(input, Encoding.UTF8);
 			streamWriter = new StreamWriter(output, Encoding.UTF8);
-			string value;
-			while ((value = streamReader.ReadLine()) != null)
+			string line;
+			while ((line = streamReader.ReadLine()) != null)
 			{
-				streamWriter.WriteLine(value);
+				streamWriter.WriteLine(line);
 			}
 		}
 		finally
