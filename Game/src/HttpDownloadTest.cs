@@ -4,8 +4,8 @@ public class HttpDownloadTest : MonoBehaviour
 {
 	private void OnGUI()
 	{
-		int num2;
-		int num = (num2 = 1);
+		int nextRow;
+		int row = (nextRow = 1);
 		if (GUI.Button(new Rect(10f, 10f, 150f, 100f), "Direct download\nSmall file"))
 		{
 			HttpDownload httpDownload = new HttpDownload("http://www.httprecipes.com", Application.dataPath + "/Download-direct-small.html");
@@ -19,12 +19,12 @@ public class HttpDownloadTest : MonoBehaviour
 				Debug.Log("Success");
 			}
 		}
-		num = num2++;
-		if (GUI.Button(new Rect(10f, 10 + 160 * num, 150f, 100f), "Direct download\nBig file"))
+		row = nextRow++;
+		if (GUI.Button(new Rect(10f, 10 + 160 * row, 150f, 100f), "Direct download\nBig file"))
 		{
-			HttpDownload httpDownload2 = new HttpDownload("http://files.example/app/game.apk", Application.dataPath + "/Download-direct-big.apk");
-			httpDownload2.DirectDownload();
-			if (httpDownload2.isError)
+			HttpDownload httpDownload = new HttpDownload("http://files.example/app/game.apk", Application.dataPath + "/Download-direct-big.apk");
+			httpDownload.DirectDownload();
+			if (httpDownload.isError)
 			{
 				Debug.Log("Fail");
 			}
@@ -33,13 +33,13 @@ public class HttpDownloadTest : MonoBehaviour
 				Debug.Log("Success");
 			}
 		}
-		num = num2++;
-		if (GUI.Button(new Rect(10f, 10 + 160 * num, 150f, 100f), "Resume download\nSmall file"))
+		row = nextRow++;
+		if (GUI.Button(new Rect(10f, 10 + 160 * row, 150f, 100f), "Resume download\nSmall file"))
 		{
-			HttpDownload httpDownload3 = new HttpDownload("http://www.httprecipes.com", Application.dataPath + "/Download-resume-small.html");
-			httpDownload3.ResumeDownloadStepSize = 500;
-			httpDownload3.ResumeSupportDownload();
-			if (httpDownload3.isError)
+			HttpDownload httpDownload = new HttpDownload("http://www.httprecipes.com", Application.dataPath + "/Download-resume-small.html");
+			httpDownload.ResumeDownloadStepSize = 500;
+			httpDownload.ResumeSupportDownload();
+			if (httpDownload.isError)
 			{
 				Debug.Log("Fail");
 			}
@@ -48,13 +48,13 @@ public class HttpDownloadTest : MonoBehaviour
 				Debug.Log("Success");
 			}
 		}
-		num = num2++;
-		if (GUI.Button(new Rect(10f, 10 + 160 * num, 150f, 100f), "Direct download\nBig file"))
+		row = nextRow++;
+		if (GUI.Button(new Rect(10f, 10 + 160 * row, 150f, 100f), "Direct download\nBig file"))
 		{
-			HttpDownload httpDownload4 = new HttpDownload("http://files.example/app/game.apk", Application.dataPath + "/Download-resume-big.apk");
-			httpDownload4.ResumeDownloadStepSize = 50000;
-			httpDownload4.ResumeSupportDownload();
-			if (httpDownload4.isError)
+			HttpDownload httpDownload = new HttpDownload("http://files.example/app/game.apk", Application.dataPath + "/Download-resume-big.apk");
+			httpDownload.ResumeDownloadStepSize = 50000;
+			httpDownload.ResumeSupportDownload();
+			if (httpDownload.isError)
 			{
 				Debug.Log("Fail");
 			}
