@@ -32,12 +32,12 @@ public class ImageNumberFlexible : MonoBehaviour
 
 		// The digit count sets how many children there are. Children are laid out from the highest
 		// digit down, so for 305 child 0 shows 3.
-		int digit = number.ToString().Length;
-		arrangement.ArrangeChildren(digit, numberPrefab);
-		for (int i = digit - 1, pos = 0; i >= 0; i--, pos++)
+		int digitCount = number.ToString().Length;
+		arrangement.ArrangeChildren(digitCount, numberPrefab);
+		for (int i = digitCount - 1, pos = 0; i >= 0; i--, pos++)
 		{
-			int theNumber = number / (int)Mathf.Pow(10, i) % 10;
-			transform.GetChild(pos).GetComponent<SpriteChanger>().ChangeTo(theNumber);
+			int digit = number / (int)Mathf.Pow(10, i) % 10;
+			transform.GetChild(pos).GetComponent<SpriteChanger>().ChangeTo(digit);
 		}
 	}
 
