@@ -206,17 +206,17 @@ public class LoginService
 
     private static void deliverFacebookLoginReward()
     {
-        // A one-time grant of 1000 gold and 5 diamonds. The flag is set after granting, so later
+        // A one-time grant of 1000 chips and 5 gold. The flag is set after granting, so later
         // logins skip it.
         if (FB.IsLoggedIn && !FrontEndUserData.ownFacebookReward)
         {
-            var goldReward = new GameMoney(1000, 0);
-            var diamondReward = new GameMoney(0, 5);
+            var chipReward = new GameMoney(1000, 0);
+            var goldReward = new GameMoney(0, 5);
 
-            GameCurrency.GetInstance().AddCurrency(goldReward + diamondReward);
+            GameCurrency.GetInstance().AddCurrency(chipReward + goldReward);
 
+            NotifyPopper.GetCurrency(chipReward, RuntimeGameConfigs.instance.text.GetText(1788));
             NotifyPopper.GetCurrency(goldReward, RuntimeGameConfigs.instance.text.GetText(1788));
-            NotifyPopper.GetCurrency(diamondReward, RuntimeGameConfigs.instance.text.GetText(1788));
 
             FrontEndUserData.ownFacebookReward = true;
         }
