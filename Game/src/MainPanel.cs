@@ -371,7 +371,7 @@ public class MainPanel : BasePanel {
     private void ClickBuyGold() {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         BasePanel shop = SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.ShopPanel);
         shop.panel.GetComponent<ShopPanel>().GoToBuyGoldPage();
     }
@@ -379,7 +379,7 @@ public class MainPanel : BasePanel {
     private void ClickBuyChip() {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         BasePanel shop = SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.ShopPanel);
         shop.panel.GetComponent<ShopPanel>().GoToBuyChipPage();
     }
@@ -388,7 +388,7 @@ public class MainPanel : BasePanel {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
         GameAnalytics.instance.CustomEvent("QuickStart", new Dictionary<string, object> { { "Times", 1 } });
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         // If the player cannot afford the entrance, a chip discount offer is shown instead of
         // starting a match.
         if (GameCurrency.GetInstance().chip >= entrance.needChip) {
@@ -476,7 +476,7 @@ public class MainPanel : BasePanel {
     private void ClickOffline() {
         if (tutorialWheelSpin || tutorialBattle) { return; }
         
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         SingleClass<FightMgr>.GetInstance().BeginPractice();
     }
 
@@ -515,7 +515,7 @@ public class MainPanel : BasePanel {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
         if (stillInsideMainPanel) {
-            GameSound.Play(default(GameSoundType));
+            GameSound.Play(GameSoundType.Tap);
             GameSound.Play(GameSoundType.Change);
             SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.RankPanel);
         }
@@ -525,7 +525,7 @@ public class MainPanel : BasePanel {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
         if (stillInsideMainPanel) {
-            GameSound.Play(default(GameSoundType));
+            GameSound.Play(GameSoundType.Tap);
             GameSound.Play(GameSoundType.Change);
             SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.TaskPanel);
         }
@@ -535,7 +535,7 @@ public class MainPanel : BasePanel {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
         if (stillInsideMainPanel) {
-            GameSound.Play(default(GameSoundType));
+            GameSound.Play(GameSoundType.Tap);
             GameSound.Play(GameSoundType.Change);
             SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.ShopPanel);
         }
@@ -570,7 +570,7 @@ public class MainPanel : BasePanel {
         // Only the wheel tutorial blocks the options menu. The battle tutorial does not.
         if (tutorialWheelSpin) { return; }
         if (stillInsideMainPanel) {
-            GameSound.Play(default(GameSoundType));
+            GameSound.Play(GameSoundType.Tap);
             GameSound.Play(GameSoundType.Change);
             GameOptionPanel.OpenNormalOption();
         }
@@ -590,7 +590,7 @@ public class MainPanel : BasePanel {
     private void clickFriendButton() {
         if (tutorialWheelSpin || tutorialBattle) { return; }
 
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         if (FB.IsLoggedIn) {
             openFriendUI();
         } else {
