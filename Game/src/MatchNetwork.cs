@@ -124,17 +124,17 @@ public class MatchNetwork
         PVPGlobal.room.OpSendMessage((int)command, stream.ToArray());
     }
 
-    private void roomNewMessageBroadcast(int errorCode, RoomNewMessage m)
+    private void roomNewMessageBroadcast(int errorCode, RoomNewMessage roomMessage)
     {
-        if (errorCode != 0 || m == null)
+        if (errorCode != 0 || roomMessage == null)
         {
             return;
         }
-        var reader = new BinaryReader(new MemoryStream(m.message));
+        var reader = new BinaryReader(new MemoryStream(roomMessage.message));
         var match = SingleClass<BallOneMatch>.GetInstance();
         var operation = SingleClass<FightMgr>.GetInstance().ballLogic.ballOperation;
         PvPPanel pvpPanel = SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel) as PvPPanel;
-        switch ((Command)m.customCommandId)
+        switch ((Command)roomMessage.customCommandId)
         {
             case Command.Sight:
                 Vector3 sight = readVector3(reader);
@@ -158,7 +158,7 @@ public class MatchNetwork
                 break;
             case Command.HitBall:
             case Command.TimeOut:
-                pendingShots.Enqueue(m.message);
+                pendingShots.Enqueue(roomMessage.message);
                 Update();
                 break;
             case Command.Expression:
