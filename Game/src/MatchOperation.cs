@@ -349,11 +349,11 @@ public class MatchOperation
     Vector3 getMainCameraHitPos(ref string hitName)
     {
         Ray camRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit point;
-        if (Physics.Raycast(camRay, out point))
+        RaycastHit hit;
+        if (Physics.Raycast(camRay, out hit))
         {
-            hitName = point.transform.name;
-            return point.point;
+            hitName = hit.transform.name;
+            return hit.point;
         }
         return Vector3.zero;
     }
