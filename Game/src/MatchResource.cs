@@ -20,7 +20,7 @@ public class MatchResource
     {
         get
         {
-            return moveBallList[0].transform.localPosition;
+            return moveBallList[WHITE_BALL_ID].transform.localPosition;
         }
     }
 
@@ -28,7 +28,7 @@ public class MatchResource
     {
         get
         {
-            return moveBallList[0];
+            return moveBallList[WHITE_BALL_ID];
         }
     }
 
@@ -36,7 +36,7 @@ public class MatchResource
     {
         get
         {
-            return moveBallList[0].name;
+            return moveBallList[WHITE_BALL_ID].name;
         }
     }
 
@@ -240,7 +240,7 @@ public class MatchResource
         // The squared diameter is compared with the squared distance, so the test needs no square
         // root: two centres closer than one diameter overlap. Touching at exactly one diameter
         // does not count.
-        float dist = ColliderMgr.BALL_DIAMETER * ColliderMgr.BALL_DIAMETER;
+        float sqrDiameter = ColliderMgr.BALL_DIAMETER * ColliderMgr.BALL_DIAMETER;
 
         for (int i = 1; i < moveBallList.Length; i++)
         {
@@ -249,7 +249,7 @@ public class MatchResource
                 continue;
             }
 
-            if ((pos - moveBallList[i].ballPlanePosition).sqrMagnitude < dist)
+            if ((pos - moveBallList[i].ballPlanePosition).sqrMagnitude < sqrDiameter)
             {
                 return moveBallList[i];
             }
@@ -259,8 +259,8 @@ public class MatchResource
 
     public void ChangeWhiteBallPosition(Vector3 pos)
     {
-        moveBallList[0].SetLocalPos(pos);
-        moveBallList[0].Clear();
+        moveBallList[WHITE_BALL_ID].SetLocalPos(pos);
+        moveBallList[WHITE_BALL_ID].Clear();
     }
 
     public static bool IsColorBall(int ballID)
@@ -331,20 +331,18 @@ public class MatchResource
 
     void initBallsSetting()
     {
-        float BALL_RADIUS = ColliderMgr.BALL_RADIUS;
-
         // The tutorial uses only the white ball and ball 1 at fixed spots, so it needs at least
         // two balls.
         if (FightMgr.GetInstance().matchInformation.isTutorial)
         {
-            moveBallList[0].SetLocalPos(new Vector2(whiteLineX, putBallPoint.y));
+            moveBallList[WHITE_BALL_ID].SetLocalPos(new Vector2(whiteLineX, putBallPoint.y));
             moveBallList[1].SetLocalPos(ToturialPanel.ball1Pos);
             return;
         }
 
         // The rack's front apex is at the put-ball point at ball-centre height, with the triangle
         // growing along +x at 0.16 spacing.
-        Vector3 first = new Vector3(putBallPoint.x, BALL_RADIUS, putBallPoint.y);
+        Vector3 first = new Vector3(putBallPoint.x, ColliderMgr.BALL_RADIUS, putBallPoint.y);
 
         List<Vector3> positions = MathExt.MakeBallsTriangle(first, Vector3.right, 0.16f);
         EightBallRule.BallType[] ballsTypePos = EightBallRule.GetBallsTypePos();
@@ -357,7 +355,7 @@ public class MatchResource
         List<int> flowerList = new List<int>(flower);
         int index = 0;
         List<int> curList = null;
-        moveBallList[0].SetLocalPos(new Vector2(whiteLineX, putBallPoint.y));
+        moveBallList[WHITE_BALL_ID].SetLocalPos(new Vector2(whiteLineX, putBallPoint.y));
         // The first one is white, so start from 1.
         for (int i = 1; i <= positions.Count; i++)
         {
