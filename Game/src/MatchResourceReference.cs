@@ -23,11 +23,11 @@ public class MatchResourceReference : MonoBehaviour
     public Object GetBallPrefab(int index)
     {
         string ballName = string.Format("Ball{0}", index);
-        foreach (Object b in balls)
+        foreach (Object ball in balls)
         {
-            if (ballName.Equals(b.name))
+            if (ballName.Equals(ball.name))
             {
-                return b;
+                return ball;
             }
         }
 
