@@ -37,13 +37,13 @@ namespace PVPSdk
     {
         internal string objName;
         internal string method;
-        internal string tValue;
+        internal string timestamp;
         internal byte[] protobufBytes;
         internal MemoryStream resStream;
         internal int error_code;
 
         internal abstract string GetRequestUrl();
-        internal abstract void SetResMsg(byte[] stream, long length);
+        internal abstract void SetResMsg(byte[] buffer, long length);
         internal abstract void SetResMsg(Stream stream, long length);
     }
 

@@ -30,13 +30,13 @@ namespace PVPSdk
             {
                 var startIndex = name.IndexOf(".");
                 var body = name.Substring(startIndex+1);
-                var strArr = body.Split('_');
-                if(strArr != null && strArr.Length > 0)
+                var pieces = body.Split('_');
+                if(pieces != null && pieces.Length > 0)
                 {
                     // Only the first two pieces are used, so the "_Request" suffix never reaches
                     // the URL.
-                    this.objName = strArr[0];
-                    this.method = strArr[1];
+                    this.objName = pieces[0];
+                    this.method = pieces[1];
                 }
                 else
                 {
@@ -49,16 +49,16 @@ namespace PVPSdk
             }
             // Timestamp from Toolkit.GetUnixTime, taken once when this protocol object is built,
             // not when the request is sent.
-            tValue = Toolkit.GetUnixTime().ToString();
+            timestamp = Toolkit.GetUnixTime().ToString();
         }
 
         /// <summary>
         /// Serializes the request into protobufBytes. This replaces any bytes from an earlier call.
         /// </summary>
-        internal void SetReqMsg(T1 obj)
+        internal void SetReqMsg(T1 request)
         {
             MemoryStream stream = new MemoryStream();
-            Serializer.Serialize(stream, obj);
+            Serializer.Serialize(stream, request);
             // Rewind after serializing, or the read below would start at the end and copy nothing.
             stream.Position = 0;
             protobufBytes = new byte[stream.Length];
@@ -71,8 +71,7 @@ namespace PVPSdk
         /// </summary>
         internal override string GetRequestUrl()
         {
-            string u = Config.HttpUri+objName+"/"+method;
-            return u;
+            return Config.HttpUri+objName+"/"+method;
         }
 
         /// <summary>
@@ -91,10 +90,10 @@ namespace PVPSdk
         }
 
         /// <summary>
-        /// Copies the first length bytes of the buffer. length must not exceed stream.Length. A
+        /// Copies the first length bytes of the buffer. length must not exceed buffer.Length. A
         /// reply shorter than 4 bytes leaves error_code unchanged.
         /// </summary>
-        internal override void SetResMsg(byte[] stream, long length)
+        internal override void SetResMsg(byte[] buffer, long length)
         {
             // Drop the previous reply so a reused protocol object never mixes two responses.
             if(resStream != null)
@@ -103,12 +102,12 @@ namespace PVPSdk
                 resStream = null;
             }
             resStream = new MemoryStream();
-            resStream.Write(stream, 0, (int)length);
+            resStream.Write(buffer, 0, (int)length);
             if(length >= 4)
             {
                  // BitConverter reads in the machine's byte order, so the server's status code
                  // must match that order (little-endian on common platforms).
-                 error_code = BitConverter.ToInt32(stream, 0);
+                 error_code = BitConverter.ToInt32(buffer, 0);
             }
         }
 
@@ -125,22 +124,22 @@ namespace PVPSdk
             }
             resStream = new MemoryStream();
             byte[] netResult = new byte[length];
-            int start = (int)length;
+            int remaining = (int)length;
             int bytesSum = 0;
-            // start is the number of bytes still missing and bytesSum is the write offset. For
+            // remaining is the number of bytes still missing and bytesSum is the write offset. For
             // example, with length 100 and a first read of 60, the next read asks for 40 at offset
             // 60.
             do{
-                int temp = stream.Read(netResult, bytesSum, start);
+                int read = stream.Read(netResult, bytesSum, remaining);
                 // A zero or negative read means the stream ended early; the bytes received so far
                 // are kept.
-                if(temp <= 0)
+                if(read <= 0)
                 {
                     break;
                 }
-                bytesSum += temp;
-                start -= temp;
-            }while(start > 0);
+                bytesSum += read;
+                remaining -= read;
+            }while(remaining > 0);
             if(bytesSum >= 4)
             {
                  error_code = BitConverter.ToInt32(netResult, 0);
