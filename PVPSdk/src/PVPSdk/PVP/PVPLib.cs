@@ -94,7 +94,7 @@ namespace PVPSdk.PVP.Handler
 
     public delegate void RoomNewMessageResponseHandler(int errorCode, RoomNewMessage meta);
 
-    public delegate void RoomNewMessageBroadcastHandler(int errorCode, RoomNewMessage m);
+    public delegate void RoomNewMessageBroadcastHandler(int errorCode, RoomNewMessage message);
 
     public delegate void RoomCustomDataResponseHandler(int errorCode, NewCustomData meta);
 
@@ -104,7 +104,7 @@ namespace PVPSdk.PVP.Handler
 
     public delegate void RoomMemberCustomDataBroadcastHandler(int errorCode, NewCustomData meta);
 
-    public delegate void AppPlayerGetPlayerInfoResponseHandler(int errorCode, List<UInt64> playerId);
+    public delegate void AppPlayerGetPlayerInfoResponseHandler(int errorCode, List<UInt64> playerIds);
 
     public delegate void AppPlayerUpdateCustomDataResponseHandler(int errorCode, NewCustomData meta);
 
@@ -112,7 +112,7 @@ namespace PVPSdk.PVP.Handler
 
     public delegate void SocialGetAppInfoHandler(int errorCode, AppPlayerInfo info);
 
-    public delegate void SocialGetFriendListHandler(int errorCode, List<SocialFriend> sfs);
+    public delegate void SocialGetFriendListHandler(int errorCode, List<SocialFriend> friends);
 
     public delegate void RoomCancelMatchOpponentResonseHandler(int errorCode);
 
@@ -122,21 +122,21 @@ namespace PVPSdk.PVP.Handler
     /// Two delegates with the same signature; both names are public, so removing either breaks
     /// callers.
     /// </summary>
-    public delegate void SocialNewFriendNeedDeleterminiedBroadcastHandler(int errorCode, bool isAll, List<SocialStranger> ss);
+    public delegate void SocialNewFriendNeedDeleterminiedBroadcastHandler(int errorCode, bool isAll, List<SocialStranger> strangers);
 
-    public delegate void SocialNewFriendNeedDeterminedBroadcastHandler(int errorCode, bool isAll, List<SocialStranger> ss);
+    public delegate void SocialNewFriendNeedDeterminedBroadcastHandler(int errorCode, bool isAll, List<SocialStranger> strangers);
 
-    public delegate void SocialAcceptFriendResponseHandler(int errorCode, List<UInt64> fromPlayerId, bool isFriend);
+    public delegate void SocialAcceptFriendResponseHandler(int errorCode, List<UInt64> fromPlayerIds, bool isFriend);
 
     public delegate void SocialAcceptFriendBroadcastHandler(int errorCode, UInt64 toPlayerId, bool isFriend);
 
-    public delegate void SocialSearchStrangerListHandler(int errorCode, List<PVPSdk.PVP.SocialStranger> sss);
+    public delegate void SocialSearchStrangerListHandler(int errorCode, List<PVPSdk.PVP.SocialStranger> strangers);
 
     public delegate void SocialSubmitChallengeResponseHandler(int errorCode);
 
     public delegate void SocialCancelChallengeResponse(int errorCode);
 
-    public delegate void SocialReceivedChallengeBroadcastHandler(int errorCode, SocialChallengeInfo c);
+    public delegate void SocialReceivedChallengeBroadcastHandler(int errorCode, SocialChallengeInfo challenge);
 
     public delegate void SocialOtherCancelChallengeBroadcastHandler(int errorCode, String key, UInt64 challengePlayerId);
 
@@ -149,7 +149,7 @@ namespace PVPSdk.PVP.Handler
 
     public delegate void RoomMatchOpponentFinishedBroadcastHandler(int errorCode);
 
-    public delegate void LeaderboardGetListResponseHandler(int errorCode, PVPSdk.Leaderboards.LeaderboardData l);
+    public delegate void LeaderboardGetListResponseHandler(int errorCode, PVPSdk.Leaderboards.LeaderboardData data);
 
     public delegate void LeaderboardSubmitScoreResponseHandler(int errorCode);
 
