@@ -75,8 +75,8 @@ namespace PVPSdk
         }
 
         /// <summary>
-        /// Returns null when no reply body was kept. That includes replies carrying only the 4-byte
-        /// status code.
+        /// Returns null when no reply was kept. SetResMsg(Stream) keeps none for a reply of only the
+        /// 4-byte status code; SetResMsg(byte[]) keeps it, and its empty body reads as an empty message.
         /// </summary>
         internal T2 GetResMsg()
         {
