@@ -31,7 +31,6 @@ public class PvpMenuPanel : MonoBehaviour {
         menuPanel.SetActive(openFlag);
         closeBg.SetActive(openFlag);
 
-        PvPPanel pvpPanel = SingleClass<UIMgr>.GetInstance().GetPanel(UIMgr.PanelType.PvPPanel) as PvPPanel;
         // Chat is closed on every toggle, both opening and closing.
         chatWindow.CloseWindow();
     }
@@ -44,7 +43,7 @@ public class PvpMenuPanel : MonoBehaviour {
             var shopPanel = SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.ShopPanel, null);
             shopPanel.panel.GetComponent<ShopPanel>().GoToCuePage();
             shopPanel.panel.GetComponent<ShopPanel>().DisableFreeChipButton();
-            GameSound.Play(default(GameSoundType));
+            GameSound.Play(GameSoundType.Tap);
         }
     }
 
@@ -52,18 +51,18 @@ public class PvpMenuPanel : MonoBehaviour {
     {
         GameOptionPanel.OpenIngameOption();
 
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
     }
 
     public void ClickLeave()
     {
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         TextConfigTable txtTable = RuntimeGameConfigs.instance.text;
         // Only confirming runs WantLeave; the last handler does nothing.
         ConfirmPanel.ShowConfirmMsg(txtTable.GetText(1127), txtTable.GetText(1242), txtTable.GetText(1198), WantLeave, null, obj => { });
     }
 
-    void WantLeave(object obj)
+    void WantLeave(object param)
     {
         if (FightMgr.GetInstance().matchInformation.isTutorial)
         {
