@@ -260,21 +260,21 @@ public class PvPPanel : BasePanel
             return;
         }
 
-        Vector3 temp = time.localScale;
-        temp.x = 1 - percent;
-        time.localScale = temp;
+        Vector3 scale = time.localScale;
+        scale.x = 1 - percent;
+        time.localScale = scale;
 
        // isSelf == 1 picks selfTime; the colour change below applies only to selfTime.
        if(isSelf == 0)
         {
-            rivalTime.localScale = temp;
+            rivalTime.localScale = scale;
         }
         else
         {
             Image img = time.GetComponent<Image>();
             // Above 0.5 remaining the bar is green. Above 1/6 (about 0.167) it is yellow,
             // otherwise red.
-            img.color = temp.x > 0.5f ? Color.green : temp.x > 1.0f / 6 ? new Color(1f, 0.85f, 0.18f) : new Color(1f, 0.19f, 0.18f);
+            img.color = scale.x > 0.5f ? Color.green : scale.x > 1.0f / 6 ? new Color(1f, 0.85f, 0.18f) : new Color(1f, 0.19f, 0.18f);
         }
     }
 
@@ -381,7 +381,7 @@ public class PvPPanel : BasePanel
         targetBalls.Clear();
 
         GameObject ball = null;
-        Vector3 temp = Vector3.zero;
+        Vector3 screenPoint = Vector3.zero;
         Vector3 pos = Vector3.zero;
 
         for (int i = 0; i < ballsPos.Count; i++)
@@ -391,8 +391,8 @@ public class PvPPanel : BasePanel
             ball = UnityEngine.Object.Instantiate(targetBallIcon);
             ball.transform.SetParent(targetBallIcon.transform.parent);
             ball.transform.localScale = Vector3.one;
-            temp = Camera.main.WorldToScreenPoint(ballsPos[i]);
-            pos = SingleClass<UIMgr>.GetInstance().GetUICamera().ScreenToWorldPoint(temp);
+            screenPoint = Camera.main.WorldToScreenPoint(ballsPos[i]);
+            pos = SingleClass<UIMgr>.GetInstance().GetUICamera().ScreenToWorldPoint(screenPoint);
             ball.transform.localPosition = panel.worldToLocalMatrix.MultiplyPoint3x4(pos);
             targetBalls.Add(ball);
         }
@@ -550,11 +550,10 @@ public class PvPPanel : BasePanel
         Vector3 markPosition = ColliderMgr.BallPlaneToWorld(ballPlanePosition);
         Vector3 screenPosition = Camera.main.WorldToScreenPoint(markPosition);
 
-        Vector2 flyBallScreenPos = screenPosition;
-        Vector2 flyBallLocalPos;
+        Vector2 markLocalPosition;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(
-            panel.GetComponent<RectTransform>(), flyBallScreenPos, SingleClass<UIMgr>.GetInstance().GetUICamera(), out flyBallLocalPos);
-        whiteBallMark.GetComponent<RectTransform>().anchoredPosition = flyBallLocalPos;
+            panel.GetComponent<RectTransform>(), screenPosition, SingleClass<UIMgr>.GetInstance().GetUICamera(), out markLocalPosition);
+        whiteBallMark.GetComponent<RectTransform>().anchoredPosition = markLocalPosition;
     }
 
     void handleBackButton()
