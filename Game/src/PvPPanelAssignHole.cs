@@ -43,15 +43,15 @@ public class PvPPanelAssignHole : MonoBehaviour
     {
         List<Vector3> holeCenters = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.holeCenterPosList;
 
-        Vector3 temp = Vector3.zero;
+        Vector3 screenPoint = Vector3.zero;
         Vector3 pos = Vector3.zero;
         Camera uiCamera = SingleClass<UIMgr>.GetInstance().GetUICamera();
 
         // Assumes holeBtns has at least as many entries as holeCenterPosList.
         for (int i = 0; i < holeCenters.Count; i++)
         {
-            temp = Camera.main.WorldToScreenPoint(holeCenters[i]);
-            pos = uiCamera.ScreenToWorldPoint(temp);
+            screenPoint = Camera.main.WorldToScreenPoint(holeCenters[i]);
+            pos = uiCamera.ScreenToWorldPoint(screenPoint);
             holeBtns[i].transform.localPosition = transform.parent.worldToLocalMatrix.MultiplyPoint3x4(pos);
         }
 
@@ -62,7 +62,7 @@ public class PvPPanelAssignHole : MonoBehaviour
     /// The hole id comes from the button name after the first '_'. For example, "Hole_3" gives 3,
     /// which must match the button's index.
     /// </summary>
-    public void ClickHolesBtn(UnityEngine.Object obj)
+    public void ClickHolesBtn(UnityEngine.Object holeButton)
     {
         // Clicks after a hole is chosen are ignored until the next ShowHoles.
         if (selectEnd)
@@ -70,7 +70,7 @@ public class PvPPanelAssignHole : MonoBehaviour
             return;
         }
 
-        int holeID = int.Parse(obj.name.Split('_')[1]);
+        int holeID = int.Parse(holeButton.name.Split('_')[1]);
 
         SingleClass<BallOneHit>.GetInstance().callHoleID = holeID;
         SingleClass<FightMgr>.GetInstance().ballLogic.matchNetwork.SendSelectHoleMessage();
