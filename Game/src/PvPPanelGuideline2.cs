@@ -206,11 +206,11 @@ public class PvPPanelGuideline2 : MonoBehaviour
     {
         // A negative angle turns the normal away from the reversed aim by 90°, giving the tangent
         // line on the aim side; a delta of 0 keeps its length.
-        Vector3 vector3 = Vector3.RotateTowards(normal, -whiteBallToCollideVector_UICoordinate, -Mathf.PI / 2, 0);
+        Vector3 tangent = Vector3.RotateTowards(normal, -whiteBallToCollideVector_UICoordinate, -Mathf.PI / 2, 0);
 
-        whiteBallDirection.transform.rotation = Quaternion.FromToRotation(Vector3.up, vector3);
+        whiteBallDirection.transform.rotation = Quaternion.FromToRotation(Vector3.up, tangent);
 
-        var pos = whiteBallDirection.transform.parent.InverseTransformDirection(vector3);
+        var pos = whiteBallDirection.transform.parent.InverseTransformDirection(tangent);
         whiteBallDirection.transform.localPosition = pos.normalized * 21;
         Vector2 size = whiteBallDirection.rectTransform.sizeDelta;
         size.y = lineLength;
