@@ -40,7 +40,7 @@ public class PhysicsBall
     /// <summary>
     /// True only when there is no up-axle spin at all.
     /// </summary>
-    public bool haveUpRotation { get { return upAxle.value == 0f ? true : false; } }
+    public bool noUpRotation { get { return upAxle.value == 0f; } }
     public Vector2 framePositionDelta { get { return nextFramePos - thisFramePos; } }   // 两帧之间位置差
     public bool haveRotation//是否有旋转
     {
@@ -97,8 +97,8 @@ public class PhysicsBall
     public void HitByForce(float power, Vector3 hitPosition)
     {
         var direction = hitPosition - ball.transform.position;
-        Vector3 power2d = new Vector2(direction.x, direction.z).normalized;
-        velocity = power2d * power / 100f;
+        Vector3 direction2d = new Vector2(direction.x, direction.z).normalized;
+        velocity = direction2d * power / 100f;
 
         //旋转
         beginRotation(power);
