@@ -175,9 +175,9 @@ public class QuestManager {
 
 	public int GetQuestValue(QuestInfo quest)
 	{
-		string value = QuestManager.PackKey(quest.type, quest.key1, quest.key2, quest.key3);
-		if (this._questValue.ContainsKey(value) == true)
-			return this._questValue[value];
+		string key = QuestManager.PackKey(quest.type, quest.key1, quest.key2, quest.key3);
+		if (this._questValue.ContainsKey(key) == true)
+			return this._questValue[key];
 		return 0;
 	}
 
@@ -299,8 +299,8 @@ public class QuestManager {
 		this._actiateVale = 0;
 		// Cues rotate by refresh count, and config ids are 1-based. With count 3 and 3 cues, the
 		// id is 1. The count is raised only after this.
-		int cueId = (this._refreshCount) % RuntimeGameConfigs.instance.questConfig.questCueCount;
-		this._questCueInfoId = cueId + 1;
+		int cueIndex = (this._refreshCount) % RuntimeGameConfigs.instance.questConfig.questCueCount;
+		this._questCueInfoId = cueIndex + 1;
 		if (this.questCueInfo != null) {
 			this._cueId = this.questCueInfo.cue;
 		}
