@@ -211,10 +211,10 @@ public class PlayerInfo : MonoBehaviour {
             Destroy(expression.GetChild(i).gameObject);
         }
         //显示表情
-        GameObject obj = GameObject.Instantiate(emotionPrefabs.GetPrefabByName(config.animName)) as GameObject;
-        obj.transform.SetParent(expression);
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localScale = Vector3.one;
+        GameObject emotion = GameObject.Instantiate(emotionPrefabs.GetPrefabByName(config.animName));
+        emotion.transform.SetParent(expression);
+        emotion.transform.localPosition = Vector3.zero;
+        emotion.transform.localScale = Vector3.one;
 
         // A new emote restarts the hide timer, so an earlier timer cannot clear it early.
         if (expressionEnumerator != null)
