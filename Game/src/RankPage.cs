@@ -11,11 +11,11 @@ public class RankPage : MonoBehaviour
         _rankPrizeList = RuntimeGameConfigs.instance.rank.GetPrizeList(LeaderboardType.WON);
         for (int i = 0; i < _rankPrizeList.Count; ++i)
         {
-            RankPrizeItem prizeItemGO = (RankPrizeItem)GameObject.Instantiate(rankPrizeItemPrefab);
-            prizeItemGO.transform.parent = transform;
-            prizeItemGO.GetComponent<RectTransform>().localScale = Vector3.one;
-            prizeItemGO.Init(_rankPrizeList[i]);
-            _rankPrizeItems.Add(prizeItemGO);
+            RankPrizeItem prizeItem = GameObject.Instantiate(rankPrizeItemPrefab);
+            prizeItem.transform.parent = transform;
+            prizeItem.GetComponent<RectTransform>().localScale = Vector3.one;
+            prizeItem.Init(_rankPrizeList[i]);
+            _rankPrizeItems.Add(prizeItem);
         }
 	}
     public void Refresh(LeaderboardType type)
