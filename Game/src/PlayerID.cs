@@ -7,7 +7,7 @@ public class PlayerID : MonoBehaviour
 {
     void OnEnable()
     {
-        // The cast to AppPlayerInfo is assumed to succeed; a null or other type would throw.
-        GetComponent<Text>().text = (PVPGlobal.localAppPlayer as AppPlayerInfo).name;
+        // The local player is assumed to be set; a null would throw.
+        GetComponent<Text>().text = PVPGlobal.localAppPlayer.name;
     }
 }

@@ -46,7 +46,7 @@ public class PlayerStatusData
 			catch (Exception e)
 			{
 				ms.Seek(0, SeekOrigin.Begin);
-				return (PlayerStatusData)ProtoBuf.Serializer.Deserialize<PlayerStatusData>(ms);
+				return ProtoBuf.Serializer.Deserialize<PlayerStatusData>(ms);
 			}
 		}
 	}

@@ -26,7 +26,7 @@ public class PvpTutorial : MonoBehaviour
 
         if (SingleClass<FightMgr>.GetInstance().matchInformation.isTutorial)
         {
-			UserCustomDataGetter userCustomDataGetter = new UserCustomDataGetter((AppPlayerInfo)PVPGlobal.localAppPlayer);
+			UserCustomDataGetter userCustomDataGetter = new UserCustomDataGetter(PVPGlobal.localAppPlayer);
             toturialPanel.welcome.SetActive(false);
             // Loads the celebrate panel ahead of time for tutorial matches.
             SingleClass<UIMgr>.GetInstance().PreLoadPanel(UIMgr.PanelType.CelebratePanel);

@@ -50,7 +50,7 @@ public class RateMeData
 			catch (Exception e)
 			{
 				ms.Seek(0, SeekOrigin.Begin);
-				return (RateMeData)ProtoBuf.Serializer.Deserialize<RateMeData>(ms);
+				return ProtoBuf.Serializer.Deserialize<RateMeData>(ms);
 			}
 		}
 	}
