@@ -33,8 +33,7 @@ public class OnlineCountConfigTable : ScriptableObject
         {
 			if (battleConfigs[i].battleId == battleId)
             {
-				float percent = battleConfigs[i].onlineCountPercent;
-				return percent;
+				return battleConfigs[i].onlineCountPercent;
             }
         }
 		return 0;
