@@ -247,7 +247,7 @@ public class RankingPanel : MonoBehaviour, IEnhancedScrollerDelegate
         else
         {
             //necessary to reload data first, otherwise the scrollRect will crash
-            scroller.ReloadData((float)(scroller.StartDataIndex+1) / (dataList.Count-4));
+            scroller.ReloadData((float)(scroller.StartDataIndex+1) / (dataList.Count-VISIBLE_BLOCK_NUMBER));
         }
 
 
