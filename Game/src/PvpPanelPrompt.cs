@@ -50,8 +50,8 @@ public class PvpPanelPrompt
         t.SetParent(middlePrompt.transform.parent);
         t.localScale = Vector3.one;
         t.localPosition = middlePrompt.transform.localPosition;
-        var comp = t.GetComponent<PvpPanelMiddlePrompt>();
-        comp.Show(text);
+        var banner = t.GetComponent<PvpPanelMiddlePrompt>();
+        banner.Show(text);
     }
 
     public void ShowPrompt(string text, bool autoHide)
