@@ -26,7 +26,7 @@ public class RecentTrophy : BasePersonalDataPanel {
     public void JumptoTrophyPage()
     {
         if (isInBattle) return;
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         GetComponentInParent<PersonalDataPanel>().SwitchPanel(UIMgr.PanelType.HonorHallsPanel,afterPanelPop);
     }
 

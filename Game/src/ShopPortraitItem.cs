@@ -81,7 +81,7 @@ public class ShopPortraitItem : EnhancedScrollerCellView
     {
         if (state != State.USE)
             throw new System.InvalidOperationException("Should never here.");
-        GameSound.Play(default(GameSoundType));
+        GameSound.Play(GameSoundType.Tap);
         FrontEndUserData.portraitManager.UsePortrait(type);
     }
 

@@ -7,6 +7,6 @@ public class TapSound : MonoBehaviour
     /// </summary>
     public void Play()
     {
-        GameSound.Play(new GameSoundType[] { default(GameSoundType) });
+        GameSound.Play(GameSoundType.Tap);
     }
 }
