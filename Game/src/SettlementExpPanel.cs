@@ -59,7 +59,7 @@ public class SettlementExpPanel : MonoBehaviour
         {
             if (kv.Value > 0 && kv.Key != BallOneMatch.ExpAction.Base)
             {
-                tran = (Instantiate(addObj) as GameObject).transform;
+                tran = Instantiate(addObj).transform;
                 tran.gameObject.SetActive(true);
                 tran.FindChild("Data").GetComponent<Text>().text = kv.Key.ToString() + ' ' + kv.Value;
                 tran.FindChild("Added").GetComponent<Text>().text = "x " + expTable.GetExpData(kv.Key, kv.Value);

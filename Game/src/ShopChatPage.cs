@@ -38,11 +38,11 @@ public class ShopChatPage : MonoBehaviour
 			// shopItem, or hits null on the first row.
 			if(chats[i].type == ChatType.Emoji.ToString())
 			{
-				shopItem = (Instantiate(emotionModel) as GameObject).GetComponent<ShopEmotionItem>();
+				shopItem = Instantiate(emotionModel).GetComponent<ShopEmotionItem>();
 			}
 			else if(chats[i].type == ChatType.Phrase.ToString())
 			{
-				shopItem = (Instantiate(phraseModel) as GameObject).GetComponent<ShopPhraseItem>();
+				shopItem = Instantiate(phraseModel).GetComponent<ShopPhraseItem>();
 			}
 			shopItem.Init(chats[i]);
 			// Both kinds go under the emotion template's parent, so the two templates must share
