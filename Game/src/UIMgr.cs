@@ -145,13 +145,13 @@ public class UIMgr : SingleClass<UIMgr>
         }
     }
 
-    private void InitPanelCallback(UnityEngine.Object obj, object param)
+    private void InitPanelCallback(UnityEngine.Object prefab, object param)
     {
-        if (obj == null)
+        if (prefab == null)
         {
             return;
         }
-        Transform panel = ((GameObject)GameObject.Instantiate(obj)).transform;
+        Transform panel = ((GameObject)GameObject.Instantiate(prefab)).transform;
         panel.SetParent(generatePanel);
         panel.localScale = Vector3.one;
         RectTransform rectTransform = panel.gameObject.GetComponent<RectTransform>();
@@ -227,11 +227,11 @@ public class UIMgr : SingleClass<UIMgr>
             PreLoadPanelCallback(UIPrefabReference.instance.GetPrefab(panelType.ToString()), panelType);
     }
 
-    private void PreLoadPanelCallback(UnityEngine.Object obj, object param)
+    private void PreLoadPanelCallback(UnityEngine.Object prefab, object param)
     {
         // Preloaded instances start inactive; ShowPanelCallback activates and reparents them on
         // push.
-        resDic[(PanelType)param] = ((GameObject)GameObject.Instantiate(obj)) as GameObject;
+        resDic[(PanelType)param] = (GameObject)GameObject.Instantiate(prefab);
         resDic[(PanelType)param].SetActive(false);
     }
 
@@ -301,15 +301,15 @@ public class UIMgr : SingleClass<UIMgr>
     /// <summary>
     /// 获取UI对应的Panel，生成或激活；
     /// </summary>
-    private void ShowPanelCallback(UnityEngine.Object obj, object param)
+    private void ShowPanelCallback(UnityEngine.Object prefab, object param)
     {
-        if (obj == null)
+        if (prefab == null)
         {
             Debug.LogError("Load UI prefab failed.");
             return;
         }
 
-        Transform panel = ((GameObject)GameObject.Instantiate(obj)).transform;
+        Transform panel = ((GameObject)GameObject.Instantiate(prefab)).transform;
         ShowPanelCallback(panel, param);
     }
 

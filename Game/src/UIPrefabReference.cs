@@ -15,11 +15,11 @@ public class UIPrefabReference : MonoBehaviour {
 
     public UnityEngine.Object GetPrefab(string name)
     {
-        foreach(UnityEngine.Object obj in uiPrefabs)
+        foreach(UnityEngine.Object prefab in uiPrefabs)
         {
-            if (name.Equals(obj.name))
+            if (name.Equals(prefab.name))
             {
-                return obj;
+                return prefab;
             }
         }
         // An unknown name throws instead of returning null, so ShowPanelCallback's null check does
