@@ -10,17 +10,17 @@ public class Util
 	/// </summary>
 	public static void ReversalNormal(MeshFilter mf)
 	{
-		int[] ia = mf.mesh.triangles;
-		int tmpIA = 0;
-		for (int i = 0; i < ia.Length; i++)
+		int[] triangles = mf.mesh.triangles;
+		int tmpIndex = 0;
+		for (int i = 0; i < triangles.Length; i++)
 		{
 			if (i % 3 != 0)
 				continue;
-			tmpIA = ia[i + 1];
-			ia[i + 1] = ia[i + 2];
-			ia[i + 2] = tmpIA;
+			tmpIndex = triangles[i + 1];
+			triangles[i + 1] = triangles[i + 2];
+			triangles[i + 2] = tmpIndex;
 		}
-		mf.mesh.triangles = ia;
+		mf.mesh.triangles = triangles;
 	}
 
 	public static string FormatDigit(string digitStr)
@@ -30,21 +30,21 @@ public class Util
 		{
 			string[] tempArray = digitStr.Split('.');
 
-			int num1 = 1000000;
-			int num2 = 1000000000;
+			int million = 1000000;
+			int billion = 1000000000;
 			long value = long.Parse(tempArray[0]);
 			// The B and M suffixes are used only for whole positive numbers that divide exactly,
 			// e.g. 3000000 becomes 3M and 2500000 stays 2,500,000.
 			if (tempArray.Length == 1 && value > 0)
 			{
-				if (value % num2 == 0)
+				if (value % billion == 0)
 				{
-					value /= num2;
+					value /= billion;
 					unitStr = unitStr + "B";
 				}
-				else if (value % num1 == 0)
+				else if (value % million == 0)
 				{
-					value /= num1;
+					value /= million;
 					unitStr = unitStr + "M";
 				}
 			}
