@@ -75,13 +75,13 @@ public class SettlementPlayer : MonoBehaviour {
     public void ShowRoomMsg(bool isRematch)
     {
         // Text key 1063 is the rematch line, 1064 the robot chat line.
-        int k = isRematch ? 1063 : 1064;
-        string v = RuntimeGameConfigs.instance.text.GetText(k);
+        int textId = isRematch ? 1063 : 1064;
+        string message = RuntimeGameConfigs.instance.text.GetText(textId);
         // An empty text keeps the bubble hidden rather than showing it blank.
-        if (!string.IsNullOrEmpty(v))
+        if (!string.IsNullOrEmpty(message))
         {
             roomMsg.transform.parent.gameObject.SetActive(true);
-            roomMsg.text = v;
+            roomMsg.text = message;
         }
     }
 
