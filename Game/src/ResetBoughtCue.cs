@@ -11,11 +11,11 @@ public class ResetBoughtCue : MonoBehaviour {
 		}
 		if (Input.GetKeyDown(KeyCode.E))
 		{
-			int data = FrontEndUserData.level;
+			int level = FrontEndUserData.level;
 
-			Debug.Log(data);
+			Debug.Log(level);
 
-			FrontEndUserData.level = data;
+			FrontEndUserData.level = level;
 		}
 	}
 }
