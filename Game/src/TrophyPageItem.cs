@@ -60,13 +60,13 @@ public class TrophyPageItem : MonoBehaviour
     {
         bool unlocked = mgr.IsTrophyUnlocked(trophyType);
 
-        foreach (var obj in activeParts) obj.SetActive(unlocked);
-        foreach (var obj in disactiveParts) obj.SetActive(!unlocked);
+        foreach (var part in activeParts) part.SetActive(unlocked);
+        foreach (var part in disactiveParts) part.SetActive(!unlocked);
 
         nameText.text = TrophyManager.GetTrophyName(trophyType);
 
-        var manager2 = new TrophySprites(trophySprites);
-        trophyImage.sprite = manager2.GetSprite(trophyType);
+        var sprites = new TrophySprites(trophySprites);
+        trophyImage.sprite = sprites.GetSprite(trophyType);
         trophyImage.GetComponent<GrayscaleImage>().SetGrayscale(!unlocked);
 
         lightCup.SetActive(unlocked);
@@ -85,14 +85,14 @@ public class TrophyPageItem : MonoBehaviour
             leftTime.gameObject.SetActive(false);
             trophyEffect.gameObject.SetActive(false);
 
-            foreach (var obj in activeParts)
+            foreach (var part in activeParts)
             {
-                obj.SetActive(false);
+                part.SetActive(false);
             }
 
-            foreach (var obj in disactiveParts)
+            foreach (var part in disactiveParts)
             {
-                obj.SetActive(false);
+                part.SetActive(false);
             }
 
             disactiveParts[0].GetComponent<TextChanger>().textConfigID = 1043;
