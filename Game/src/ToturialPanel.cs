@@ -131,9 +131,8 @@ public class ToturialPanel : MonoBehaviour {
     public static bool IsClickInLegalArea(Vector3 hitPos)
     {
         Debug.Log("hitpos = " + hitPos);
-        float diameter = ColliderMgr.BALL_DIAMETER;
         hitPos.y = ball1Pos.y;
-        return Vector3.Distance(hitPos, ball1Pos) < 3 * diameter;
+        return Vector3.Distance(hitPos, ball1Pos) < 3 * ColliderMgr.BALL_DIAMETER;
     }
 
     public void ShowDialogue()
@@ -285,7 +284,7 @@ public class ToturialPanel : MonoBehaviour {
         }
     }
 
-    public void ToturialMatch(object obj)
+    public void ToturialMatch(object param)
     {
         // Clears the fight and every stacked panel before the real match request, so no tutorial
         // UI carries over.
@@ -317,7 +316,7 @@ public class ToturialPanel : MonoBehaviour {
         GameSound.Play(GameSoundType.BGM);
     }
 
-    public void ToturialEnd(object obj)
+    public void ToturialEnd(object param)
     {
         SingleClass<FightMgr>.GetInstance().Clear();
         FrontEndUserData.achievementManager.AchieveOnce((int)AchievementManager.AchievementID.TUTORIAL, true);
