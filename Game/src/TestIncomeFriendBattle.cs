@@ -9,9 +9,9 @@ public class TestIncomeFriendBattle : MonoBehaviour {
 	{
 		// The prefab must sit in a Resources folder under this exact name and carry this
 		// component.
-		GameObject obj=Instantiate(Resources.Load("TestIncomFriendBattle")) as GameObject;
+		GameObject popup=Instantiate(Resources.Load("TestIncomFriendBattle")) as GameObject;
 		// request is set before Start runs, so Start can subscribe to it.
-		obj.GetComponent<TestIncomeFriendBattle>().request=request;
+		popup.GetComponent<TestIncomeFriendBattle>().request=request;
 	}
 
 	public void Accept()
