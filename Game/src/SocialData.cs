@@ -158,7 +158,7 @@ public class SocialData
 			catch (Exception e)
 			{
 				ms.Seek(0, SeekOrigin.Begin);
-				returnData = (SocialData)ProtoBuf.Serializer.Deserialize<SocialData>(ms);
+				returnData = ProtoBuf.Serializer.Deserialize<SocialData>(ms);
 			}
 		}
 		returnData.updateData();
