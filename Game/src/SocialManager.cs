@@ -231,11 +231,11 @@ public class SocialManager {
     }
 
     void removeDunplicateGiftRequests() {
-        var dict = new HashSet<string>();
+        var senders = new HashSet<string>();
         var shouldDelete = new List<FacebookAppRequest.Request>();
         foreach(var x in gifts) {
             UnityEngine.Debug.Log(x.ToString());
-            if(!dict.Add(x.dataArray[0])) {
+            if(!senders.Add(x.dataArray[0])) {
                 shouldDelete.Add(x);
             }
         }
