@@ -15,7 +15,7 @@ using PVP = PVPSdk.PVP;
 			name = "guest" + playerId;
 			avatar = null;
 			level = RuntimeGameConfigs.instance.levelExp.GetLevelByExp(exp);
-			score = ((AppPlayerInfo)PVPGlobal.localAppPlayer).score + UnityEngine.Random.Range(-200, 200);
+			score = PVPGlobal.localAppPlayer.score + UnityEngine.Random.Range(-200, 200);
 			if (score < 1000)
 				score = 1000;
 			winTimes = 0;
