@@ -144,11 +144,11 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		if (isLocalPlayerTurn)
 		{
 			int selfCueID = GetSelfCueID();
-			int num = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMaxPower"));
-			int num2 = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMinPower"));
+			int maxPower = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMaxPower"));
+			int minPower = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMinPower"));
 			CueConfig cueConfig = CueManager.GetCueConfig(selfCueID);
-			float num3 = Mathf.Lerp(num2, num, cueConfig.force * 0.01f);
-			if (power < num3)
+			float cuePower = Mathf.Lerp(minPower, maxPower, cueConfig.force * 0.01f);
+			if (power < cuePower)
 			{
 				_allUseMaxPower = false;
 			}
