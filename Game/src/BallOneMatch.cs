@@ -730,49 +730,49 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 
 	private int calculateExp(bool isWin, Dictionary<ExpAction, int> expAddDic)
 	{
-		int num = battleValueConfig.baseExp;
-		expAddDic[ExpAction.Base] = num;
+		int totalExp = battleValueConfig.baseExp;
+		expAddDic[ExpAction.Base] = totalExp;
 		ExpConfigTable exp = RuntimeGameConfigs.instance.exp;
-		float num2 = 0f;
+		float bonusRate = 0f;
 		if (isWin && expActionDic.Count > 0)
 		{
-			float num3 = 0f;
+			float actionRate = 0f;
 			if (breaicTag == 1 && !SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList[8].isOnTable)
 			{
 				expAddDic[ExpAction.Breaic] = 1;
-				num2 += exp.GetExpData(ExpAction.Breaic, 0);
+				bonusRate += exp.GetExpData(ExpAction.Breaic, 0);
 				if (!isOfflineMatch)
 				{
 					GameStatistic.localStatistic.breaic++;
 				}
 			}
-			num3 = exp.GetExpData(ExpAction.Combo, expActionDic[ExpAction.Combo]);
-			if (num3 > 0f)
+			actionRate = exp.GetExpData(ExpAction.Combo, expActionDic[ExpAction.Combo]);
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.Combo] = expActionDic[ExpAction.Combo];
 			}
-			num3 = exp.GetHoleInOne(expActionDic[ExpAction.HoleInOne]);
-			if (num3 > 0f)
+			actionRate = exp.GetHoleInOne(expActionDic[ExpAction.HoleInOne]);
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.HoleInOne] = expActionDic[ExpAction.HoleInOne];
 			}
-			num3 = exp.GetRivalFoulData(expActionDic[ExpAction.OpponentFoul]);
-			if (num3 > 0f)
+			actionRate = exp.GetRivalFoulData(expActionDic[ExpAction.OpponentFoul]);
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.OpponentFoul] = expActionDic[ExpAction.OpponentFoul];
 			}
-			num3 = exp.GetRivalLeftBallData(getRivalLeftBalls());
-			if (num3 > 0f)
+			actionRate = exp.GetRivalLeftBallData(getRivalLeftBalls());
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.OpponentBall] = getRivalLeftBalls();
 			}
-			num += (int)((float)num * num2);
+			totalExp += (int)(totalExp * bonusRate);
 		}
-		return num;
+		return totalExp;
 	}
 
 	private int getRivalLeftBalls()
@@ -785,24 +785,24 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			return 7;
 		}
-		int num = 0;
-		MoveBall[] array = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList;
-		for (int i = 1; i < array.Length; i++)
+		int leftBalls = 0;
+		MoveBall[] balls = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList;
+		for (int i = 1; i < balls.Length; i++)
 		{
-			if ((rivalTarget == BallOneHit.TargetBall.ColorBall && array[i].isOnTable && array[i].ballID < 8) || (rivalTarget == BallOneHit.TargetBall.FlowerBall && array[i].isOnTable && array[i].ballID > 8))
+			if ((rivalTarget == BallOneHit.TargetBall.ColorBall && balls[i].isOnTable && balls[i].ballID < 8) || (rivalTarget == BallOneHit.TargetBall.FlowerBall && balls[i].isOnTable && balls[i].ballID > 8))
 			{
-				num++;
+				leftBalls++;
 			}
 		}
-		return num;
+		return leftBalls;
 	}
 
 	private void updatePlayerMatchingScore(bool isWin)
 	{
 		int rivalScore = matchTypeObject.GetRivalScore();
-		int num = ((((AppPlayerInfo)PVPGlobal.localAppPlayer).score <= 0) ? 1200 : ((AppPlayerInfo)PVPGlobal.localAppPlayer).score);
-		float num2 = (float)(rivalScore - num) / 400f;
-		int newScore = num + (int)(32f * (((!isWin) ? 0f : 1f) - 1f / (1f + Mathf.Pow(10f, num2))));
+		int score = ((PVPGlobal.localAppPlayer.score <= 0) ? 1200 : PVPGlobal.localAppPlayer.score);
+		float exponent = (rivalScore - score) / 400f;
+		int newScore = score + (int)(32f * (((!isWin) ? 0f : 1f) - 1f / (1f + Mathf.Pow(10f, exponent))));
 		PVPGlobal.localAppPlayer.OpUpdateAppUserInfo(0, -1, newScore, -1, -1, null, null, null, null);
 		Debug.Log("score = " + newScore);
 	}
