@@ -456,7 +456,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			{
 				"Type",
-				(object)matchTypeObject.matchTypeName
+				matchTypeObject.matchTypeName
 			}
 		});
 	}
@@ -469,7 +469,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			{
 				"Type",
-				(object)matchTypeObject.matchTypeName
+				matchTypeObject.matchTypeName
 			}
 		});
 	}
@@ -512,8 +512,8 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 	private void clearExpActionData()
 	{
 		expActionDic.Clear();
-		ExpAction[] array = (ExpAction[])Enum.GetValues(typeof(ExpAction));
-		foreach (ExpAction key in array)
+		ExpAction[] actions = (ExpAction[])Enum.GetValues(typeof(ExpAction));
+		foreach (ExpAction key in actions)
 		{
 			expActionDic[key] = 0;
 		}
@@ -545,15 +545,15 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 	private void setTarget(int ballID)
 	{
 		BallOneHit.TargetBall targetBall = ((!MatchResource.IsColorBall(ballID)) ? BallOneHit.TargetBall.FlowerBall : BallOneHit.TargetBall.ColorBall);
-		BallOneHit.TargetBall targetBall2 = ((targetBall != BallOneHit.TargetBall.ColorBall) ? BallOneHit.TargetBall.ColorBall : BallOneHit.TargetBall.FlowerBall);
+		BallOneHit.TargetBall otherTarget = ((targetBall != BallOneHit.TargetBall.ColorBall) ? BallOneHit.TargetBall.ColorBall : BallOneHit.TargetBall.FlowerBall);
 		if (isLocalPlayerTurn)
 		{
 			selfTarget = targetBall;
-			rivalTarget = targetBall2;
+			rivalTarget = otherTarget;
 		}
 		else
 		{
-			selfTarget = targetBall2;
+			selfTarget = otherTarget;
 			rivalTarget = targetBall;
 		}
 		TextConfigTable text = RuntimeGameConfigs.instance.text;
@@ -567,22 +567,22 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			return;
 		}
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
-		List<int> list3 = new List<int>();
-		list3.Add(8);
+		List<int> colorBallsLeft = new List<int>();
+		List<int> flowerBallsLeft = new List<int>();
+		List<int> blackBallLeft = new List<int>();
+		blackBallLeft.Add(8);
 		for (int i = 1; i <= 7; i++)
 		{
 			if (!inBagColorBall.Contains(i))
 			{
-				list.Add(i);
+				colorBallsLeft.Add(i);
 			}
 		}
 		for (int j = 9; j <= 15; j++)
 		{
 			if (!inBagFlowerBall.Contains(j))
 			{
-				list2.Add(j);
+				flowerBallsLeft.Add(j);
 			}
 		}
 		if (playerLeftBallChangeEvent != null)
@@ -590,13 +590,13 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			switch (selfTarget)
 			{
 			case BallOneHit.TargetBall.ColorBall:
-				playerLeftBallChangeEvent(list);
+				playerLeftBallChangeEvent(colorBallsLeft);
 				break;
 			case BallOneHit.TargetBall.FlowerBall:
-				playerLeftBallChangeEvent(list2);
+				playerLeftBallChangeEvent(flowerBallsLeft);
 				break;
 			case BallOneHit.TargetBall.BlackBall:
-				playerLeftBallChangeEvent(list3);
+				playerLeftBallChangeEvent(blackBallLeft);
 				break;
 			}
 		}
@@ -605,13 +605,13 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			switch (rivalTarget)
 			{
 			case BallOneHit.TargetBall.ColorBall:
-				rivalLeftBallChangeEvent(list);
+				rivalLeftBallChangeEvent(colorBallsLeft);
 				break;
 			case BallOneHit.TargetBall.FlowerBall:
-				rivalLeftBallChangeEvent(list2);
+				rivalLeftBallChangeEvent(flowerBallsLeft);
 				break;
 			case BallOneHit.TargetBall.BlackBall:
-				rivalLeftBallChangeEvent(list3);
+				rivalLeftBallChangeEvent(blackBallLeft);
 				break;
 			}
 		}
@@ -664,8 +664,8 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			return 7;
 		}
-		List<int> list = (targetBall == BallOneHit.TargetBall.ColorBall) ? inBagColorBall : inBagFlowerBall;
-		return list.Count;
+		List<int> inBagBalls = (targetBall == BallOneHit.TargetBall.ColorBall) ? inBagColorBall : inBagFlowerBall;
+		return inBagBalls.Count;
 	}
 
 	private void changeTarget()
@@ -828,7 +828,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			}
 			int oldLevel = FrontEndUserData.level;
 			addExp = calculateExp(isWin, expAddDic);
-			addExp = (int)((1f + 0.01f * (float)cupAddExp) * (float)addExp);
+			addExp = (int)((1f + 0.01f * cupAddExp) * addExp);
 			FrontEndUserData.exp = oldExp + addExp;
 			int newLevel = RuntimeGameConfigs.instance.levelExp.GetLevelByExp(FrontEndUserData.exp);
 			if (oldLevel != newLevel)
@@ -837,14 +837,14 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			}
 			if (isWin)
 			{
-				addPrize = battleValueConfig.GetProfit((float)cupAddChip * 0.01f);
+				addPrize = battleValueConfig.GetProfit(cupAddChip * 0.01f);
 				GameCurrency.GetInstance().AddCurrency(new GameMoney(addPrize));
 				LeaderboardSubmitter.WinOnce();
 			}
 			else if (cupReturnChip > 0)
 			{
-				int baseValue = (int)((float)battleValueConfig.fee * (0.01f * (float)cupReturnChip));
-				GameCurrency.GetInstance().AddCurrency(new GameMoney(baseValue));
+				int returnChip = (int)(battleValueConfig.fee * (0.01f * cupReturnChip));
+				GameCurrency.GetInstance().AddCurrency(new GameMoney(returnChip));
 			}
 			updatePlayerMatchingScore(isWin);
 			SingleClass<FightMgr>.GetInstance().ballLogic.continuousLose = (isWin ? 0 : (SingleClass<FightMgr>.GetInstance().ballLogic.continuousLose + 1));
@@ -854,7 +854,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 				{
 					{
 						"Battle",
-						(object)(isWin ? "win" : "lose")
+						isWin ? "win" : "lose"
 					}
 				});
 			}
