@@ -340,12 +340,12 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			setTarget(oneHitResult.firstInBagID);
 			updateLeftBalls();
 		}
-		if (iFoulTime >= 3)
+		if (iFoulTime >= FOUL_LOSE_TIME)
 		{
 			ShowPrompt(RuntimeGameConfigs.instance.text.GetText(1238));
 			GameSet(isWin: false);
 		}
-		else if (expActionDic[ExpAction.OpponentFoul] >= 3)
+		else if (expActionDic[ExpAction.OpponentFoul] >= FOUL_LOSE_TIME)
 		{
 			GameSet(isWin: true);
 		}
@@ -570,7 +570,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		List<int> colorBallsLeft = new List<int>();
 		List<int> flowerBallsLeft = new List<int>();
 		List<int> blackBallLeft = new List<int>();
-		blackBallLeft.Add(8);
+		blackBallLeft.Add(MatchResource.BLACK_BALL_ID);
 		for (int i = 1; i <= 7; i++)
 		{
 			if (!inBagColorBall.Contains(i))
@@ -737,7 +737,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		if (isWin && expActionDic.Count > 0)
 		{
 			float actionRate = 0f;
-			if (breaicTag == 1 && !SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList[8].isOnTable)
+			if (breaicTag == 1 && !SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList[MatchResource.BLACK_BALL_ID].isOnTable)
 			{
 				expAddDic[ExpAction.Breaic] = 1;
 				bonusRate += exp.GetExpData(ExpAction.Breaic, 0);
@@ -789,7 +789,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		MoveBall[] balls = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList;
 		for (int i = 1; i < balls.Length; i++)
 		{
-			if ((rivalTarget == BallOneHit.TargetBall.ColorBall && balls[i].isOnTable && balls[i].ballID < 8) || (rivalTarget == BallOneHit.TargetBall.FlowerBall && balls[i].isOnTable && balls[i].ballID > 8))
+			if ((rivalTarget == BallOneHit.TargetBall.ColorBall && balls[i].isOnTable && balls[i].ballID < MatchResource.BLACK_BALL_ID) || (rivalTarget == BallOneHit.TargetBall.FlowerBall && balls[i].isOnTable && balls[i].ballID > MatchResource.BLACK_BALL_ID))
 			{
 				leftBalls++;
 			}
