@@ -51,7 +51,7 @@ public class BallLogic
         var panel = SingleClass<UIMgr>.GetInstance().PushPanel(UIMgr.PanelType.BattleMatchingPanel,
             new object[] { battleConfig, false, tutorialLoseRematch }) as BattleMatchingPanel;
 
-        int score = ((AppPlayerInfo)PVPGlobal.localAppPlayer).score;
+        int score = PVPGlobal.localAppPlayer.score;
         var service = new BattleMatchingService(battleConfig.id, matchTime, score <= 0 ? 1200 : score);
         panel.RegisterMatchingService(service);
         service.Start();
