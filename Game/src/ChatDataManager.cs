@@ -35,10 +35,9 @@ public class ChatDataManager
         {
             try
             {
-                BinaryFormatter f = new BinaryFormatter ();
-                f.Binder = new StoredDataBinder (typeof (ChatDataManager), typeof (ByteStorage), typeof (List<byte>));
-                object obj = f.Deserialize (memoryStream);
-                return (ChatDataManager)obj;
+                BinaryFormatter formatter = new BinaryFormatter ();
+                formatter.Binder = new StoredDataBinder (typeof (ChatDataManager), typeof (ByteStorage), typeof (List<byte>));
+                return (ChatDataManager)formatter.Deserialize (memoryStream);
             }
             catch (Exception)
             {

@@ -113,14 +113,13 @@ public class CueManager
         {
             try
             {
-                BinaryFormatter f = new BinaryFormatter ();
-                f.Binder = new StoredDataBinder (typeof (CueManager), typeof (ObscuredInt), typeof (ByteStorage), typeof (List<byte>), typeof (Dictionary<int, int>), typeof (KeyValuePair<int, int>), EqualityComparer<int>.Default.GetType ());
-                object obj = f.Deserialize (memoryStream);
-                CueManager cueManager1 = (CueManager)obj;
-                cueManager1._currentCue = (int)cueManager1.currentCue;
-                if (cueManager1._startUseTime == null)
-                    cueManager1._startUseTime = new Dictionary<int, int> ();
-                return cueManager1;
+                BinaryFormatter formatter = new BinaryFormatter ();
+                formatter.Binder = new StoredDataBinder (typeof (CueManager), typeof (ObscuredInt), typeof (ByteStorage), typeof (List<byte>), typeof (Dictionary<int, int>), typeof (KeyValuePair<int, int>), EqualityComparer<int>.Default.GetType ());
+                CueManager cueManager = (CueManager)formatter.Deserialize (memoryStream);
+                cueManager._currentCue = (int)cueManager.currentCue;
+                if (cueManager._startUseTime == null)
+                    cueManager._startUseTime = new Dictionary<int, int> ();
+                return cueManager;
             }
             catch (Exception)
             {
@@ -146,10 +145,10 @@ public class CueManager
     {
         using (MemoryStream memoryStream = new MemoryStream ())
         {
-            BinaryFormatter f = new BinaryFormatter ();
+            BinaryFormatter formatter = new BinaryFormatter ();
             // The old layout keeps the chosen cue in currentCue; _currentCue is not serialized there.
             currentCue = _currentCue;
-            f.Serialize (memoryStream, this);
+            formatter.Serialize (memoryStream, this);
             return memoryStream.ToArray ();
         }
     }
