@@ -18,10 +18,9 @@ public class ExpConfigTable : ScriptableObject
 			if (this._dic == null)
 			{
 				this._dic = new Dictionary<int, ExpConfig>();
-				ExpConfig[] array = this.configs;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < this.configs.Length; i++)
 				{
-					ExpConfig expConfig = array[i];
+					ExpConfig expConfig = this.configs[i];
 					this._dic[expConfig.id] = expConfig;
 				}
 			}
