@@ -95,19 +95,19 @@ public class ExpProgressPanel : MonoBehaviour {
         // updateBeginTime is set to float.MaxValue to pause updates while the flash plays.
         if (updateBeginTime > Time.realtimeSinceStartup || expListIndex >= expList.Count) return;
 
-        float[] waitModel = expList[expListIndex];
+        float[] segment = expList[expListIndex];
 
         // A segment takes levelUpTime times its fraction, so the bar always moves at a full level
         // per levelUpTime; half a level takes 1 second.
         // A segment with no exp to add (rate 0) is at its end at once.
-        float currentExp = waitModel[2] == 0 ? waitModel[1] : ((Time.realtimeSinceStartup - updateBeginTime) / (levelUpTime * waitModel[2])) * (waitModel[1] - waitModel[0]) + waitModel[0];
-        currentExp = Mathf.Clamp(currentExp, waitModel[0], waitModel[1]);
+        float currentExp = segment[2] == 0 ? segment[1] : ((Time.realtimeSinceStartup - updateBeginTime) / (levelUpTime * segment[2])) * (segment[1] - segment[0]) + segment[0];
+        currentExp = Mathf.Clamp(currentExp, segment[0], segment[1]);
         
         SetExp(currentExp);
 
         // The clamp makes the end value land exactly on the limit, so this exact comparison is
         // reached.
-        if (currentExp == waitModel[1])
+        if (currentExp == segment[1])
         {
             updateBeginTime = float.MaxValue;
 
