@@ -101,8 +101,8 @@ public class CelebratePanel : MonoBehaviour {
 
 		// The chip burst effect is parented to the panel with worldPositionStays false, so it
 		// keeps its prefab layout and is destroyed together with the panel.
-		GameObject exampleChipEffect = GameObject.Instantiate (panel.chipExplodeEffect) as GameObject;
-		exampleChipEffect.transform.SetParent(panel.transform, false);
+		GameObject chipEffect = GameObject.Instantiate (panel.chipExplodeEffect) as GameObject;
+		chipEffect.transform.SetParent(panel.transform, false);
 
 		GameSound.Play (GameSoundType.ChipBomb);
 
@@ -132,8 +132,8 @@ public class CelebratePanel : MonoBehaviour {
 		}
 		panel.panelDescription.text = descriptionText;
 
-		GameObject exampleChipEffect = GameObject.Instantiate (panel.chipExplodeEffect) as GameObject;
-		exampleChipEffect.transform.SetParent(panel.transform, false);
+		GameObject chipEffect = GameObject.Instantiate (panel.chipExplodeEffect) as GameObject;
+		chipEffect.transform.SetParent(panel.transform, false);
 
 		GameSound.Play (GameSoundType.ChipBomb);
 	}
@@ -279,10 +279,10 @@ public class CelebratePanel : MonoBehaviour {
 		result.itemAmount.gameObject.SetActive(false);
 		result.itemName.enabled = false;
 
-		var sharePrefab = GameObject.Instantiate (result.sharePrefab) as GameObject;
-		result.sharePanel = sharePrefab.GetComponent<FacebookSharePanel>();
-		sharePrefab.transform.SetParent (result.transform, false);
-		sharePrefab.SetActive (false);
+		var shareObject = GameObject.Instantiate (result.sharePrefab) as GameObject;
+		result.sharePanel = shareObject.GetComponent<FacebookSharePanel>();
+		shareObject.transform.SetParent (result.transform, false);
+		shareObject.SetActive (false);
 
 		return result;
 	}
