@@ -14,8 +14,8 @@ public class FacebookShare : IShare
         get
         {
             string publishActionPermissionName = "publish_actions";
-            IEnumerable<string> permissionsss = AccessToken.CurrentAccessToken.Permissions;
-            foreach (string permission in permissionsss)
+            IEnumerable<string> permissions = AccessToken.CurrentAccessToken.Permissions;
+            foreach (string permission in permissions)
             {
                 if (publishActionPermissionName.Equals(permission))
                 {
