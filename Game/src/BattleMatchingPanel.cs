@@ -148,7 +148,7 @@ public class BattleMatchingPanel : BasePanel {
 	/// Steps through head ids 1, 2, 3, 0, 1 in a cycle rather than choosing at random, so
 	/// headSprites needs at least four entries.
 	/// </summary>
-	private int GetRandomHeadID()
+	private int GetNextHeadID()
 	{
 		currHeadID++;
         currHeadID = currHeadID > 3 ? 0 : currHeadID;
@@ -203,7 +203,7 @@ public class BattleMatchingPanel : BasePanel {
 				// view.
 				this.grid.transform.localPosition = new Vector3(0,235,0);
 
-                this.rivalIamge.sprite = battleMatchingResource.GetHeadSprite(GetRandomHeadID());
+                this.rivalIamge.sprite = battleMatchingResource.GetHeadSprite(GetNextHeadID());
 
                 if (!matchEnded)
                 {
