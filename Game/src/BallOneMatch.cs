@@ -144,11 +144,11 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		if (isLocalPlayerTurn)
 		{
 			int selfCueID = GetSelfCueID();
-			int num = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMaxPower"));
-			int num2 = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMinPower"));
+			int maxPower = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMaxPower"));
+			int minPower = int.Parse(RuntimeGameConfigs.instance.constant.GetConstantValue("CueMinPower"));
 			CueConfig cueConfig = CueManager.GetCueConfig(selfCueID);
-			float num3 = Mathf.Lerp(num2, num, cueConfig.force * 0.01f);
-			if (power < num3)
+			float cuePower = Mathf.Lerp(minPower, maxPower, cueConfig.force * 0.01f);
+			if (power < cuePower)
 			{
 				_allUseMaxPower = false;
 			}
@@ -340,12 +340,12 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			setTarget(oneHitResult.firstInBagID);
 			updateLeftBalls();
 		}
-		if (iFoulTime >= 3)
+		if (iFoulTime >= FOUL_LOSE_TIME)
 		{
 			ShowPrompt(RuntimeGameConfigs.instance.text.GetText(1238));
 			GameSet(isWin: false);
 		}
-		else if (expActionDic[ExpAction.OpponentFoul] >= 3)
+		else if (expActionDic[ExpAction.OpponentFoul] >= FOUL_LOSE_TIME)
 		{
 			GameSet(isWin: true);
 		}
@@ -456,7 +456,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			{
 				"Type",
-				(object)matchTypeObject.matchTypeName
+				matchTypeObject.matchTypeName
 			}
 		});
 	}
@@ -469,7 +469,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			{
 				"Type",
-				(object)matchTypeObject.matchTypeName
+				matchTypeObject.matchTypeName
 			}
 		});
 	}
@@ -512,8 +512,8 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 	private void clearExpActionData()
 	{
 		expActionDic.Clear();
-		ExpAction[] array = (ExpAction[])Enum.GetValues(typeof(ExpAction));
-		foreach (ExpAction key in array)
+		ExpAction[] actions = (ExpAction[])Enum.GetValues(typeof(ExpAction));
+		foreach (ExpAction key in actions)
 		{
 			expActionDic[key] = 0;
 		}
@@ -545,15 +545,15 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 	private void setTarget(int ballID)
 	{
 		BallOneHit.TargetBall targetBall = ((!MatchResource.IsColorBall(ballID)) ? BallOneHit.TargetBall.FlowerBall : BallOneHit.TargetBall.ColorBall);
-		BallOneHit.TargetBall targetBall2 = ((targetBall != BallOneHit.TargetBall.ColorBall) ? BallOneHit.TargetBall.ColorBall : BallOneHit.TargetBall.FlowerBall);
+		BallOneHit.TargetBall otherTarget = ((targetBall != BallOneHit.TargetBall.ColorBall) ? BallOneHit.TargetBall.ColorBall : BallOneHit.TargetBall.FlowerBall);
 		if (isLocalPlayerTurn)
 		{
 			selfTarget = targetBall;
-			rivalTarget = targetBall2;
+			rivalTarget = otherTarget;
 		}
 		else
 		{
-			selfTarget = targetBall2;
+			selfTarget = otherTarget;
 			rivalTarget = targetBall;
 		}
 		TextConfigTable text = RuntimeGameConfigs.instance.text;
@@ -567,22 +567,22 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			return;
 		}
-		List<int> list = new List<int>();
-		List<int> list2 = new List<int>();
-		List<int> list3 = new List<int>();
-		list3.Add(8);
+		List<int> colorBallsLeft = new List<int>();
+		List<int> flowerBallsLeft = new List<int>();
+		List<int> blackBallLeft = new List<int>();
+		blackBallLeft.Add(MatchResource.BLACK_BALL_ID);
 		for (int i = 1; i <= 7; i++)
 		{
 			if (!inBagColorBall.Contains(i))
 			{
-				list.Add(i);
+				colorBallsLeft.Add(i);
 			}
 		}
 		for (int j = 9; j <= 15; j++)
 		{
 			if (!inBagFlowerBall.Contains(j))
 			{
-				list2.Add(j);
+				flowerBallsLeft.Add(j);
 			}
 		}
 		if (playerLeftBallChangeEvent != null)
@@ -590,13 +590,13 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			switch (selfTarget)
 			{
 			case BallOneHit.TargetBall.ColorBall:
-				playerLeftBallChangeEvent(list);
+				playerLeftBallChangeEvent(colorBallsLeft);
 				break;
 			case BallOneHit.TargetBall.FlowerBall:
-				playerLeftBallChangeEvent(list2);
+				playerLeftBallChangeEvent(flowerBallsLeft);
 				break;
 			case BallOneHit.TargetBall.BlackBall:
-				playerLeftBallChangeEvent(list3);
+				playerLeftBallChangeEvent(blackBallLeft);
 				break;
 			}
 		}
@@ -605,13 +605,13 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			switch (rivalTarget)
 			{
 			case BallOneHit.TargetBall.ColorBall:
-				rivalLeftBallChangeEvent(list);
+				rivalLeftBallChangeEvent(colorBallsLeft);
 				break;
 			case BallOneHit.TargetBall.FlowerBall:
-				rivalLeftBallChangeEvent(list2);
+				rivalLeftBallChangeEvent(flowerBallsLeft);
 				break;
 			case BallOneHit.TargetBall.BlackBall:
-				rivalLeftBallChangeEvent(list3);
+				rivalLeftBallChangeEvent(blackBallLeft);
 				break;
 			}
 		}
@@ -664,8 +664,8 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			return 7;
 		}
-		List<int> list = (targetBall == BallOneHit.TargetBall.ColorBall) ? inBagColorBall : inBagFlowerBall;
-		return list.Count;
+		List<int> inBagBalls = (targetBall == BallOneHit.TargetBall.ColorBall) ? inBagColorBall : inBagFlowerBall;
+		return inBagBalls.Count;
 	}
 
 	private void changeTarget()
@@ -730,49 +730,49 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 
 	private int calculateExp(bool isWin, Dictionary<ExpAction, int> expAddDic)
 	{
-		int num = battleValueConfig.baseExp;
-		expAddDic[ExpAction.Base] = num;
+		int totalExp = battleValueConfig.baseExp;
+		expAddDic[ExpAction.Base] = totalExp;
 		ExpConfigTable exp = RuntimeGameConfigs.instance.exp;
-		float num2 = 0f;
+		float bonusRate = 0f;
 		if (isWin && expActionDic.Count > 0)
 		{
-			float num3 = 0f;
-			if (breaicTag == 1 && !SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList[8].isOnTable)
+			float actionRate = 0f;
+			if (breaicTag == 1 && !SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList[MatchResource.BLACK_BALL_ID].isOnTable)
 			{
 				expAddDic[ExpAction.Breaic] = 1;
-				num2 += exp.GetExpData(ExpAction.Breaic, 0);
+				bonusRate += exp.GetExpData(ExpAction.Breaic, 0);
 				if (!isOfflineMatch)
 				{
 					GameStatistic.localStatistic.breaic++;
 				}
 			}
-			num3 = exp.GetExpData(ExpAction.Combo, expActionDic[ExpAction.Combo]);
-			if (num3 > 0f)
+			actionRate = exp.GetExpData(ExpAction.Combo, expActionDic[ExpAction.Combo]);
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.Combo] = expActionDic[ExpAction.Combo];
 			}
-			num3 = exp.GetHoleInOne(expActionDic[ExpAction.HoleInOne]);
-			if (num3 > 0f)
+			actionRate = exp.GetHoleInOne(expActionDic[ExpAction.HoleInOne]);
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.HoleInOne] = expActionDic[ExpAction.HoleInOne];
 			}
-			num3 = exp.GetRivalFoulData(expActionDic[ExpAction.OpponentFoul]);
-			if (num3 > 0f)
+			actionRate = exp.GetRivalFoulData(expActionDic[ExpAction.OpponentFoul]);
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.OpponentFoul] = expActionDic[ExpAction.OpponentFoul];
 			}
-			num3 = exp.GetRivalLeftBallData(getRivalLeftBalls());
-			if (num3 > 0f)
+			actionRate = exp.GetRivalLeftBallData(getRivalLeftBalls());
+			if (actionRate > 0f)
 			{
-				num2 += num3;
+				bonusRate += actionRate;
 				expAddDic[ExpAction.OpponentBall] = getRivalLeftBalls();
 			}
-			num += (int)((float)num * num2);
+			totalExp += (int)(totalExp * bonusRate);
 		}
-		return num;
+		return totalExp;
 	}
 
 	private int getRivalLeftBalls()
@@ -785,24 +785,24 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 		{
 			return 7;
 		}
-		int num = 0;
-		MoveBall[] array = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList;
-		for (int i = 1; i < array.Length; i++)
+		int leftBalls = 0;
+		MoveBall[] balls = SingleClass<FightMgr>.GetInstance().ballLogic.matchResource.moveBallList;
+		for (int i = 1; i < balls.Length; i++)
 		{
-			if ((rivalTarget == BallOneHit.TargetBall.ColorBall && array[i].isOnTable && array[i].ballID < 8) || (rivalTarget == BallOneHit.TargetBall.FlowerBall && array[i].isOnTable && array[i].ballID > 8))
+			if ((rivalTarget == BallOneHit.TargetBall.ColorBall && balls[i].isOnTable && balls[i].ballID < MatchResource.BLACK_BALL_ID) || (rivalTarget == BallOneHit.TargetBall.FlowerBall && balls[i].isOnTable && balls[i].ballID > MatchResource.BLACK_BALL_ID))
 			{
-				num++;
+				leftBalls++;
 			}
 		}
-		return num;
+		return leftBalls;
 	}
 
 	private void updatePlayerMatchingScore(bool isWin)
 	{
 		int rivalScore = matchTypeObject.GetRivalScore();
-		int num = ((((AppPlayerInfo)PVPGlobal.localAppPlayer).score <= 0) ? 1200 : ((AppPlayerInfo)PVPGlobal.localAppPlayer).score);
-		float num2 = (float)(rivalScore - num) / 400f;
-		int newScore = num + (int)(32f * (((!isWin) ? 0f : 1f) - 1f / (1f + Mathf.Pow(10f, num2))));
+		int score = ((PVPGlobal.localAppPlayer.score <= 0) ? 1200 : PVPGlobal.localAppPlayer.score);
+		float exponent = (rivalScore - score) / 400f;
+		int newScore = score + (int)(32f * (((!isWin) ? 0f : 1f) - 1f / (1f + Mathf.Pow(10f, exponent))));
 		PVPGlobal.localAppPlayer.OpUpdateAppUserInfo(0, -1, newScore, -1, -1, null, null, null, null);
 		Debug.Log("score = " + newScore);
 	}
@@ -828,7 +828,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			}
 			int oldLevel = FrontEndUserData.level;
 			addExp = calculateExp(isWin, expAddDic);
-			addExp = (int)((1f + 0.01f * (float)cupAddExp) * (float)addExp);
+			addExp = (int)((1f + 0.01f * cupAddExp) * addExp);
 			FrontEndUserData.exp = oldExp + addExp;
 			int newLevel = RuntimeGameConfigs.instance.levelExp.GetLevelByExp(FrontEndUserData.exp);
 			if (oldLevel != newLevel)
@@ -837,14 +837,14 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 			}
 			if (isWin)
 			{
-				addPrize = battleValueConfig.GetProfit((float)cupAddChip * 0.01f);
+				addPrize = battleValueConfig.GetProfit(cupAddChip * 0.01f);
 				GameCurrency.GetInstance().AddCurrency(new GameMoney(addPrize));
 				LeaderboardSubmitter.WinOnce();
 			}
 			else if (cupReturnChip > 0)
 			{
-				int baseValue = (int)((float)battleValueConfig.fee * (0.01f * (float)cupReturnChip));
-				GameCurrency.GetInstance().AddCurrency(new GameMoney(baseValue));
+				int returnChip = (int)(battleValueConfig.fee * (0.01f * cupReturnChip));
+				GameCurrency.GetInstance().AddCurrency(new GameMoney(returnChip));
 			}
 			updatePlayerMatchingScore(isWin);
 			SingleClass<FightMgr>.GetInstance().ballLogic.continuousLose = (isWin ? 0 : (SingleClass<FightMgr>.GetInstance().ballLogic.continuousLose + 1));
@@ -854,7 +854,7 @@ public class BallOneMatch : SingleClass<BallOneMatch>
 				{
 					{
 						"Battle",
-						(object)(isWin ? "win" : "lose")
+						isWin ? "win" : "lose"
 					}
 				});
 			}
