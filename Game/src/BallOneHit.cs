@@ -13,7 +13,6 @@ public class BallOneHit : SingleClass<BallOneHit>
     {
         None,
         ColorBall,
-        SolidBall = ColorBall,
         FlowerBall,
         BlackBall
     }

@@ -218,7 +218,7 @@ public class MatchResource
 
                 // IDs below 8 are solids and IDs above 8 are stripes; None accepts every object
                 // ball except the black one.
-                if ((target == BallOneHit.TargetBall.SolidBall && moveBallList[i].ballID < BLACK_BALL_ID) ||
+                if ((target == BallOneHit.TargetBall.ColorBall && moveBallList[i].ballID < BLACK_BALL_ID) ||
                     (target == BallOneHit.TargetBall.FlowerBall && moveBallList[i].ballID > BLACK_BALL_ID) ||
                     target == BallOneHit.TargetBall.None)
                 {
