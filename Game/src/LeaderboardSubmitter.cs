@@ -39,12 +39,12 @@ public class LeaderboardSubmitter {
 
     #region Request subroutine
     private void submitChipCount() {
-        Leaderboard.OpLeaderboardSubmitScore("id2", (uint)GameCurrency.GetInstance().chip, PVPSdk.Leaderboards.UpdateType.ForceAdd, 0, 5f);
+        Leaderboard.OpLeaderboardSubmitScore("id2", (uint)GameCurrency.GetInstance().chip, PVPSdk.Leaderboards.UpdateType.TotalScore, 0, 5f);
     }
 
     private void winOnce() {
         // Casting Ticks to int keeps only the low bits, so this value wraps and can be negative.
-        Leaderboard.OpLeaderboardSubmitScore("id1", 1, PVPSdk.Leaderboards.UpdateType.Add, (int)DateTime.Now.Ticks, 5f);
+        Leaderboard.OpLeaderboardSubmitScore("id1", 1, PVPSdk.Leaderboards.UpdateType.AddScore, (int)DateTime.Now.Ticks, 5f);
     }
     #endregion
 

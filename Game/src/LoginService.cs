@@ -37,7 +37,7 @@ public class LoginService
     {
         GameAnalytics.instance.CustomEvent("Login", new System.Collections.Generic.Dictionary<string, object> { { "Type", "JaneDoe" } });
 
-        PVPSdk.Player.OpLoginOrRegister(PVP.LoginType.GUEST, string.Empty, string.Empty, string.Empty, 0, 5);
+        PVPSdk.Player.OpLoginOrRegister(PVP.LoginType.Guest, string.Empty, string.Empty, string.Empty, 0, 5);
     }
 
     public void InitiateLoginAsFacebook()
@@ -94,12 +94,12 @@ public class LoginService
 
         switch (PVPSdk.PVPGlobal.player.loginType)
         {
-            case (PVPSdk.PVP.LoginType.FACEBOOK):
+            case (PVPSdk.PVP.LoginType.Facebook):
             case (PVPSdk.PVP.LoginType.FACEBOOK_2):
                 LoginTypeData.LogFacebookLogin();
                 GameAnalytics.instance.CustomEvent("Login", new System.Collections.Generic.Dictionary<string, object> { { "Type", "Facebook-ok" } });
                 break;
-            case (PVPSdk.PVP.LoginType.GUEST):
+            case (PVPSdk.PVP.LoginType.Guest):
                 LoginTypeData.LogGuestLogin();
                 GameAnalytics.instance.CustomEvent("Login", new System.Collections.Generic.Dictionary<string, object> { { "Type", "Guest-ok" } });
                 break;

@@ -136,7 +136,7 @@ public class MainPanel : BasePanel {
         GameObject noticeObj = panel.FindChild("Strake-Down/Buttom_Friend/Image_Point").gameObject;
         // The friend badge is polled only for Facebook logins. For other login types the dot keeps
         // whatever state the prefab gives it.
-        if (PVPGlobal.player.loginType == PVPSdk.PVP.LoginType.FACEBOOK || PVPGlobal.player.loginType == PVPSdk.PVP.LoginType.FACEBOOK_2) {
+        if (PVPGlobal.player.loginType == PVPSdk.PVP.LoginType.Facebook || PVPGlobal.player.loginType == PVPSdk.PVP.LoginType.FACEBOOK_2) {
             GetUICoroutine().StartCoroutine(updateFriendRedDot(noticeObj));
         }
 

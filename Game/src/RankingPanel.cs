@@ -45,8 +45,8 @@ public class RankingPanel : MonoBehaviour, IEnhancedScrollerDelegate
     private int _localPlayerOrder;
     private bool fetchingNewPage;
     private int currentOffset;
-    private SpatialDimension spatial= SpatialDimension.EARTH;
-    private TimeDimension _timeDimension = TimeDimension.WEEK;
+    private SpatialDimension spatial= SpatialDimension.World;
+    private TimeDimension _timeDimension = TimeDimension.ThisWeek;
     public LeaderboardType leaderboardType;            //switch chips and wons rank
     private DateTime _endDateTime;
 
@@ -69,7 +69,7 @@ public class RankingPanel : MonoBehaviour, IEnhancedScrollerDelegate
             }
             else
             {
-                spatial = SpatialDimension.SOCIAL;
+                spatial = SpatialDimension.Friends;
                 refreshLeaderboard();
                 leaderboardTypeText.text = RuntimeGameConfigs.instance.text.GetText(TextIndex.vocabulary_174);
             }
@@ -88,7 +88,7 @@ public class RankingPanel : MonoBehaviour, IEnhancedScrollerDelegate
     {
         if (isOn)
         {
-            spatial = SpatialDimension.EARTH;
+            spatial = SpatialDimension.World;
             refreshLeaderboard();
             leaderboardTypeText.text = RuntimeGameConfigs.instance.text.GetText(TextIndex.vocabulary_175);
         }
@@ -163,7 +163,7 @@ public class RankingPanel : MonoBehaviour, IEnhancedScrollerDelegate
         txtPrizeTip.text = string.Format(RuntimeGameConfigs.instance.text.GetText(TextIndex.ranking_400), RuntimeGameConfigs.instance.rank.maxRank);
         PVPGlobal.handlerRegister.leaderboardGetListResponseHandler += getLeaderboardListCallback;
         leaderboardType = LeaderboardType.WON;
-        spatial = SpatialDimension.EARTH;
+        spatial = SpatialDimension.World;
         leaderboardTypeText.text = RuntimeGameConfigs.instance.text.GetText(TextIndex.vocabulary_175);
         StartCoroutine(refreshLeaderboardDelay());
         GetComponent<Animator>().SetBool("FadeFlag", true);//play enable animation

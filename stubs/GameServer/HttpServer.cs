@@ -186,7 +186,7 @@ namespace GameServer
 
         /// <summary>
         /// The board ranked by score, highest first, order counted from 1; offset and length page it. The
-        /// social one (SpatialDimension.SOCIAL, 2) holds only the asking player and its friends.
+        /// social one (SpatialDimension.Friends, 2) holds only the asking player and its friends.
         /// </summary>
         private static Leaderboard_GetList_Response leaderboard(Leaderboard_GetList_Request req, PlayerData asker, ref int code)
         {

@@ -436,7 +436,7 @@ namespace GameServer
                 World.leaderboards[req.id] = board = new Dictionary<ulong, long>();
             long old;
             board.TryGetValue(p.id, out old);
-            // Type 1 (TotalScore, the game's ForceAdd) sets the score, type 2 (AddScore, Add) adds to it.
+            // Type 1 (TotalScore) sets the score, type 2 (AddScore) adds to it.
             board[p.id] = req.type == 2 ? old + req.score : req.score;
             send(p, "Leaderboard_SubmitScore_Response", null);
         }

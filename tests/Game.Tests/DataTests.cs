@@ -121,7 +121,7 @@ public class DataTests : IClassFixture<GameServerProcess>, IDisposable
 		RuntimeGameConfigs configs = Boot();
 		Config.HttpUri = server.httpUri;
 		PVPGlobal.Init("data-tests");
-		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
+		Player.OpLoginOrRegister(LoginType.Guest, "", "", "", 0, 5);
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.player != null, 30f));
 		PVPGlobal.player.OpConnectGameServer();
 		Assert.True(EngineLoop.RunUntil(() => PVPGlobal.localAppPlayer != null, 30f));

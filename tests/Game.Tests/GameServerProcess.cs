@@ -47,7 +47,7 @@ public class GameServerProcess : IDisposable
 	{
 		PVPSdk.PVPGlobal.Init("test");
 		PVPSdk.Config.HttpUri = httpUri;
-		PVPSdk.Player.OpLoginOrRegister(facebookAccessToken == "" ? PVPSdk.PVP.LoginType.GUEST : PVPSdk.PVP.LoginType.FACEBOOK_2, "", "", facebookAccessToken, 0, 5);
+		PVPSdk.Player.OpLoginOrRegister(facebookAccessToken == "" ? PVPSdk.PVP.LoginType.Guest : PVPSdk.PVP.LoginType.FACEBOOK_2, "", "", facebookAccessToken, 0, 5);
 		Xunit.Assert.True(UnityEngine.EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.player != null, 30f));
 		PVPSdk.PVPGlobal.player.OpConnectGameServer();
 		Xunit.Assert.True(UnityEngine.EngineLoop.RunUntil(() => PVPSdk.PVPGlobal.connectedToGameServer, 30f));

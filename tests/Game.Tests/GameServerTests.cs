@@ -235,7 +235,7 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 		PVPGlobal.handlerRegister.leaderboardSubmitScoreResponseHandler += code => submitted++;
 		Assert.True(RunUntil(() => submitted == 2));
 		PVPGlobal.handlerRegister.leaderboardGetListResponseHandler += (code, data) => list = data;
-		Leaderboard.OpLeaderboardGetList("id1", PVPSdk.Leaderboards.SpatialDimension.EARTH, PVPSdk.Leaderboards.TimeDimension.WEEK, 0, 20);
+		Leaderboard.OpLeaderboardGetList("id1", PVPSdk.Leaderboards.SpatialDimension.World, PVPSdk.Leaderboards.TimeDimension.ThisWeek, 0, 20);
 		Assert.True(RunUntil(() => list != null));
 		var mine = list.list.Find(m => m.playerId == PVPGlobal.player.playerId);
 		var theirs = list.list.Find(m => m.playerId == (ulong)otherPlayer.playerId);
@@ -319,17 +319,17 @@ public class GameServerTests : IClassFixture<GameServerProcess>, IDisposable
 				Environment.SetEnvironmentVariable("FB_FRIENDS", i == 1 ? me : friend);
 				Login(login => { if (i == 0) login.InitiateLoginAsGuest(); else login.InitiateLoginAsFacebook(); });
 				players[i] = PVPGlobal.player.playerId;
-				Leaderboard.OpLeaderboardSubmitScore("id2", (uint)(100 + i), PVPSdk.Leaderboards.UpdateType.ForceAdd, 0, 5f);
+				Leaderboard.OpLeaderboardSubmitScore("id2", (uint)(100 + i), PVPSdk.Leaderboards.UpdateType.TotalScore, 0, 5f);
 				Assert.True(RunUntil(() => submitted == i + 1));
 			}
 			PVPSdk.Leaderboards.LeaderboardData list = null;
 			PVPGlobal.handlerRegister.leaderboardGetListResponseHandler += (code, data) => list = data;
-			Leaderboard.OpLeaderboardGetList("id2", PVPSdk.Leaderboards.SpatialDimension.SOCIAL, PVPSdk.Leaderboards.TimeDimension.WEEK, 0, 20);
+			Leaderboard.OpLeaderboardGetList("id2", PVPSdk.Leaderboards.SpatialDimension.Friends, PVPSdk.Leaderboards.TimeDimension.ThisWeek, 0, 20);
 			Assert.True(RunUntil(() => list != null));
 			Assert.Equal(new[] { players[2], players[1] }, list.list.Select(m => m.playerId));
 			Assert.Equal(new uint[] { 1, 2 }, list.list.Select(m => m.order));
 			list = null;
-			Leaderboard.OpLeaderboardGetList("id2", PVPSdk.Leaderboards.SpatialDimension.EARTH, PVPSdk.Leaderboards.TimeDimension.WEEK, 0, 20);
+			Leaderboard.OpLeaderboardGetList("id2", PVPSdk.Leaderboards.SpatialDimension.World, PVPSdk.Leaderboards.TimeDimension.ThisWeek, 0, 20);
 			Assert.True(RunUntil(() => list != null));
 			Assert.Subset(list.list.Select(m => m.playerId).ToHashSet(), players.ToHashSet());
 		}

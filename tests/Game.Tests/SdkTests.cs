@@ -43,7 +43,7 @@ public class SdkTests : IDisposable
 		try
 		{
 			Config.HttpUri = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
-			Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 1);
+			Player.OpLoginOrRegister(LoginType.Guest, "", "", "", 0, 1);
 			EngineLoop.Frame();
 			Assert.Equal(-1, code);
 			Assert.True(EngineLoop.RunUntil(() => code != -1, 30f));
@@ -57,7 +57,7 @@ public class SdkTests : IDisposable
 
 		// Nothing listens there any more.
 		code = -1;
-		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
+		Player.OpLoginOrRegister(LoginType.Guest, "", "", "", 0, 5);
 		Assert.True(EngineLoop.RunUntil(() => code != -1, 30f));
 		Assert.Equal(90001, code);
 	}

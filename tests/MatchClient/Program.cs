@@ -16,7 +16,7 @@ static class Program
 		MatchScene.Build(args[1]);
 		PVPGlobal.Init("client");
 		Config.HttpUri = args[0];
-		Player.OpLoginOrRegister(LoginType.GUEST, "", "", "", 0, 5);
+		Player.OpLoginOrRegister(LoginType.Guest, "", "", "", 0, 5);
 		EngineLoop.RunUntil(() => PVPGlobal.player != null, 60f);
 		PVPGlobal.player.OpConnectGameServer();
 		EngineLoop.RunUntil(() => PVPGlobal.connectedToGameServer, 60f);

@@ -11,7 +11,7 @@ namespace PVPSdk
     public static class Leaderboard
     {
         /// <summary>
-        /// ForceAdd sets the score, Add adds to it. The reply (Leaderboard_SubmitScore_Response) has
+        /// TotalScore sets the score, AddScore adds to it. The reply (Leaderboard_SubmitScore_Response) has
         /// an empty body.
         /// </summary>
         public static void OpLeaderboardSubmitScore(string id, uint score, UpdateType type, int submitMark, float timeout)

@@ -14,9 +14,7 @@ namespace PVPSdk.Leaderboards
         // 总分， 请求参数total_score
         TotalScore = 1,
         // 递增，请求参数add_score
-        AddScore = 2,
-        ForceAdd = TotalScore,
-        Add = AddScore,
+        AddScore = 2
     }
 
     /// <summary>
@@ -31,7 +29,6 @@ namespace PVPSdk.Leaderboards
         ThisWeek = 3,
         // 所有时间
         AllTime = 2,
-        WEEK = ThisWeek,
     }
 
     public enum SpatialDimension
@@ -42,7 +39,5 @@ namespace PVPSdk.Leaderboards
         Friends = 2,
         // 世界
         World = 3,
-        EARTH = World,
-        SOCIAL = Friends,
     }
 }

@@ -36,8 +36,6 @@ namespace PVPSdk.PVP
         Account = 1,
         Guest = 2,
         Facebook = 3,
-        GUEST = Guest,
-        FACEBOOK = Facebook,
         FACEBOOK_2 = 4,
         QUICKLY = 5,
         WeChat = 6,
